@@ -1,0 +1,42 @@
+using System;
+using Microsoft.FSharp.Core;
+
+namespace Driver.Core
+{
+    [CompilationMapping(SourceConstructFlags.Module)]
+    public static class VehicleInteropHelper
+    {
+        /// <summary>
+        /// Dispatches on the union case tag, so the case order of VehicleError must stay in step
+        /// with these numbers.
+        /// </summary>
+        public static void Match(this VehicleError opt, Action huboValidation, Action genericValidation, Action notAssociated, Action<Exception> methodException, Action<Driver.Core.Http.WebError> webException)
+        {
+            switch (opt.Tag)
+            {
+                case 0:
+                    webException(((VehicleError.VehicleWebError)opt).Item);
+                    break;
+                case 1:
+                    methodException(((VehicleError.VehicleMethodException)opt).Item);
+                    break;
+                case 2:
+                    notAssociated();
+                    break;
+                case 3:
+                // Tags 3 to 6 all go to genericValidation, so the caller cannot tell these
+                // failures apart.
+                case 4:
+                case 5:
+                case 6:
+                    genericValidation();
+                    break;
+                // Every tag above 6 reaches huboValidation, including any case added to
+                // VehicleError later.
+                default:
+                    huboValidation();
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace MelreNex.Core.Shared.Enums
+{
+    /// <summary>
+    /// ROADSIDE is 0, so an unset snapshot type reads as ROADSIDE.
+    /// </summary>
+    public enum LogbookSnapshotType
+    {
+        ROADSIDE = 0,
+        PERIOD_END,
+        CERTIFIED_DAY
+    }
+}

@@ -1,0 +1,13 @@
+namespace MelreNex.Core.Shared.Managers
+{
+    /// <summary>
+    /// NEW is 0, so an unset SyncType reads as NEW.
+    /// </summary>
+    public enum SyncType
+    {
+        NEW = 0,
+        UPDATED = 1
+    }
+
+    public delegate bool DeleteInvalidRecordFilter<T>(T record);
+}

@@ -1,0 +1,23 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using MelreNex.Droid.NZ.Sync;
+using Android.Graphics;
+using MelreNex.Core.Shared;
+using Driver.Core.Common.Net;
+using MelreNex.Droid.NZ.BroadcastReceivers;
+using MelreNex.Core.Shared.Interfaces.Services.Logbook;
+using Cirrious.CrossCore;
+using MelreNex.Core.Shared.Interfaces.Services;
+
+namespace MelreNex.Droid.NZ.Services
+{
+    /// <summary>
+    /// PullPush runs both directions in one request.
+    /// </summary>
+    public enum LogbookSyncAction
+    {
+        LogbookSyncPull, LogbookSyncPush, LogbookSyncPullPush
+    }
+}
