@@ -1,0 +1,894 @@
+// Stand-in for Mono.Android's Android.App: activities, the application, services, dialogs,
+// fragments, notifications and jobs. The stand-in device (StandIn.Host.Phone) runs their
+// lifecycles on its UI thread.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using StandIn.Host;
+
+namespace Android.App
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public bool MainLauncher { get; set; }
+        public bool NoHistory { get; set; }
+        public string Theme { get; set; }
+        public string Icon { get; set; }
+        public string Name { get; set; }
+        public bool Exported { get; set; }
+        public Android.Content.PM.LaunchMode LaunchMode { get; set; }
+        public SoftInput WindowSoftInputMode { get; set; }
+        public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
+        public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
+        public bool ExcludeFromRecents { get; set; }
+        public bool FinishOnTaskLaunch { get; set; }
+        public string ParentActivity { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ApplicationAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public string Icon { get; set; }
+        public string Theme { get; set; }
+        public string Name { get; set; }
+        public bool AllowBackup { get; set; }
+        public bool Debuggable { get; set; }
+        public bool LargeHeap { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ServiceAttribute : Attribute
+    {
+        public bool Exported { get; set; }
+        public string Name { get; set; }
+        public string Permission { get; set; }
+        public string Label { get; set; }
+        public bool Enabled { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class IntentFilterAttribute : Attribute
+    {
+        public IntentFilterAttribute(string[] actions) { Actions = actions; }
+        public string[] Actions { get; }
+        public string[] Categories { get; set; }
+        public string DataScheme { get; set; }
+        public string DataHost { get; set; }
+        public string DataMimeType { get; set; }
+        public int Priority { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class MetaDataAttribute : Attribute
+    {
+        public MetaDataAttribute(string name) { Name = name; }
+        public string Name { get; }
+        public string Value { get; set; }
+        public string Resource { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class UsesPermissionAttribute : Attribute
+    {
+        public UsesPermissionAttribute(string name) { Name = name; }
+        public string Name { get; }
+    }
+
+    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+
+    public class Application : ContextWrapper
+    {
+        public Application() { }
+        public Application(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        /// <summary>The running application's context.</summary>
+        public static Context Context { get { return Phone.App; } }
+
+        public virtual void OnCreate() { }
+        public virtual void OnTerminate() { }
+        public virtual void OnLowMemory() { }
+    }
+
+    public class Activity : ContextWrapper
+    {
+        readonly FrameLayout decor;
+        FragmentManager fragmentManager;
+        Menu menu;
+
+        public Activity()
+        {
+            decor = new FrameLayout(this);
+            Window = new Window(this, decor);
+        }
+
+        protected Activity(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : this() { }
+
+        /// <summary>Where the device keeps this activity's lifecycle state.</summary>
+        public ActivityState State { get; internal set; }
+        internal Activity Caller;
+        internal HostedFragment RequestingFragment;
+        internal int RequestCode = -1;
+        internal Result ResultCode = App.Result.Canceled;
+        internal Intent ResultData;
+
+        public Intent Intent { get; set; }
+        public Window Window { get; }
+        public IWindowManager WindowManager { get { return Views.WindowManager.Instance; } }
+        public bool IsFinishing { get; internal set; }
+        public bool IsDestroyed { get { return State == ActivityState.Destroyed; } }
+        public string Title { get; set; }
+        public Application Application { get { return Phone.App; } }
+        public ActionBar ActionBar { get; } = new ActionBar();
+        public LayoutInflater LayoutInflater { get { return LayoutInflater.From(this); } }
+        public MenuInflater MenuInflater { get { return new MenuInflater(this); } }
+        public View CurrentFocus { get { return decor.FindFocus(); } }
+        public bool HasWindowFocus { get { return Phone.Top == this; } }
+        public FragmentManager FragmentManager { get { return fragmentManager ?? (fragmentManager = new FragmentManager(new FragmentManagerCore(this))); } }
+
+        /// <summary>The root of the activity's views (its window's content frame).</summary>
+        public ViewGroup ContentRoot { get { return decor; } }
+
+        /// <summary>The options menu, once the activity has made it.</summary>
+        public IMenu OptionsMenu { get { return menu; } }
+
+        /// <summary>The fragment managers of this activity (the support one too, when it has one).</summary>
+        public virtual IEnumerable<FragmentManagerCore> FragmentManagers
+        {
+            get { if (fragmentManager != null) yield return fragmentManager.Core; }
+        }
+
+        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnPostCreate(Bundle savedInstanceState) { }
+        protected virtual void OnStart() { }
+        protected virtual void OnRestart() { }
+        protected virtual void OnResume() { }
+        protected virtual void OnPostResume() { }
+        protected virtual void OnPause() { }
+        protected virtual void OnStop() { }
+        protected virtual void OnDestroy() { }
+        protected virtual void OnSaveInstanceState(Bundle outState) { }
+        protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
+        protected virtual void OnNewIntent(Intent intent) { }
+        protected virtual void OnActivityResult(int requestCode, [Android.Runtime.GeneratedEnum] Result resultCode, Intent data) { }
+        protected virtual void OnUserLeaveHint() { }
+        public virtual void OnAttachedToWindow() { }
+        public virtual void OnWindowFocusChanged(bool hasFocus) { }
+        public virtual void OnBackPressed() { Finish(); }
+        public virtual bool OnCreateOptionsMenu(IMenu menu) { return true; }
+        public virtual bool OnPrepareOptionsMenu(IMenu menu) { return true; }
+        public virtual bool OnOptionsItemSelected(IMenuItem item) { return false; }
+        public virtual bool OnKeyDown([Android.Runtime.GeneratedEnum] Keycode keyCode, KeyEvent e) { return false; }
+
+        public virtual bool OnMenuItemSelected(int featureId, IMenuItem item)
+        {
+            if (OnOptionsItemSelected(item))
+                return true;
+            foreach (var manager in FragmentManagers)
+                if (manager.DispatchOptionsItemSelected(item))
+                    return true;
+            return false;
+        }
+
+        public virtual void SetContentView(int layoutResID)
+        {
+            decor.RemoveAllViews();
+            LayoutInflater.Inflate(layoutResID, decor, true);
+        }
+
+        public virtual void SetContentView(View view)
+        {
+            decor.RemoveAllViews();
+            decor.AddView(view);
+        }
+
+        public virtual void SetContentView(View view, ViewGroup.LayoutParams layoutParams) { SetContentView(view); }
+
+        public View FindViewById(int id) { return decor.FindViewById(id); }
+        public T FindViewById<T>(int id) where T : View { return decor.FindViewById<T>(id); }
+
+        public void RunOnUiThread(Action action) { UiThread.Run(action); }
+        public void RunOnUiThread(Java.Lang.IRunnable action) { UiThread.Run(action.Run); }
+
+        public void StartActivityForResult(Intent intent, int requestCode) { Phone.StartActivity(this, intent, requestCode); }
+        public void StartActivityForResult(Type type, int requestCode) { StartActivityForResult(new Intent(this, type), requestCode); }
+
+        public void SetResult([Android.Runtime.GeneratedEnum] Result resultCode) { ResultCode = resultCode; ResultData = null; }
+        public void SetResult([Android.Runtime.GeneratedEnum] Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
+
+        public virtual void Finish() { Phone.Finish(this); }
+        public void FinishAffinity() { Phone.FinishAll(); }
+        public bool MoveTaskToBack(bool nonRoot) { return true; }
+
+        public void SetFinishOnTouchOutside(bool finish) { }
+        public bool RequestWindowFeature(WindowFeatures featureId) { return true; }
+        public virtual void SetTheme(int resid) { }
+        public void InvalidateOptionsMenu() { if (menu != null) UiThread.Run(MakeMenu); }
+        public void OverridePendingTransition(int enterAnim, int exitAnim) { }
+
+        internal void MakeMenu()
+        {
+            menu = new Menu(this);
+            if (OnCreateOptionsMenu(menu))
+            {
+                foreach (var manager in FragmentManagers)
+                    manager.DispatchCreateOptionsMenu(menu, MenuInflater);
+                OnPrepareOptionsMenu(menu);
+            }
+        }
+
+        // The device calls these; each calls the activity's method, then moves its fragments.
+        internal void PerformCreate(Bundle state)
+        {
+            OnCreate(state);
+            State = ActivityState.Created;
+            MoveFragments();
+            if (state != null)
+                OnRestoreInstanceState(state);
+            OnPostCreate(state);
+        }
+
+        internal void PerformStart(bool restart)
+        {
+            if (restart)
+                OnRestart();
+            OnStart();
+            State = ActivityState.Started;
+            MoveFragments();
+        }
+
+        internal void PerformResume()
+        {
+            OnResume();
+            State = ActivityState.Resumed;
+            MoveFragments();
+            OnPostResume();
+            if (menu == null)
+                MakeMenu();
+        }
+
+        internal void PerformPause()
+        {
+            State = ActivityState.Started;
+            MoveFragments();
+            OnPause();
+        }
+
+        internal void PerformStop()
+        {
+            State = ActivityState.Created;
+            MoveFragments();
+            OnStop();
+        }
+
+        internal void PerformDestroy()
+        {
+            State = ActivityState.Destroyed;
+            MoveFragments();
+            OnDestroy();
+        }
+
+        internal Bundle PerformSaveInstanceState()
+        {
+            var state = new Bundle();
+            OnSaveInstanceState(state);
+            return state;
+        }
+
+        internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) { OnActivityResult(requestCode, resultCode, data); }
+
+        internal void PerformNewIntent(Intent intent) { OnNewIntent(intent); }
+
+        void MoveFragments()
+        {
+            foreach (var manager in FragmentManagers.ToList())
+                manager.MoveTo(State);
+        }
+    }
+
+    public enum ActivityState { Initialized, Created, Started, Resumed, Destroyed }
+
+    public class ActionBar : Java.Lang.Object
+    {
+        public string Title { get; set; }
+        public void SetHomeButtonEnabled(bool enabled) { }
+        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
+        public void SetDisplayShowTitleEnabled(bool show) { }
+        public void Hide() { }
+        public void Show() { }
+    }
+
+    public enum StartCommandResult { StickyCompatibility = 0, Sticky = 1, NotSticky = 2, RedeliverIntent = 3 }
+
+    [Flags]
+    public enum StartCommandFlags { Redelivery = 1, Retry = 2 }
+
+    public abstract class Service : ContextWrapper
+    {
+        protected Service() { }
+        protected Service(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        public Application Application { get { return Phone.App; } }
+
+        public virtual void OnCreate() { }
+        public virtual StartCommandResult OnStartCommand(Intent intent, [Android.Runtime.GeneratedEnum] StartCommandFlags flags, int startId) { return StartCommandResult.Sticky; }
+        public abstract Android.OS.IBinder OnBind(Intent intent);
+        public virtual void OnDestroy() { }
+        public void StopSelf() { Phone.StopService(GetType()); }
+        public void StopSelf(int startId) { StopSelf(); }
+        public void StartForeground(int id, Notification notification) { Phone.Notify(id, notification); }
+        public void StopForeground(bool removeNotification) { }
+    }
+
+
+    /// <summary>Handles its intents one by one on a worker thread, then stops itself.</summary>
+    public abstract class IntentService : Service
+    {
+        readonly Queue<Intent> pending = new Queue<Intent>();
+        bool working;
+
+        protected IntentService() { }
+        protected IntentService(string name) { }
+        protected IntentService(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        protected abstract void OnHandleIntent(Intent intent);
+
+        public override Android.OS.IBinder OnBind(Intent intent) { return null; }
+
+        public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
+        {
+            lock (pending)
+            {
+                pending.Enqueue(intent);
+                if (working)
+                    return StartCommandResult.NotSticky;
+                working = true;
+            }
+            UiThread.BeginWork();
+            System.Threading.Tasks.Task.Run(Work);
+            return StartCommandResult.NotSticky;
+        }
+
+        void Work()
+        {
+            try
+            {
+                while (true)
+                {
+                    Intent intent;
+                    lock (pending)
+                    {
+                        if (pending.Count == 0)
+                        {
+                            working = false;
+                            break;
+                        }
+                        intent = pending.Dequeue();
+                    }
+                    try { OnHandleIntent(intent); }
+                    catch (Exception e) { UiThread.Report(e); }
+                }
+                UiThread.Post(() => { lock (pending) if (!working) StopSelf(); });
+            }
+            finally { UiThread.EndWork(); }
+        }
+    }
+
+    public class Dialog : Java.Lang.Object, IDialogInterface
+    {
+        readonly FrameLayout content;
+
+        public Dialog(Context context) : this(context, 0) { }
+
+        public Dialog(Context context, int themeResId)
+        {
+            Context = context;
+            content = new FrameLayout(context);
+            Window = new Window(context as Activity, content);
+        }
+
+        public Context Context { get; }
+        public Window Window { get; }
+        public bool IsShowing { get; private set; }
+        public string Title { get; private set; }
+        public bool Cancelable { get; private set; } = true;
+        internal Activity Owner { get { return Context as Activity ?? Phone.Top; } }
+
+        /// <summary>The root of the dialog's own views.</summary>
+        public ViewGroup ContentRoot { get { return content; } }
+
+        public event EventHandler DismissEvent;
+        public event EventHandler CancelEvent;
+        public event EventHandler ShowEvent;
+
+        IDialogInterfaceOnCancelListener cancelListener;
+        IDialogInterfaceOnDismissListener dismissListener;
+
+        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnStart() { }
+        protected virtual void OnStop() { }
+
+        public virtual void SetTitle(string title) { Title = title; }
+        public virtual void SetTitle(int titleId) { Title = Context.GetString(titleId); }
+        public void SetCancelable(bool flag) { Cancelable = flag; }
+        public void SetCanceledOnTouchOutside(bool cancel) { }
+        public bool RequestWindowFeature(int featureId) { return true; }
+        public void SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { cancelListener = listener; }
+        public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { dismissListener = listener; }
+
+        public void SetContentView(int layoutResID)
+        {
+            content.RemoveAllViews();
+            LayoutInflater.From(Context).Inflate(layoutResID, content, true);
+        }
+
+        public void SetContentView(View view)
+        {
+            content.RemoveAllViews();
+            if (view != null)
+                content.AddView(view);
+        }
+
+        public View FindViewById(int id) { return content.FindViewById(id); }
+        public T FindViewById<T>(int id) where T : View { return content.FindViewById<T>(id); }
+
+        bool created;
+
+        public virtual void Show()
+        {
+            UiThread.Run(() =>
+            {
+                if (IsShowing)
+                    return;
+                if (!created)
+                {
+                    created = true;
+                    OnCreate(null);
+                }
+                IsShowing = true;
+                Phone.ShowDialog(this);
+                OnStart();
+                ShowEvent?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        public virtual void Dismiss()
+        {
+            UiThread.Run(() =>
+            {
+                if (!IsShowing)
+                    return;
+                IsShowing = false;
+                Phone.DismissDialog(this);
+                OnStop();
+                DismissEvent?.Invoke(this, EventArgs.Empty);
+                dismissListener?.OnDismiss(this);
+            });
+        }
+
+        public virtual void Cancel()
+        {
+            UiThread.Run(() =>
+            {
+                CancelEvent?.Invoke(this, EventArgs.Empty);
+                cancelListener?.OnCancel(this);
+                Dismiss();
+            });
+        }
+
+        public void Hide() { Dismiss(); }
+
+        /// <summary>What the device prints for the dialog besides its views: its message.</summary>
+        public virtual string Message { get { return null; } }
+
+        /// <summary>The dialog's buttons (positive, negative, neutral) that the device can press.</summary>
+        public virtual IEnumerable<(DialogButtonType Which, string Text)> Buttons { get { yield break; } }
+
+        /// <summary>Presses a button as the device's `button` command does.</summary>
+        public virtual bool Press(DialogButtonType which) { return false; }
+    }
+
+    public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
+
+    public class AlertDialog : Dialog
+    {
+        readonly Dictionary<DialogButtonType, (string Text, EventHandler<DialogClickEventArgs> Handler)> buttons =
+            new Dictionary<DialogButtonType, (string, EventHandler<DialogClickEventArgs>)>();
+        string message;
+
+        protected internal AlertDialog(Context context) : base(context) { }
+        protected AlertDialog(Context context, int theme) : base(context, theme) { }
+
+        public override string Message { get { return message; } }
+
+        public void SetMessage(string text) { message = text; }
+        public void SetMessage(Java.Lang.ICharSequence text) { message = text?.ToString(); }
+        public void SetView(View view) { SetContentView(view); }
+        public void SetIcon(int iconId) { }
+
+        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) { SetButton((DialogButtonType)whichButton, text, handler); }
+
+        public void SetButton(DialogButtonType whichButton, string text, EventHandler<DialogClickEventArgs> handler)
+        {
+            buttons[whichButton] = (text, handler);
+        }
+
+        public Button GetButton(int whichButton)
+        {
+            (string Text, EventHandler<DialogClickEventArgs> Handler) button;
+            if (!buttons.TryGetValue((DialogButtonType)whichButton, out button))
+                return null;
+            var view = new Button(Context) { Text = button.Text };
+            view.Click += delegate { Press((DialogButtonType)whichButton); };
+            return view;
+        }
+
+        public override IEnumerable<(DialogButtonType Which, string Text)> Buttons
+        {
+            get { return buttons.OrderBy(b => -(int)b.Key).Select(b => (b.Key, b.Value.Text)); }
+        }
+
+        public override bool Press(DialogButtonType which)
+        {
+            (string Text, EventHandler<DialogClickEventArgs> Handler) button;
+            if (!IsShowing || !buttons.TryGetValue(which, out button))
+                return false;
+            button.Handler?.Invoke(this, new DialogClickEventArgs((int)which));
+            Dismiss();
+            return true;
+        }
+
+        public class Builder : Java.Lang.Object
+        {
+            readonly Context context;
+            readonly List<Action<AlertDialog>> steps = new List<Action<AlertDialog>>();
+            bool cancelable = true;
+
+            public Builder(Context context) { this.context = context; }
+            public Builder(Context context, int themeResId) { this.context = context; }
+
+            public Context Context { get { return context; } }
+
+            Builder Step(Action<AlertDialog> step) { steps.Add(step); return this; }
+
+            public Builder SetTitle(string title) { return Step(d => d.SetTitle(title)); }
+            public Builder SetTitle(int titleId) { return SetTitle(context.GetString(titleId)); }
+            public Builder SetMessage(string message) { return Step(d => d.SetMessage(message)); }
+            public Builder SetMessage(int messageId) { return SetMessage(context.GetString(messageId)); }
+            public Builder SetMessage(Java.Lang.ICharSequence message) { return SetMessage(message?.ToString()); }
+            public Builder SetView(View view) { return Step(d => d.SetView(view)); }
+            public Builder SetView(int layoutResId) { return Step(d => d.SetContentView(layoutResId)); }
+            public Builder SetIcon(int iconId) { return this; }
+            public Builder SetCancelable(bool value) { cancelable = value; return this; }
+
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { return Step(d => d.SetButton(DialogButtonType.Positive, text, handler)); }
+            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetPositiveButton(context.GetString(textId), handler); }
+            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { return Step(d => d.SetButton(DialogButtonType.Negative, text, handler)); }
+            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetNegativeButton(context.GetString(textId), handler); }
+            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { return Step(d => d.SetButton(DialogButtonType.Neutral, text, handler)); }
+            public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetNeutralButton(context.GetString(textId), handler); }
+
+            public AlertDialog Create()
+            {
+                var dialog = new AlertDialog(context);
+                foreach (var step in steps)
+                    step(dialog);
+                dialog.SetCancelable(cancelable);
+                return dialog;
+            }
+
+            public AlertDialog Show()
+            {
+                var dialog = Create();
+                dialog.Show();
+                return dialog;
+            }
+        }
+    }
+
+    public class ProgressDialog : AlertDialog
+    {
+        public ProgressDialog(Context context) : base(context) { }
+        public ProgressDialog(Context context, int theme) : base(context, theme) { }
+        public bool Indeterminate { get; set; }
+        public void SetProgressStyle(ProgressDialogStyle style) { }
+
+        public static ProgressDialog Show(Context context, string title, string message, bool indeterminate = false, bool cancelable = false)
+        {
+            var dialog = new ProgressDialog(context) { Indeterminate = indeterminate };
+            dialog.SetTitle(title);
+            dialog.SetMessage(message);
+            dialog.SetCancelable(cancelable);
+            dialog.Show();
+            return dialog;
+        }
+    }
+
+    public enum ProgressDialogStyle { Spinner = 0, Horizontal = 1 }
+
+    public class Fragment : HostedFragment
+    {
+        public Fragment() { }
+        protected Fragment(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { }
+
+        public Activity Activity { get { return HostActivity; } }
+        public FragmentManager FragmentManager { get { return Core == null ? null : new FragmentManager(Core); } }
+        public FragmentManager ChildFragmentManager { get { return new FragmentManager(ChildCore); } }
+
+        public virtual void OnActivityResult(int requestCode, [Android.Runtime.GeneratedEnum] Result resultCode, Intent data) { }
+
+        internal override void DeliverResult(int requestCode, Result resultCode, Intent data) { OnActivityResult(requestCode, resultCode, data); }
+    }
+
+    public enum DialogFragmentStyle { Normal = 0, NoTitle = 1, NoFrame = 2, NoInput = 3 }
+
+    public class DialogFragment : Fragment, IDialogInterfaceOnCancelListener, IDialogInterfaceOnDismissListener
+    {
+        public DialogFragment() { }
+        protected DialogFragment(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { }
+
+        public Dialog Dialog { get; private set; }
+        public bool Cancelable { get; set; } = true;
+        public bool ShowsDialog { get; set; } = true;
+
+        public void SetStyle(DialogFragmentStyle style, int theme) { }
+
+        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) { return new Dialog(Activity); }
+
+        public virtual void OnCancel(IDialogInterface dialog) { }
+
+        public virtual void OnDismiss(IDialogInterface dialog)
+        {
+            if (IsAdded && !IsRemoving)
+                Core.RemoveNow(this);
+        }
+
+        public virtual void Show(FragmentManager manager, string tag) { manager.BeginTransaction().Add(this, tag).Commit(); }
+
+        public virtual int Show(FragmentTransaction transaction, string tag) { transaction.Add(this, tag); return transaction.Commit(); }
+
+        public virtual void Dismiss() { UiThread.Run(() => { Dialog?.Dismiss(); if (IsAdded && !IsRemoving) Core.RemoveNow(this); }); }
+
+        public void DismissAllowingStateLoss() { Dismiss(); }
+
+        internal override void CreateDialogFor(Bundle state)
+        {
+            if (!ShowsDialog)
+                return;
+            Dialog = OnCreateDialog(state);
+            Dialog.SetCancelable(Cancelable);
+            if (View != null)
+                Dialog.SetContentView(View);
+            Dialog.SetOnCancelListener(this);
+            Dialog.SetOnDismissListener(this);
+        }
+
+        internal override bool HostsViewInDialog { get { return ShowsDialog; } }
+
+        internal override void ShowDialogFor(bool show)
+        {
+            if (Dialog == null)
+                return;
+            if (show)
+                Dialog.Show();
+            else if (Dialog.IsShowing)
+                Dialog.Dismiss();
+        }
+    }
+
+    public class FragmentManager : Java.Lang.Object
+    {
+        public const int PopBackStackInclusive = 1;
+
+        internal FragmentManager(FragmentManagerCore core) { Core = core; }
+
+        public FragmentManagerCore Core { get; }
+
+        public FragmentTransaction BeginTransaction() { return new FragmentTransaction(Core); }
+        public Fragment FindFragmentByTag(string tag) { return Core.FindByTag(tag) as Fragment; }
+        public Fragment FindFragmentById(int id) { return Core.FindById(id) as Fragment; }
+        public bool ExecutePendingTransactions() { return Core.ExecutePending(); }
+        public void PopBackStack() { UiThread.Post(() => Core.PopBackStack()); }
+        public bool PopBackStackImmediate() { return Core.PopBackStack(); }
+        public int BackStackEntryCount { get { return Core.BackStackCount; } }
+    }
+
+    public class FragmentTransaction : Java.Lang.Object
+    {
+        readonly FragmentManagerCore.Transaction transaction;
+
+        internal FragmentTransaction(FragmentManagerCore core) { transaction = core.Begin(); }
+
+        public FragmentTransaction Add(Fragment fragment, string tag) { transaction.Add(0, fragment, tag); return this; }
+        public FragmentTransaction Add(int containerViewId, Fragment fragment) { transaction.Add(containerViewId, fragment, null); return this; }
+        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) { transaction.Add(containerViewId, fragment, tag); return this; }
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment) { transaction.Replace(containerViewId, fragment, null); return this; }
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) { transaction.Replace(containerViewId, fragment, tag); return this; }
+        public FragmentTransaction Remove(Fragment fragment) { transaction.Remove(fragment); return this; }
+        public FragmentTransaction Hide(Fragment fragment) { transaction.Hide(fragment, true); return this; }
+        public FragmentTransaction Show(Fragment fragment) { transaction.Hide(fragment, false); return this; }
+        public FragmentTransaction AddToBackStack(string name) { transaction.AddToBackStack(name); return this; }
+        public FragmentTransaction SetTransition(int transit) { return this; }
+        public FragmentTransaction SetCustomAnimations(int enter, int exit) { return this; }
+        public int Commit() { return transaction.Commit(); }
+        public int CommitAllowingStateLoss() { return transaction.Commit(); }
+        public void CommitNow() { transaction.CommitNow(); }
+    }
+
+    public class Notification : Java.Lang.Object
+    {
+        public string ContentTitle { get; internal set; }
+        public string ContentText { get; internal set; }
+        public PendingIntent ContentIntent { get; internal set; }
+        public PendingIntent FullScreenIntent { get; internal set; }
+        public bool AutoCancel { get; internal set; }
+        public string ChannelId { get; internal set; }
+        public override string ToString() { return (ContentTitle + ": " + ContentText).Trim(' ', ':'); }
+    }
+
+    [Flags]
+    public enum NotificationDefaults { Sound = 1, Vibrate = 2, Lights = 4, All = -1 }
+
+    public enum NotificationImportance { None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
+
+    public enum NotificationVisibility { Secret = -1, Private = 0, Public = 1 }
+
+    public class NotificationChannel : Java.Lang.Object
+    {
+        public NotificationChannel(string id, string name, NotificationImportance importance) { Id = id; Name = name; Importance = importance; }
+        public string Id { get; }
+        public string Name { get; }
+        public NotificationImportance Importance { get; }
+        public string Description { get; set; }
+        public NotificationVisibility LockscreenVisibility { get; set; }
+        public void EnableVibration(bool vibration) { }
+        public void EnableLights(bool lights) { }
+        public void SetVibrationPattern(long[] pattern) { }
+        public void SetSound(Android.Net.Uri sound, AudioAttributes attributes) { }
+    }
+
+    public class AudioAttributes : Java.Lang.Object { }
+
+    public class NotificationManager : Java.Lang.Object
+    {
+        internal static readonly NotificationManager Instance = new NotificationManager();
+
+        public void CreateNotificationChannel(NotificationChannel channel) { }
+        public void Notify(int id, Notification notification) { Phone.Notify(id, notification); }
+        public void Notify(string tag, int id, Notification notification) { Phone.Notify(id, notification); }
+        public void Cancel(int id) { Phone.CancelNotification(id); }
+        public void CancelAll() { Phone.CancelNotification(null); }
+    }
+
+    [Flags]
+    public enum PendingIntentFlags { OneShot = 0x40000000, NoCreate = 0x20000000, CancelCurrent = 0x10000000, UpdateCurrent = 0x08000000, Immutable = 0x04000000 }
+
+    public sealed class PendingIntent : Java.Lang.Object
+    {
+        PendingIntent(Context context, Intent[] intents, bool service) { Context = context; Intents = intents; Service = service; }
+
+        public Context Context { get; }
+        public Intent[] Intents { get; }
+        public bool Service { get; }
+
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) { return new PendingIntent(context, new[] { intent }, false); }
+        public static PendingIntent GetActivities(Context context, int requestCode, Intent[] intents, PendingIntentFlags flags) { return new PendingIntent(context, intents, false); }
+        public static PendingIntent GetService(Context context, int requestCode, Intent intent, PendingIntentFlags flags) { return new PendingIntent(context, new[] { intent }, true); }
+
+        /// <summary>Starts what the pending intent holds, as tapping a notification does.</summary>
+        public void Send()
+        {
+            foreach (var intent in Intents)
+                if (Service) Context.StartService(intent); else Phone.StartActivity(Context, intent, -1);
+        }
+    }
+}
+
+namespace Android.App.Job
+{
+    public enum NetworkType { None = 0, Any = 1, Unmetered = 2, NotRoaming = 3 }
+
+    public sealed class JobInfo : Java.Lang.Object
+    {
+        internal JobInfo() { }
+        public int Id { get; internal set; }
+        public ComponentName Service { get; internal set; }
+        public PersistableBundle Extras { get; internal set; }
+        public long MinLatencyMillis { get; internal set; }
+        public long IntervalMillis { get; internal set; }
+        public bool IsPeriodic { get { return IntervalMillis > 0; } }
+
+        public sealed class Builder : Java.Lang.Object
+        {
+            readonly JobInfo info = new JobInfo();
+            public Builder(int jobId, ComponentName jobService) { info.Id = jobId; info.Service = jobService; }
+            public Builder SetOverrideDeadline(long maxExecutionDelayMillis) { return this; }
+            public Builder SetMinimumLatency(long minLatencyMillis) { info.MinLatencyMillis = minLatencyMillis; return this; }
+            public Builder SetRequiredNetworkType(NetworkType networkType) { return this; }
+            public Builder SetPersisted(bool isPersisted) { return this; }
+            public Builder SetPeriodic(long intervalMillis) { info.IntervalMillis = intervalMillis; return this; }
+            public Builder SetExtras(PersistableBundle extras) { info.Extras = extras; return this; }
+            public Builder SetBackoffCriteria(long initialBackoffMillis, BackoffPolicy policy) { return this; }
+            public JobInfo Build() { return info; }
+        }
+    }
+
+    public enum BackoffPolicy { Linear = 0, Exponential = 1 }
+
+    public class PersistableBundle : Java.Lang.Object
+    {
+        readonly Bundle values = new Bundle();
+        public void PutString(string key, string value) { values.PutString(key, value); }
+        public string GetString(string key) { return values.GetString(key); }
+    }
+
+    public sealed class JobParameters : Java.Lang.Object
+    {
+        internal JobParameters(JobInfo info) { Info = info; }
+        internal JobInfo Info { get; }
+        public int JobId { get { return Info.Id; } }
+        public PersistableBundle Extras { get { return Info.Extras; } }
+    }
+
+    /// <summary>Runs each scheduled job's service on the device (after its minimum latency).</summary>
+    public class JobScheduler : Java.Lang.Object
+    {
+        public const int ResultSuccess = 1;
+        public const int ResultFailure = 0;
+        internal static readonly JobScheduler Instance = new JobScheduler();
+        readonly Dictionary<int, JobInfo> pending = new Dictionary<int, JobInfo>();
+
+        public int Schedule(JobInfo job)
+        {
+            lock (pending)
+                pending[job.Id] = job;
+            UiThread.PostDelayed(() => Run(job), job.MinLatencyMillis, this);
+            return ResultSuccess;
+        }
+
+        public IList<JobInfo> AllPendingJobs { get { lock (pending) return pending.Values.ToList(); } }
+
+        public void Cancel(int jobId) { lock (pending) pending.Remove(jobId); }
+
+        public void CancelAll() { lock (pending) pending.Clear(); }
+
+        void Run(JobInfo job)
+        {
+            lock (pending)
+            {
+                JobInfo current;
+                if (!pending.TryGetValue(job.Id, out current) || current != job)
+                    return;
+                if (!job.IsPeriodic)
+                    pending.Remove(job.Id);
+            }
+            var service = (JobService)Phone.CreateService(job.Service.Type);
+            service.OnCreate();
+            if (!service.OnStartJob(new JobParameters(job)))
+                service.OnDestroy();
+            if (job.IsPeriodic)
+                UiThread.PostDelayed(() => Run(job), job.IntervalMillis, this);
+        }
+
+        internal void Finished(JobService service, JobParameters parameters, bool reschedule)
+        {
+            UiThread.Post(service.OnDestroy);
+            if (reschedule && !parameters.Info.IsPeriodic)
+                Schedule(parameters.Info);
+        }
+    }
+
+    public abstract class JobService : Service
+    {
+        public abstract bool OnStartJob(JobParameters @params);
+        public abstract bool OnStopJob(JobParameters @params);
+        public override Android.OS.IBinder OnBind(Intent intent) { return null; }
+        public void JobFinished(JobParameters @params, bool wantsReschedule) { JobScheduler.Instance.Finished(this, @params, wantsReschedule); }
+    }
+}
