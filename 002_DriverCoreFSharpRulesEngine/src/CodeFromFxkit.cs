@@ -44,6 +44,30 @@ namespace Driver.Core.FSharp.RulesEngine {
                 return this.counter;
             }
         }
+
+        /// <summary>
+        /// The counter value held when the rest began; negative when the counter was overdue.
+        /// </summary>
+        public long counterValue {
+            get {
+                return this.counter;
+            }
+        }
+
+        /// <summary>
+        /// The rest taken so far, in seconds; elapsed is the same value.
+        /// </summary>
+        public long restValue {
+            get {
+                return this.rest;
+            }
+        }
+
+        public long elapsed {
+            get {
+                return this.rest;
+            }
+        }
         
         public Rest(long rest, long counter) {
             this.rest = rest;

@@ -149,6 +149,17 @@ namespace Driver.Core.FSharp.RulesEngine
     }
 
     /// <summary>
+    /// The case numbers as constants, for comparing with Tag.
+    /// </summary>
+    public static class Tags
+    {
+      public const int RestToWork = 0;
+      public const int WorkToRest = 1;
+      public const int RestToNow = 2;
+      public const int WorkToNow = 3;
+    }
+
+    /// <summary>
     /// The DebuggerDisplay attribute names this method by string, so renaming it breaks the
     /// debugger view. The ",nq" there drops the quotes around the text.
     /// </summary>
@@ -384,6 +395,15 @@ namespace Driver.Core.FSharp.RulesEngine
       {
         return this._tag;
       }
+    }
+
+    /// <summary>
+    /// The case numbers as constants, for comparing with Tag.
+    /// </summary>
+    public static class Tags
+    {
+      public const int Work = 0;
+      public const int Rest = 1;
     }
 
     /// <summary>

@@ -43,12 +43,49 @@ namespace Driver.Core.FSharp.RulesEngine
         }
 
         /// <summary>
+        /// Checks an amount of seconds; a negative amount (an end before its start) is an error.
+        /// </summary>
+        public static FSharpResult<ci, string> initSecond(long seconds)
+        {
+            if (seconds < 0L)
+            {
+                return FSharpResult<ci, string>.NewError("Elapsed time cannot be negative: " + seconds + " seconds");
+            }
+
+            return FSharpResult<ci, string>.NewOk(new ci(seconds));
+        }
+
+        /// <summary>
+        /// The Seconds case: the elapsed time of an activity as the rules read it.
+        /// </summary>
+        [Serializable]
+        public class Seconds : ElapsedTimeType
+        {
+            [DebuggerNonUserCode]
+            internal Seconds(long item) : base(item)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Seconds that initSecond has checked, never negative.
+        /// </summary>
+        [Serializable]
+        public sealed class ci : Seconds
+        {
+            [DebuggerNonUserCode]
+            internal ci(long item) : base(item)
+            {
+            }
+        }
+
+        /// <summary>
         /// An amount of elapsed time in seconds.
         /// </summary>
         [Serializable]
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [DebuggerDisplay("{__DebugDisplay(),nq}")]
-        public sealed class ElapsedTimeType : IEquatable<ElapsedTimeType>, IStructuralEquatable, IComparable<ElapsedTimeType>, IComparable, IStructuralComparable
+        public class ElapsedTimeType : IEquatable<ElapsedTimeType>, IStructuralEquatable, IComparable<ElapsedTimeType>, IComparable, IStructuralComparable
         {
             /// <summary>
             /// The single wrapped value, in seconds.

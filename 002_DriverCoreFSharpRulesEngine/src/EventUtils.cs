@@ -118,7 +118,7 @@ namespace Driver.Core.FSharp.RulesEngine
       // called.
       if (event1.Tag == DutyStatus.Tags.Rest)
       {
-        if (event2.Tag == DutyStatus.Tags.OnDuty)
+        if (event2.Tag == DutyStatus.Tags.Work)
           return EventUtils.toActivityDetails(time1, event1, time2, event2, Activity.RestToWork);
         else
           dutyStatus = event2;

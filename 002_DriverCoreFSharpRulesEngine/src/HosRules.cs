@@ -19,9 +19,9 @@ namespace Driver.Core.FSharp.RulesEngine
     /// </summary>
     public static FSharpList<HosRule> init { get; }= ListModule.OfSeq(new HosRule[]
     {
-        HosRule.NewContinuousDriving(SimpleCounter.NewFull(ContinuousDriving.maxCounter)),
+        HosRule.NewContinuousDriving(SimpleCounter.NewFull(ContinuousDriving.maxCounter.item)),
         HosRule.NewCumulativeDay(CumulativeDay.init()),
-        HosRule.NewWorkDay(SimpleCounter.NewFull(WorkDay.maxCounter)),
+        HosRule.NewWorkDay(SimpleCounter.NewFull(WorkDay.maxCounter.item)),
         HosRule.NewWorkWeek(WorkWeek.init())
     }
     );
@@ -30,29 +30,29 @@ namespace Driver.Core.FSharp.RulesEngine
     /// Results come out in the same order as the input counters, one value per rule, so callers can
     /// pair them by position.
     /// </summary>
-    public static IEnumerable<TimeSpan> getDepletingValue(IEnumerable<HosRule> counters)
+    public static IEnumerable<System.TimeSpan> getDepletingValue(IEnumerable<HosRule> counters)
     {
-      return SeqModule.Map<HosRule, TimeSpan>(new DepletingValueOfRule(), counters);
+      return SeqModule.Map<HosRule, System.TimeSpan>(new DepletingValueOfRule(), counters);
     }
 
-    public static IEnumerable<TimeSpan> getRestingValue(IEnumerable<HosRule> counters)
+    public static IEnumerable<System.TimeSpan> getRestingValue(IEnumerable<HosRule> counters)
     {
-      return SeqModule.Map<HosRule, TimeSpan>(new RestingValueOfRule(), counters);
+      return SeqModule.Map<HosRule, System.TimeSpan>(new RestingValueOfRule(), counters);
     }
 
-    public static IEnumerable<TimeSpan> getTimeWorked(IEnumerable<HosRule> counters)
+    public static IEnumerable<System.TimeSpan> getTimeWorked(IEnumerable<HosRule> counters)
     {
-      return SeqModule.Map<HosRule, TimeSpan>(new TimeWorkedOfRule(), counters);
+      return SeqModule.Map<HosRule, System.TimeSpan>(new TimeWorkedOfRule(), counters);
     }
 
-    internal sealed class DepletingValueOfRule : FSharpFunc<HosRule, TimeSpan>
+    internal sealed class DepletingValueOfRule : FSharpFunc<HosRule, System.TimeSpan>
     {
       [System.Diagnostics.DebuggerNonUserCode]
       internal DepletingValueOfRule()
       {
       }
 
-      public override TimeSpan Invoke(HosRule rule)
+      public override System.TimeSpan Invoke(HosRule rule)
       {
         // Same tag mapping as in processing: 0 continuous driving, 1 cumulative day, 2 work day, 3
         // work week.
@@ -83,14 +83,14 @@ namespace Driver.Core.FSharp.RulesEngine
       }
     }
 
-    internal sealed class RestingValueOfRule : FSharpFunc<HosRule, TimeSpan>
+    internal sealed class RestingValueOfRule : FSharpFunc<HosRule, System.TimeSpan>
     {
       [System.Diagnostics.DebuggerNonUserCode]
       internal RestingValueOfRule()
       {
       }
 
-      public override TimeSpan Invoke(HosRule rule)
+      public override System.TimeSpan Invoke(HosRule rule)
       {
         switch (rule.Tag)
         {
@@ -119,14 +119,14 @@ namespace Driver.Core.FSharp.RulesEngine
       }
     }
 
-    internal sealed class TimeWorkedOfRule : FSharpFunc<HosRule, TimeSpan>
+    internal sealed class TimeWorkedOfRule : FSharpFunc<HosRule, System.TimeSpan>
     {
       [System.Diagnostics.DebuggerNonUserCode]
       internal TimeWorkedOfRule()
       {
       }
 
-      public override TimeSpan Invoke(HosRule rule)
+      public override System.TimeSpan Invoke(HosRule rule)
       {
         switch (rule.Tag)
         {

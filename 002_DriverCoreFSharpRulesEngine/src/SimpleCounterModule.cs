@@ -153,9 +153,9 @@ namespace Driver.Core.FSharp.RulesEngine
         /// </returns>
         public static bool isRest(Activity activity)
         {
-            // Any activity that is neither driving nor other work counts as rest, including ones
+            // Any activity that is neither of the two work periods counts as rest, including ones
             // added later.
-            if (!activity.IsDriving && !activity.IsOtherWork)
+            if (!activity.IsWorkToRest && !activity.IsWorkToNow)
             {
                 return true;
             }

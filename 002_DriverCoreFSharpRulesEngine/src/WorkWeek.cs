@@ -12,13 +12,13 @@ namespace Driver.Core.FSharp.RulesEngine
     /// time a rest must occur.
     /// </summary>
     [CompilationMapping(SourceConstructFlags.Value)]
-    public static MaxCounter maxCounter { get; }= new MaxCounter((long)new TimeSpan(90, 0, 0).TotalSeconds);
+    public static MaxCounter maxCounter { get; }= new MaxCounter((long)new System.TimeSpan(90, 0, 0).TotalSeconds);
 
     /// <summary>
     /// The amount of time the driver has to rest.
     /// </summary>
     [CompilationMapping(SourceConstructFlags.Value)]
-    public static MaxRest maxRest { get; }= new MaxRest((long)new TimeSpan(36, 0, 0).TotalSeconds);
+    public static MaxRest maxRest { get; }= new MaxRest((long)new System.TimeSpan(36, 0, 0).TotalSeconds);
 
     /// <summary>
     /// Is the value less than the threshold?
@@ -70,7 +70,7 @@ namespace Driver.Core.FSharp.RulesEngine
               long restLimit = maxRest.item;
               // Three hours of slack: a rest longer than 33 hours (36 minus 3) still resets a
               // counter that has gone overdue.
-              long tolerance = (long)(TimeSpan.FromHours(3.0)).TotalSeconds * 1L;
+              long tolerance = (long)(System.TimeSpan.FromHours(3.0)).TotalSeconds * 1L;
               SimpleCounter depleted = SimpleCounterModule.deplete(counter, activity.time);
               // A counter that was already overdue before this rest is reset to full by any
               // shorter rest.
@@ -148,6 +148,16 @@ namespace Driver.Core.FSharp.RulesEngine
     }
 
     /// <summary>
+    /// Overdue seconds after the activity, else before it: a rest resets an overdue counter, so
+    /// its overdue time is read from the counter as it was.
+    /// </summary>
+    internal static FSharpOption<long> getOverdue(SimpleCounter counter, SimpleCounter processed)
+    {
+      FSharpOption<long> overdue = tryGetOverdue(processed);
+      return overdue != null ? overdue : tryGetOverdue(counter);
+    }
+
+    /// <summary>
     /// End of the required 36-hour rest, measured from the planned end of the activity. Example:
     /// after a 30-hour rest it is 6 hours later; a rest of 36 hours or more gives a point at or
     /// before that end.
@@ -205,7 +215,7 @@ namespace Driver.Core.FSharp.RulesEngine
       else
       {
         long restLimit = maxRest.item;
-        long tolerance = (long)(TimeSpan.FromHours(3.0)).TotalSeconds * 1L;
+        long tolerance = (long)(System.TimeSpan.FromHours(3.0)).TotalSeconds * 1L;
         Activity currentActivity = activity.activity;
         SimpleCounter depleted = SimpleCounterModule.deplete(counter, activity.time);
         // A tag 2 activity is never reported here, even when it would have driven the counter
@@ -272,7 +282,7 @@ namespace Driver.Core.FSharp.RulesEngine
     /// Seconds left before the weekly limit, or for an Overdue counter the overrun as a positive
     /// value; the Resting case returns the elapsed rest instead.
     /// </summary>
-    public static TimeSpan getDepletingValue(SimpleCounter counter)
+    public static System.TimeSpan getDepletingValue(SimpleCounter counter)
     {
       long depleting;
       switch (counter.Tag)
@@ -309,21 +319,21 @@ namespace Driver.Core.FSharp.RulesEngine
           }
       }
 
-      return TimeSpan.FromSeconds((double)(depleting / 1L));
+      return System.TimeSpan.FromSeconds((double)(depleting / 1L));
     }
 
     /// <summary>
     /// Gets the rest value of a given counter.
     /// </summary>
     [CompilationMapping(SourceConstructFlags.Value)]
-    public static FSharpFunc<SimpleCounter, TimeSpan> getRestValue { get; }= new RestValueOfCounter();
+    public static FSharpFunc<SimpleCounter, System.TimeSpan> getRestValue { get; }= new RestValueFunc();
 
 
     /// <summary>
     /// Gets the time worked of a given counter.
     /// </summary>
     [CompilationMapping(SourceConstructFlags.Value)]
-    public static FSharpFunc<SimpleCounter, TimeSpan> getTimeWorked { get; }= new TimeWorkedOfCounter();
+    public static FSharpFunc<SimpleCounter, System.TimeSpan> getTimeWorked { get; }= new TimeWorkedFunc();
 
     internal sealed class RestCounter : OptimizedClosures.FSharpFunc<SimpleCounter, ElapsedTime.Seconds, SimpleCounter>
     {
@@ -338,27 +348,27 @@ namespace Driver.Core.FSharp.RulesEngine
       }
     }
 
-    internal sealed class RestValueOfCounter : FSharpFunc<SimpleCounter, TimeSpan>
+    internal sealed class RestValueFunc : FSharpFunc<SimpleCounter, System.TimeSpan>
     {
       [System.Diagnostics.DebuggerNonUserCode]
-      internal RestValueOfCounter()
+      internal RestValueFunc()
       {
       }
 
-      public override TimeSpan Invoke(SimpleCounter counter)
+      public override System.TimeSpan Invoke(SimpleCounter counter)
       {
         return SimpleCounterModule.getRestValue(WorkWeek.maxRest, counter);
       }
     }
 
-    internal sealed class TimeWorkedOfCounter : FSharpFunc<SimpleCounter, TimeSpan>
+    internal sealed class TimeWorkedFunc : FSharpFunc<SimpleCounter, System.TimeSpan>
     {
       [System.Diagnostics.DebuggerNonUserCode]
-      internal TimeWorkedOfCounter()
+      internal TimeWorkedFunc()
       {
       }
 
-      public override TimeSpan Invoke(SimpleCounter counter)
+      public override System.TimeSpan Invoke(SimpleCounter counter)
       {
         return SimpleCounterModule.getTimeWorked(WorkWeek.maxCounter, counter);
       }
