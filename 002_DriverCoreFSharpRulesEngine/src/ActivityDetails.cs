@@ -36,11 +36,14 @@ namespace Driver.Core.FSharp.RulesEngine
         [CompilationMapping(SourceConstructFlags.Field, 3)]
         public DateTime expectedEndTime => _expectedEndTime;
 
-        // Other names the callers read the activity and its start time under.
+        // Other names the callers read the activity under.
         public Activity Activity => _activity;
 
         public Activity cr => _activity;
 
-        public DateTime cu => _startTime;
+        /// <summary>
+        /// When the period ends, which is when the next period starts.
+        /// </summary>
+        public DateTime cu => _expectedEndTime;
     }
 }

@@ -48,15 +48,16 @@ namespace Driver.Core.FSharp.RulesEngine
 
         /// <summary>
         /// One activity applied to a counter restored by a long enough rest (ContinuousDriving,
-        /// WorkDay, CumulativeDay). Work depletes it; a rest rests it, except a finished rest shorter
-        /// than the max rest when restCounts, which depletes it as time spent in the day.
+        /// WorkDay, CumulativeDay). Work depletes it; a rest rests it, except that when restCounts a
+        /// finished rest shorter than the max rest, taken after work began, depletes it as time
+        /// spent in the day.
         /// </summary>
         internal static SimpleCounter processActivity(MaxCounter maxCounter, MaxRest maxRest, bool restCounts, ActivityDetails activity, SimpleCounter counter)
         {
             switch (activity.activity.Tag)
             {
                 case Activity.Tags.RestToWork:
-                    if (restCounts && activity.time.item < maxRest.item)
+                    if (restCounts && !counter.IsFull && activity.time.item < maxRest.item)
                     {
                         return deplete(counter, activity.time);
                     }
