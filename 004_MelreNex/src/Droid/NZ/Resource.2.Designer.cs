@@ -5,7 +5,7 @@ namespace MelreNex.Droid.NZ {
 	
 	public partial class Resource {
 		
-		public class Dimension {
+		public partial class Dimension {
 			public const int abc_action_bar_content_inset_material = 2131492891;
 			
 			public const int abc_action_bar_content_inset_with_nav = 2131492892;

@@ -4,7 +4,6 @@ namespace MelreNex.Droid.NZ {
     /// <summary>
     ///  Internal Class for referencing android specific xml values
     /// </summary>
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
     public partial class Resource {
         
         public partial class Style {

@@ -140,7 +140,7 @@ namespace MelreNex.Droid.NZ
 		/// 0x7f030000 is 2130903040, and 0x7f03001b (entry 27) is 2130903067. Callers should use
 		/// the names, not the numbers.
 		/// </summary>
-		public class Layout
+		public partial class Layout
 		{
 			
 			// aapt resource value: 0x7f030000
@@ -735,7 +735,7 @@ namespace MelreNex.Droid.NZ
 		/// Holds ids of menu resources, all with type byte 0x11. For example, 0x7f110000 is
 		/// 2131820544, and each following menu is one higher.
 		/// </summary>
-		public class Menu
+		public partial class Menu
 		{
 			
 			// aapt resource value: 0x7f110000
@@ -784,7 +784,7 @@ namespace MelreNex.Droid.NZ
 		/// Holds ids of raw files, which are packaged unprocessed and opened as streams by id. They
 		/// share type byte 0x08, so 0x7f080000 is 2131230720.
 		/// </summary>
-		public class Raw
+		public partial class Raw
 		{
 			
 			// aapt resource value: 0x7f080000

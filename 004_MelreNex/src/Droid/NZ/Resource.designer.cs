@@ -1,5 +1,7 @@
 #pragma warning disable 1591
 
+[assembly: global::Android.Runtime.ResourceDesignerAttribute("MelreNex.Droid.NZ.Resource", IsApplication=true)]
+
 namespace MelreNex.Droid.NZ {
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
@@ -168,7 +170,7 @@ namespace MelreNex.Droid.NZ {
 			global::Xamarin.Forms.Platform.Android.Resource.Attribute.actionBarSize = 2130772103;
 		}
 		
-		public class Animation {
+		public partial class Animation {
 			
 			// aapt resource value: 0x7f040000
 			public const int abc_fade_in = 2130968576;
