@@ -250,8 +250,8 @@ namespace Android.OS
 
     public static class SystemClock
     {
-        public static long UptimeMillis() { return Environment.TickCount64; }
-        public static long ElapsedRealtime() { return Environment.TickCount64; }
+        public static long UptimeMillis() { return System.Environment.TickCount64; }
+        public static long ElapsedRealtime() { return System.Environment.TickCount64; }
     }
 
     public class Vibrator : Java.Lang.Object
