@@ -212,6 +212,14 @@ namespace Android.App
         public void InvalidateOptionsMenu() { if (menu != null) UiThread.Run(MakeMenu); }
         public void OverridePendingTransition(int enterAnim, int exitAnim) { }
 
+        /// <summary>Makes the options menu now if the activity has none yet (the device's `menu` needs it).</summary>
+        public IMenu EnsureOptionsMenu()
+        {
+            if (menu == null)
+                MakeMenu();
+            return menu;
+        }
+
         internal void MakeMenu()
         {
             menu = new Menu(this);

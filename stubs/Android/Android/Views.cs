@@ -620,7 +620,7 @@ namespace Android.Views
     public sealed class Menu : Java.Lang.Object, IMenu
     {
         readonly List<MenuItem> items = new List<MenuItem>();
-        internal Menu(Context context) { }
+        public Menu(Context context) { }
         public IEnumerable<IMenuItem> Items { get { return items; } }
         public int Size() { return items.Count; }
         public IMenuItem GetItem(int index) { return items[index]; }
