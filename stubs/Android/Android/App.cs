@@ -527,6 +527,10 @@ namespace Android.App
             buttons[whichButton] = (text, handler);
         }
 
+        public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogButtonType.Positive, text, handler); }
+        public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogButtonType.Negative, text, handler); }
+        public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogButtonType.Neutral, text, handler); }
+
         public Button GetButton(int whichButton)
         {
             (string Text, EventHandler<DialogClickEventArgs> Handler) button;

@@ -86,6 +86,15 @@ namespace Java.Lang
         public override string ToString() { return value.ToString(CultureInfo.InvariantCulture); }
     }
 
+    public sealed class StringBuilder : Object, ICharSequence
+    {
+        readonly System.Text.StringBuilder text;
+        public StringBuilder(ICharSequence seq) { text = new System.Text.StringBuilder(seq?.ToString()); }
+        public StringBuilder Append(ICharSequence seq) { text.Append(seq?.ToString()); return this; }
+        public int Length() { return text.Length; }
+        public override string ToString() { return text.ToString(); }
+    }
+
     public static class Character
     {
         public static bool IsDigit(char c) { return char.IsDigit(c); }
