@@ -520,6 +520,30 @@ namespace Android.App
         public void SetView(View view) { SetContentView(view); }
         public void SetIcon(int iconId) { }
 
+        /// <summary>A list of choices (the device taps them in the list select_dialog_listview); a choice closes the dialog.</summary>
+        internal void SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
+        {
+            var list = new ListView(Context) { Id = AppResources.GetId("id", "select_dialog_listview") };
+            list.Adapter = new ChoiceAdapter(Context, items);
+            list.ItemClick += (s, e) =>
+            {
+                handler?.Invoke(this, new DialogClickEventArgs(e.Position));
+                Dismiss();
+            };
+            ContentRoot.AddView(list);
+        }
+
+        sealed class ChoiceAdapter : BaseAdapter
+        {
+            readonly Context context;
+            readonly string[] items;
+            public ChoiceAdapter(Context context, string[] items) { this.context = context; this.items = items; }
+            public override int Count { get { return items.Length; } }
+            public override Java.Lang.Object GetItem(int position) { return items[position]; }
+            public override long GetItemId(int position) { return position; }
+            public override View GetView(int position, View convertView, ViewGroup parent) { return new TextView(context) { Text = items[position] }; }
+        }
+
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) { SetButton((DialogButtonType)whichButton, text, handler); }
 
         public void SetButton(DialogButtonType whichButton, string text, EventHandler<DialogClickEventArgs> handler)
@@ -578,6 +602,7 @@ namespace Android.App
             public Builder SetView(int layoutResId) { return Step(d => d.SetContentView(layoutResId)); }
             public Builder SetIcon(int iconId) { return this; }
             public Builder SetCancelable(bool value) { cancelable = value; return this; }
+            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { return Step(d => d.SetItems(items, handler)); }
 
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { return Step(d => d.SetButton(DialogButtonType.Positive, text, handler)); }
             public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) { return SetPositiveButton(context.GetString(textId), handler); }

@@ -295,7 +295,15 @@ namespace Android.Content.PM
         public string PackageName { get { return Phone.PackageName; } }
     }
 
-    public class ResolveInfo : Java.Lang.Object { }
+    public class ResolveInfo : Java.Lang.Object
+    {
+        public ActivityInfo ActivityInfo { get; } = new ActivityInfo();
+    }
+
+    public class ActivityInfo : Java.Lang.Object
+    {
+        public string PackageName { get { return Phone.PackageName; } }
+    }
 
     public class PackageManager : Java.Lang.Object
     {
@@ -339,8 +347,10 @@ namespace Android.Content.Res
     {
         public Java.Util.Locale Locale { get { return Java.Util.Locale.Default; } }
         public float FontScale { get; set; } = 1f;
-        public int Orientation { get { return 1; } }
+        public Orientation Orientation { get { return Orientation.Portrait; } }
     }
+
+    public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2 }
 
     public class AssetManager : Java.Lang.Object
     {

@@ -57,7 +57,11 @@ namespace Android.Views
         public InflateException(string message) : base(message) { }
     }
 
-    public interface IViewParent : IJavaObject { }
+    public interface IViewParent : IJavaObject
+    {
+        IViewParent Parent { get; }
+        void RequestDisallowInterceptTouchEvent(bool disallowIntercept);
+    }
 
     public class View : Java.Lang.Object, IViewParent
     {
@@ -98,6 +102,7 @@ namespace Android.Views
         public Context Context { get; }
         public int Id { get; set; }
         public IViewParent Parent { get; internal set; }
+        public void RequestDisallowInterceptTouchEvent(bool disallowIntercept) { }
         public Java.Lang.Object Tag { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public Android.Content.Res.Resources Resources { get { return Android.Content.Res.Resources.App; } }

@@ -191,12 +191,12 @@ namespace Android.Widget
         public void SetText(Java.Lang.ICharSequence value, BufferType type) { Text = value?.ToString(); }
         public void SetText(int resId) { Text = Context.GetString(resId); }
         public void Append(string value) { Text = Text + value; }
+        public void Append(Java.Lang.ICharSequence value) { Text = Text + value; }
         public void SetTextColor(Android.Graphics.Color color) { }
         public void SetTextColor(Android.Content.Res.ColorStateList colors) { }
         public void SetTextSize(ComplexUnitType unit, float size) { TextSize = size; }
         public void SetTypeface(Android.Graphics.Typeface typeface, Android.Graphics.TypefaceStyle style) { Typeface = typeface; }
         public void SetError(string error, Android.Graphics.Drawables.Drawable icon) { Error = error; }
-        public void SetError(Java.Lang.ICharSequence error, Android.Graphics.Drawables.Drawable icon) { Error = error?.ToString(); }
         public void SetFilters(IInputFilter[] filters) { Filters = filters; }
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
         public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }

@@ -180,6 +180,8 @@ namespace Java.Util
 
         public long TimeInMillis { get { return Time.Time; } set { Time = new Date(value); } }
 
+        public bool Before(Java.Lang.Object when) { return when is Calendar other && TimeInMillis < other.TimeInMillis; }
+
         public int Get(CalendarField field)
         {
             switch (field)
@@ -229,6 +231,7 @@ namespace Java.Util
     public class Locale : Java.Lang.Object
     {
         public static Locale Default { get { return new Locale(); } }
+        public string DisplayCountry { get { return RegionInfo.CurrentRegion.EnglishName; } }
     }
 }
 
