@@ -196,7 +196,9 @@ namespace StandIn.Host
                     Destroy(existing, false);
                 }
             }
-            var previous = Top;
+            Activity previous;
+            lock (stack)
+                previous = stack.LastOrDefault();
             if (previous != null && previous.State == ActivityState.Resumed)
                 previous.PerformPause();
             var activity = (Activity)Activator.CreateInstance(type, true);
@@ -217,7 +219,7 @@ namespace StandIn.Host
                     previous.PerformSaveInstanceState();
                     previous.PerformStop();
                 }
-                if (Attribute<ActivityAttribute>(previous.GetType())?.NoHistory == true || intent.Flags.HasFlag(ActivityFlags.NoHistory) && false)
+                if (Attribute<ActivityAttribute>(previous.GetType())?.NoHistory == true || previous.Intent?.Flags.HasFlag(ActivityFlags.NoHistory) == true)
                     Destroy(previous, false);
             }
         }
