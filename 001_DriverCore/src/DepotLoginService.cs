@@ -23,6 +23,18 @@ namespace Driver.Core
         internal Dictionary<string, string> reportingData;
         internal Func<bool> isOnline;
 
+        public DepotLoginService(IWebErrorReporter webErrorReporter, ILogger logger, IHttpService httpService, IEnvironmentManager envManager, IDeviceModel deviceModel, IKeyStoreManager keyStore)
+        {
+            this.webErrorReporter = webErrorReporter;
+            this.logger = logger;
+            this.httpService = httpService;
+            this.envManager = envManager;
+            this.deviceModel = deviceModel;
+            getValue = (key, fallback) => keyStore.GetValue(key, fallback);
+            reportingData = new Dictionary<string, string> { { "resourceRequest", "Login" }, { "deviceId", deviceModel.DeviceID } };
+            isOnline = () => deviceModel.IsOnline;
+        }
+
         Task<FSharpResult<LoginStatus, WebError>> IDepotLoginService.Login(long driverId)
         {
             var x = this.login(driverId, forceLogin: false);
@@ -87,9 +99,7 @@ namespace Driver.Core
                                     // Report Error
                                     var serverError = WebError.NewUnknownWebError(DateTime.Now, x.Body.ToString(), innerException);
 
-                                    this.webErrorReporter.Report(
-                                        serverError,
-                                        new Dictionary<string, string> { { "return message", x.Body.ToString() } });
+                                    this.webErrorReporter.ReportWebError("Login", serverError);
 
                                     // The return keeps a faulted task from also reaching
                                     // serverTask.Result below.
@@ -104,9 +114,7 @@ namespace Driver.Core
                             // Report the exception
                             var webError = WebError.NewUnknownWebError(DateTime.Now, "", ex);
 
-                            // Transport failures are reported with the shared reportingData, while
-                            // server-response failures above send only the response body.
-                            this.webErrorReporter.Report(webError, this.reportingData);
+                            this.webErrorReporter.ReportWebError("Login", webError);
 
                             cont.Invoke(FSharpResult<LoginStatus, WebError>.NewError(webError));
                         }), FuncConvert.FromAction<OperationCanceledException>(oc =>
@@ -116,7 +124,7 @@ namespace Driver.Core
                             // request.
                             var webError = WebError.NewUnknownWebError(DateTime.Now, "", new Exception("Login API request was cancelled"));
 
-                            this.webErrorReporter.Report(webError, this.reportingData);
+                            this.webErrorReporter.ReportWebError("Login", webError);
 
                             cont.Invoke(FSharpResult<LoginStatus, WebError>.NewError(webError));
                         }), null);

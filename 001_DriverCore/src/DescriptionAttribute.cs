@@ -5,13 +5,15 @@ namespace Driver.Core
 {
     [Serializable]
     [CompilationMapping(SourceConstructFlags.ObjectType)]
-    [AttributeUsage(AttributeTargets.Property, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false)]
     public class DescriptionAttribute : Attribute
     {
-        /// <summary>
-        /// There is no setter, so this stays null unless assigned within this assembly.
-        /// </summary>
         internal string description;
+
+        public DescriptionAttribute(string description)
+        {
+            this.description = description;
+        }
 
         public string Description => description;
     }

@@ -27,7 +27,7 @@ namespace Driver.Core {
       // separately.
       return Microsoft.FSharp.Core.FSharpResult<System.Tuple<AuthResponse,System.String>,AuthError>.NewOk(new System.Tuple<AuthResponse,System.String>(authResponse, response.Passphrase));
     }
-    public static Microsoft.FSharp.Core.FSharpResult<System.Tuple<AuthResponse,System.String>,AuthError> parseAuthResponse(FSharp.Data.HttpResponse response) {
+    public static Microsoft.FSharp.Core.FSharpResult<System.Tuple<AuthResponse,System.String>,AuthError> parseAuthResponse(global::FSharp.Data.HttpResponse response) {
       Microsoft.FSharp.Core.FSharpResult<AuthServerResponse,Driver.Core.Http.WebError> serverResponse =
         Driver.Core.Http.HttpServiceResponseUtil.processResponseInternal<AuthServerResponse>(
           Microsoft.FSharp.Core.FSharpFunc<System.String,Microsoft.FSharp.Core.FSharpResult<AuthServerResponse,Driver.Core.Http.WebError>>.FromConverter(deserializeAuthServerResponse),
@@ -66,7 +66,7 @@ namespace Driver.Core {
   }
   [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.Module)]
   public static partial class DepotSettingsService {
-    public static Microsoft.FSharp.Core.FSharpResult<SettingsModel,Driver.Core.Http.WebError> parseUpdateSettingsRequest(FSharp.Data.HttpResponse response) {
+    public static Microsoft.FSharp.Core.FSharpResult<SettingsModel,Driver.Core.Http.WebError> parseUpdateSettingsRequest(global::FSharp.Data.HttpResponse response) {
       return Driver.Core.Http.HttpServiceResponseUtil.processResponseInternal<SettingsModel>(
         Microsoft.FSharp.Core.FSharpFunc<System.String,Microsoft.FSharp.Core.FSharpResult<SettingsModel,Driver.Core.Http.WebError>>.FromConverter(deserializeSettings),
         response);
@@ -79,11 +79,11 @@ namespace Driver.Core {
       // Logout always sends forcedLogin=false; the driver id uses invariant culture so digits are
       // never localized.
       string path = "loginsession?driverId=" + logoutRequest.DriverId.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&forcedLogin=false";
-      Driver.Core.Http.AuthUtil.Base64Auth auth = Driver.Core.Http.AuthUtil.authDetails(requestDetails.OrgId, requestDetails.Passphrase);
+      Driver.Core.Http.AuthUtil.Base64Auth auth = Driver.Core.Http.AuthUtil.authDetails(requestDetails.Passphrase, requestDetails.DeviceId);
       // Logout is a DELETE on the same loginsession path that login POSTs to.
-      return Driver.Core.Http.HttpServiceRequestUtil.makeDeleteRequest(new Driver.Core.Http.DepotRequest(requestDetails.BaseUrl, requestDetails.DeviceId, requestDetails.AppVersion, path, auth));
+      return Driver.Core.Http.HttpServiceRequestUtil.makeDeleteRequest(new Driver.Core.Http.DepotRequest(requestDetails.OS, requestDetails.AppVersion, requestDetails.ServerEnvironment, path, auth));
     }
-    public static Microsoft.FSharp.Core.FSharpResult<LogoutResponse,Driver.Core.Http.WebError> parseLogoutResponse(FSharp.Data.HttpResponse response) {
+    public static Microsoft.FSharp.Core.FSharpResult<LogoutResponse,Driver.Core.Http.WebError> parseLogoutResponse(global::FSharp.Data.HttpResponse response) {
       return Driver.Core.Http.HttpServiceResponseUtil.processResponseInternal<LogoutResponse>(
         Microsoft.FSharp.Core.FSharpFunc<System.String,Microsoft.FSharp.Core.FSharpResult<LogoutResponse,Driver.Core.Http.WebError>>.FromConverter(deserializeLogoutResponse),
         response);
@@ -91,11 +91,11 @@ namespace Driver.Core {
   }
   [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.Module)]
   public static partial class LoginServicePure {
-    internal static Microsoft.FSharp.Core.FSharpResult<LoginStatus,Driver.Core.Http.WebError> parseConflictResponse(FSharp.Data.HttpResponse response) {
+    internal static Microsoft.FSharp.Core.FSharpResult<LoginStatus,Driver.Core.Http.WebError> parseConflictResponse(global::FSharp.Data.HttpResponse response) {
       // The conflict reply's body is re-wrapped with status 200 so the shared response processor
       // deserializes it instead of turning it back into a Conflict error; body, URL, headers and
       // cookies are kept as received.
-      FSharp.Data.HttpResponse okResponse = new FSharp.Data.HttpResponse(response.Body, 200, response.ResponseUrl, response.Headers, response.Cookies);
+      global::FSharp.Data.HttpResponse okResponse = new global::FSharp.Data.HttpResponse(response.Body, 200, response.ResponseUrl, response.Headers, response.Cookies);
       Microsoft.FSharp.Core.FSharpResult<DriverLoginServerResponse,Driver.Core.Http.WebError> serverResponse =
         Driver.Core.Http.HttpServiceResponseUtil.processResponseInternal<DriverLoginServerResponse>(
           Microsoft.FSharp.Core.FSharpFunc<System.String,Microsoft.FSharp.Core.FSharpResult<DriverLoginServerResponse,Driver.Core.Http.WebError>>.FromConverter(deserializeLoginServerResponse),
@@ -124,13 +124,13 @@ namespace Driver.Core {
       }
       return mapped;
     }
-    public static Microsoft.FSharp.Core.FSharpResult<LoginStatus,Driver.Core.Http.WebError> parseLoginResponse(FSharp.Data.HttpResponse response) {
+    public static Microsoft.FSharp.Core.FSharpResult<LoginStatus,Driver.Core.Http.WebError> parseLoginResponse(global::FSharp.Data.HttpResponse response) {
       return toLoginStatus<DriverLoginServerResponse>(
         Driver.Core.Http.HttpServiceResponseUtil.processResponseInternal<DriverLoginServerResponse>(
           Microsoft.FSharp.Core.FSharpFunc<System.String,Microsoft.FSharp.Core.FSharpResult<DriverLoginServerResponse,Driver.Core.Http.WebError>>.FromConverter(deserializeLoginServerResponse),
           response));
     }
-    public static DriverLoginStatus parseDriverLoginStatus(FSharp.Data.HttpResponse response) {
+    public static DriverLoginStatus parseDriverLoginStatus(global::FSharp.Data.HttpResponse response) {
       Microsoft.FSharp.Core.FSharpResult<LoginStatus,Driver.Core.Http.WebError> loginStatus = parseLoginResponse(response);
       // Any error, including a failed parse, is read as LoggedIn, so a caller only forces logout
       // on a definite already-logged-in reply.
@@ -147,8 +147,8 @@ namespace Driver.Core {
       // The flag is written in lowercase, e.g. driverId=7 with a forced login gives
       // "loginsession?driverId=7&forcedLogin=true".
       string path = "loginsession?driverId=" + loginRequest.DriverId.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&forcedLogin=" + (loginRequest.ForcedLogin ? "true" : "false");
-      Driver.Core.Http.AuthUtil.Base64Auth auth = Driver.Core.Http.AuthUtil.authDetails(requestDetails.OrgId, requestDetails.Passphrase);
-      Driver.Core.Http.DepotRequest depotRequest = new Driver.Core.Http.DepotRequest(requestDetails.BaseUrl, requestDetails.DeviceId, requestDetails.AppVersion, path, auth);
+      Driver.Core.Http.AuthUtil.Base64Auth auth = Driver.Core.Http.AuthUtil.authDetails(requestDetails.Passphrase, requestDetails.DeviceId);
+      Driver.Core.Http.DepotRequest depotRequest = new Driver.Core.Http.DepotRequest(requestDetails.OS, requestDetails.AppVersion, requestDetails.ServerEnvironment, path, auth);
       // The POST carries an empty string body; the driver id and flag go only in the query string.
       return Driver.Core.Http.HttpServiceRequest.NewPost(Driver.Core.Http.HttpServiceRequestUtil.makeBodyRequest<string>(depotRequest, ""));
     }

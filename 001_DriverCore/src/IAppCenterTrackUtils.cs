@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Driver.Core;
-using Driver.Core.Domain;
-using Driver.Core.Location;
 
 namespace Driver.Core
 {

@@ -8,5 +8,10 @@ namespace Driver.Core
         bool HasActiveAssociation(string deviceId);
 
         string GetOrganizationId();
+
+        /// <summary>
+        /// Drops the device's association, after the depot refused the driver's company.
+        /// </summary>
+        Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Disassociate();
     }
 }

@@ -14,7 +14,7 @@ namespace Driver.Core
     /// internal and are set by other code in the assembly, not through a constructor.
     /// </summary>
     [Serializable]
-    public class LogbookDriverService : ILogbookDriverService
+    public partial class LogbookDriverService : ILogbookDriverService
     {
         internal IWebErrorReporter webErrorReporter;
         internal ILogger logger;
@@ -26,6 +26,31 @@ namespace Driver.Core
         internal Func<bool> isOnline;
         internal Dictionary<string, string> reportingData;
         internal FSharpAsync<FSharpResult<AllDriverResponse, LogbookDriverError>> requestAllDriversInOrg;
+
+        public LogbookDriverService(IWebErrorReporter webErrorReporter, ILogger logger, IHttpService httpService, IEnvironmentManager envManager, IDeviceModel deviceModel, IAssociationService associationService, IKeyStoreManager keyStore)
+        {
+            this.webErrorReporter = webErrorReporter;
+            this.logger = logger;
+            this.httpService = httpService;
+            this.envManager = envManager;
+            this.deviceModel = deviceModel;
+            this.associationService = associationService;
+            getValue = keyStoreLookup(keyStore);
+            isOnline = onlineCheck();
+            reportingData = new Dictionary<string, string> { { "resourceRequest", "AllLogbookDrivers" }, { "deviceId", deviceModel.DeviceID } };
+            var reportingList = FSharpList<Tuple<string, string>>.Cons(Tuple.Create("resourceRequest", "AllLogbookDrivers"), FSharpList<Tuple<string, string>>.Empty);
+            // Each run checks the association, builds the request and parses the reply; a failure
+            // at any step is reported and returned.
+            requestAllDriversInOrg = AsyncFlow.Delay(() =>
+            {
+                var request = ResultModule.Bind(FSharpFunc<Tuple<string, RequestDeviceDetails>, FSharpResult<FSharpAsync<HttpResponse>, LogbookDriverError>>.FromConverter(allDriverRequest),
+                    ResultModule.Bind(FSharpFunc<string, FSharpResult<Tuple<string, RequestDeviceDetails>, LogbookDriverError>>.FromConverter(withRequestDetails), checkOrganisationId()));
+                if (request.IsError)
+                    return handleAllDriversError(reportingList, request.ErrorValue);
+                return AsyncFlow.Bind(passAllDriverResponse(parseAllDrivers(request.ResultValue)), (FSharpResult<AllDriverResponse, LogbookDriverError> result) =>
+                    result.IsError ? handleAllDriversError(reportingList, result.ErrorValue) : AsyncFlow.Return(result));
+            });
+        }
 
         Task<FSharpResult<AllDriverResponse, LogbookDriverError>> ILogbookDriverService.AllOrganizationDrivers()
         {
@@ -116,22 +141,22 @@ namespace Driver.Core
             }
 
             var pending = rp.Value;
-            return deferSingleDriver(() => FSharpAsync.AwaitTask(handleSingleDriverResponse(pending)));
+            return deferSingleDriver(() => FSharpAsync.AwaitTask(handleSingleDriverResponse(pending, driverId)));
         }
 
-        private async Task<FSharpResult<SingleDriverModelResponse, LogbookDriverError>> handleSingleDriverResponse(FSharpAsync<HttpResponse> pending)
+        private async Task<FSharpResult<SingleDriverModelResponse, LogbookDriverError>> handleSingleDriverResponse(FSharpAsync<HttpResponse> pending, long driverId)
         {
             var r = await FSharpAsync.StartAsTask(pending, null, null);
-            var parsedRes = LogbookDriverServicePure.parseSingleLogbookDriverResponse(r);
+            var parsedRes = LogbookDriverServicePure.parseSingleDriverResponse(r, driverId);
             // When the server rejects the driver's company, the association is dropped before the
             // error goes back to the caller. The next check therefore reports NotAssociated.
             if (parsedRes.IsError && parsedRes.ErrorValue.IsLogbookDriverCompanyFail)
             {
                 var failure = (LogbookDriverError.LogbookDriverCompanyFail)parsedRes.ErrorValue;
                 logger.LogMessage(
-                    "Device Online, Association with Driver failed, disassociating, likely order of processes is out of whack",
-                    LogLevel.Information,
-                    FSharpOption<Exception>.Some(failure.Item));
+                    "Device Online, Association with Driver failed, disassociating, likely order of processes is out of whack: " + failure.Item.Message,
+                    LogLevel.Info,
+                    null);
                 // Disassociation is awaited to completion, so the caller never sees the error
                 // while the association is still present.
                 await FSharpAsync.StartAsTask(associationService.Disassociate(), null, null);

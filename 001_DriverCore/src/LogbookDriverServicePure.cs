@@ -8,7 +8,7 @@ using static Driver.Core.LogbookDriverServicePure;
 
 namespace Driver.Core
 {
-    public static class LogbookDriverServicePure
+    public static partial class LogbookDriverServicePure
     {
         /// <summary>
         /// Ok holds every entry when all names are non-empty and IDs positive; otherwise the first
@@ -125,7 +125,7 @@ namespace Driver.Core
             var pinHash = response.driver.pin_hash;
             var active = response.driver.active;
             // An empty or null rule-set time zone falls back to "Pacific/Auckland".
-            var timezone = string.IsNullOrEmpty(response.rule_set_setting.timezone) ? "Pacific/Auckland" : response.rule_set_setting.timezone;
+            var timezone = string.IsNullOrEmpty(response.settings.timeZoneId) ? "Pacific/Auckland" : response.settings.timeZoneId;
 
             var validResponse = new SingleDriverModelResponse(driverIdentifier,
                                                               associated,

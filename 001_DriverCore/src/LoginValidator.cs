@@ -27,6 +27,20 @@ namespace Driver.Core
         internal Dictionary<string, string> reportingData;
         internal Func<bool> isOnline;
 
+        public LoginValidator(ILogger logger, IHttpService httpService, IEnvironmentManager envManager, ICurrentDriver driver, IDeviceModel deviceModel, IDatabaseService database, IAppCenterTrackUtils appCenterUtils, IKeyStoreManager keyStore)
+        {
+            this.logger = logger;
+            this.httpService = httpService;
+            this.envManager = envManager;
+            this.driver = driver;
+            this.deviceModel = deviceModel;
+            this.database = database;
+            this.appCenterUtils = appCenterUtils;
+            getValue = (key, fallback) => keyStore.GetValue(key, fallback);
+            reportingData = new Dictionary<string, string> { { "resourceRequest", "LoginStatus" }, { "deviceId", deviceModel.DeviceID } };
+            isOnline = () => deviceModel.IsOnline;
+        }
+
         Task<DriverLoginStatus> ILoginValidator.IsDeviceSharedAndDriverLoggedOut()
         {
             // Only a device with two or more drivers is checked with the server. Otherwise
@@ -67,7 +81,7 @@ namespace Driver.Core
                     var response = request.Value;
                     return builder.Delay(FuncConvert.FromFunc<Unit, FSharpAsync<DriverLoginStatus>>(_ =>
                         builder.Bind(response, FuncConvert.FromFunc<HttpResponse, FSharpAsync<DriverLoginStatus>>(httpResponse =>
-                            builder.Return(LoginServicePure.parseLoginResponse(httpResponse.Body))))));
+                            builder.Return(LoginServicePure.parseDriverLoginStatus(httpResponse))))));
                 }
 
                 appCenterUtils.TrackWthArgs("Device Offline - Failed http call", reportingData);

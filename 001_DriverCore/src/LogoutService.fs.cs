@@ -164,7 +164,7 @@ namespace Driver.Core
         internal FSharpAsync<Unit> logout()
         {
             // The passphrase is read when logout() is called, not when the returned async starts.
-            var result = AuthUtil.GetPassphrase(new Func<string, string, string>((first, second) => keyStoreManager.Retrieve(first, second)));
+            var result = AuthUtil.GetPassphrase(new Func<string, string, string>((first, second) => keyStoreManager.GetValue(first, second)));
             // On failure the error is reported and no request is built or sent to the server.
             if (result.IsError)
             {

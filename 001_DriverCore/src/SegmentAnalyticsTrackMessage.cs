@@ -19,6 +19,15 @@ namespace Driver.Core
         internal bool sendNow;
         internal bool overrideDriverDetails;
 
+        public SegmentTrackMessage(object sender, SegmentEventNameEnum eventName, Properties props, bool reset, bool sendNow, bool overrideDriverDetails) : base(sender)
+        {
+            this.eventName = eventName;
+            this.props = props;
+            this.reset = reset;
+            this.sendNow = sendNow;
+            this.overrideDriverDetails = overrideDriverDetails;
+        }
+
         public SegmentEventNameEnum EventName => eventName;
 
         public Properties Props => props;

@@ -41,6 +41,20 @@ namespace Driver.Core
         internal system.Func<System.Boolean> isOnline;
         
         internal System.Collections.Generic.Dictionary<System.String, System.String> reportingData;
+
+        public SettingsService(IPersistSettings settingsService, ILogger logger, IKeyStoreManager keyStoreManager, IHttpService httpService, IEnvironmentManager envManager, IDeviceModel deviceModel, IAssociationService associationService, IAppCenterTrackUtils appCenterUtils)
+        {
+            this.settingsService = settingsService;
+            this.logger = logger;
+            this.keyStoreManager = keyStoreManager;
+            this.httpService = httpService;
+            this.envManager = envManager;
+            this.deviceModel = deviceModel;
+            this.associationService = associationService;
+            this.appCenterUtils = appCenterUtils;
+            isOnline = () => deviceModel.IsOnline;
+            reportingData = new System.Collections.Generic.Dictionary<System.String, System.String> { { "resourceRequest", "Settings" }, { "deviceId", deviceModel.DeviceID } };
+        }
         
         internal FSharpAsync<FSharpOption<SettingsModel>> getSettings()
         {

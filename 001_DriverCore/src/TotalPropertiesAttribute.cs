@@ -7,11 +7,13 @@ namespace Driver.Core
     [CompilationMapping(SourceConstructFlags.ObjectType)]
     public class TotalPropertiesAttribute : Attribute
     {
-        /// <summary>
-        /// No constructor argument or setter fills this, so it stays 0 unless set within this
-        /// assembly.
-        /// </summary>
         internal int totalProperties;
+
+        public TotalPropertiesAttribute(int totalProperties)
+        {
+            this.totalProperties = totalProperties;
+        }
+
         public int TotalProperties => totalProperties;
     }
 }

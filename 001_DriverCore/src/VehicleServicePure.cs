@@ -91,12 +91,12 @@ namespace Driver.Core
                 bool countMatch = countsAgree;
                 // Checks run in a fixed order: count, id, registration, display name, then hubo
                 // flag. The first failing check picks the error kind.
-                bool idOk = vehicleEntry.gtEntryId > 0L;
-                bool rgnOk = !string.IsNullOrEmpty(vehicleEntry.gtRegistrationNumber);
-                bool dnameOk = !string.IsNullOrEmpty(vehicleEntry.gtDisplayName);
-                // Only the huboManufacturedInNZ flag is checked. The other hubo settings are
-                // copied across unchecked.
-                bool huboOk = vehicleEntry.gtHubo.huboManufacturedInNZ;
+                bool idOk = vehicleEntry.id > 0L;
+                bool rgnOk = !string.IsNullOrEmpty(vehicleEntry.registrationPlate);
+                bool dnameOk = !string.IsNullOrEmpty(vehicleEntry.displayName);
+                // Only the hubo's active flag is checked. The other hubo settings are copied across
+                // unchecked.
+                bool huboOk = vehicleEntry.hubo.active;
                 if (countMatch)
                 {
                     if (idOk)
@@ -115,8 +115,8 @@ namespace Driver.Core
                                         return FSharpResult<FSharpList<VehicleResponseEntry>, VehicleError>.NewError(acc.ErrorValue);
                                     }
                                     FSharpList<VehicleResponseEntry> vehicleList = acc.ResultValue;
-                                    VehicleHubo respHubo = new VehicleHubo(vehicleEntry.gtHubo.huboManufacturedInNZ, vehicleEntry.gtHubo.Model, vehicleEntry.gtHubo.Type, vehicleEntry.gtHubo.toggleSafeVehicle, vehicleEntry.gtHubo.speedLimiter70Passive, vehicleEntry.gtHubo.speedLimiter20Passive, vehicleEntry.gtHubo.speedLimiter70, vehicleEntry.gtHubo.speedLimiter80, vehicleEntry.gtHubo.speedLimiter90, vehicleEntry.gtHubo.speedLimiter100);
-                                    VehicleResponseEntry value = new VehicleResponseEntry(vehicleEntry.gtEntryId, vehicleEntry.gtRegistrationNumber, vehicleEntry.gtDisplayName, vehicleEntry.gtVehicleType, vehicleEntry.gtVehicleMake, respHubo);
+                                    VehicleHubo respHubo = new VehicleHubo(vehicleEntry.hubo.active, vehicleEntry.hubo.created, vehicleEntry.hubo.huboType, vehicleEntry.hubo.id, vehicleEntry.hubo.lastModified, vehicleEntry.hubo.machine, vehicleEntry.hubo.ownerName, vehicleEntry.hubo.reading, vehicleEntry.hubo.ruchoRequired, vehicleEntry.hubo.serialNumber);
+                                    VehicleResponseEntry value = new VehicleResponseEntry(vehicleEntry.id, vehicleEntry.registrationPlate, vehicleEntry.displayName, vehicleEntry.make, vehicleEntry.model, respHubo);
                                     // Cons prepends each entry, so the Ok list comes out in
                                     // reverse server order. For example, entries A, B, C give [C;
                                     // B; A].
@@ -177,7 +177,7 @@ namespace Driver.Core
         /// </summary>
         public static HttpServiceRequest createVehicleRequest(RequestDeviceDetails request, string orgId, FSharpOption<long> vehicleId)
         {
-            AuthUtil.Base64Auth authDetails = AuthUtil.authDetails(request.geAppEmail, request.geDeviceId);
+            AuthUtil.Base64Auth authDetails = AuthUtil.authDetails(request.Passphrase, request.DeviceId);
             string endpoint;
             // An F# None option is represented as null, so this branch handles the case with no
             // vehicle id.
@@ -195,7 +195,7 @@ namespace Driver.Core
                 // For orgId "7" and vehicle 42 this gives "vehicles?orgId=7&vehicleId=42".
                 endpoint = FSharpFunc<string, long>.InvokeFast<string>(new VehicleServicePure.EndpointFormatter(format2), orgId, vehicleIdValue);
             }
-            return HttpServiceRequestUtil.makeGetRequest(new DepotRequest(request.geProtocol, request.geSiteSuffix, request.geAppId, endpoint, authDetails));
+            return HttpServiceRequestUtil.makeGetRequest(new DepotRequest(request.OS, request.AppVersion, request.ServerEnvironment, endpoint, authDetails));
         }
 
         /// <summary>
@@ -204,8 +204,8 @@ namespace Driver.Core
         /// </summary>
         public static FSharpResult<FSharpList<VehicleResponseEntry>, VehicleError> toVehicleResponse(VehicleServerResponse serverResponse)
         {
-            FSharpList<VehicleServerResponseEntry> serverResults = serverResponse.gtEntries;
-            int numResponses = serverResponse.gtCount;
+            FSharpList<VehicleServerResponseEntry> serverResults = serverResponse.results;
+            int numResponses = serverResponse.totalResultCount;
             // The fold starts from Ok of an empty list, so a response with no entries yields Ok
             // [].
             return ListModule.Fold<VehicleServerResponseEntry, FSharpResult<FSharpList<VehicleResponseEntry>, VehicleError>>(new VehicleServicePure.VehicleEntryFolder(serverResults, numResponses), FSharpResult<FSharpList<VehicleResponseEntry>, VehicleError>.NewOk(FSharpList<VehicleResponseEntry>.Empty), serverResults);

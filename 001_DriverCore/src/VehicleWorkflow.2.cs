@@ -1,7 +1,7 @@
 namespace Driver.Core
 {
     using System;
-    using FSharp.Data;
+    using global::FSharp.Data;
     using Microsoft.FSharp.Collections;
     using Microsoft.FSharp.Control;
     using Microsoft.FSharp.Core;

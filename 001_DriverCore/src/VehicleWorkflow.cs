@@ -16,7 +16,7 @@ namespace Driver.Core
     /// call, then parsing. Each failure becomes a VehicleError instead of an exception.
     /// </summary>
     [Serializable]
-    public class VehicleWorkflow : IVehicleService
+    public partial class VehicleWorkflow : IVehicleService
     {
         internal IWebErrorReporter webErrorReporter;
         internal ILogger logger;
@@ -27,6 +27,20 @@ namespace Driver.Core
         internal Func<string, string, string> getValue;
         internal Func<Boolean> isOnline;
         internal FSharpList<Tuple<string,string>> reportingData;
+
+        public VehicleWorkflow(IWebErrorReporter webErrorReporter, ILogger logger, IHttpService httpService, IEnvironmentManager envManager, IDeviceModel deviceModel, IAssociationService associationService, IKeyStoreManager keyStore)
+        {
+            this.webErrorReporter = webErrorReporter;
+            this.logger = logger;
+            this.httpService = httpService;
+            this.envManager = envManager;
+            this.deviceModel = deviceModel;
+            this.associationService = associationService;
+            getValue = keyStoreLookup(keyStore);
+            isOnline = onlineCheck();
+            reportingData = FSharpList<Tuple<string, string>>.Cons(Tuple.Create("resourceRequest", "Vehicle"),
+                FSharpList<Tuple<string, string>>.Cons(Tuple.Create("deviceId", deviceModel.DeviceID), FSharpList<Tuple<string, string>>.Empty));
+        }
 
         Task<VehiclesResult> IVehicleService.GetVehicles()
         {
@@ -113,17 +127,7 @@ namespace Driver.Core
             var parsed = ResultModule.Map(
                 FuncConvert.FromFunc<FSharpAsync<HttpResponse>, FSharpAsync<VehiclesResult>>(httpResponse =>
                     builder.Bind(httpResponse, FuncConvert.FromFunc<HttpResponse, FSharpAsync<VehiclesResult>>(response =>
-                    {
-                        // Any non-text body gives Ok with an empty list, not an error.
-                        if (response.Body.IsText)
-                        {
-                            var json = (HttpResponseBody.Text)response.Body;
-                            return builder.Return(VehiclesResult.NewOk(JsonConvert.DeserializeObject<
-                                FSharpList<VehicleResponseEntry>>(json.Item)));
-                        }
-
-                        return builder.Return(VehiclesResult.NewOk(FSharpList<VehicleResponseEntry>.Empty));
-                    }))),
+                        builder.Return(VehicleServicePure.processGetVehiclesResponse(response))))),
                 request);
 
             // Exceptions raised while awaiting the response or deserializing the JSON become
@@ -141,15 +145,6 @@ namespace Driver.Core
                 guarded));
         }
 
-        internal FSharpAsync<VehicleResult> getVehicle(FSharpOption<long> vehicleId)
-        {
-            var builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
-            // Delay defers getVehicles, so its synchronous steps run when the async starts, not
-            // when getVehicle is called. The first list entry is taken as the vehicle.
-            return builder.Delay(FuncConvert.FromFunc<Unit, FSharpAsync<VehicleResult>>(_ =>
-                builder.Bind(getVehicles(vehicleId), FuncConvert.FromFunc<VehiclesResult, FSharpAsync<VehicleResult>>(response =>
-                    builder.Return(ResultModule.Map(FuncConvert.FromFunc<FSharpList<VehicleResponseEntry>, VehicleResponseEntry>(vehicles => vehicles.Head), response))))));
-        }
         #endregion
     }
 }

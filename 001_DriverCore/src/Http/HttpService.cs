@@ -28,7 +28,8 @@ namespace Driver.Core.Http
         /// Every timed request goes through the shared timeout helper with a fixed count of 3; the
         /// request function receives an int from that helper.
         /// </summary>
-        internal FSharpAsync<HttpResponse> catchTimeout(string url, int timeout, FSharpFunc<int, FSharpAsync<HttpResponse>> request) => AsyncExtensions.catchTimeout(url, timeout, 3, request);
+        internal FSharpAsync<HttpResponse> catchTimeout(string url, int timeout, FSharpFunc<int, FSharpAsync<HttpResponse>> request) =>
+                new HttpServiceModule.CatchRequestError { @this = this, url = url, timeout = timeout, request = FSharpFunc<int, FSharpAsync<HttpResponse>>.FromConverter(t => AsyncExtensions.catchTimeout(url, t, 3, request)) }.Invoke(null);
 
         /// <summary>
         /// The online check runs once, when the request is built; offline gives None (null) and no

@@ -147,7 +147,7 @@ namespace Driver.Core.Http
                 // them for network failures.
                 var die = new HttpResponse
                 (
-                    FSharp.Data.HttpResponseBody.NewText(""),
+                    global::FSharp.Data.HttpResponseBody.NewText(""),
                     408,
                     "",
                     MapModule.Empty<string, string>(),
@@ -756,7 +756,7 @@ namespace Driver.Core.Http
                   LogLevel.Debug /* logLevel */,
                   null);
 
-                return FSharp.Data.Http.AsyncRequest(
+                return global::FSharp.Data.Http.AsyncRequest(
                   url,
                   null,
                   FSharpOption<IEnumerable<Tuple<string, string>>>.Some(headers),
@@ -765,6 +765,7 @@ namespace Driver.Core.Http
                   null,
                   null,
                   FSharpOption<bool>.Some(true),
+                  null,
                   null,
                   null,
                   FSharpOption<int>.Some(
@@ -899,7 +900,7 @@ namespace Driver.Core.Http
                   LogLevel.Debug /* logLevel */,
                   null);
 
-                return FSharp.Data.Http.AsyncRequest(
+                return global::FSharp.Data.Http.AsyncRequest(
                   url,
                   null,
                   FSharpOption<IEnumerable<Tuple<string, string>>>.Some(headers),
@@ -908,6 +909,7 @@ namespace Driver.Core.Http
                   null,
                   null,
                   FSharpOption<bool>.Some(true),
+                  null,
                   null,
                   null,
                   FSharpOption<int>.Some(
@@ -1111,7 +1113,7 @@ namespace Driver.Core.Http
             {
                 // Built only when the delayed computation runs, so the timeout captured in
                 // PutRequest.Invoke is the one used.
-                var computation = FSharp.Data.Http.AsyncRequest(
+                var computation = global::FSharp.Data.Http.AsyncRequest(
                   url,
                   null,
                   FSharpOption<IEnumerable<Tuple<string, string>>>.Some(headers),
@@ -1120,6 +1122,7 @@ namespace Driver.Core.Http
                   null,
                   null,
                   FSharpOption<bool>.Some(true),
+                  null,
                   null,
                   null,
                   FSharpOption<int>.Some(
@@ -1318,7 +1321,7 @@ namespace Driver.Core.Http
                   LogLevel.Debug /* logLevel */,
                   null);
 
-                return FSharp.Data.Http.AsyncRequest(
+                return global::FSharp.Data.Http.AsyncRequest(
                   url,
                   null,
                   FSharpOption<IEnumerable<Tuple<string, string>>>.Some(headers),
@@ -1327,6 +1330,7 @@ namespace Driver.Core.Http
                   null,
                   null,
                   FSharpOption<bool>.Some(true),
+                  null,
                   null,
                   null,
                   FSharpOption<int>.Some(

@@ -2,7 +2,6 @@ using System;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Driver.Core.Utils;
-using Aeon.Utils.Extensions;
 using FSharp.Data;
 using Driver.Core.Http;
 

@@ -1,0 +1,23 @@
+using System;
+using Microsoft.FSharp.Core;
+
+namespace Driver.Core.Http
+{
+    /// <summary>Lets C# callers branch on an F# Result.</summary>
+    [CompilationMapping(SourceConstructFlags.Module)]
+    public static class ResultInteropHelper
+    {
+        public static void Match<T, TError>(this FSharpResult<T, TError> result, Action<T> success, Action<TError> error)
+        {
+            if (result.IsOk)
+                success(result.ResultValue);
+            else
+                error(result.ErrorValue);
+        }
+
+        public static TResult Map<T, TError, TResult>(this FSharpResult<T, TError> result, Func<T, TResult> success, Func<TError, TResult> error)
+        {
+            return result.IsOk ? success(result.ResultValue) : error(result.ErrorValue);
+        }
+    }
+}
