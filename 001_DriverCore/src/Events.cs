@@ -36,7 +36,6 @@ namespace Driver.Core
                 default:
                     switch (eventType)
                     {
-                        case LegacyEventType.Exempt: return FSharpChoice<Unit,Unit,Unit>.NewChoice3Of3(null);
                         default: return FSharpChoice<Unit,Unit,Unit>.NewChoice3Of3(null);
                     }
             }

@@ -1,5 +1,4 @@
 using Driver.Core;
-using Driver.Core.Domain;
 using System.Threading.Tasks;
 using Microsoft.FSharp.Core;
 
