@@ -536,7 +536,7 @@ class Depot
             sessions.Remove(id);
             Child(state, "endedSessions")[$"{id}@{Device(ctx)}"] = Iso(DateTime.UtcNow);
         }
-        return Json(new JsonObject { ["success"] = mine, ["driverId"] = id });
+        return Json(new JsonObject { ["driverId"] = long.TryParse(id, out var driverId) ? driverId : null, ["loggedOut"] = mine });
     }
 
     // ---- logbook sync ----
@@ -556,7 +556,10 @@ class Depot
         {
             return Error(404, $"No driver {driverId}");
         }
-        var body = await Body(ctx);
+        if (await Body(ctx) is not JsonObject body)
+        {
+            return Error(400, "A JSON object with periods, entries or violations is required");
+        }
         var key = driverId.ToString(CultureInfo.InvariantCulture);
         var reply = new JsonObject { ["id"] = (Long(state, "syncs") ?? 0) + 1 };
         state["syncs"] = reply["id"].GetValue<long>();
