@@ -708,15 +708,17 @@ class Depot
 
     // ---- messages ----
 
-    // Depot messages from depot.json go to their driver (while logged in on the device) or to every
-    // device when broadcast; their status is kept per device for broadcasts.
+    // Depot messages from depot.json go to their driver (while logged in on the device), to the
+    // devices of their vehicle, or to every device when broadcast; a broadcast's status is kept per device.
     IEnumerable<JsonObject> Messages(string deviceId)
     {
         var drivers = Child(state, "sessions").Where(s => Text(s.Value, "deviceId") == deviceId).Select(s => s.Key).ToHashSet();
+        var vehicle = DeviceVehicleId(deviceId)?.ToString(CultureInfo.InvariantCulture);
         foreach (var m in Data["messages"].AsArray())
         {
             var broadcast = Field(m, "broadcast")?.GetValue<bool>() == true;
-            if (!broadcast && !drivers.Contains(Text(m, "toDriverId") ?? ""))
+            var toVehicle = Data["vehicles"].AsArray().FirstOrDefault(v => Text(v, "id") == Text(m, "toVehicleId"));
+            if (!broadcast && !drivers.Contains(Text(m, "toDriverId") ?? "") && (toVehicle == null || Text(toVehicle, "id") != vehicle))
             {
                 continue;
             }
@@ -728,7 +730,7 @@ class Depot
                 ["serverOriginated"] = true,
                 ["body"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(Text(m, "body") ?? "")),
                 ["fromAlias"] = Text(m, "fromAlias"),
-                ["toAlias"] = broadcast ? "All drivers" : DriverName(Driver(Long(m, "toDriverId"))),
+                ["toAlias"] = broadcast ? "All drivers" : toVehicle != null ? Text(toVehicle, "displayName") : DriverName(Driver(Long(m, "toDriverId"))),
                 ["organisationCommonId"] = Text(Org, "id"),
                 ["userCommonId"] = Text(m, "toDriverId") ?? "",
                 ["attachment"] = Text(m, "attachment"),
