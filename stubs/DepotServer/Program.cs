@@ -86,7 +86,7 @@ api.MapGet("/drivers/{driverId:long}", depot.SingleDriver);
 api.MapPost("/drivers/{driverId:long}/syncs", depot.Sync);
 api.MapGet("/vehicles", depot.Vehicles);
 api.MapGet("/settings", depot.Settings);
-api.MapGet("/ping", () => Results.Text(new JsonObject { ["value"] = Depot.Iso(DateTime.UtcNow) }.ToJsonString(), "application/json"));
+api.MapGet("/ping", () => Results.Text(new JsonObject { ["value"] = Depot.Iso(DateTime.UtcNow), ["time"] = Depot.Iso(DateTime.UtcNow) }.ToJsonString(), "application/json"));
 api.MapGet("/message", depot.GetMessages);
 api.MapPost("/message", Handler(depot.SendMessages));
 api.MapPut("/message", Handler(depot.UpdateMessageStatus));
@@ -318,7 +318,7 @@ class Depot
     {
         var body = await Body(ctx);
         var deviceId = Text(body, "deviceId", "deviceID");
-        var tokenText = Text(body, "authToken", "authenticationToken", "token");
+        var tokenText = Text(body, "authCode", "authToken", "authenticationToken", "token");
         var token = Data["authorisationTokens"].AsArray().FirstOrDefault(t => Text(t, "token") == tokenText);
         if (string.IsNullOrEmpty(deviceId) || deviceId.Contains(':'))
         {
