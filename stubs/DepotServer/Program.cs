@@ -577,7 +577,7 @@ class Depot
                     : null;
                 if (reason != null)
                 {
-                    refused.Add(new JsonObject { ["id"] = gid, ["reason"] = reason });
+                    refused.Add(new JsonObject { ["gid"] = gid, ["message"] = reason });
                     continue;
                 }
                 store[gid] = Copy(item);
