@@ -286,7 +286,7 @@ class Depot
         }
         var deviceId = credentials.Substring(0, colon);
         var issued = Text(Child(state, "devices")[deviceId], "passphrase");
-        return issued != null && CryptographicOperations.FixedTimeEquals(Encoding.UTF8.GetBytes(issued), Encoding.UTF8.GetBytes(credentials.Substring(colon + 1))) ? deviceId : null;
+        return issued != null && issued == credentials.Substring(colon + 1) ? deviceId : null;
     }
 
     JsonObject Token(string deviceId) =>
