@@ -23,6 +23,15 @@ namespace Driver.Core
     internal IAppCenterTrackUtils appCenter;
     internal FSharpFunc<Position, FSharpAsync<FSharpOption<Address>>> googleReverseGeocode;
 
+    public GeocodingService(ILogger logger, IHttpService httpService, IDeviceModel deviceModel, IAppCenterTrackUtils appCenter)
+    {
+      this.logger = logger;
+      this.httpService = httpService;
+      this.deviceModel = deviceModel;
+      this.appCenter = appCenter;
+      googleReverseGeocode = new Startup.GeocodingServiceClosures.GoogleReverseGeocode { @this = this };
+    }
+
     FSharpAsync<FSharpOption<Address>> IGeocodingService.ReverseGeocodeWithGoogle(
       Position position)
     {
@@ -71,15 +80,15 @@ namespace Driver.Core
       Position position) where TError: Exception
     {
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpOption<TResult>>(
-        new ReverseGeocodeRequest<TResult, TError>(this, source, createRequest, parseRequest, position));
+        new Startup.GeocodingServiceClosures.ReverseGeocodeBody<TResult, TError> { @this = this, source = source, createRequest = createRequest, parseRequest = parseRequest, position = position });
     }
 
     internal FSharpFunc<Position, FSharpAsync<FSharpOption<Address>>> hereMapsReverseGeocode(
         HereMapsCredentials credentials)
     {
       FSharpFunc<double, FSharpFunc<double, HttpServiceRequest>> hereMapsFetchRequest =
-        new HereMapsReverseGeocodeRequest(credentials);
-      return new HereMapsReverseGeocode(this, hereMapsFetchRequest);
+        new Startup.GeocodingServiceClosures.HereMapsCreateRequest(credentials);
+      return new Startup.GeocodingServiceClosures.HereMapsReverseGeocode { @this = this, createRequest = hereMapsFetchRequest };
     }
   }
 }

@@ -22,7 +22,7 @@ namespace Driver.Core
         /// </summary>
         private static JsonSerializerSettings createSerializerSettings()
         {
-            var serializerSettings = Http.createHttpJsonSerializerSettings();
+            var serializerSettings = Http.HttpServiceResponseUtil.createHttpJsonSerializerSettings();
             serializerSettings.Converters.Add(new FSharpJsonConverter());
             return serializerSettings;
         }
@@ -325,7 +325,7 @@ namespace Driver.Core
             string webRequest = string.Format(
                 CultureInfo.InvariantCulture,
                 "{0}?prox={1:F6},{2:F6},%20100&app_id={3}&app_code={4}&{5}",
-                "https://reverse.geocoder.api.here.com/6.2/reversegeocode.json",
+                Http.ServerEnvironment.outsideServerUrl("https://reverse.geocoder.api.here.com/6.2/reversegeocode.json", "6.2/reversegeocode.json"),
                 latitude,
                 longitude,
                 hereMapsCredentials.AppId,

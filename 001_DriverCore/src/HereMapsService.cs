@@ -7,7 +7,7 @@ using Microsoft.FSharp.Core;
 namespace Driver.Core
 {
     [Serializable]
-    public class HereMapsService : IHereMapsService
+    public partial class HereMapsService : IHereMapsService
     {
         
         internal ISecureStorage secureStorage;

@@ -30,6 +30,14 @@ namespace Driver.Core.Http
 
         public static JsonSerializerSettings jsonSettings => aey;
 
+        /// <summary>New settings that read and write dates the depot's way.</summary>
+        public static JsonSerializerSettings createHttpJsonSerializerSettings()
+        {
+            var settings = new JsonSerializerSettings();
+            settings.Converters.Add(new JsonDateConverter());
+            return settings;
+        }
+
         public static string bodyText(HttpResponse response) =>
             response.Body is HttpResponseBody.Text text ? text.Item
             : response.Body is HttpResponseBody.Binary binary ? Encoding.UTF8.GetString(binary.Item) : "";

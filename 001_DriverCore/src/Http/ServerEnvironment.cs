@@ -31,6 +31,15 @@ namespace Driver.Core.Http
             ? (url.EndsWith("/") ? url : url + "/")
             : "https://api.apac.example/DriverNz/";
 
+        /// <summary>
+        /// An outside server's URL (a geocoder): with DEPOT_SERVER_URL set, the path on that server
+        /// instead.
+        /// </summary>
+        public static string outsideServerUrl(string url, string path) =>
+            Environment.GetEnvironmentVariable("DEPOT_SERVER_URL") is string depot && depot.Length > 0
+                ? (depot.EndsWith("/") ? depot : depot + "/") + path
+                : url;
+
         public int CompareTo(ServerEnvironment obj) => obj == null ? 1 : Tag.CompareTo(obj.Tag);
 
         public int CompareTo(object obj) => CompareTo((ServerEnvironment)obj);

@@ -10,7 +10,7 @@ namespace Driver.Core.Http
     /// </summary>
     [Serializable]
     [CompilationMapping(SourceConstructFlags.SumType)]
-    public abstract class WebError : IEquatable<WebError>
+    public abstract class WebError : IEquatable<WebError>, System.Collections.IStructuralEquatable
     {
         public static class Tags
         {
@@ -113,6 +113,10 @@ namespace Driver.Core.Http
         public override bool Equals(object obj) => Equals(obj as WebError);
 
         public override int GetHashCode() => Tag ^ (Item?.GetHashCode() ?? 0);
+
+        public bool Equals(object obj, System.Collections.IEqualityComparer comp) => Equals(obj as WebError);
+
+        public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
 
         public override string ToString()
         {

@@ -2,7 +2,7 @@ namespace Driver.Core.Startup
 {
     using System;
     using System.Collections.Generic;
-    using FSharp.Data;
+    using global::FSharp.Data;
     using Microsoft.FSharp.Collections;
     using Microsoft.FSharp.Control;
     using Microsoft.FSharp.Core;
