@@ -78,5 +78,29 @@ namespace Driver.Core.Location {
     internal static Func<double, bool> VerifyAccuracy(double maxAccuracy) => d => d < maxAccuracy;
 
     internal static Func<double, bool> IsGreaterThanZero => d => d > 0;
+
+    /// <summary>
+    /// The GPS metrics message: why positions were asked for, how the reverse geocode went, whether
+    /// the driver changed the address, and the spread of the positions' accuracy (from ten positions on).
+    /// </summary>
+    public static SegmentTrackMessage reportGpsMetrics<T>(T sender, IDeviceInfo device, ReverseGeocodeStatus gpsStatus,
+      FSharpList<Position> positions, GpsRequestType requestType, AddressChange addressChange) {
+      var distances = positions.Length >= MinLocationsForSendCalU
+        ? GetDistanceBtwListOfTimestampAndAccuracy(toTimestampAndAccuracy(positions))
+        : EmptyFSharpList<double>();
+      var props = new Segment.Model.Properties {
+        { "gps-status", gpsStatus.IsFailedReverseGeocode ? "FailedReverseGeocode" : "ReverseGeocodeNotApplicable" },
+        { "request-type", requestType.ToString() },
+        { "request-attempts", requestType.GetAttemptCount() },
+        { "address-change", addressChange.ToString() },
+        { "positions-count", positions.Length },
+        { "distance-max", CalculateMax(distances) },
+        { "distance-min", CalculateMin(distances) },
+        { "distance-mean", CalculateMean(distances) },
+        { "gps-enabled", device.IsGpsEnabled() },
+        { "device-uptime-minutes", device.UptimeMinutes },
+      };
+      return new SegmentTrackMessage(sender, SegmentEventNameEnum.RetrievedGps, props, false, false, false);
+    }
   }
 }

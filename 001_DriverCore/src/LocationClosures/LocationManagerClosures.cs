@@ -25,8 +25,8 @@ namespace LocationClosures
         {
             int num;
             System.Collections.IComparer genericComparer = LanguagePrimitives.GenericComparer;
-            double num8 = @this.zl;
-            double num9 = obj.zl;
+            double num8 = @this.latitude;
+            double num9 = obj.latitude;
             if (num8 < num9)
             {
                 int num10 = -1;
@@ -65,8 +65,8 @@ namespace LocationClosures
             }
             // Second key. It is consulted only when zl compared equal.
             System.Collections.IComparer genericComparer2 = LanguagePrimitives.GenericComparer;
-            double num16 = @this.zm;
-            double num17 = obj.zm;
+            double num16 = @this.longitude;
+            double num17 = obj.longitude;
             if (num16 < num17)
             {
                 int num18 = -1;
@@ -101,7 +101,7 @@ namespace LocationClosures
             // Last key. An ordinal compare works on UTF-16 code units, so the order does not
             // change with the device culture. A null zn sorts before any non-null string, and two
             // nulls compare equal.
-            return string.CompareOrdinal(@this.zn, obj.zn);
+            return string.CompareOrdinal(@this.manualAddress, obj.manualAddress);
         }
         /// <summary>
         /// Same field order and tie rules as CompareGpsOnly. The difference is the NaN case, which
@@ -111,8 +111,8 @@ namespace LocationClosures
         internal static int CompareGpsOnlyWithComparer(System.Collections.IComparer comp, Driver.Core.Location.LocationGPSOnly @this, Driver.Core.Location.LocationGPSOnly objTemp, Microsoft.FSharp.Core.Unit unitVar)
         {
             int num;
-            double num2 = @this.zl;
-            double num3 = objTemp.zl;
+            double num2 = @this.latitude;
+            double num3 = objTemp.latitude;
             if (num2 < num3)
             {
                 int num4 = -1;
@@ -145,8 +145,8 @@ namespace LocationClosures
                     return num10;
                 }
             }
-            double num11 = @this.zm;
-            double num12 = objTemp.zm;
+            double num11 = @this.longitude;
+            double num12 = objTemp.longitude;
             if (num11 < num12)
             {
                 int num13 = -1;
@@ -178,7 +178,7 @@ namespace LocationClosures
                 }
             }
             // Ordinal and culture independent. Null sorts first, as in CompareGpsOnly.
-            return string.CompareOrdinal(@this.zn, objTemp.zn);
+            return string.CompareOrdinal(@this.manualAddress, objTemp.manualAddress);
         }
         /// <summary>
         /// Orders LocationGPSGeocoded values by zo first, with an ordinal string compare, then by
@@ -189,7 +189,7 @@ namespace LocationClosures
         {
             // CompareOrdinal returns any negative or positive int, not only -1 or 1. Callers
             // should test the sign only.
-            int num = string.CompareOrdinal(@this.zo, obj.zo);
+            int num = string.CompareOrdinal(@this.locationText, obj.locationText);
             if (num < 0)
             {
                 int num2 = num;
@@ -202,8 +202,8 @@ namespace LocationClosures
             }
             System.Collections.IComparer genericComparer2 = LanguagePrimitives.GenericComparer;
             int num4;
-            double num5 = @this.zp;
-            double num6 = obj.zp;
+            double num5 = @this.longitude;
+            double num6 = obj.longitude;
             if (num5 < num6)
             {
                 int num7 = -1;
@@ -238,8 +238,8 @@ namespace LocationClosures
             }
             System.Collections.IComparer genericComparer3 = LanguagePrimitives.GenericComparer;
             // Last key. Its result is returned directly because nothing comes after it.
-            double num14 = @this.zq;
-            double num15 = obj.zq;
+            double num14 = @this.latitude;
+            double num15 = obj.latitude;
             if (num14 < num15)
             {
                 int num16 = -1;
@@ -265,7 +265,7 @@ namespace LocationClosures
         /// </summary>
         internal static int CompareGpsGeocodedWithComparer(System.Collections.IComparer comp, Driver.Core.Location.LocationGPSGeocoded @this, Driver.Core.Location.LocationGPSGeocoded objTemp, Microsoft.FSharp.Core.Unit unitVar)
         {
-            int num = string.CompareOrdinal(@this.zo, objTemp.zo);
+            int num = string.CompareOrdinal(@this.locationText, objTemp.locationText);
             if (num < 0)
             {
                 int num2 = num;
@@ -276,8 +276,8 @@ namespace LocationClosures
                 int num3 = num;
                 return num3;
             }
-            double num4 = @this.zp;
-            double num5 = objTemp.zp;
+            double num4 = @this.longitude;
+            double num5 = objTemp.longitude;
             int num6;
             if (num4 < num5)
             {
@@ -311,8 +311,8 @@ namespace LocationClosures
                 int num13 = num11;
                 return num13;
             }
-            double num14 = @this.zq;
-            double num15 = objTemp.zq;
+            double num14 = @this.latitude;
+            double num15 = objTemp.latitude;
             if (num14 < num15)
             {
                 int num16 = -1;
@@ -340,8 +340,8 @@ namespace LocationClosures
         {
             int num;
             System.Collections.IComparer genericComparer = LanguagePrimitives.GenericComparer;
-            double num8 = @this.zs;
-            double num9 = obj.zs;
+            double num8 = @this.longitude;
+            double num9 = obj.longitude;
             if (num8 < num9)
             {
                 int num10 = -1;
@@ -375,8 +375,8 @@ namespace LocationClosures
                 }
             }
             System.Collections.IComparer genericComparer2 = LanguagePrimitives.GenericComparer;
-            double num16 = @this.zt;
-            double num17 = obj.zt;
+            double num16 = @this.latitude;
+            double num17 = obj.latitude;
             if (num16 < num17)
             {
                 int num18 = -1;
@@ -409,7 +409,7 @@ namespace LocationClosures
                 }
             }
             // Ordinal and culture independent. A null zu sorts before any non-null text.
-            return string.CompareOrdinal(@this.zu, obj.zu);
+            return string.CompareOrdinal(@this.manualAddress, obj.manualAddress);
         }
         /// <summary>
         /// Same field order as CompareGpsGeocodedWithManual: zs, zt, zu. NaN comparisons go to the
@@ -418,8 +418,8 @@ namespace LocationClosures
         internal static int CompareGpsGeocodedWithManualWithComparer(System.Collections.IComparer comp, Driver.Core.Location.LocationGPSGeocodedWithManual @this, Driver.Core.Location.LocationGPSGeocodedWithManual objTemp, Microsoft.FSharp.Core.Unit unitVar)
         {
             int num;
-            double num2 = @this.zs;
-            double num3 = objTemp.zs;
+            double num2 = @this.longitude;
+            double num3 = objTemp.longitude;
             if (num2 < num3)
             {
                 int num4 = -1;
@@ -450,8 +450,8 @@ namespace LocationClosures
                     return num10;
                 }
             }
-            double num11 = @this.zt;
-            double num12 = objTemp.zt;
+            double num11 = @this.latitude;
+            double num12 = objTemp.latitude;
             if (num11 < num12)
             {
                 int num13 = -1;
@@ -483,7 +483,7 @@ namespace LocationClosures
                 }
             }
             // Final key, compared ordinally as in the other orderings.
-            return string.CompareOrdinal(@this.zu, objTemp.zu);
+            return string.CompareOrdinal(@this.manualAddress, objTemp.manualAddress);
         }
         /// <summary>
         /// One turn of the position agent's receive loop. The whole history is carried as the loop
@@ -1488,10 +1488,10 @@ namespace LocationClosures
                     {
                         // Both fields come from the DevicePosition built above, the same value
                         // used as the cache key.
-                        location = Driver.Core.Location.DeviceLocation.NewLocationGPSGeocoded(new Driver.Core.Location.LocationGPSGeocoded(text, devicePosition.zk, devicePosition.zj));
+                        location = Driver.Core.Location.DeviceLocation.NewLocationGPSGeocoded(new Driver.Core.Location.LocationGPSGeocoded(text, devicePosition.longitude, devicePosition.latitude));
                         return AsyncPrimitives.MakeAsync<Driver.Core.Location.DeviceLocation>(new GeocodedLocationResult(location));
                     }
-                    location = Driver.Core.Location.DeviceLocation.NewLocationGPSGeocodedWithManual(new Driver.Core.Location.LocationGPSGeocodedWithManual(text, devicePosition.zk, devicePosition.zj, this.manualAddress));
+                    location = Driver.Core.Location.DeviceLocation.NewLocationGPSGeocodedWithManual(new Driver.Core.Location.LocationGPSGeocodedWithManual(text, devicePosition.longitude, devicePosition.latitude, this.manualAddress));
                     return AsyncPrimitives.MakeAsync<Driver.Core.Location.DeviceLocation>(new GeocodedWithManualLocationResult(location));
                 } else
                 {
@@ -1987,10 +1987,10 @@ namespace LocationClosures
                         // useManualAddress.
                         if (!(this.useManualAddress))
                         {
-                            location = Driver.Core.Location.DeviceLocation.NewLocationGPSGeocoded(new Driver.Core.Location.LocationGPSGeocoded(str, devicePosition.zk, devicePosition.zj));
+                            location = Driver.Core.Location.DeviceLocation.NewLocationGPSGeocoded(new Driver.Core.Location.LocationGPSGeocoded(str, devicePosition.longitude, devicePosition.latitude));
                             return AsyncPrimitives.MakeAsync<Driver.Core.Location.DeviceLocation>(new CachedGeocodedLocationResult(location));
                         }
-                        location = Driver.Core.Location.DeviceLocation.NewLocationGPSGeocodedWithManual(new Driver.Core.Location.LocationGPSGeocodedWithManual(str, devicePosition.zk, devicePosition.zj, this.manualAddress));
+                        location = Driver.Core.Location.DeviceLocation.NewLocationGPSGeocodedWithManual(new Driver.Core.Location.LocationGPSGeocodedWithManual(str, devicePosition.longitude, devicePosition.latitude, this.manualAddress));
                         return AsyncPrimitives.MakeAsync<Driver.Core.Location.DeviceLocation>(new CachedGeocodedWithManualLocationResult(location));
                     } else
                     {
@@ -2161,10 +2161,10 @@ namespace LocationClosures
                 string value;
                 if (_arg14 is Driver.Core.Location.DeviceLocation.LocationGPSGeocoded geocoded)
                 {
-                    value = geocoded.item.zo;
+                    value = geocoded.item.locationText;
                 } else if (_arg14 is Driver.Core.Location.DeviceLocation.LocationGPSGeocodedWithManual geocodedWithManual)
                 {
-                    value = geocodedWithManual.item.zr;
+                    value = geocodedWithManual.item.locationText;
                 } else
                 {
                     // GPS-only and manual results both end up as an empty string, so callers
