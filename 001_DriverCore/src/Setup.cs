@@ -3,6 +3,8 @@ using Cirrious.CrossCore;
 using Driver.Core;
 using Driver.Core.Http;
 using Driver.Core.Location;
+using Plugin.Connectivity;
+using Plugin.Connectivity.Abstractions;
 using Plugin.Geolocator;
 using Plugin.Geolocator.Abstractions;
 using Xamarin.Essentials;
@@ -15,6 +17,7 @@ namespace Driver.Core
         {
             Mvx.LazyConstructAndRegisterSingleton<IHttpService, HttpService>();
             Mvx.LazyConstructAndRegisterSingleton<IGeolocator>(() => CrossGeolocator.Current);
+            Mvx.LazyConstructAndRegisterSingleton<IConnectivity>(() => CrossConnectivity.Current);
             Mvx.LazyConstructAndRegisterSingleton<IGeocodingService, GeocodingService>();
 
             // This runs at registration, so CrossGeolocator.Current is created now; the
