@@ -73,17 +73,17 @@ namespace Driver.Core {
   /// <summary>
   /// Values follow declaration order, from Development = 0 to Error = 4.
   /// </summary>
-  public enum LogLevel { Development, Debug, Info, Warn, Error }
+  public enum LogLevel { Development, Debug, Info, Warn, Error, Trace = Development, Full = Development, Verbose = Debug, Default = Debug, Information = Info, Minimal = Info, Warning = Warn, ERROR = Error }
 
   /// <summary>
   /// Unknown is first, so default(DeviceType) is Unknown.
   /// </summary>
-  public enum DeviceType { Unknown, Tablet, Phone }
+  public enum DeviceType { Unknown, Tablet, Phone, Mobile = Phone }
 
   public enum Orientation { Landscape, Portrait }
 
   /// <summary>
   /// Supported is first, so an unset UpdateStatus reads as Supported.
   /// </summary>
-  public enum UpdateStatus { Supported, Deprecated, Unsupported }
+  public enum UpdateStatus { Supported, Deprecated, Unsupported, None = Supported, UnSupported = Unsupported }
 }

@@ -8,6 +8,16 @@ namespace MelreNex.Core.Shared.Enums
         LOGBOOK,
         MESSAGING,
         CASUAL_USER,
-        VEHICLE_MESSAGING
+        VEHICLE_MESSAGING,
+        // Names the code also uses for the members above; each shares its member's value.
+        Logbook = LOGBOOK, Messaging = MESSAGING, CasualUser = CASUAL_USER, VehicleMessaging = VEHICLE_MESSAGING,
+        // Modules with no member above take new numbers.
+        Depot = 4,
+        DriverEditLogbook,
+        Fuel,
+        ManualEntriesModule,
+        MultiLog,
+        ResourceCenter,
+        WorkManager
     }
 }

@@ -6,6 +6,10 @@ namespace MelreNex.Core.Shared.Enums
     public enum CountryCode
     {
         NZ = 2,
-        AU = 3
+        AU = 3,
+        // Names the code also uses for the members above; each shares its member's value.
+        NewZealand = NZ,
+        Australia = AU,
+        EU = 4
     }
 }

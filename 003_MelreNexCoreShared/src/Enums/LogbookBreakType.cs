@@ -14,6 +14,17 @@ namespace MelreNex.Core.Shared.Enums
         EndOfDayOffDuty = 5,
         EndOfDrivingOffDuty = 6,
         StandardOffDuty = 7,
-        Unknown = 8
+        Unknown = 8,
+        // Names the code also uses for the members above; each shares its member's value.
+        MaxPeriodDuration = WorkPeriodBreak, MaxHoursInWorkPeriod = WorkPeriodBreak, Period = WorkPeriodBreak, Partial = WorkPeriodBreak, MinBreakForPeriod = WorkPeriodBreak,
+        MaxDayDuration = WorkDayBreak, MaxHoursInWorkDay = WorkDayBreak, Day = WorkDayBreak, Daily = WorkDayBreak, MinBreakForDay = WorkDayBreak,
+        DueByEndOfCurrentDay = WorkDayLimitBreak, MaxHoursInDuration = WorkDayLimitBreak, MinBreakForDayOverrideWorkDayLimit = WorkDayLimitBreak,
+        MinBreakAfterMinutesDriven = StandardBreak, MaxHoursBeforeMinBreak = StandardBreak,
+        // Break types with no member above take new numbers.
+        MinBreakForPeriodOverrideWorkDayLimit = 9,
+        MinBreakForPeriodOrDayOverrideAfterTenHoursWorked = 10,
+        MinBreakSatisfied = 11,
+        RestTimeViolation = 12,
+        PREDICTED = 13
     }
 }

@@ -8,6 +8,10 @@ namespace MelreNex.Core.Shared.Enums
         NonFinal = 0,
         Final,
         Valid,
-        Invalid
+        Invalid,
+        // Names the code also uses for the members above; each shares its member's value.
+        None = NonFinal, NONE = NonFinal, Normal = NonFinal, Ignore = NonFinal, Pending = NonFinal, PendingUpload = NonFinal, Unconfirmed = NonFinal, Sent = NonFinal,
+        Success = Valid,
+        Deleted = Invalid, Removed = Invalid
     }
 }

@@ -7,6 +7,10 @@ namespace MelreNex.Core.Shared.Enums
     {
         Manual = 0,
         System,
-        Auto
+        Auto,
+        // Names the code also uses for the members above; each shares its member's value.
+        MANUAL = Manual, AddEntry = Manual, None = Manual,
+        Automatic = Auto, Driver = Auto, PERIOD = Auto, Normal = Auto, ChangeVehicle = Auto,
+        StartWorkDay = System, Violation = System, Event = System, Default = System
     }
 }

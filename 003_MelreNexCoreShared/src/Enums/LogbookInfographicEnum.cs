@@ -16,6 +16,18 @@ namespace MelreNex.Core.Shared.Enums
         DriveWarning,
         SplitSleeper,
         ResetDrivingLimit,
-        ReadyForNewPeriod
+        ReadyForNewPeriod,
+        // Names the code also uses for the members above; each shares its member's value.
+        RestIcon = RestSatisfied,
+        DutyResetIcon = Restart,
+        GenericRestIcon = RestedFor,
+        FortyHourIcon = RestRecommended,
+        TimeRemainingIcon = DriveTimeRemaining,
+        DrivingWindowStandardIcon = DutyRemaining,
+        DrivingWindowWarningIcon = DriveWarning,
+        SplitSleeperIcon = SplitSleeper,
+        ResetDrivingLimitIcon = ResetDrivingLimit,
+        // Infographics with no member above take new numbers.
+        TenHourIcon = 12
     }
 }

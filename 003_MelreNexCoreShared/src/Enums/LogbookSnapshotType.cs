@@ -7,6 +7,10 @@ namespace MelreNex.Core.Shared.Enums
     {
         ROADSIDE = 0,
         PERIOD_END,
-        CERTIFIED_DAY
+        CERTIFIED_DAY,
+        // Names the code also uses for the members above; each shares its member's value.
+        Normal = ROADSIDE, Snapshot = ROADSIDE,
+        CompletedWorkPeriod = PERIOD_END,
+        Day = CERTIFIED_DAY
     }
 }

@@ -6,6 +6,9 @@ namespace MelreNex.Core.Shared.Enums
     public enum LogbookViolationDepotStatus : int
     {
         Valid = 2,
-        Invalid = 3
+        Invalid = 3,
+        // Pending and Success line up with NonFinal and Valid in LogbookEntryDepotStatus.
+        Pending = 0,
+        Success = Valid
     }
 }

@@ -15,6 +15,18 @@ namespace MelreNex.Core.Shared.Enums
         ExceededStandardTime = 7,
         ExceededDrivingTime = 8,
         ExceededOnDutyTime = 9,
-        ExceededWeekDutyTime = 10
+        ExceededWeekDutyTime = 10,
+        // Names the code also uses for the members above; each shares its member's value.
+        UNKNOWN = OverworkRestart, NoViolation = OverworkRestart, Overwork = OverworkRestart,
+        BreakAfterDay = InsufficientBreakWorkDay, MissingWorkDay = InsufficientBreakWorkDay, MAX_HOURS_IN_WORKING_DAY = InsufficientBreakWorkDay,
+        BreakAfterPeriod = InsufficientBreakWorkPeriod, MissingWorkPeriod = InsufficientBreakWorkPeriod, MAX_HOURS_IN_24 = InsufficientBreakWorkPeriod,
+        DepotLimit = WorkDayLimitExceeded,
+        DurationBeforeMin = OverworkStandard, UninterruptedDriving = OverworkStandard,
+        MaxDay = OverworkWorkDay, DailyOverWorked = OverworkWorkDay,
+        MaxPeriod = OverworkWorkPeriod, PeriodOverWorked = OverworkWorkPeriod,
+        Standard = ExceededStandardTime,
+        Driving = ExceededDrivingTime,
+        WorkDay = ExceededOnDutyTime,
+        DutyPeriod = ExceededWeekDutyTime
     }
 }

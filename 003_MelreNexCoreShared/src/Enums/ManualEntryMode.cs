@@ -12,6 +12,14 @@ namespace MelreNex.Core.Shared.Enums
         AutoAttributes,
         AutoRemove,
         AutoAdd,
-        Remove
+        Remove,
+        // Names the code also uses for the members above; each shares its member's value.
+        Manual = Edit, PeriodAdjust = Edit,
+        AddNew = Add, Generated = Add,
+        LocationEdit = Notes, RemarkAdjust = Notes,
+        Auto = AutoAttributes,
+        LogbookViolationInvalidate = AutoRemove,
+        LogbookViolationEdit = AutoAdd,
+        ActivateRemove = Remove
     }
 }

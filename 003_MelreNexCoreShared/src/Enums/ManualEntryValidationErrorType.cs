@@ -29,6 +29,10 @@ namespace MelreNex.Core.Shared.Enums
     {
         TwoAdjacentEntriesCannotBeTheSame = 1,
         UnknownError = 2,
-        CannotEditEntriesAcrossPeriodsOrAdjustPeriods = 3
+        CannotEditEntriesAcrossPeriodsOrAdjustPeriods = 3,
+        // Names the code also uses for the members above; each shares its member's value.
+        SameEventTypeAdjacency = TwoAdjacentEntriesCannotBeTheSame,
+        Generic = UnknownError,
+        InvalidSplitSleeperEditedEntryAcrossFinishWork = CannotEditEntriesAcrossPeriodsOrAdjustPeriods
     }
 }

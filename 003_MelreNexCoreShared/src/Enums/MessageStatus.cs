@@ -9,6 +9,14 @@ namespace MelreNex.Core.Shared.Enums
         Sending,
         Received = 3,
         ReceivedByDepot = 4,
-        Read = 5
+        Read = 5,
+        // Names the code also uses for the members above; each shares its member's value.
+        Unsent = Created,
+        Pending = Sending,
+        Unread = Received, New = Received,
+        Delivered = ReceivedByDepot,
+        // Statuses with no member above take the free number 2 and new numbers.
+        Sent = 2,
+        Acknowledged = 6
     }
 }

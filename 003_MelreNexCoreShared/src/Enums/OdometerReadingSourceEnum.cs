@@ -7,6 +7,10 @@ namespace MelreNex.Core.Shared.Enums
     {
         Depot = 0,
         User,
-        Not_Provided
+        Not_Provided,
+        // Names the code also uses for the members above; each shares its member's value.
+        SourcedFromDepot = Depot, ManuallyObtainedFromSystem = Depot,
+        Manual = User, ManuallyEnteredByDriver = User, SetByMain = User, CreatedFromApp = User,
+        NONE = Not_Provided, Blank = Not_Provided
     }
 }

@@ -36,6 +36,21 @@ namespace MelreNex.Core.Shared.Enums
         AddWorkDayInfo = 27,
         LogbookRulesChanged = 28,
         CertifyEntries = 29,
-        PilotFeedback = 30
+        PilotFeedback = 30,
+        // Request codes with no member above take new numbers.
+        AddSnapShotNote = 31,
+        BeginOfDayWork = 32,
+        DeleteNote = 33,
+        EditNote = 34,
+        EmailSnapshot = 35,
+        EndOfDayWork = 36,
+        ForceLogout = 37,
+        INSPECTION_FORM_FILLING = 38,
+        LogbookSnapshotSummaryScreenActivity = 39,
+        ManualFinish = 40,
+        ManualFinishPreviousDays = 41,
+        Map = 42,
+        StopWorkFromLogoutClick = 43,
+        ViewNote = 44
     }
 }

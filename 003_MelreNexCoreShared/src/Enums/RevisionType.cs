@@ -9,5 +9,10 @@ namespace MelreNex.Core.Shared.Enums
         Edit = 1,
         Add = 2,
         Remove = 3,
+        // Names the code also uses for the members above; each shares its member's value.
+        Created = None, NotSet = None, NoChange = None, Unchanged = None,
+        Edited = Edit, Modify = Edit, EventModify = Edit,
+        Insert = Add, ManualAdd = Add, EntryAdditionalInfo = Add,
+        Deleted = Remove
     }
 }

@@ -8,6 +8,10 @@ namespace MelreNex.Core.Shared.Enums
         ToBeSynced = 0,
         Syncing = 1,
         SyncError = 2,
-        Synced = 3
+        Synced = 3,
+        // Names the code also uses for the members above; each shares its member's value.
+        New = ToBeSynced, NotSynced = ToBeSynced, NotSynched = ToBeSynced, Pending = ToBeSynced, PendingCreate = ToBeSynced, PendingSync = ToBeSynced, Unsynced = ToBeSynced,
+        PartialSynced = SyncError,
+        SYNCHED = Synced
     }
 }

@@ -6,6 +6,9 @@ namespace MelreNex.Core.Shared.Enums
     public enum ViolationMarkerStyle
     {
         MARKER,
-        LINE
+        LINE,
+        // Names the code also uses for the members above; each shares its member's value.
+        Textual = MARKER, Driver = MARKER,
+        CENSORBAR = LINE
     }
 }

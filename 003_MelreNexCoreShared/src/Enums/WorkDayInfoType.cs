@@ -8,6 +8,9 @@ namespace MelreNex.Core.Shared.Enums
         CoDriver = 0,
         Trailer,
         BillOfLading,
-        None
+        None,
+        // Info types with no member above take new numbers.
+        BillOfLadingTrailer = 4,
+        Remarks = 5
     }
 }

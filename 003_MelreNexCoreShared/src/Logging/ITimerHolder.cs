@@ -31,6 +31,15 @@ namespace MelreNex.Core.Shared.Logging
         [Description("submittedInspectionChecklistDuration")]
         SubmittedInspectionChecklistDuration,
         [Description("Showing Help Overlay")]
-        ShowingHelpOverlay
+        ShowingHelpOverlay,
+        // Names the code also uses for the members above; each shares its member's value.
+        DriverStateTime = StateChange,
+        // Timers with no member above take new numbers.
+        Current = 7,
+        Logbook,
+        LogbookSave,
+        StopRest,
+        FinishWork,
+        BootstrapEndToEndTimer
     }
 }

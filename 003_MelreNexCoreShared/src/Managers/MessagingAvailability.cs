@@ -21,6 +21,11 @@ namespace MelreNex.Core.Shared.Managers
         /// Encompasses Casual Users and Drivers following the
         /// implementation of Theia (Vehicle Messaging)
         /// </summary>
-        VehicleCentric = 2
+        VehicleCentric = 2,
+        // Names the code also uses for the members above; each shares its member's value.
+        NotAvailable = None, Disabled = None,
+        WithoutVehicleMessaging = DriverCentric, Available = DriverCentric,
+        WithVehicleMessaging = VehicleCentric, Asset = VehicleCentric,
+        ReadOnly = 3
     }
 }

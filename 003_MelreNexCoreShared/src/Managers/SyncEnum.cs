@@ -6,7 +6,9 @@ namespace MelreNex.Core.Shared.Managers
     public enum SyncType
     {
         NEW = 0,
-        UPDATED = 1
+        UPDATED = 1,
+        // Names the code also uses for the members above; each shares its member's value.
+        Initial = NEW
     }
 
     public delegate bool DeleteInvalidRecordFilter<T>(T record);

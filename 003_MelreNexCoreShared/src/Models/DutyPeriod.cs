@@ -16,3 +16,25 @@ namespace MelreNex.Core.Shared.Models
         SixtySeven = 2
     }
 }
+
+namespace MelreNex.Core.Shared.Models
+{
+    public static class DutyPeriodExtensions
+    {
+        /// <summary>
+        /// The rule set as written in violation attributes, such as "78 hour".
+        /// </summary>
+        public static string ToFriendlyString(this DutyPeriod dutyPeriod)
+        {
+            switch (dutyPeriod)
+            {
+                case DutyPeriod.SeventyEight:
+                    return "78 hour";
+                case DutyPeriod.SixtySeven:
+                    return "67 hour";
+                default:
+                    return string.Empty;
+            }
+        }
+    }
+}

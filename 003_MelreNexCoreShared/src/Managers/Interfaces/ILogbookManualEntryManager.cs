@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Models;
-using MelreNex.Core.Shared.Present;
-using MelreNex.Core.Shared.Util.Utils;
 using MelreNex.Core.Shared.ViewModels.Model;
 
 namespace MelreNex.Core.Shared.Managers.Interfaces

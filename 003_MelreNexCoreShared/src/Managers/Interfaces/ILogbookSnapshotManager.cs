@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MelreNex.Core.Shared.Models;
-using MelreNex.Core.Shared.DataAccess.Tables;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Models.Interfaces;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MelreNex.Core.Shared.Models;
-using MelreNex.Core.Shared.Util;
 
 namespace MelreNex.Core.Shared.Managers.Interfaces
 {

@@ -1,7 +1,6 @@
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Utils;
-using MelreNex.Core.Shared.Utils.DependencyInjection;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Http;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Models.Interfaces;
-using MelreNex.Core.Shared.Utils.DependencyInjection;
 using System.Collections.Generic;
 
 namespace MelreNex.Core.Shared.Managers.Interfaces

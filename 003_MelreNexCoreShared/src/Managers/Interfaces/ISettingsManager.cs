@@ -2,7 +2,7 @@ using Driver.Core;
 using System.Collections.Generic;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Models.Interfaces;
-using MelreNex.Core.Shared.Utils.DependencyInjection;
+using QuickMessageModel = MelreNex.Core.Shared.Models.QuickMessageModel;
 
 namespace MelreNex.Core.Shared.Managers.Interfaces
 {

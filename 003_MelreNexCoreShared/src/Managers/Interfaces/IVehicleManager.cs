@@ -1,6 +1,5 @@
 using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Models.Interfaces;
-using MelreNex.Core.Shared.Utils.DependencyInjection;
 using System.Collections.Generic;
 
 namespace MelreNex.Core.Shared.Managers.Interfaces

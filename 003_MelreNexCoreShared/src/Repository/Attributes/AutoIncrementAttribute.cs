@@ -6,7 +6,7 @@ namespace MelreNex.Core.Shared.Repository.Attributes
     /// Marks a property whose value the local store assigns on insert; only allowed on properties.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
-    public class AutoIncrementAttribute : Attribute
+    public class AutoIncrementAttribute : SQLite.AutoIncrementAttribute
     {
     }
 }

@@ -6,7 +6,7 @@ namespace MelreNex.Core.Shared.Repository.Attributes
     /// Marks a property the local store leaves out, so it is neither saved nor loaded.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
-    public class IgnoreAttribute : Attribute
+    public class IgnoreAttribute : SQLite.IgnoreAttribute
     {
     }
 }

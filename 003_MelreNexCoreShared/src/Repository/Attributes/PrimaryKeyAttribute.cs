@@ -6,7 +6,7 @@ namespace MelreNex.Core.Shared.Repository.Attributes
     /// Marks the property the local store uses as the record key; only allowed on properties.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
-    public class PrimaryKeyAttribute : Attribute
+    public class PrimaryKeyAttribute : SQLite.PrimaryKeyAttribute
     {
     }
 }

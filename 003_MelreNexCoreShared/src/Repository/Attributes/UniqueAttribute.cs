@@ -1,4 +1,5 @@
 using System;
+using SQLite;
 
 namespace MelreNex.Core.Shared.Repository.Attributes
 {

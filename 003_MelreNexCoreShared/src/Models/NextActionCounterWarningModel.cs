@@ -1,0 +1,6 @@
+namespace MelreNex.Core.Shared.Models
+{
+    public class NextActionCounterWarningModel
+    {
+    }
+}
