@@ -115,18 +115,18 @@ namespace MelreNex.Core.Shared.RuleExecuter
 						isWorkDayLimitStarted = false;
 					}
 
-					ell = _logbookUsManager.GetRequiredSleeperBerthDurationForDrivingWindow(tempList, nextEntryTimeStamp, restCountsAsOffDuty: true);
+					ell = _logbookUsManager.GetRequiredSleeperBerthDurationForDrivingWindow(tempList, nextEntryTimeStamp, simulate: true);
 
 					// minumum rest breaks
 					// Ten Hour Equivalence Rule is only applicable for US.
 					// Equivalence flag must be cleared for CA and not checked.
-					var lastConsecutiveRest = _logbookUsManager.GetLastConsecutiveRestDurationEntries(tempList, restCountsAsOffDuty: true, targetDate: nextEntryTimeStamp);
+					var lastConsecutiveRest = _logbookUsManager.GetLastConsecutiveRestDurationEntries(tempList, simulate: true, now: nextEntryTimeStamp);
 					// Drive and other-work time since the last valid equivalence rest, plus the
 					// ten-hour equivalence rest, are summed into startTime and passed on as the
 					// driving window start.
 					var lastValidEquivalenceDate = _logbookUsManager.GetLastValidEquivalenceDateTime(tempList, nextEntryTimeStamp);
-					var hasDriveSinceLastRest = _logbookUsManager.GetDriveOrWorkDurationBetweenNowAndGivenDate(tempList, lastValidEquivalenceDate, nextEntryTimeStamp, isWorkDuration: false, isMetEquiv: true, includeNewerState: true);
-					var hasOtherSinceLastRest = _logbookUsManager.GetDriveOrWorkDurationBetweenNowAndGivenDate(tempList, lastValidEquivalenceDate, nextEntryTimeStamp, isWorkDuration: true, isMetEquiv: true, includeNewerState: true);
+					var hasDriveSinceLastRest = _logbookUsManager.GetDriveOrWorkDurationBetweenNowAndGivenDate(tempList, lastValidEquivalenceDate, nextEntryTimeStamp, work: false, isRestart: true, simulate: true);
+					var hasOtherSinceLastRest = _logbookUsManager.GetDriveOrWorkDurationBetweenNowAndGivenDate(tempList, lastValidEquivalenceDate, nextEntryTimeStamp, work: true, isRestart: true, simulate: true);
 					var tenHourRestDurationOffDuty = _logbookManager.GetTenHourEquivalenceRestDuration(lastConsecutiveRest, lastValidEquivalenceDate);
 					var startTime = hasDriveSinceLastRest + hasOtherSinceLastRest + tenHourRestDurationOffDuty;
 
@@ -138,10 +138,10 @@ namespace MelreNex.Core.Shared.RuleExecuter
 						drivingDurationSinceLastRest = CalculateDrivingHours(workDaySinceLastRestEntries, nextEntry);
 
 						DateTime drivingWindowDueTime;
-						var drivingWindowLeft = _logbookManager.GetDrivingWindowLeft(_logbookRuleManager.CurrentRule, nextEntryTimeStamp, 0, dueTime, out drivingWindowDueTime, startTime, ell, restCountsAsOffDuty: false);
+						var drivingWindowLeft = _logbookManager.GetDrivingWindowLeft(_logbookRuleManager.CurrentRule, nextEntryTimeStamp, 0, dueTime, out drivingWindowDueTime, startTime, ell, syncToDrivingTimeLeft: false);
 
 						// break due on or after this entry
-						var workSinceLastValidRestEntries = _logbookUsManager.GetWorkDayLogbookEntriesAfterLastValidRest(workDaySinceLastRestEntries, restCountsAsOffDuty: true);
+						var workSinceLastValidRestEntries = _logbookUsManager.GetWorkDayLogbookEntriesAfterLastValidRest(workDaySinceLastRestEntries, includeInvalidRest: true);
 						workDurationSinceLastRest = CalculateWorkHours(workSinceLastValidRestEntries, nextEntry, true);
 						// time is overwritten by every out parameter below, so time2 keeps the
 						// entry's own start for each check.

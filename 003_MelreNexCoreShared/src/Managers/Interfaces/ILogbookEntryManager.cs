@@ -91,7 +91,7 @@ namespace MelreNex.Core.Shared.Managers.Interfaces
         /// <summary>
         /// Two overloads exist, one taking a period object and one taking a period id string.
         /// </summary>
-        List<LogbookEntry> GetLogbookEntriesByPeriod(LogbookPeriod period, bool ascending);
+        List<LogbookEntry> GetLogbookEntriesByPeriod(LogbookPeriod period, bool ascending = true);
 
         List<LogbookEntry> GetLogbookEntriesByPeriod(string periodid, bool ascending);
 

@@ -67,10 +67,9 @@ namespace MelreNex.Core.Shared.Utils.Converters
                 if (entry.EventType.IsState())
                 {
                     currentState = entry;
-                    // statePos is the index in the sorted input, not in wrappers. The two only
-                    // line up while every earlier state got inserted, so a skipped state or the
-                    // filter above can shift where later wrappers land.
-                    statePos = i;
+                    // Its wrapper goes where the wrappers list stands now, before the events that
+                    // follow it.
+                    statePos = wrappers.Count;
                 }
                 else
                 {
