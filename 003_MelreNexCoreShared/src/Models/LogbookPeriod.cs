@@ -12,7 +12,7 @@ namespace MelreNex.Core.Shared.Models
     public class LogbookPeriod : BaseUuidModel, ILogbookPeriod
     {
         [JsonProperty("driverId")]
-        public long Driver { get; set; }
+        public long? Driver { get; set; }
 
         [JsonProperty("deviceId")]
         public string Device { get; set; }

@@ -9,7 +9,7 @@ namespace MelreNex.Core.Shared.Models
     /// </summary>
     public class MessageModel : BaseAutoIncrementModel, IMessageModel
     {
-        public int DepotMessageID { get; set; }
+        public int? DepotMessageID { get; set; }
         public int? OriginalMessageID { get; set; }
         public long? DriverId { get; set; }
         public string Text { get; set; }

@@ -7,7 +7,7 @@ namespace MelreNex.Core.Shared.Models
     /// </summary>
     public class VehicleModel : BaseAutoIncrementModel, IVehicleModel
     {
-        public long? DepotId { get; set; }
+        public long DepotId { get; set; }
 
         public string Registration { get; set; }
 

@@ -21,7 +21,7 @@ namespace MelreNex.Core.Shared.Managers.Interfaces
 
         IEnumerable<LogbookEntry> GetItemHistory(string id);
 
-        IList<LogbookEntry> GetLogbookEntriesByPeriod(string periodId, bool ascending);
+        IList<LogbookEntry> GetLogbookEntriesByPeriod(string periodId, bool ascending = true);
 
         IList<LogbookEntry> GetLogbookEntriesVersionSnapshot(DateTime? entryDateTime,
             DateTime? snapshotVersionDateTime);

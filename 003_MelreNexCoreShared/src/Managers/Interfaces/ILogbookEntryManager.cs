@@ -93,7 +93,7 @@ namespace MelreNex.Core.Shared.Managers.Interfaces
         /// </summary>
         List<LogbookEntry> GetLogbookEntriesByPeriod(LogbookPeriod period, bool ascending = true);
 
-        List<LogbookEntry> GetLogbookEntriesByPeriod(string periodid, bool ascending);
+        List<LogbookEntry> GetLogbookEntriesByPeriod(string periodid, bool ascending = true);
 
         void UpdateInPeriodEntries(LogbookEntry currentEntry);
 

@@ -32,7 +32,7 @@ namespace MelreNex.Core.Shared.Managers.Interfaces
 		/// <summary>
 		/// Works on a single period, whereas GetRemovedLogbookEntries works across all periods.
 		/// </summary>
-		List<LogbookEntry> GetRemovedLogbookEntriesForPeriod(LogbookPeriod period, bool ascending);
+		List<LogbookEntry> GetRemovedLogbookEntriesForPeriod(LogbookPeriod period, bool ascending = true);
 
 		/// <summary>
 		/// Gets the logbook period, creating one if it doesn't exist for the driver for the given start date.

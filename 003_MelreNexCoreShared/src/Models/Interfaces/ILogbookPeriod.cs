@@ -7,7 +7,7 @@ namespace MelreNex.Core.Shared.Models.Interfaces
     /// </summary>
     public interface ILogbookPeriod : IBaseUuidModel
     {
-        long Driver { get; set; }
+        long? Driver { get; set; }
 
         DateTime? StartDate { get; set; }
 

@@ -9,7 +9,7 @@ namespace MelreNex.Core.Shared.Models.Interfaces
     /// </summary>
     public interface IMessageModel : IBaseAutoIncrementModel
     {
-        int DepotMessageID { get; set; }
+        int? DepotMessageID { get; set; }
         int? OriginalMessageID { get; set; }
         long? DriverId { get; set; }
         string Text { get; set; }

@@ -5,7 +5,7 @@ namespace MelreNex.Core.Shared.Models.Interfaces
     /// </summary>
     public interface IVehicleModel : IBaseAutoIncrementModel
     {
-        long? DepotId { get; set; }
+        long DepotId { get; set; }
 
         string Registration { get; set; }
 
