@@ -22,6 +22,7 @@ namespace StandIn.Host
         {
             thread = new Thread(Loop) { IsBackground = true, Name = "main" };
             thread.Start();
+            Cirrious.MvvmCross.Plugins.Messenger.MvxMessengerHub.MainThreadDispatcher = Run;
         }
 
         public static SynchronizationContext Context { get; } = new UiSynchronizationContext();
