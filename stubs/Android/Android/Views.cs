@@ -452,6 +452,9 @@ namespace Android.Views
 
         public Context Context { get; }
 
+        /// <summary>Hears each view this inflater makes, with its layout attributes (the binding stand-ins read MvxBind there).</summary>
+        public Action<View, IAttributeSet> ViewInflated { get; set; }
+
         public static LayoutInflater From(Context context) { return new LayoutInflater(context); }
 
         public View Inflate(int resource, ViewGroup root) { return Inflate(resource, root, root != null); }
@@ -527,6 +530,7 @@ namespace Android.Views
             var group = view as ViewGroup;
             if (group != null)
                 AddChildren(element, group);
+            ViewInflated?.Invoke(view, attrs);
             return view;
         }
 
@@ -538,18 +542,13 @@ namespace Android.Views
             if (type == null || activity == null)
                 throw new InflateException("Binary XML file: Error inflating class fragment " + className);
             var fragment = (HostedFragment)Activator.CreateInstance(type);
-            var core = activity.FragmentManagers.FirstOrDefault(m => m.GetType() != null && ManagerFits(m, activity, fragment))
-                ?? (fragment is Android.App.Fragment ? activity.FragmentManager.Core : null);
+            var support = activity as Android.Support.V4.App.FragmentActivity;
+            var core = fragment is Android.App.Fragment || support == null ? activity.FragmentManager.Core : support.SupportFragmentManager.Core;
             var id = attrs.Android("id");
             var view = core.AddFromLayout(fragment, id == null ? 0 : XmlAttributeSet.IdOf(id), attrs.Android("tag"), parent);
             if (view != null && id != null)
                 view.Id = XmlAttributeSet.IdOf(id);
             return view;
-        }
-
-        static bool ManagerFits(FragmentManagerCore core, Android.App.Activity activity, HostedFragment fragment)
-        {
-            return (fragment is Android.App.Fragment) == (core == activity.FragmentManager.Core);
         }
 
         /// <summary>The view class of an element name: a full name (any case), a plain Android widget name, or a resolver's answer.</summary>

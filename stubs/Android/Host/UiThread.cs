@@ -102,7 +102,7 @@ namespace StandIn.Host
             {
                 if (queue.Count == 0 && Volatile.Read(ref running) == 0 && Volatile.Read(ref background) <= 0)
                 {
-                    if (++quiet >= 5)
+                    if (++quiet >= 12)
                         return true;
                 }
                 else
