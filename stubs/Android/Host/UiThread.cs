@@ -23,6 +23,7 @@ namespace StandIn.Host
             thread = new Thread(Loop) { IsBackground = true, Name = "main" };
             thread.Start();
             Cirrious.MvvmCross.Plugins.Messenger.MvxMessengerHub.MainThreadDispatcher = Run;
+            HttpWatch.Start();
         }
 
         public static SynchronizationContext Context { get; } = new UiSynchronizationContext();
