@@ -208,8 +208,13 @@ namespace StandIn.Host
             activity.RequestingFragment = requester;
             lock (stack)
                 stack.Add(activity);
+            var label = Attribute<ActivityAttribute>(type)?.Label;
+            try { activity.Title = AppResources.Resolve(label); }
+            catch (Android.Content.Res.Resources.NotFoundException) { activity.Title = label; }
             Say("[screen] " + type.Name);
             activity.PerformCreate(null);
+            if (activity.IsFinishing)
+                return;
             activity.PerformStart(false);
             activity.PerformResume();
             if (previous != null && !previous.IsDestroyed && previous != activity)
