@@ -214,7 +214,7 @@ namespace Device
 
         static void Button(string which)
         {
-            var dialog = Phone.Dialogs.LastOrDefault() ?? throw new InvalidOperationException("no dialog is open");
+            var dialog = Phone.VisibleDialogs.LastOrDefault() ?? throw new InvalidOperationException("no dialog is open");
             var button = which == "positive" ? DialogButtonType.Positive : which == "negative" ? DialogButtonType.Negative : DialogButtonType.Neutral;
             if (!dialog.Press(button))
                 throw new InvalidOperationException("the dialog has no " + which + " button");

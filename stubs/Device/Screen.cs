@@ -23,7 +23,7 @@ namespace Device
             }
             output.WriteLine("== " + activity.GetType().Name + (activity.Title != null ? " \"" + activity.Title + "\"" : ""));
             Views(output, activity.ContentRoot, 1);
-            foreach (var dialog in Phone.Dialogs)
+            foreach (var dialog in Phone.VisibleDialogs)
             {
                 output.WriteLine("== dialog" + (dialog.Title != null ? " \"" + dialog.Title + "\"" : "") + " (" + dialog.GetType().Name + ")");
                 if (dialog.Message != null)
@@ -124,7 +124,7 @@ namespace Device
             int id;
             if (!AppResources.TryGetId("id", idName, out id))
                 throw new InvalidOperationException("no id named " + idName);
-            var roots = Phone.Dialogs.Reverse().Select(d => (View)d.ContentRoot).Concat(new View[] { Phone.Top?.ContentRoot });
+            var roots = Phone.VisibleDialogs.Reverse().Select(d => (View)d.ContentRoot).Concat(new View[] { Phone.Top?.ContentRoot });
             foreach (var root in roots.Where(r => r != null))
             {
                 var view = root.Descendants().FirstOrDefault(v => v.Id == id && v.IsShown) ?? root.FindViewById(id);

@@ -78,6 +78,9 @@ namespace StandIn.Host
 
         public static IReadOnlyList<Dialog> Dialogs { get { lock (dialogs) return dialogs.ToList(); } }
 
+        /// <summary>The open dialogs of the top activity (those of activities below are hidden with their window).</summary>
+        public static IReadOnlyList<Dialog> VisibleDialogs { get { var top = Top; return Dialogs.Where(d => d.Owner == top).ToList(); } }
+
         public static IReadOnlyDictionary<int, Notification> Notifications { get { lock (notifications) return new Dictionary<int, Notification>(notifications); } }
 
         /// <summary>The toasts shown since the last call.</summary>
@@ -293,7 +296,7 @@ namespace StandIn.Host
         /// <summary>The device's back key: an open dialog is cancelled, else the top activity hears OnBackPressed.</summary>
         public static void Back()
         {
-            var dialog = Dialogs.LastOrDefault();
+            var dialog = VisibleDialogs.LastOrDefault();
             if (dialog != null)
             {
                 if (dialog.Cancelable)
