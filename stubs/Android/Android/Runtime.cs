@@ -99,7 +99,7 @@ namespace Android.Runtime
         }
     }
 
-    public static unsafe class JNIEnv
+    public static unsafe partial class JNIEnv
     {
         /// <summary>Managed classes that play Java classes, by Java name (a/b/C).</summary>
         public static readonly Dictionary<string, Type> JavaClasses = new Dictionary<string, Type>();
@@ -278,25 +278,6 @@ namespace Android.Runtime
             return values;
         }
 
-        static int Count(string signature)
-        {
-            int count = 0;
-            for (int i = 1; i < signature.Length && signature[i] != ')'; i++, count++)
-            {
-                while (signature[i] == '[') i++;
-                if (signature[i] == 'L') i = signature.IndexOf(';', i);
-            }
-            return count;
-        }
-
-        static IntPtr Create(string className, string signature, JValue* args)
-        {
-            var type = ImplementationOf(className);
-            int count = Count(signature);
-            var ctor = type.GetConstructors().First(c => c.GetParameters().Length == count);
-            return Register(ctor.Invoke(Arguments(ctor.GetParameters(), args)));
-        }
-
         public static IntPtr StartCreateInstance(IntPtr klass, IntPtr constructorId, params JValue[] args)
         {
             fixed (JValue* p = args)
@@ -324,18 +305,17 @@ namespace Android.Runtime
             return Create(className, signature, args);
         }
 
-        public static void FinishCreateInstance(IntPtr handle, string signature, params JValue[] args) { }
-        public static void FinishCreateInstance(IntPtr handle, string signature, JValue* args) { }
-        public static void FinishCreateInstance(IntPtr handle, IntPtr klass, IntPtr constructorId, params JValue[] args) { }
-        public static void FinishCreateInstance(IntPtr handle, IntPtr klass, IntPtr constructorId, JValue* args) { }
+        public static void FinishCreateInstance(IntPtr handle, string signature, params JValue[] args) { fixed (JValue* p = args) Construct(handle, signature, p); }
+        public static void FinishCreateInstance(IntPtr handle, string signature, JValue* args) { Construct(handle, signature, args); }
+        public static void FinishCreateInstance(IntPtr handle, IntPtr klass, IntPtr constructorId, params JValue[] args) { fixed (JValue* p = args) Construct(handle, members[constructorId].Signature, p); }
+        public static void FinishCreateInstance(IntPtr handle, IntPtr klass, IntPtr constructorId, JValue* args) { Construct(handle, members[constructorId].Signature, args); }
 
         static object Call(IntPtr handle, IntPtr methodId, JValue* args)
         {
             var target = JavaObject(handle);
             var (name, signature) = members[methodId];
-            int count = Count(signature);
             var method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .FirstOrDefault(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase) && m.GetParameters().Length == count);
+                .FirstOrDefault(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase) && Fits(m.GetParameters(), signature));
             if (method == null)
                 throw new MissingMethodException(target.GetType().FullName, name + signature);
             return method.Invoke(target, Arguments(method.GetParameters(), args));

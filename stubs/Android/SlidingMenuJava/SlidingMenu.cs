@@ -1,0 +1,144 @@
+// Stand-in for the Java class com.pribevo.slidingmenu.lib.SlidingMenu of the sliding-menu library that
+// 005's binding drives through JNIEnv (the library can't be had). Only what the app reaches: attached to
+// an activity it takes the activity's content and puts its own view (the binding's peer) in its place,
+// holding the menu behind and the content above. Showing the menu shows the menu's views and hides the
+// content; showing the content does the reverse; the open/close listeners are told. Mode, offsets,
+// shadow, fade and touch modes are kept as state (nothing is drawn or dragged).
+using Android.App;
+using Android.Content;
+using Android.Graphics.Drawables;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+
+namespace StandIn.SlidingMenuJava
+{
+    public class SlidingMenu
+    {
+        readonly Context context;
+        readonly FrameLayout behind;
+        readonly FrameLayout above;
+        bool menuShowing;
+        bool slidingEnabled = true;
+        int mode, touchModeAbove, touchModeBehind, behindOffset, shadowWidth;
+        object shadow;
+        float fadeDegree;
+        bool fadeEnabled;
+        Java.Lang.Object openListener, openedListener, closeListener, closedListener;
+
+        public SlidingMenu(Context context)
+        {
+            this.context = context;
+            behind = new FrameLayout(context) { Visibility = ViewStates.Gone };
+            above = new FrameLayout(context);
+        }
+
+        public SlidingMenu(Activity activity, int slideStyle) : this(activity)
+        {
+            AttachToActivity(activity, slideStyle);
+        }
+
+        public View GetMenu() { return behind.GetChildAt(0); }
+        public void SetMenu(View view) { Hold(behind, view); }
+        public void SetMenu(int res) { SetMenu(LayoutInflater.From(context).Inflate(res, null)); }
+        public View GetContent() { return above.GetChildAt(0); }
+        public void SetContent(View view) { Hold(above, view); }
+        public void SetContent(int res) { SetContent(LayoutInflater.From(context).Inflate(res, null)); }
+        public bool IsMenuShowing() { return menuShowing; }
+
+        public int GetMode() { return mode; }
+        public void SetMode(int mode) { this.mode = mode; }
+        public int GetTouchModeAbove() { return touchModeAbove; }
+        public void SetTouchModeAbove(int mode) { touchModeAbove = mode; }
+        public void SetTouchModeBehind(int mode) { touchModeBehind = mode; }
+        public bool IsSlidingEnabled() { return slidingEnabled; }
+        public void SetSlidingEnabled(bool enabled) { slidingEnabled = enabled; }
+        public int GetBehindOffset() { return behindOffset; }
+        public void SetBehindOffset(int offset) { behindOffset = offset; }
+        public void SetBehindOffsetRes(int resId) { behindOffset = context.Resources.GetDimensionPixelSize(resId); }
+        public void SetBehindWidth(int width) { behindOffset = Display.Default.Width - width; }
+        public void SetBehindWidthRes(int resId) { SetBehindWidth(context.Resources.GetDimensionPixelSize(resId)); }
+        public void SetShadowWidth(int pixels) { shadowWidth = pixels; }
+        public void SetShadowWidthRes(int resId) { shadowWidth = context.Resources.GetDimensionPixelSize(resId); }
+        public void SetShadowDrawable(int resId) { shadow = resId; }
+        public void SetShadowDrawable(Drawable drawable) { shadow = drawable; }
+        public void SetFadeDegree(float degree) { fadeDegree = degree; }
+        public void SetFadeEnabled(bool enabled) { fadeEnabled = enabled; }
+
+        public void SetOnOpenListener(Java.Lang.Object listener) { openListener = listener; }
+        public void SetOnOpenedListener(Java.Lang.Object listener) { openedListener = listener; }
+        public void SetOnCloseListener(Java.Lang.Object listener) { closeListener = listener; }
+        public void SetOnClosedListener(Java.Lang.Object listener) { closedListener = listener; }
+
+        /// <summary>Both slide styles take the views the activity shows and put this menu in their place.</summary>
+        public void AttachToActivity(Activity activity, int slideStyle) { AttachToActivity(activity, slideStyle, false); }
+
+        public void AttachToActivity(Activity activity, int slideStyle, bool actionbarOverlay)
+        {
+            var view = (ViewGroup)JNIEnv.PeerOf(this);
+            if (view.Parent != null)
+                throw new Java.Lang.IllegalStateException("This SlidingMenu appears to already be attached");
+            if (behind.Parent == null)
+            {
+                view.AddView(behind);
+                view.AddView(above);
+            }
+            var root = activity.ContentRoot;
+            if (root.ChildCount > 0)
+                SetContent(root.GetChildAt(0));
+            root.AddView(view);
+        }
+
+        public void ShowMenu() { ShowMenu(true); }
+        public void ShowContent() { ShowContent(true); }
+        public void Toggle() { Toggle(true); }
+
+        public void Toggle(bool animate)
+        {
+            if (menuShowing)
+                ShowContent(animate);
+            else
+                ShowMenu(animate);
+        }
+
+        public void ShowMenu(bool animate)
+        {
+            if (menuShowing)
+                return;
+            Tell(openListener, "onOpen");
+            Show(true);
+            Tell(openedListener, "onOpened");
+        }
+
+        public void ShowContent(bool animate)
+        {
+            if (!menuShowing)
+                return;
+            Tell(closeListener, "onClose");
+            Show(false);
+            Tell(closedListener, "onClosed");
+        }
+
+        void Show(bool menu)
+        {
+            menuShowing = menu;
+            behind.Visibility = menu ? ViewStates.Visible : ViewStates.Gone;
+            above.Visibility = menu ? ViewStates.Gone : ViewStates.Visible;
+        }
+
+        static void Hold(FrameLayout frame, View view)
+        {
+            (view?.Parent as ViewGroup)?.RemoveView(view);
+            frame.RemoveAllViews();
+            if (view != null)
+                frame.AddView(view);
+        }
+
+        /// <summary>Calls a listener's method as Java does, so the call lands in its C# peer.</summary>
+        static void Tell(Java.Lang.Object listener, string method)
+        {
+            if (listener != null)
+                JNIEnv.CallVoidMethod(listener.Handle, JNIEnv.GetMethodID(JNIEnv.GetObjectClass(listener.Handle), method, "()V"));
+        }
+    }
+}
