@@ -142,21 +142,6 @@ namespace Driver.Core.Location
 
         public override string ToString() => new[] { "AddressChanged", "AddressUnchanged", "NotApplicable" }[Tag];
     }
-
-    /// <summary>Failed GPS positions kept under an id for the failure report.</summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed class GpsPositionDictValue
-    {
-        public GpsPositionDictValue(Guid id, FSharpList<Segment.Model.Properties> positions)
-        {
-            Id = id;
-            Positions = positions;
-        }
-
-        public Guid Id { get; }
-        public FSharpList<Segment.Model.Properties> Positions { get; }
-    }
 }
 
 namespace Driver.Core.Domain
