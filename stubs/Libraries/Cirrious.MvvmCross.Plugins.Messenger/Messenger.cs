@@ -132,9 +132,10 @@ namespace Cirrious.MvvmCross.Plugins.Messenger
             return Live(typeof(TMessage)).Select(s => s.Tag).ToList();
         }
 
+        /// <summary>Published as its declared type; a message declared only as MvxMessage goes out as its own type.</summary>
         public void Publish<TMessage>(TMessage message) where TMessage : MvxMessage
         {
-            Publish(message, typeof(TMessage));
+            Publish(message, typeof(TMessage) == typeof(MvxMessage) ? message.GetType() : typeof(TMessage));
         }
 
         public void Publish(MvxMessage message)
