@@ -439,7 +439,7 @@ namespace Cirrious.MvvmCross.Binding.Bindings.Target
         void OnCanExecuteChanged(object sender, EventArgs e)
         {
             if (@event.Name == "Click" && Target is View view)
-                UiThread.Run(() => view.Enabled = command == null || command.CanExecute(null));
+                UiThread.Run(() => view.Enabled = command != null && command.CanExecute(null));
         }
 
         void OnEvent<TArgs>(object sender, TArgs args)
