@@ -4,6 +4,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 
 namespace Cirrious.MvvmCross.Plugins.Messenger
@@ -149,7 +151,17 @@ namespace Cirrious.MvvmCross.Plugins.Messenger
             {
                 var action = subscription.Action;
                 if (action != null)
-                    subscription.Deliver(() => action.DynamicInvoke(message));
+                    subscription.Deliver(() =>
+                    {
+                        try
+                        {
+                            action.DynamicInvoke(message);
+                        }
+                        catch (TargetInvocationException e)
+                        {
+                            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                        }
+                    });
             }
         }
 
