@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
-using System.Threading;
+using System.Threading.Tasks;
 
 namespace Cirrious.MvvmCross.Plugins.Messenger
 {
@@ -100,7 +100,7 @@ namespace Cirrious.MvvmCross.Plugins.Messenger
 
         public MvxSubscriptionToken SubscribeOnThreadPoolThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage
         {
-            return Add(deliveryAction, reference, tag, action => ThreadPool.QueueUserWorkItem(_ => action()));
+            return Add(deliveryAction, reference, tag, action => Task.Run(action));
         }
 
         public void Unsubscribe<TMessage>(MvxSubscriptionToken mvxSubscriptionId) where TMessage : MvxMessage
