@@ -169,6 +169,19 @@ namespace MelreNex.Tests.DriverCore
         }
 
         [Fact]
+        public async Task TheLoginStatusAsksForAForcedLogoutWhenTheDriverIsLoggedInElsewhere()
+        {
+            ILoginValidator validator = new LoginValidator(device, http, device, device, device, null, device, device);
+            depot.Answer = r => Tuple.Create(200, "{\"sessionToken\":\"s-1\"}");
+            var loggedIn = await validator.GetDriverLoginStatus();
+            depot.Answer = r => Tuple.Create(409, "{\"loggedInDevice\":\"other-phone\"}");
+            var elsewhere = await validator.GetDriverLoginStatus();
+
+            Assert.Equal(DriverLoginStatus.LoggedIn, loggedIn);
+            Assert.Equal(DriverLoginStatus.ShouldForceLogout, elsewhere);
+        }
+
+        [Fact]
         public async Task LogoutEndsTheCurrentDriversSession()
         {
             depot.Answer = r => Tuple.Create(200, "{}");
