@@ -63,7 +63,7 @@ namespace MelreNex.Core.NZ.Managers
                 Locale = response.Locale,
                 OrganisationId = response.OrgId,
                 OrganisationName = response.OrgName,
-                AssociatedVehicleId = response.VehicleId.MatchFunc(x => x, () => (long?)null),
+                AssociatedVehicleId = Microsoft.FSharp.Core.OptionModule.ToNullable(response.VehicleId),
             };
 
             if (newAssociationResult.IsMessagingEnabled && !newAssociationResult.IsVehicleMessaging)
@@ -89,7 +89,7 @@ namespace MelreNex.Core.NZ.Managers
             // written.
             SetupDeviceActivationModel(newAssociationResult);
 
-            _logger.LogMessage("DeviceActivationModel count-" + _databaseManager.CountItemsInTable<DeviceActivationModel>());
+            _logger.LogMessage("DeviceActivationModel count-" + _databaseManager.CountItemsInTable<DeviceActivationModel>(), LogLevel.Info);
         }
 
         public DeviceActivationModel GetAssociation(int id)
@@ -336,6 +336,14 @@ namespace MelreNex.Core.NZ.Managers
             _databaseManager.DeleteAllRows<DeviceActivationModel>();
             DeviceActivationModel = null;
             _appSettings.ClearVehicleData();
+        }
+
+        /// <summary>
+        /// Drops the association when the depot refuses the driver's company.
+        /// </summary>
+        public Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Disassociate()
+        {
+            return Microsoft.FSharp.Control.FSharpAsync.AwaitTask(Task.Run(RemoveAssociation));
         }
 
         /// <summary>

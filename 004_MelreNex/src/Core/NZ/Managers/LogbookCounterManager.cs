@@ -7,7 +7,6 @@ using MelreNex.Core.Shared.Logging;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Managers.Messages;
 using MelreNex.Core.Shared.Models;
-using MelreNex.Core.Shared.Rules.Rulesets;
 using MelreNex.Core.Shared.Utils.Interfaces;
 using Cirrious.MvvmCross.Plugins.Messenger;
 using Driver.Core;

@@ -1225,7 +1225,7 @@ namespace MelreNex.Core.NZ.Managers
             {
                 var calculatedEntryEndTime = checkDatabase
                     ? _logbookEntryManager.GetEntryEndTime(entry)
-                    : _logbookEntryManager.GetEntryEndTime(entries, entry, includeOnlyCommittedEntries: true);
+                    : _logbookEntryManager.GetEntryEndTime(entries, entry);
 
                 DateTime cleanEntryEndTime = _commonFunctions.CleanTime(calculatedEntryEndTime);
 
@@ -1301,7 +1301,7 @@ namespace MelreNex.Core.NZ.Managers
                                 entry,
                                 entryEndTime =
                                                         _logbookEntryManager.GetEntryEndTime(
-                                                            entries, entry, includeOnlyCommittedEntries: true)
+                                                            entries, entry)
                             })
                     .Select(_ => _commonFunctions.CleanTime(_.entryEndTime).Subtract(_commonFunctions.CleanTime(_.entry.EntryTimeStamp.GetValueOrDefault())))
                     .Sum(timeSpan => timeSpan.TotalSeconds);

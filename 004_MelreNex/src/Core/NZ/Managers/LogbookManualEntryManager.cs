@@ -1,7 +1,6 @@
 using Cirrious.CrossCore;
 using Cirrious.MvvmCross.Plugins.Messenger;
 using Driver.Core;
-using MelreNex.Core.NZ.DataAccess;
 using MelreNex.Core.NZ.Repository;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Logging;
@@ -11,7 +10,6 @@ using MelreNex.Core.Shared.Managers.Messages;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Models.Interfaces;
 using MelreNex.Core.Shared.RuleExecuter;
-using MelreNex.Core.Shared.Translations;
 using MelreNex.Core.Shared.Utils;
 using MelreNex.Core.Shared.Utils.Comparers;
 using MelreNex.Core.Shared.Utils.Converters;
@@ -450,7 +448,7 @@ namespace MelreNex.Core.NZ.Managers
                 {
                     var periodEntries = newPeriodEntries.ToList();
                     var logbookNotes = _logbookNoteManager.GetNotesForLogbookEntry(pendingEntryUpdate.OriginalEntry, periodEntries,
-                        includeDynamicSystemNotes: true);
+                        isAddDynamicNotes: true);
 
                     foreach (var logbookNote in logbookNotes)
                     {
@@ -579,7 +577,7 @@ namespace MelreNex.Core.NZ.Managers
                 var entryToValidate = pendingEntryUpdate.NewEntry;
                 // Removed entries count as the next neighbour, but for the previous neighbour
                 // FindPreviousEntry is called with its defaults.
-                var next = _commonFunctions.FindNextEntry(workingEntries, entryToValidate, includeRemovedEntries: true);
+                var next = _commonFunctions.FindNextEntry(workingEntries, entryToValidate);
                 var previous = _commonFunctions.FindPreviousEntry(workingEntries, entryToValidate);
 
                 // An error is recorded for each pending update that touches a same-type state. The
@@ -889,7 +887,7 @@ namespace MelreNex.Core.NZ.Managers
                 //if its driving set the odometer of the next entry
                 if (entry.EventType == LogbookEventType.Driving)
                 {
-                    var nextEntry = _commonFunctions.FindNextEntry(newPeriodEntries, entry, includeRemovedEntries: true);
+                    var nextEntry = _commonFunctions.FindNextEntry(newPeriodEntries, entry);
                     // Automatic updates do not move odometers along again. This keeps an odo
                     // change from cascading through every following entry.
                     if (nextEntry != null && pendingEntryUpdate.ManualEntryMode != ManualEntryMode.Auto)
@@ -953,7 +951,7 @@ namespace MelreNex.Core.NZ.Managers
                     // pending driving entry was already handled in the driving branch.
                     if (previousEntry != null && previousEntry.EventType == LogbookEventType.Driving && !previousEntry.IsPendingEntry)
                     {
-                        var nextEntry = _commonFunctions.FindNextEntry(newPeriodEntries, previousEntry, includeRemovedEntries: true);
+                        var nextEntry = _commonFunctions.FindNextEntry(newPeriodEntries, previousEntry);
                         if (nextEntry != null)
                         {
                             if (pendingEntryUpdate.RevisionType == RevisionType.Insert)
@@ -1045,7 +1043,7 @@ namespace MelreNex.Core.NZ.Managers
                 // Each version is shown with the entry that followed it at that time, taken from
                 // the snapshot of its own day.
                 var versionEntryList = GetVersionDaySnapshotForEntry(entryWrapper);
-                var nextEntry = _commonFunctions.FindNextEntry(versionEntryList, entryWrapper, includeRemovedEntries: true);
+                var nextEntry = _commonFunctions.FindNextEntry(versionEntryList, entryWrapper);
                 resultList.Add(LogbookEntryConverter.Convert(entryWrapper, nextEntry, _timeManager.CurrentDateTime));
             }
 
@@ -1102,7 +1100,7 @@ namespace MelreNex.Core.NZ.Managers
             List<LogbookEntry> entries;
             if (string.IsNullOrEmpty(entry.OriginalEntry))
             {
-                var nextEntry = _commonFunctions.FindNextEntry(pendingEntries, entry, includeRemovedEntries: true);
+                var nextEntry = _commonFunctions.FindNextEntry(pendingEntries, entry);
                 var list = new List<LogbookEntryWrapper>();
                 list.Add(LogbookEntryConverter.Convert(entry, nextEntry, _timeManager.CurrentDateTime));
                 return list;
@@ -1140,12 +1138,12 @@ namespace MelreNex.Core.NZ.Managers
                 // versions use the snapshot of their own day.
                 if (entryWrapper.IsPendingEntry || !entryWrapper.RevisionSupersededTimeStamp.HasValue)
                 {
-                    nextEntry = _commonFunctions.FindNextEntry(pendingEntryUpdates, entryWrapper, includeRemovedEntries: true);
+                    nextEntry = _commonFunctions.FindNextEntry(pendingEntryUpdates, entryWrapper);
                 }
                 else
                 {
                     var versionList = GetVersionDaySnapshotForEntry(entryWrapper);
-                    nextEntry = _commonFunctions.FindNextEntry(versionList, entryWrapper, includeRemovedEntries: true);
+                    nextEntry = _commonFunctions.FindNextEntry(versionList, entryWrapper);
                 }
 
                 entryWrappers.Add(LogbookEntryConverter.Convert(entryWrapper, nextEntry, _timeManager.CurrentDateTime));
@@ -1634,7 +1632,7 @@ namespace MelreNex.Core.NZ.Managers
                             var ogCalc = _commonFunctions.GetDurationInSeconds(pendingEntryUpdate.OriginalEntry.EntryTimeStamp, entryEndTime);
 
                             // Find out how long it's been since the edited entry
-                            var nextEntry = _commonFunctions.FindNextEntry(newPeriodEntries, pendingEntryUpdate.NewEntry, includeRemovedEntries: true);
+                            var nextEntry = _commonFunctions.FindNextEntry(newPeriodEntries, pendingEntryUpdate.NewEntry);
 
                             // Zero is kept when no next entry is found and the entry is in the
                             // current period.
@@ -1749,7 +1747,7 @@ namespace MelreNex.Core.NZ.Managers
                 if (currentEntry.EventType.IsState())
                 {
                     LogbookEntry entryToTag;
-                    var nextEntry = _commonFunctions.FindNextEntry(newPeriodWorkingEntries, currentEntry, includeRemovedEntries: true);
+                    var nextEntry = _commonFunctions.FindNextEntry(newPeriodWorkingEntries, currentEntry);
 
                     // Each state's rest check is measured up to the start of the next entry, or up
                     // to now for the last one.
@@ -1951,18 +1949,18 @@ namespace MelreNex.Core.NZ.Managers
                 if (currentPeriodEntries.Find(t => t.Id == newEntry.Id) != null)
                 {
                     previousEntry = _commonFunctions.FindPreviousEntry(currentPeriodEntries, newEntry);         
-                    nextEntry = _commonFunctions.FindNextEntry(currentPeriodEntries, newEntry, includeRemovedEntries: true);
+                    nextEntry = _commonFunctions.FindNextEntry(currentPeriodEntries, newEntry);
                 }
                 else
                 {
                     previousEntry = _commonFunctions.FindPreviousEntry(newPeriodEntries, newEntry);
-                    nextEntry = _commonFunctions.FindNextEntry(newPeriodEntries, newEntry, includeRemovedEntries: true);
+                    nextEntry = _commonFunctions.FindNextEntry(newPeriodEntries, newEntry);
                 }
             }
             else
             {
                 previousEntry = _commonFunctions.FindPreviousEntry(newPeriodEntries, newEntry);                
-                nextEntry = _commonFunctions.FindNextEntry(newPeriodEntries, newEntry, includeRemovedEntries: true);
+                nextEntry = _commonFunctions.FindNextEntry(newPeriodEntries, newEntry);
             }
 
             // clear old violation notes for this entry as this may no longer be a rest.

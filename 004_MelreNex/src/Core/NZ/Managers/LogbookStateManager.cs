@@ -1,26 +1,18 @@
 using System;
 using MelreNex.Core.NZ.Managers;
-using MelreNex.Core.Shared.Adapter;
 using MelreNex.Core.Shared.Enums;
-using MelreNex.Core.Shared.Factories.Commands;
 using MelreNex.Core.Shared.Logging;
-using MelreNex.Core.Shared.Managers.DutyStateManager.DutyState;
 using MelreNex.Core.Shared.Managers.Interfaces;
-using MelreNex.Core.Shared.Managers.LogbookRuleManager;
 using MelreNex.Core.Shared.Managers.Messages;
 using MelreNex.Core.Shared.Models;
-using MelreNex.Core.Shared.Portable;
 using MelreNex.Core.Shared.RuleExecuter;
-using MelreNex.Core.Shared.RuleExecuter.Adapters;
-using MelreNex.Core.Shared.State;
 using MelreNex.Core.Shared.Utils;
 using MelreNex.Core.Shared.Utils.Interfaces;
 using Cirrious.MvvmCross.Plugins.Messenger;
 using System.Linq;
 using Driver.Core;
 using Driver.Core.Location;
-using MelreNex.Core.Shared.Managers.LogbookManager;
-using MelreNex.Core.Shared.RuleExecuter.FixedRule.FixedRuleDTO;
+using static MelreNex.Core.Shared.Managers.LogbookManager;
 using System.Diagnostics;
 
 namespace MelreNex.Core.NZ.Managers
@@ -424,7 +416,7 @@ namespace MelreNex.Core.NZ.Managers
 
             if (!String.IsNullOrWhiteSpace(notes))
             {
-                _logbookNoteManager.SaveLogbookEntryNote(_logbookEntryManager.CurrentEntry.Id, notes);
+                _logbookNoteManager.SaveLogbookEntryNote(_logbookEntryManager.CurrentEntry.Id, notes, LogbookNoteType.Normal);
             }
 
             // The work-day entries are finalised once the Personal entry is in the list, so the

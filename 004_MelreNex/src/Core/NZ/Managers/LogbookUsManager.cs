@@ -1,8 +1,6 @@
-using Cirrious.CrossCore.Platform;
 using Cirrious.MvvmCross.Plugins.Messenger;
 using Driver.Core;
 using Driver.Core.Location;
-using MelreNex.Core.Hos.Utils;
 using MelreNex.Core.NZ.Repository;
 using MelreNex.Core.Shared;
 using MelreNex.Core.Shared.Enums;
@@ -13,7 +11,6 @@ using MelreNex.Core.Shared.Managers.Messages;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Utils;
 using MelreNex.Core.Shared.Utils.Converters;
-using MelreNex.Core.Shared.Utils.Extensions;
 using MelreNex.Core.Shared.Utils.Interfaces;
 using System;
 using System.Collections.Generic;
@@ -347,7 +344,7 @@ namespace MelreNex.Core.NZ.Managers {
                 if (double.TryParse(odoText, out newOdo)) {
                     enteredVehicle.LastOdoReading = LocalisedDistance.ConvertToKmFromUserInput(_appConfigurationManager.CountryCode, newOdo);
 
-                    _appCenterUtils.Report(new Exception("Logbook US Manager called in NZ APP: Line 347"));
+                    _appCenterUtils.Report(new Exception("Logbook US Manager called in NZ APP: Line 347"), null, ReportSeverity.Error);
                 } else {
                     proceed = false;
                     validationResult.Message = "This distance reading is invalid, please enter a number";
@@ -355,7 +352,7 @@ namespace MelreNex.Core.NZ.Managers {
                     return validationResult;
                 }
             } else {
-                _appCenterUtils.Report(new Exception("Logbook US Manager called in NZ APP: Line 364"));
+                _appCenterUtils.Report(new Exception("Logbook US Manager called in NZ APP: Line 364"), null, ReportSeverity.Error);
             }
 
             if (!proceed) {

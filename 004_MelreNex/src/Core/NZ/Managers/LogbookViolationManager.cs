@@ -593,7 +593,7 @@ namespace MelreNex.Core.NZ.Managers
                 // day-list filters that exclude Pending entries will therefore see it.
                 CurrentViolation = _logbookManager.SaveLogbookEntry(_logbookEntryManager.CurrentPeriod,
                     LogbookEventType.Violation, LogbookEntryType.System,
-                    LogbookEntryDepotStatus.None, violationTime, attributes: attributes);
+                    LogbookEntryDepotStatus.None, violationTime, null, null, attributes);
                 if (!string.IsNullOrEmpty(violationNote))
                 {
                     _logbookNoteManager.SaveLogbookEntryNote(CurrentViolation.Id, violationNote,

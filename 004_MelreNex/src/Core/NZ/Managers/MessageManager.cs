@@ -5,9 +5,7 @@ using Driver.Core;
 using MelreNex.Core.NZ.Managers.Interfaces;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Http;
-using MelreNex.Core.Shared.Interfaces;
 using MelreNex.Core.Shared.Managers;
-using MelreNex.Core.Shared.Managers.Exceptions;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Managers.Messages;
 using MelreNex.Core.Shared.Models;
@@ -121,7 +119,7 @@ namespace MelreNex.Core.NZ.Managers
             }
             else
             {
-                _logger.LogMessage("No new messages to send.");
+                _logger.LogMessage("No new messages to send.", LogLevel.Info);
                 // With nothing to send, a blank result is reported as success.
                 webServiceResult.WebServiceResult.WebServiceResultStatus = WebServiceResultStatus.NoError;
             }
@@ -191,7 +189,7 @@ namespace MelreNex.Core.NZ.Managers
             }
             else
             {
-                _logger.LogMessage("No messages to update.");
+                _logger.LogMessage("No messages to update.", LogLevel.Info);
                 webServiceResult.WebServiceResult.WebServiceResultStatus = WebServiceResultStatus.NoError;
             }
 
@@ -248,7 +246,7 @@ namespace MelreNex.Core.NZ.Managers
                 // Deletes messages created more than seven days before the current local time.
                 if (message.CreatedTimeStamp < _timeManager.CurrentDateTimeLocal.Subtract(new System.TimeSpan(7, 0, 0, 0)))
                 {
-                    _logger.LogMessage("Deleting message with ID: " + message.ID);
+                    _logger.LogMessage("Deleting message with ID: " + message.ID, LogLevel.Info);
                     _databaseManager.Delete<MessageModel>(message.ID);
                 }
             }
@@ -318,7 +316,7 @@ namespace MelreNex.Core.NZ.Managers
 
                 if (hasBeenDecremented)
                 {
-                    _logger.LogMessage($"Detected a server downtime while sending a new message: Not incrementing the number of attempts at update.");
+                    _logger.LogMessage($"Detected a server downtime while sending a new message: Not incrementing the number of attempts at update.", LogLevel.Info);
                 }
             }
             _databaseManager.SaveItems(messagesToUpdate);
@@ -343,7 +341,7 @@ namespace MelreNex.Core.NZ.Managers
                     // Reset so that later status updates count their attempts from zero.
                     localMessage.AttemptsAtUpdatingServer = 0;
                         _logger.LogMessage(
-                            $"Updated local database, message ID: {localMessage.ID} as Received.");
+                            $"Updated local database, message ID: {localMessage.ID} as Received.", LogLevel.Info);
                 }
 
                 _databaseManager.SaveItem(localMessage);

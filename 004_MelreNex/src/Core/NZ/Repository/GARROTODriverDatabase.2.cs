@@ -23,7 +23,7 @@ namespace MelreNex.Core.NZ.Repository
             {
                 // Deleted entries (by depot manual edit status) are excluded; startDate is
                 // inclusive.
-                return db.Table<LogbookEntry>().Where(i => i.Period == periodId && (int)i.EventType == (int)LogbookEventType.RuleViolation && ((int)i.DepotStatus != (int)eDepotManualEditStatus.Deleted) && i.EntryTimeStamp >= startDate).ToList();
+                return db.Table<LogbookEntry>().Where(i => i.Period == periodId && (int)i.EventType == (int)LogbookEventType.RuleViolation && ((int)i.DepotStatus != (int)LogbookEntryDepotStatus.Deleted) && i.EntryTimeStamp >= startDate).ToList();
             }
         }
         #endregion
@@ -186,7 +186,7 @@ namespace MelreNex.Core.NZ.Repository
         {
             lock (locker)
             {
-                return db.Table<T>().FirstOrDefault(x => x.LocalDeviceId == entryId);
+                return db.Table<T>().FirstOrDefault(x => x.Id == entryId);
             }
         }
 
@@ -195,7 +195,7 @@ namespace MelreNex.Core.NZ.Repository
         {
             lock (locker)
             {
-                return db.Table<T>().FirstOrDefault(x => x.LocalDeviceId == id);
+                return db.Table<T>().FirstOrDefault(x => x.Id == id);
             }
         }
 
@@ -214,7 +214,7 @@ namespace MelreNex.Core.NZ.Repository
         {
             lock (locker)
             {
-                return db.Table<T>().FirstOrDefault(x => x.Period == periodId && x.LocalDeviceId == id);
+                return db.Table<T>().FirstOrDefault(x => x.Period == periodId && x.Id == id);
             }
         }
         #endregion

@@ -6,7 +6,6 @@ using MelreNex.Core.NZ.Repository.SQLite;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Models;
-using MelreNex.Core.Shared.Utilities;
 using MelreNex.Core.Shared.Models.Interfaces;
 
 namespace MelreNex.Core.NZ.Repository

@@ -5,7 +5,6 @@ using MelreNex.Core.Shared.Managers;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Managers.Messages;
 using MelreNex.Core.Shared.Models;
-using MelreNex.Core.Shared.Services;
 
 namespace MelreNex.Core.NZ.Services
 {
@@ -37,15 +36,24 @@ namespace MelreNex.Core.NZ.Services
         public void PurgeOldLogbookData()
         {
             var currentTime = _timeManager.CurrentDateTime;
-            var cutOffDate = currentTime.AddDays(_dataRetentionDays);
+            var cutOffDate = currentTime.AddDays(-_dataRetentionDays);
 
             // Truncated to midnight so the comparison is by whole days.
             var deleteDateCutoff = cutOffDate.Date;
 
             var logbookPeriods = GARROTODriverDatabase.GetAllItems<LogbookPeriod>();
+            // The newest closed period stays, as does any period with data not yet on the server.
+            var lastClosedPeriod = GARROTODriverDatabase.GetLastClosedLogbookPeriod();
 
             foreach (var logbookPeriod in logbookPeriods)
             {
+                if (logbookPeriod.EndDate.HasValue && logbookPeriod.EndDate.Value < deleteDateCutoff
+                    && logbookPeriod.Id != lastClosedPeriod?.Id
+                    && logbookPeriod.SyncStatus == SyncStatus.SYNCHED
+                    && !GARROTODriverDatabase.HasPendingPeriodData(logbookPeriod.Id))
+                {
+                    GARROTODriverDatabase.DeleteLogbookPeriodData(logbookPeriod.Id);
+                }
             }
         }
     }

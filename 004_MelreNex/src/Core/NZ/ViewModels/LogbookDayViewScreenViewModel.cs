@@ -14,6 +14,7 @@ using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Utils.Converters;
 using MelreNex.Core.Shared.Managers.Messages;
 using MelreNex.Core.Shared.Managers.Interfaces;
+using MelreNex.Core.Shared.ViewModels;
 using MelreNex.Core.Shared.ViewModels.Model;
 
 namespace MelreNex.Core.NZ.ViewModels

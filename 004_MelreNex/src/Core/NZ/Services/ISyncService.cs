@@ -1,0 +1,20 @@
+using System;
+
+namespace MelreNex.Core.NZ.Services
+{
+    /// <summary>
+    /// Pushes the local logbook to the depot and pulls the depot's copy back.
+    /// </summary>
+    public interface ISyncService
+    {
+        bool IsAlreadySyncing { get; }
+
+        void SyncToDepo(string syncOption);
+
+        bool SyncPushLogbookToDepot(DateTime? syncToDate = null);
+
+        bool SyncPullPush();
+
+        bool SyncPullLogbookFromDepot();
+    }
+}
