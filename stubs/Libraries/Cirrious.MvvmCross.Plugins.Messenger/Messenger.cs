@@ -4,7 +4,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading.Tasks;
 
 namespace Cirrious.MvvmCross.Plugins.Messenger
 {
@@ -98,7 +100,7 @@ namespace Cirrious.MvvmCross.Plugins.Messenger
 
         public MvxSubscriptionToken SubscribeOnThreadPoolThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage
         {
-            return Add(deliveryAction, reference, tag, action => ThreadPool.QueueUserWorkItem(_ => action()));
+            return Add(deliveryAction, reference, tag, action => Task.Run(action));
         }
 
         public void Unsubscribe<TMessage>(MvxSubscriptionToken mvxSubscriptionId) where TMessage : MvxMessage
@@ -132,9 +134,10 @@ namespace Cirrious.MvvmCross.Plugins.Messenger
             return Live(typeof(TMessage)).Select(s => s.Tag).ToList();
         }
 
+        /// <summary>Published as its declared type; a message declared only as MvxMessage goes out as its own type.</summary>
         public void Publish<TMessage>(TMessage message) where TMessage : MvxMessage
         {
-            Publish(message, typeof(TMessage));
+            Publish(message, typeof(TMessage) == typeof(MvxMessage) ? message.GetType() : typeof(TMessage));
         }
 
         public void Publish(MvxMessage message)
@@ -148,7 +151,17 @@ namespace Cirrious.MvvmCross.Plugins.Messenger
             {
                 var action = subscription.Action;
                 if (action != null)
-                    subscription.Deliver(() => action.DynamicInvoke(message));
+                    subscription.Deliver(() =>
+                    {
+                        try
+                        {
+                            action.DynamicInvoke(message);
+                        }
+                        catch (TargetInvocationException e)
+                        {
+                            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                        }
+                    });
             }
         }
 
