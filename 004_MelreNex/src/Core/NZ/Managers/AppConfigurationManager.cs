@@ -27,9 +27,18 @@ namespace MelreNex.Core.NZ.Managers
 
         private readonly CountryData[] _prodServers = new[]
         {
-            new CountryData("NZ", "New Zealand", "https://api.apac.example/DriverNz/"),
-            new CountryData("AU", "Australia", "https://api.apac.example/DriverNz/")
+            new CountryData("NZ", "New Zealand", ServerUrl("https://api.apac.example/DriverNz/")),
+            new CountryData("AU", "Australia", ServerUrl("https://api.apac.example/DriverNz/"))
         };
+
+        /// <summary>
+        /// The setting DEPOT_SERVER_URL, when set, is the server of every country.
+        /// </summary>
+        private static string ServerUrl(string url)
+        {
+            var depotServerUrl = Environment.GetEnvironmentVariable("DEPOT_SERVER_URL");
+            return string.IsNullOrEmpty(depotServerUrl) ? url : depotServerUrl;
+        }
 
         public AppConfigurationManager()
         {
