@@ -349,6 +349,7 @@ namespace Android.Content.Res
         public string GetString(int id, params object[] formatArgs) { return JavaFormat.Format(GetString(id), formatArgs); }
         public string[] GetStringArray(int id) { return AppResources.GetArray(id); }
         public float GetDimension(int id) { return AppResources.ParseDimension(AppResources.GetValue(id, "dimen")); }
+        public int GetDimensionPixelSize(int id) { return (int)Math.Round(GetDimension(id)); }
         public bool GetBoolean(int id) { return bool.Parse(AppResources.GetValue(id, "bool")); }
         public Android.Graphics.Color GetColor(int id) { return new Android.Graphics.Color(AppResources.ParseColor(AppResources.GetValue(id, "color"))); }
         public Android.Graphics.Color GetColor(int id, Theme theme) { return GetColor(id); }
