@@ -533,6 +533,10 @@ namespace Android.Views
                     var candidates = name.Contains('.')
                         ? new[] { name }
                         : new[] { "Android.Widget." + name, "Android.Views." + name, "Android.Webkit." + name };
+                    var app = AppResources.AppAssembly;
+                    if (app != null)
+                        foreach (var reference in app.GetReferencedAssemblies())
+                            try { Assembly.Load(reference); } catch (System.IO.IOException) { }
                     var assemblies = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).ToList();
                     type = candidates.SelectMany(c => assemblies.Select(a => a.GetType(c, false, true))).FirstOrDefault(t => t != null);
                     if (type == null && name.Contains('.'))
