@@ -9,10 +9,11 @@ namespace StandIn.Host
 {
     public static class UiThread
     {
-        static readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+        static readonly BlockingCollection<(Action Action, bool Timed)> queue = new BlockingCollection<(Action, bool)>();
         static readonly List<Delayed> delayed = new List<Delayed>();
         static readonly Thread thread;
         static int running;
+        static int pending;
         static int background;
 
         /// <summary>Where an exception thrown on the UI thread or by a worker is reported.</summary>
@@ -37,7 +38,8 @@ namespace StandIn.Host
 
         public static void Post(Action action)
         {
-            queue.Add(action);
+            Interlocked.Increment(ref pending);
+            queue.Add((action, false));
         }
 
         /// <summary>Runs the action on the UI thread: now when called there, else posted.</summary>
@@ -59,7 +61,7 @@ namespace StandIn.Host
                 lock (delayed)
                     if (!delayed.Remove(item))
                         return;
-                Post(action);
+                queue.Add((action, true));
             }, null, Math.Max(0, delayMillis), Timeout.Infinite);
             return item;
         }
@@ -94,14 +96,15 @@ namespace StandIn.Host
             }
         }
 
-        /// <summary>Waits until the UI queue is empty and no background work or async handler runs.</summary>
+        /// <summary>Waits until no posted UI work is queued or running and no background work or async handler runs
+        /// (actions that come due from a delayed post, such as timer ticks, do not keep the UI busy).</summary>
         public static bool WaitIdle(int timeoutMillis)
         {
             var until = DateTime.UtcNow.AddMilliseconds(timeoutMillis);
             int quiet = 0;
             while (DateTime.UtcNow < until)
             {
-                if (queue.Count == 0 && Volatile.Read(ref running) == 0 && Volatile.Read(ref background) <= 0)
+                if (Volatile.Read(ref pending) == 0 && Volatile.Read(ref running) == 0 && Volatile.Read(ref background) <= 0)
                 {
                     if (++quiet >= 12)
                         return true;
@@ -125,12 +128,16 @@ namespace StandIn.Host
         static void Loop()
         {
             SynchronizationContext.SetSynchronizationContext(Context);
-            foreach (var action in queue.GetConsumingEnumerable())
+            foreach (var item in queue.GetConsumingEnumerable())
             {
-                Interlocked.Increment(ref running);
-                try { action(); }
+                if (!item.Timed)
+                {
+                    Interlocked.Increment(ref running);
+                    Interlocked.Decrement(ref pending);
+                }
+                try { item.Action(); }
                 catch (Exception e) { Report(e); }
-                finally { Interlocked.Decrement(ref running); }
+                finally { if (!item.Timed) Interlocked.Decrement(ref running); }
             }
         }
 
