@@ -55,6 +55,7 @@ namespace Device
             catch (Exception e)
             {
                 Phone.Say("[crash] " + Describe(e));
+                Phone.UseDefaultApplication();
             }
             Phone.StartActivity(Phone.App, new Intent(Phone.App, launcher).SetAction(Intent.ActionMain), -1);
             UiThread.WaitIdle(IdleTimeout);
