@@ -1,6 +1,6 @@
 // The stand-in phone's display: prints the top screen (its views with id name, type, text and
 // state, list items, the open dialog and its buttons, the options menu, notifications) and finds
-// a view by its Resource.Id name for the commands.
+// a view by its Resource.Id name for the commands. Toasts shown since the last screen end it.
 using System;
 using System.IO;
 using System.Linq;
@@ -19,6 +19,8 @@ namespace Device
             if (activity == null)
             {
                 output.WriteLine("== no activity");
+                foreach (var toast in Phone.TakeToasts())
+                    output.WriteLine("toast \"" + toast + "\"");
                 return;
             }
             output.WriteLine("== " + activity.GetType().Name + (activity.Title != null ? " \"" + activity.Title + "\"" : ""));
@@ -38,6 +40,8 @@ namespace Device
                     .Select(i => (AppResources.GetName(i.ItemId, "id") ?? i.ItemId.ToString()) + " \"" + i.TitleFormatted + "\"" + (i.IsEnabled ? "" : " disabled"))));
             foreach (var notification in Phone.Notifications)
                 output.WriteLine("notification " + notification.Key + ": " + notification.Value);
+            foreach (var toast in Phone.TakeToasts())
+                output.WriteLine("toast \"" + toast + "\"");
         }
 
         static void Views(TextWriter output, ViewGroup root, int depth)
