@@ -62,7 +62,7 @@ namespace MelreNex.Core.NZ.Repository
                 // the latest StartDate wins.
                 return db.Table<T>()
                        .OrderByDescending(x => x.StartDate)
-                       .FirstOrDefault(x => x.Driver == driverId && !x.EndDate.HasValue);
+                       .FirstOrDefault(x => x.Driver == driverId && x.EndDate == null);
             }
         }
 
@@ -166,7 +166,7 @@ namespace MelreNex.Core.NZ.Repository
                 // Matches a period whose StartDate is on or after startDate and that is either
                 // still open or ended before startDate; the first match in table order is
                 // returned.
-                return db.Table<T>().FirstOrDefault(x => x.StartDate >= startDateParam && (!x.EndDate.HasValue || x.EndDate < startDateParam) && (x.Driver == driverIdParam));
+                return db.Table<T>().FirstOrDefault(x => x.StartDate >= startDateParam && (x.EndDate == null || x.EndDate < startDateParam) && (x.Driver == driverIdParam));
             }
         }
         #endregion
