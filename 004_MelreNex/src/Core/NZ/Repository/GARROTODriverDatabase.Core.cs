@@ -112,7 +112,7 @@ namespace MelreNex.Core.NZ.Repository
         }
 
         /// <summary>
-        /// A new record gets a generated id and, where it has a [Sequence], the next sequence number.
+        /// A new record gets a generated id and, where its [Sequence] is unset (below 1), the next sequence number.
         /// </summary>
         public static string SaveItem(IBaseUuidModel item)
         {
@@ -181,7 +181,7 @@ namespace MelreNex.Core.NZ.Repository
         static void SetSequence(object item)
         {
             var sequence = item.GetType().GetProperties().FirstOrDefault(p => p.IsDefined(typeof(SequenceAttribute), true));
-            if (sequence != null && Convert.ToInt64(sequence.GetValue(item)) == 0)
+            if (sequence != null && Convert.ToInt64(sequence.GetValue(item)) < 1)
             {
                 sequence.SetValue(item, GetLastSequence(item, item.GetType()) + 1);
             }
