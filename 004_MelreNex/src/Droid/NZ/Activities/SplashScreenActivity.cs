@@ -10,7 +10,6 @@ using Android.Views;
 using Android.Widget;
 using Driver.Core;
 using MelreNex.Core.Shared;
-using MelreNex.Core.Shared.Extensions;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Droid.NZ.Dialogs;
 using MelreNex.Droid.NZ.Services;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Models;
-using MelreNex.Core.Shared.Utility;
-using MelreNex.Core.Shared.Extensions;
 
 namespace MelreNex.Droid.NZ.ViewControllers
 {

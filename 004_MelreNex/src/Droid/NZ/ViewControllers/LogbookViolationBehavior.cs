@@ -1,15 +1,8 @@
 using System;
 using MelreNex.Core.Shared.Enums;
-using MelreNex.Core.Shared.Extensions;
 using MelreNex.Core.Shared.Models;
 using System.Collections.Generic;
-using MelreNex.Core.Shared.Utility;
 using Cirrious.CrossCore;
-using MelreNex.Core.Shared.Interfaces;
-using MelreNex.Core.Shared.Interfaces.Services;
-using MelreNex.Core.Shared.Constants;
-using MelreNex.Core.Shared.Interfaces.Services.Device;
-using MelreNex.Core.Shared.Interfaces.Services.Web;
 using MelreNex.Core.Shared.Managers;
 
 namespace MelreNex.Droid.NZ.ViewControllers

@@ -45,12 +45,12 @@ namespace MelreNex.Droid.NZ.ViewControllers
                 if (Main.Current.DriverState.CurrentPeriod != null)
                 {
                     var entriesList = Mvx.Resolve<ILogbookManager>().GetWorkDayLogbookEntries(Main.Current.DriverState.CurrentPeriod);
-                    var lastEntry = Mvx.Resolve<ILogbookManager>().GetLastValidLogbookEntry(entriesList);
+                    var lastEntry = Mvx.Resolve<ILogbookManager>().GetLastValidLogbookEntry(entriesList, true);
 
 
                     // Finishing work is required only when the last valid entry exists and is not
-                    // LOG_OFF. An empty log, or no period at all, goes to CONFIRM.
-                    if (lastEntry != null && lastEntry.EventType != Core.Shared.Enums.LogbookEventType.LOG_OFF)
+                    // FINISH_WORK. An empty log, or no period at all, goes to CONFIRM.
+                    if (lastEntry != null && lastEntry.EventType != Core.Shared.Enums.LogbookEventType.FINISH_WORK)
                     {
                         return new AsyncTaskResponse<LogoutResponseType>(LogoutResponseType.FINISHWORK);
                     }
@@ -92,11 +92,11 @@ namespace MelreNex.Droid.NZ.ViewControllers
                     intent = new Intent(_context, typeof(LogoutScreenActivity));
                     // This flag tells the logout screen that work has to be finished first.
                     intent.PutExtra("confirm_finishwork", true);
-                    _context.StartActivityForResult(intent, Convert.ToInt16(Core.Shared.Enums.RequestCode.LogoutScreenActivity));
+                    _context.StartActivityForResult(intent, Convert.ToInt16(Core.Shared.Enums.RequestCode.Logout));
                     break;
                 case LogoutResponseType.CONFIRM:
                     intent = new Intent(_context, typeof(LogoutScreenActivity));
-                    _context.StartActivityForResult(intent, Convert.ToInt16(Core.Shared.Enums.RequestCode.LogoutScreenActivity));
+                    _context.StartActivityForResult(intent, Convert.ToInt16(Core.Shared.Enums.RequestCode.Logout));
 					break;
                 case LogoutResponseType.ERROR:
                     Toast.MakeText(_context, "Error encountered on logout.", ToastLength.Long).Show();
