@@ -114,8 +114,25 @@ namespace MelreNex.Droid.NZ
                 Mvx.RegisterType<IDriverModel>(() => Mvx.Resolve<IDriverManager>().CurrentDriver);
                 Mvx.LazyConstructAndRegisterSingleton<IVehicleManager, VehicleManager>();
                 Mvx.LazyConstructAndRegisterSingleton<IMessageManager, MessageManager>();
+                Mvx.LazyConstructAndRegisterSingleton<IWebServiceManager, WebServiceManager>();
+                Mvx.LazyConstructAndRegisterSingleton<IEventService, EventService>();
                 Mvx.LazyConstructAndRegisterSingleton<ILogbookVehicleInspectionManager, LogbookVehicleInspectionManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookRuleManager, LogbookRuleManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookEntryManager, LogbookEntryManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookNoteManager, LogbookNoteManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookStateManager, LogbookStateManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookCounterManager, LogbookCounterManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookViolationManager, LogbookViolationManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookViolationNzManager, LogbookViolationNzManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookUsManager, LogbookUsManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookSnapshotManager, LogbookSnapshotManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookManualEntryManager, LogbookManualEntryManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookManager, LogbookManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookSyncManager, LogbookSyncManager>();
+                Mvx.LazyConstructAndRegisterSingleton<ITimelineManager, TimelineManager>();
                 Mvx.LazyConstructAndRegisterSingleton<IRuleExecuterStrategy, RuleExecuterStrategy>();
+                Mvx.LazyConstructAndRegisterSingleton<ISyncService, SyncService>();
+                Mvx.LazyConstructAndRegisterSingleton<ILogbookPurgeService, LogbookPurgeService>();
             }
 
             var countryCode = PreferenceManager.GetDefaultSharedPreferences(this).GetString(PREF_COUNTRY_CODE, null);

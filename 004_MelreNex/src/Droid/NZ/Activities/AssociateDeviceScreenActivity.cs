@@ -220,7 +220,7 @@ namespace MelreNex.Droid.NZ.Activities
                 // endpoint for the selected country.
                 _appConfigurationManager.CurrentUrlLookupCode = countryCode;
 
-                _logger.LogMessage("Saving device activation data.");
+                _logger.LogMessage("Saving device activation data.", Driver.Core.LogLevel.Info);
 
                 // The code is upper-cased and trimmed before sending, so " ab12 " and "AB12"
                 // authorise the same way. A null token would throw here, on the worker thread.
@@ -284,8 +284,8 @@ namespace MelreNex.Droid.NZ.Activities
                     {
                         error.Match(
                             validation: () => new ValidationAlertDialog().Show(FragmentManager, "validationAlertDialog"),
-                            server: unhandled => new WebServiceErrorAlertDialog().Show(FragmentManager, "webServiceRequestErrorAlertDialog"),
-                            http: webError =>
+                            methodException: unhandled => new WebServiceErrorAlertDialog().Show(FragmentManager, "webServiceRequestErrorAlertDialog"),
+                            webException: webError =>
                             {
                                 // Offline and timeout share one dialog. 5xx counts as server down
                                 // and 4xx as an invalid code. Anything else falls back to the
