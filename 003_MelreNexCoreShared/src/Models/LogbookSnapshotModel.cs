@@ -20,8 +20,8 @@ namespace MelreNex.Core.Shared.Models
         public string OrgAddress { get; set; }
         public string Country { get; set; }
         public string RequestedBy { get; set; }
-        public DateTime SnapshotTime { get; set; }
-        public DateTime StartOfPeriod { get; set; }
+        public DateTime? SnapshotTime { get; set; }
+        public DateTime? StartOfPeriod { get; set; }
         public DateTime? CreatedTimeStamp { get; set; }
         public int TotalMinutesWorked { get; set; }
         public int TotalNumberViolations { get; set; }

@@ -8,14 +8,9 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using MelreNex.Core.Shared;
-using MelreNex.Core.Shared.Extensions;
-using MelreNex.Core.Shared.Interfaces;
-using MelreNex.Core.Shared.Interfaces.Services;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Droid.NZ.Controls.Tooltips;
-using MelreNex.Droid.NZ.Utils;
 using Newtonsoft.Json;
-using Driver.Core.Common;
 using Android.Content.Res;
 using MelreNex.Core.Shared.Enums;
 

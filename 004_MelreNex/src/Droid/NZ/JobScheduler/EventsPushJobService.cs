@@ -7,7 +7,7 @@ using MelreNex.Droid.NZ.Sync;
 
 namespace MelreNex.Droid.NZ.JobScheduler
 {
-    [Service(Name = "com.garroto.driver.SettingsSyncService", Permission = "android.permission.BIND_JOB_SERVICE")]
+    [Service(Name = "com.garroto.driver.EventsPushJobService", Permission = "android.permission.BIND_JOB_SERVICE")]
     public class EventsPushJobService : Android.App.Job.JobService
     {
         /// <summary>

@@ -5,11 +5,8 @@ using Android.Runtime;
 using MelreNex.Droid.NZ.Sync;
 using Android.Graphics;
 using MelreNex.Core.Shared;
-using Driver.Core.Common.Net;
 using MelreNex.Droid.NZ.BroadcastReceivers;
-using MelreNex.Core.Shared.Interfaces.Services.Logbook;
 using Cirrious.CrossCore;
-using MelreNex.Core.Shared.Interfaces.Services;
 
 namespace MelreNex.Droid.NZ.Services
 {

@@ -62,7 +62,7 @@ namespace MelreNex.Droid.NZ.Util
                 updateModel.Status = commonFunctions.GetUpdateStatusByCode(sharedPreferences.GetString(Constants.PREF_APP_VERSION_STATUS, string.Empty));
                 // A missing deadline is read as an empty string and then parsed by
                 // FromIso8601Format.
-                updateModel.Deadline = sharedPreferences.GetString(Constants.PREF_APP_VERSION_DEADLINE, string.Empty).FromIso8601Format();
+                updateModel.Deadline = DateUtil.FromIso8601Format(sharedPreferences.GetString(Constants.PREF_APP_VERSION_DEADLINE, string.Empty));
 
                 return updateModel;
             }
@@ -113,9 +113,9 @@ namespace MelreNex.Droid.NZ.Util
 
         public static DateTime GetUpdateReminderDate(Android.Content.Context context)
         {
-            return PreferenceManager.GetDefaultSharedPreferences(context)
-                .GetString(Constants.PREF_APP_VERSION_UPDATE_REMINDER_DATE, string.Empty)
-                .FromIso8601Format();
+            // No reminder set yet reads as the earliest date, so the update is offered at once.
+            return DateUtil.FromIso8601Format(PreferenceManager.GetDefaultSharedPreferences(context)
+                .GetString(Constants.PREF_APP_VERSION_UPDATE_REMINDER_DATE, DateTime.MinValue.ToIso8601Format()));
         }
 
         public static void SetUpdateReminderDate(Android.Content.Context context, DateTime date)

@@ -16,7 +16,7 @@ namespace MelreNex.Droid.NZ.Controls.PdfBuilder.XFinium
             PdfPen pen,
             double startX,
             double startY,
-            double width, double gapBetweenLines)
+            double width, double gapBetweenLines = 2)
         {
             var currentPage = pageCreator.GetCurrentPage();
 
