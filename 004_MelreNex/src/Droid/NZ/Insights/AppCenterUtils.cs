@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DevOne.Security.Cryptography.BCrypt;
 using Driver.Core;
 using MelreNex.Core.Shared;
 using MelreNex.Core.Shared.Enums;

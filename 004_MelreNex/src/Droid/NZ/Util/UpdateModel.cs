@@ -4,7 +4,7 @@ using Driver.Core;
 namespace MelreNex.Droid.NZ.Util
 {
     /// <summary>
-    /// The last app version status the server gave, and the deadline of a deprecated version.
+    /// The app version status the depot last gave, and the date an unsupported version stops working.
     /// </summary>
     public class UpdateModel
     {
