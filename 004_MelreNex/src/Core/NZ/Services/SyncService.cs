@@ -214,7 +214,7 @@ namespace MelreNex.Core.NZ.Services
             syncPushResultList.AddRange(syncPushResult);
 
             // -1 stands for no current driver.
-            long driverID = _driverManager.CurrentDriver != null ? _driverManager.CurrentDriver.ID : -1;
+            long driverID = _driverManager.CurrentDriver != null ? _driverManager.CurrentDriver.DepotId.GetValueOrDefault(-1) : -1;
 
             _logbookSyncManager.SyncInspectionData(driverID);
 

@@ -6,12 +6,9 @@ using Android.Views;
 using Android.Widget;
 using Cirrious.MvvmCross.Droid.Views;
 using MelreNex.Core.Shared;
-using MelreNex.Core.Shared.Extensions;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Droid.NZ.Controls;
-using MelreNex.Droid.NZ.DialogFragments;
 using MelreNex.Droid.NZ.Services;
-using MelreNex.Droid.NZ.Utils;
 
 namespace MelreNex.Droid.NZ.Activities
 {

@@ -10,8 +10,6 @@ using Driver.Core;
 using MelreNex.Core.Shared;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Models;
-using MelreNex.Droid.Managers;
-using MelreNex.Droid.NZ.Managers;
 using MelreNex.Droid.NZ.ViewControllers;
 using Object = Java.Lang.Object;
 

@@ -9,8 +9,6 @@ using Cirrious.CrossCore;
 using Cirrious.MvvmCross.Binding.BindingContext;
 using Driver.Core;
 using MelreNex.Core.NZ;
-using MelreNex.Droid.Activities.DefectAndInspection;
-using MelreNex.Droid.Controls;
 
 namespace MelreNex.Droid.NZ.Activities
 {

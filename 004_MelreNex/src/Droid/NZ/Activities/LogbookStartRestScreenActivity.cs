@@ -13,7 +13,6 @@ using Cirrious.MvvmCross.Plugins.Messenger;
 using MelreNex.Droid.NZ.ViewControllers;
 using MelreNex.Core.Shared.Enums;
 using Cirrious.CrossCore;
-using Driver.Core.SQLite;
 using Driver.Core;
 using MelreNex.Core.Shared.Logging;
 using Driver.Core.Location;
@@ -24,8 +23,6 @@ using MelreNex.Droid.NZ.Controls;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Utils.Converters;
 using Android.Widget;
-using MelreNex.Core.Shared.Constants;
-using MelreNex.Core.Shared.Utils.HardwareSensors;
 using MelreNex.Droid.NZ.Models;
 
 namespace MelreNex.Droid.NZ.Activities

@@ -13,7 +13,6 @@ using Driver.Core.Location;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Logging;
 using MelreNex.Core.Shared.Managers;
-using MelreNex.Core.Shared.Managers.Impl;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Utils;

@@ -10,7 +10,6 @@ using Driver.Core.Location;
 using MelreNex.Core.Shared.Logging;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Utils;
-using MelreNex.Core.Shared.Models.Logbook;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Utils.Interfaces;
 using MelreNex.Droid.NZ.Controls;

@@ -13,8 +13,6 @@ using Driver.Core.Location;
 using MelreNex.Core.Shared;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Exceptions;
-using MelreNex.Core.Shared.Extensions;
-using MelreNex.Core.Shared.Focus;
 using MelreNex.Core.Shared.Logging;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Utils;

@@ -8,7 +8,6 @@ using MelreNex.Core.Shared.Logging;
 using Cirrious.CrossCore;
 using Driver.Core;
 using MelreNex.Core.Shared.Enums;
-using MelreNex.Core.Shared.Extensions;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Utils;

@@ -21,6 +21,7 @@ using MelreNex.Droid.NZ.Services;
 using Object = Java.Lang.Object;
 using Math = System.Math;
 using Android.Provider;
+using QuickMessageModel = MelreNex.Core.Shared.Models.QuickMessageModel;
 
 namespace MelreNex.Droid.NZ.Activities
 {

@@ -20,7 +20,6 @@ using Cirrious.CrossCore;
 using Cirrious.MvvmCross.Plugins.Messenger;
 using Driver.Core;
 using Driver.Core.Location;
-using Driver.NZ.Rules;
 using MelreNex.Core.NZ.Managers;
 using MelreNex.Core.NZ.Repository;
 using MelreNex.Core.Shared;
@@ -47,7 +46,6 @@ using MelreNex.Droid.NZ.Location;
 using MelreNex.Droid.NZ.Models;
 using MelreNex.Droid.NZ.Services;
 using MelreNex.Droid.NZ.ViewControllers;
-using MelreNex.Droid.NZ.ViewHolders;
 using JavaObject = Java.Lang.Object;
 
 namespace MelreNex.Droid.NZ.Fragments

@@ -5,8 +5,6 @@ using Cirrious.CrossCore;
 using Android.Content;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Models;
-using MelreNex.Core.Shared.Settings;
-using MelreNex.Core.Shared.Settings.Interfaces;
 using MelreNex.Core.Shared.Utils.Interfaces;
 using MelreNex.Droid.NZ.Models;
 using MelreNex.Core.Shared.Enums;
