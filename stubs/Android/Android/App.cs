@@ -24,7 +24,11 @@ namespace Android.App
         public bool Exported { get; set; }
         public Android.Content.PM.LaunchMode LaunchMode { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
+        public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
+        public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
         public bool ExcludeFromRecents { get; set; }
+        public bool FinishOnTaskLaunch { get; set; }
+        public string ParentActivity { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -34,6 +38,9 @@ namespace Android.App
         public string Icon { get; set; }
         public string Theme { get; set; }
         public string Name { get; set; }
+        public bool AllowBackup { get; set; }
+        public bool Debuggable { get; set; }
+        public bool LargeHeap { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -51,6 +58,10 @@ namespace Android.App
     {
         public IntentFilterAttribute(string[] actions) { Actions = actions; }
         public string[] Actions { get; }
+        public string[] Categories { get; set; }
+        public string DataScheme { get; set; }
+        public string DataHost { get; set; }
+        public string DataMimeType { get; set; }
         public int Priority { get; set; }
     }
 
@@ -61,6 +72,13 @@ namespace Android.App
         public string Name { get; }
         public string Value { get; set; }
         public string Resource { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class UsesPermissionAttribute : Attribute
+    {
+        public UsesPermissionAttribute(string name) { Name = name; }
+        public string Name { get; }
     }
 
     public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
@@ -111,6 +129,7 @@ namespace Android.App
         public LayoutInflater LayoutInflater { get { return LayoutInflater.From(this); } }
         public MenuInflater MenuInflater { get { return new MenuInflater(this); } }
         public View CurrentFocus { get { return decor.FindFocus(); } }
+        public bool HasWindowFocus { get { return Phone.Top == this; } }
         public FragmentManager FragmentManager { get { return fragmentManager ?? (fragmentManager = new FragmentManager(new FragmentManagerCore(this))); } }
 
         /// <summary>The root of the activity's views (its window's content frame).</summary>
@@ -175,6 +194,7 @@ namespace Android.App
         public T FindViewById<T>(int id) where T : View { return decor.FindViewById<T>(id); }
 
         public void RunOnUiThread(Action action) { UiThread.Run(action); }
+        public void RunOnUiThread(Java.Lang.IRunnable action) { UiThread.Run(action.Run); }
 
         public void StartActivityForResult(Intent intent, int requestCode) { Phone.StartActivity(this, intent, requestCode); }
         public void StartActivityForResult(Type type, int requestCode) { StartActivityForResult(new Intent(this, type), requestCode); }
@@ -183,11 +203,14 @@ namespace Android.App
         public void SetResult([Android.Runtime.GeneratedEnum] Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
 
         public virtual void Finish() { Phone.Finish(this); }
+        public void FinishAffinity() { Phone.FinishAll(); }
+        public bool MoveTaskToBack(bool nonRoot) { return true; }
 
         public void SetFinishOnTouchOutside(bool finish) { }
         public bool RequestWindowFeature(WindowFeatures featureId) { return true; }
         public virtual void SetTheme(int resid) { }
         public void InvalidateOptionsMenu() { if (menu != null) UiThread.Run(MakeMenu); }
+        public void OverridePendingTransition(int enterAnim, int exitAnim) { }
 
         /// <summary>Makes the options menu now if the activity has none yet (the device's `menu` needs it).</summary>
         public IMenu EnsureOptionsMenu()
@@ -284,6 +307,7 @@ namespace Android.App
         public string Title { get; set; }
         public void SetHomeButtonEnabled(bool enabled) { }
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
+        public void SetDisplayShowTitleEnabled(bool show) { }
         public void Hide() { }
         public void Show() { }
     }
@@ -306,7 +330,10 @@ namespace Android.App
         public virtual void OnDestroy() { }
         public void StopSelf() { Phone.StopService(GetType()); }
         public void StopSelf(int startId) { StopSelf(); }
+        public void StartForeground(int id, Notification notification) { Phone.Notify(id, notification); }
+        public void StopForeground(bool removeNotification) { }
     }
+
 
     /// <summary>Handles its intents one by one on a worker thread, then stops itself.</summary>
     public abstract class IntentService : Service
@@ -607,6 +634,7 @@ namespace Android.App
         public ProgressDialog(Context context) : base(context) { }
         public ProgressDialog(Context context, int theme) : base(context, theme) { }
         public bool Indeterminate { get; set; }
+        public void SetProgressStyle(ProgressDialogStyle style) { }
 
         public static ProgressDialog Show(Context context, string title, string message, bool indeterminate = false, bool cancelable = false)
         {
@@ -618,6 +646,8 @@ namespace Android.App
             return dialog;
         }
     }
+
+    public enum ProgressDialogStyle { Spinner = 0, Horizontal = 1 }
 
     public class Fragment : HostedFragment
     {
@@ -757,7 +787,10 @@ namespace Android.App
         public void EnableVibration(bool vibration) { }
         public void EnableLights(bool lights) { }
         public void SetVibrationPattern(long[] pattern) { }
+        public void SetSound(Android.Net.Uri sound, AudioAttributes attributes) { }
     }
+
+    public class AudioAttributes : Java.Lang.Object { }
 
     public class NotificationManager : Java.Lang.Object
     {
@@ -783,6 +816,7 @@ namespace Android.App
 
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) { return new PendingIntent(context, new[] { intent }, false); }
         public static PendingIntent GetActivities(Context context, int requestCode, Intent[] intents, PendingIntentFlags flags) { return new PendingIntent(context, intents, false); }
+        public static PendingIntent GetService(Context context, int requestCode, Intent intent, PendingIntentFlags flags) { return new PendingIntent(context, new[] { intent }, true); }
 
         /// <summary>Starts what the pending intent holds, as tapping a notification does.</summary>
         public void Send()
@@ -802,6 +836,7 @@ namespace Android.App.Job
         internal JobInfo() { }
         public int Id { get; internal set; }
         public ComponentName Service { get; internal set; }
+        public PersistableBundle Extras { get; internal set; }
         public long MinLatencyMillis { get; internal set; }
         public long IntervalMillis { get; internal set; }
         public bool IsPeriodic { get { return IntervalMillis > 0; } }
@@ -813,20 +848,36 @@ namespace Android.App.Job
             public Builder SetOverrideDeadline(long maxExecutionDelayMillis) { return this; }
             public Builder SetMinimumLatency(long minLatencyMillis) { info.MinLatencyMillis = minLatencyMillis; return this; }
             public Builder SetRequiredNetworkType(NetworkType networkType) { return this; }
+            public Builder SetPersisted(bool isPersisted) { return this; }
+            public Builder SetPeriodic(long intervalMillis) { info.IntervalMillis = intervalMillis; return this; }
+            public Builder SetExtras(PersistableBundle extras) { info.Extras = extras; return this; }
+            public Builder SetBackoffCriteria(long initialBackoffMillis, BackoffPolicy policy) { return this; }
             public JobInfo Build() { return info; }
         }
+    }
+
+    public enum BackoffPolicy { Linear = 0, Exponential = 1 }
+
+    public class PersistableBundle : Java.Lang.Object
+    {
+        readonly Bundle values = new Bundle();
+        public void PutString(string key, string value) { values.PutString(key, value); }
+        public string GetString(string key) { return values.GetString(key); }
     }
 
     public sealed class JobParameters : Java.Lang.Object
     {
         internal JobParameters(JobInfo info) { Info = info; }
         internal JobInfo Info { get; }
+        public int JobId { get { return Info.Id; } }
+        public PersistableBundle Extras { get { return Info.Extras; } }
     }
 
     /// <summary>Runs each scheduled job's service on the device (after its minimum latency).</summary>
     public class JobScheduler : Java.Lang.Object
     {
         public const int ResultSuccess = 1;
+        public const int ResultFailure = 0;
         internal static readonly JobScheduler Instance = new JobScheduler();
         readonly Dictionary<int, JobInfo> pending = new Dictionary<int, JobInfo>();
 
@@ -837,6 +888,8 @@ namespace Android.App.Job
             UiThread.PostDelayed(() => Run(job), job.MinLatencyMillis, this);
             return ResultSuccess;
         }
+
+        public IList<JobInfo> AllPendingJobs { get { lock (pending) return pending.Values.ToList(); } }
 
         public void Cancel(int jobId) { lock (pending) pending.Remove(jobId); }
 

@@ -19,6 +19,7 @@ namespace Android.Content
         public const string VibratorService = "vibrator";
         public const string LayoutInflaterService = "layout_inflater";
         public const string ConnectivityService = "connectivity";
+        public const string WindowService = "window";
 
         protected Context() { }
         protected Context(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
@@ -29,6 +30,8 @@ namespace Android.Content
         public virtual PM.PackageManager PackageManager { get { return PM.PackageManager.Instance; } }
         public virtual ContentResolver ContentResolver { get { return ContentResolver.Instance; } }
         public virtual Res.AssetManager Assets { get { return Res.AssetManager.Instance; } }
+        public virtual Java.IO.File FilesDir { get { return new Java.IO.File(StandIn.DeviceState.EnsureDataFolder()); } }
+        public virtual Java.IO.File CacheDir { get { return new Java.IO.File(StandIn.DeviceState.EnsureDataFolder()); } }
 
         public string GetString(int resId) { return Resources.GetString(resId); }
         public string GetString(int resId, params Java.Lang.Object[] formatArgs) { return Resources.GetString(resId, formatArgs); }
@@ -78,6 +81,7 @@ namespace Android.Content
         public const string ExtraEmail = "android.intent.extra.EMAIL";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string ExtraText = "android.intent.extra.TEXT";
+        public const string ExtraStream = "android.intent.extra.STREAM";
         public const string ExtraIntent = "android.intent.extra.INTENT";
         public const string ExtraTitle = "android.intent.extra.TITLE";
 
@@ -109,6 +113,8 @@ namespace Android.Content
         public Intent SetType(string type) { Type = type; return this; }
         public Intent SetDataAndType(Android.Net.Uri uri, string type) { Data = uri; Type = type; return this; }
         public Intent SetPackage(string packageName) { Package = packageName; return this; }
+        public Intent SetComponent(ComponentName component) { Component = component; return this; }
+        public Intent SetClass(Context context, Type type) { Component = new ComponentName(context, type); return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
 
@@ -121,9 +127,11 @@ namespace Android.Content
         public Intent PutExtra(string name, string[] value) { Values[name] = value; return this; }
         public Intent PutExtra(string name, Bundle value) { Values[name] = value; return this; }
         public Intent PutExtra(string name, IParcelable value) { Values[name] = value; return this; }
+        public Intent PutExtras(Bundle values) { foreach (var key in values.KeySet()) Values[key] = values.Get(key); return this; }
 
         public bool HasExtra(string name) { return extras != null && extras.ContainsKey(name); }
         public string GetStringExtra(string name) { return extras?.Get(name) as string; }
+        public string[] GetStringArrayExtra(string name) { return extras?.Get(name) as string[]; }
         public bool GetBooleanExtra(string name, bool defaultValue) { return extras?.Get(name) is bool v ? v : defaultValue; }
         public int GetIntExtra(string name, int defaultValue) { return extras?.Get(name) is int v ? v : defaultValue; }
         public long GetLongExtra(string name, long defaultValue)
@@ -132,6 +140,9 @@ namespace Android.Content
             return value is long v ? v : value is int i ? i : defaultValue;
         }
         public double GetDoubleExtra(string name, double defaultValue) { return extras?.Get(name) is double v ? v : defaultValue; }
+        public float GetFloatExtra(string name, float defaultValue) { return extras?.Get(name) is float v ? v : defaultValue; }
+        public Bundle GetBundleExtra(string name) { return extras?.Get(name) as Bundle; }
+        public void RemoveExtra(string name) { extras?.Remove(name); }
 
         public static Intent CreateChooser(Intent target, string title)
         {
@@ -172,6 +183,7 @@ namespace Android.Content
     public abstract class BroadcastReceiver : Java.Lang.Object
     {
         public abstract void OnReceive(Context context, Intent intent);
+        public bool IsOrderedBroadcast { get { return false; } }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -209,6 +221,11 @@ namespace Android.Content
     public interface IDialogInterfaceOnDismissListener : Android.Runtime.IJavaObject
     {
         void OnDismiss(IDialogInterface dialog);
+    }
+
+    public interface IDialogInterfaceOnClickListener : Android.Runtime.IJavaObject
+    {
+        void OnClick(IDialogInterface dialog, int which);
     }
 
     public class DialogClickEventArgs : EventArgs
@@ -257,11 +274,24 @@ namespace Android.Content.PM
     public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
 
     [Flags]
+    public enum ConfigChanges { Orientation = 128, ScreenSize = 1024, KeyboardHidden = 32, Keyboard = 16, Locale = 4 }
+
+    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, Sensor = 4, Nosensor = 5 }
+
+    [Flags]
     public enum PackageInfoFlags { Activities = 1, MetaData = 128, MatchDefaultOnly = 65536 }
 
     public class ApplicationInfo : Java.Lang.Object
     {
         public Bundle MetaData { get; } = new Bundle();
+        public string PackageName { get { return Phone.PackageName; } }
+    }
+
+    public class PackageInfo : Java.Lang.Object
+    {
+        public string VersionName { get { return Phone.VersionName; } }
+        public int VersionCode { get { return Phone.VersionCode; } }
+        public long LongVersionCode { get { return Phone.VersionCode; } }
         public string PackageName { get { return Phone.PackageName; } }
     }
 
@@ -295,12 +325,19 @@ namespace Android.Content.PM
             return info;
         }
 
+        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
+        {
+            if (packageName != Phone.PackageName)
+                throw new NameNotFoundException(packageName);
+            return new PackageInfo();
+        }
 
         public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags)
         {
             return Phone.Resolve(intent) != null ? new List<ResolveInfo> { new ResolveInfo() } : new List<ResolveInfo>();
         }
 
+        public ComponentName ResolveActivity(Intent intent, PackageInfoFlags flags) { return null; }
     }
 }
 
@@ -309,6 +346,7 @@ namespace Android.Content.Res
     public class Configuration : Java.Lang.Object
     {
         public Java.Util.Locale Locale { get { return Java.Util.Locale.Default; } }
+        public float FontScale { get; set; } = 1f;
         public Orientation Orientation { get { return Orientation.Portrait; } }
     }
 
@@ -347,8 +385,13 @@ namespace Android.Content.Res
 
         public string GetString(int id) { return AppResources.GetValue(id, "string"); }
         public string GetString(int id, params object[] formatArgs) { return JavaFormat.Format(GetString(id), formatArgs); }
+        public string GetText(int id) { return GetString(id); }
+        public Java.Lang.ICharSequence GetTextFormatted(int id) { return new Java.Lang.String(GetString(id)); }
         public string[] GetStringArray(int id) { return AppResources.GetArray(id); }
         public float GetDimension(int id) { return AppResources.ParseDimension(AppResources.GetValue(id, "dimen")); }
+        public int GetDimensionPixelSize(int id) { return (int)Math.Round(GetDimension(id)); }
+        public int GetDimensionPixelOffset(int id) { return (int)GetDimension(id); }
+        public int GetInteger(int id) { return int.Parse(AppResources.GetValue(id, "integer")); }
         public bool GetBoolean(int id) { return bool.Parse(AppResources.GetValue(id, "bool")); }
         public Android.Graphics.Color GetColor(int id) { return new Android.Graphics.Color(AppResources.ParseColor(AppResources.GetValue(id, "color"))); }
         public Android.Graphics.Color GetColor(int id, Theme theme) { return GetColor(id); }
@@ -356,6 +399,7 @@ namespace Android.Content.Res
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) { return new Android.Graphics.Drawables.Drawable(); }
         public Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) { return GetDrawable(id); }
         public global::System.IO.Stream OpenRawResource(int id) { return global::System.IO.File.OpenRead(AppResources.FileOf(id, "raw")); }
+        public string GetResourceEntryName(int id) { return AppResources.GetName(id); }
 
         public class Theme : Java.Lang.Object { }
     }

@@ -26,6 +26,7 @@ namespace Android.OS
             set { values[key] = value; }
         }
 
+        public ICollection<string> KeySet() { return values.Keys; }
         public bool ContainsKey(string key) { return values.ContainsKey(key); }
         public bool IsEmpty { get { return values.Count == 0; } }
         public void Remove(string key) { values.Remove(key); }
@@ -41,7 +42,10 @@ namespace Android.OS
         public void PutBoolean(string key, bool value) { values[key] = value; }
         public void PutInt(string key, int value) { values[key] = value; }
         public void PutLong(string key, long value) { values[key] = value; }
+        public void PutDouble(string key, double value) { values[key] = value; }
         public void PutFloat(string key, float value) { values[key] = value; }
+        public void PutBundle(string key, Bundle value) { values[key] = value; }
+        public void PutStringArray(string key, string[] value) { values[key] = value; }
         public string GetString(string key) { return Get<string>(key, null); }
         public string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public bool GetBoolean(string key, bool defaultValue = false) { return Get(key, defaultValue); }
@@ -49,20 +53,32 @@ namespace Android.OS
         public long GetLong(string key, long defaultValue = 0) { return Get(key, defaultValue); }
         public double GetDouble(string key, double defaultValue = 0) { return Get(key, defaultValue); }
         public float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
+        public Bundle GetBundle(string key) { return Get<Bundle>(key, null); }
         public string[] GetStringArray(string key) { return Get<string[]>(key, null); }
+    }
+
+    public sealed class Looper : Java.Lang.Object
+    {
+        public static Looper MainLooper { get; } = new Looper();
+        public static Looper MyLooper() { return UiThread.IsCurrent ? MainLooper : null; }
+        public static void Prepare() { }
     }
 
     public sealed class Message : Java.Lang.Object
     {
         public int What;
+        public int Arg1;
+        public int Arg2;
         public Java.Lang.Object Obj;
         internal Handler Target;
+        public void SendToTarget() { Target.SendMessage(this); }
     }
 
     /// <summary>Posts to the device's UI thread (the only looper there is).</summary>
     public class Handler : Java.Lang.Object
     {
         public Handler() { }
+        public Handler(Looper looper) { }
         public Handler(Action<Message> handler) { callback = handler; }
 
         readonly Action<Message> callback;
@@ -72,7 +88,9 @@ namespace Android.OS
         public void DispatchMessage(Message msg) { HandleMessage(msg); }
 
         public bool Post(Action action) { UiThread.Post(action); return true; }
+        public bool Post(Java.Lang.IRunnable runnable) { UiThread.Post(runnable.Run); return true; }
         public bool PostDelayed(Action action, long delayMillis) { UiThread.PostDelayed(action, delayMillis, this); return true; }
+        public bool PostDelayed(Java.Lang.IRunnable runnable, long delayMillis) { UiThread.PostDelayed(runnable.Run, delayMillis, this); return true; }
 
         public Message ObtainMessage() { return new Message { Target = this }; }
         public Message ObtainMessage(int what) { return new Message { What = what, Target = this }; }
@@ -223,6 +241,7 @@ namespace Android.OS
             public static string Release { get { return "10"; } }
         }
 
+        public static string Manufacturer { get { return "StandIn"; } }
         public static string Model { get { return "Device"; } }
 
         /// <summary>The device's serial: DEVICE_SERIAL, else an id kept in its data folder.</summary>
@@ -232,6 +251,7 @@ namespace Android.OS
     public static class SystemClock
     {
         public static long UptimeMillis() { return System.Environment.TickCount64; }
+        public static long ElapsedRealtime() { return System.Environment.TickCount64; }
     }
 
     public class Vibrator : Java.Lang.Object
@@ -247,5 +267,6 @@ namespace Android.OS
     /// <summary>The device's storage folders (the app names the type only).</summary>
     public static class Environment
     {
+        public static Java.IO.File ExternalStorageDirectory { get { return new Java.IO.File(StandIn.DeviceState.EnsureDataFolder()); } }
     }
 }

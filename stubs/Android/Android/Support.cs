@@ -126,8 +126,17 @@ namespace Android.Support.V4.App
 
     public class NotificationCompat : Java.Lang.Object
     {
+        public const int PriorityHigh = 1;
+        public const int PriorityMax = 2;
+        public const int PriorityDefault = 0;
 
         public class Style : Java.Lang.Object { }
+
+        public class BigTextStyle : Style
+        {
+            public BigTextStyle BigText(string text) { return this; }
+            public BigTextStyle SetBigContentTitle(string title) { return this; }
+        }
 
         public class Builder : Java.Lang.Object
         {
@@ -145,6 +154,10 @@ namespace Android.Support.V4.App
             public Builder SetDefaults(int defaults) { return this; }
             public Builder SetSound(Android.Net.Uri sound) { return this; }
             public Builder SetStyle(Style style) { return this; }
+            public Builder SetPriority(int priority) { return this; }
+            public Builder SetVibrate(long[] pattern) { return this; }
+            public Builder SetOngoing(bool ongoing) { return this; }
+            public Builder SetChannelId(string channelId) { notification.ChannelId = channelId; return this; }
             public Notification Build() { return notification; }
         }
     }
@@ -162,6 +175,7 @@ namespace Android.Support.V4.Content
         public void RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { Receivers.Register(receiver, filter); }
         public void UnregisterReceiver(BroadcastReceiver receiver) { Receivers.Unregister(receiver); }
         public bool SendBroadcast(Intent intent) { return Phone.SendBroadcast(intent, Receivers); }
+        public void SendBroadcastSync(Intent intent) { UiThread.Invoke(() => Receivers.DeliverNow(intent)); }
     }
 
     public static class ContextCompat
@@ -195,6 +209,7 @@ namespace Android.Support.V4.Widget
         public SwipeRefreshLayout(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
         public bool Refreshing { get; set; }
         public event EventHandler Refresh;
+        public void SetColorSchemeResources(params int[] colorResIds) { }
 
         /// <summary>A pull to refresh, as the device's `tap` on the layout gives it.</summary>
         public override bool PerformClick()

@@ -25,11 +25,16 @@ namespace Android.Views
     public enum WindowFeatures { NoTitle = 1, ActionBar = 8 }
 
     [Flags]
+    public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024, ShowWhenLocked = 524288, TurnScreenOn = 2097152, DismissKeyguard = 4194304, Secure = 8192 }
+
+    [Flags]
     public enum GravityFlags { NoGravity = 0, Left = 3, Right = 5, Top = 48, Bottom = 80, CenterVertical = 16, CenterHorizontal = 1, Center = 17, Start = 8388611, End = 8388613 }
 
     public enum Keycode { Back = 4, Enter = 66, Del = 67 }
 
     public enum KeyEventActions { Down = 0, Up = 1 }
+
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
 
     public class KeyEvent : Java.Lang.Object
     {
@@ -40,8 +45,11 @@ namespace Android.Views
 
     public class MotionEvent : Java.Lang.Object
     {
+        public MotionEventActions Action { get; set; }
         public float GetX() { return 0; }
         public float GetY() { return 0; }
+        public float RawX { get { return 0; } }
+        public float RawY { get { return 0; } }
     }
 
     public class InflateException : Java.Lang.RuntimeException
@@ -101,6 +109,7 @@ namespace Android.Views
         public virtual bool Clickable { get; set; }
         public bool LongClickable { get; set; }
         public bool Focusable { get; set; } = true;
+        public bool FocusableInTouchMode { get; set; }
         public bool IsFocused { get { return focused; } }
         public bool HasFocus { get { return focused; } }
         public float Alpha { get; set; } = 1f;
@@ -108,9 +117,11 @@ namespace Android.Views
         public float ScaleY { get; set; } = 1f;
         public float TranslationX { get; set; }
         public float TranslationY { get; set; }
+        public float Rotation { get; set; }
         public int Width { get; internal set; }
         public int Height { get; internal set; }
         public int MeasuredWidth { get { return Width; } }
+        public int MeasuredHeight { get { return Height; } }
         public int Left { get { return 0; } }
         public int Top { get { return 0; } }
         public int Right { get { return Width; } }
@@ -257,14 +268,22 @@ namespace Android.Views
         public float X { get; set; }
         public float Y { get; set; }
         public void SetMinimumHeight(int minHeight) { }
+        public void SetMinimumWidth(int minWidth) { }
         public void SetBackgroundResource(int resid) { }
         public void SetBackgroundColor(Android.Graphics.Color color) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) { Background = drawable; }
+        public void SetBackground(Android.Graphics.Drawables.Drawable drawable) { Background = drawable; }
+        public void SetLayerType(LayerType type, Android.Graphics.Paint paint) { }
         public void Invalidate() { }
+        public void RequestLayout() { }
+        public void BringToFront() { }
         public void StartAnimation(Android.Views.Animations.Animation animation) { animation?.Run(); }
+        public void ClearAnimation() { }
         public ViewPropertyAnimator Animate() { return new ViewPropertyAnimator(); }
         public void GetLocationOnScreen(int[] location) { location[0] = (int)X; location[1] = (int)Y; }
+        public void GetLocationInWindow(int[] location) { GetLocationOnScreen(location); }
         public void GetWindowVisibleDisplayFrame(Android.Graphics.Rect rect) { rect.Set(0, 0, Display.Default.Width, Display.Default.Height); }
+        public void Measure(int widthMeasureSpec, int heightMeasureSpec) { }
         public virtual void Draw(Android.Graphics.Canvas canvas) { OnDraw(canvas); }
         protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
         protected virtual void OnAttachedToWindow() { }
@@ -281,6 +300,8 @@ namespace Android.Views
         public interface IOnClickListener : IJavaObject { void OnClick(View v); }
         public interface IOnTouchListener : IJavaObject { bool OnTouch(View v, MotionEvent e); }
         public interface IOnKeyListener : IJavaObject { bool OnKey(View v, [GeneratedEnum] Keycode keyCode, KeyEvent e); }
+        public interface IOnLongClickListener : IJavaObject { bool OnLongClick(View v); }
+        public interface IOnFocusChangeListener : IJavaObject { void OnFocusChange(View v, bool hasFocus); }
 
         public class LongClickEventArgs : EventArgs
         {
@@ -317,6 +338,8 @@ namespace Android.Views
         }
     }
 
+    public enum LayerType { None = 0, Software = 1, Hardware = 2 }
+
     public class ViewPropertyAnimator : Java.Lang.Object
     {
         public ViewPropertyAnimator Alpha(float value) { return this; }
@@ -327,7 +350,9 @@ namespace Android.Views
         public ViewPropertyAnimator ScaleX(float value) { return this; }
         public ViewPropertyAnimator ScaleY(float value) { return this; }
         public ViewPropertyAnimator SetDuration(long duration) { return this; }
+        public ViewPropertyAnimator SetStartDelay(long delay) { return this; }
         public ViewPropertyAnimator SetInterpolator(Android.Views.Animations.IInterpolator interpolator) { return this; }
+        public ViewPropertyAnimator SetListener(Android.Animation.Animator.IAnimatorListener listener) { return this; }
         public void Start() { }
         public void Cancel() { }
     }
@@ -336,6 +361,7 @@ namespace Android.Views
     {
         public void AddOnPreDrawListener(IOnPreDrawListener listener) { }
         public void RemoveOnPreDrawListener(IOnPreDrawListener listener) { }
+        public event EventHandler GlobalLayout { add { } remove { } }
         public interface IOnPreDrawListener : IJavaObject { bool OnPreDraw(); }
     }
 
@@ -353,6 +379,7 @@ namespace Android.Views
 
         public int ChildCount { get { return children.Count; } }
         public View GetChildAt(int index) { return index >= 0 && index < children.Count ? children[index] : null; }
+        public int IndexOfChild(View child) { return children.IndexOf(child); }
 
         public virtual void AddView(View child) { AddView(child, -1); }
 
@@ -381,6 +408,8 @@ namespace Android.Views
             }
         }
 
+        public void RemoveViewAt(int index) { RemoveView(GetChildAt(index)); }
+
         public virtual void RemoveAllViews()
         {
             foreach (var child in children.ToList())
@@ -390,6 +419,7 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
+            public const int FillParent = -1;
             public const int WrapContent = -2;
 
             public LayoutParams(int width, int height) { Width = width; Height = height; }
@@ -405,6 +435,8 @@ namespace Android.Views
             public int LeftMargin { get; set; }
             public int TopMargin { get; set; }
             public int RightMargin { get; set; }
+            public int BottomMargin { get; set; }
+            public void SetMargins(int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
         }
     }
 
@@ -583,7 +615,11 @@ namespace Android.Views
         public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
         public IMenuItem SetTitle(string title) { TitleFormatted = title; return this; }
         public IMenuItem SetIcon(int iconRes) { return this; }
+        public IMenuItem SetShowAsAction(ShowAsAction actionEnum) { return this; }
     }
+
+    [Flags]
+    public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4 }
 
     public sealed class Menu : Java.Lang.Object, IMenu
     {
@@ -624,14 +660,20 @@ namespace Android.Views
         public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
         public void SetSoftInputMode(SoftInput mode) { }
         public bool RequestFeature(WindowFeatures featureId) { return true; }
+        public void AddFlags(WindowManagerFlags flags) { }
+        public void ClearFlags(WindowManagerFlags flags) { }
+        public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { }
+        public void SetLayout(int width, int height) { }
         public void SetGravity(GravityFlags gravity) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) { }
+        public void SetBackgroundDrawableResource(int resId) { }
     }
 
     public class WindowManagerLayoutParams : ViewGroup.LayoutParams
     {
         public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
         public GravityFlags Gravity { get; set; }
+        public float DimAmount { get; set; }
     }
 
     public interface IWindowManager : IJavaObject
@@ -651,6 +693,7 @@ namespace Android.Views
         public int Width { get { return 720; } }
         public int Height { get { return 1280; } }
         public void GetMetrics(DisplayMetrics metrics) { }
+        public void GetSize(Android.Graphics.Point size) { size.X = Width; size.Y = Height; }
     }
 
     public class GestureDetector : Java.Lang.Object
@@ -678,10 +721,15 @@ namespace Android.Views.InputMethods
     [Flags]
     public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
 
+    [Flags]
+    public enum ShowFlags { Implicit = 1, Forced = 2 }
+
     public class InputMethodManager : Java.Lang.Object
     {
         internal static readonly InputMethodManager Instance = new InputMethodManager();
         public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) { return true; }
+        public bool ShowSoftInput(View view, ShowFlags flags) { return true; }
+        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
     }
 }
 
@@ -691,13 +739,16 @@ namespace Android.Views.Animations
 
     public class BaseInterpolator : Java.Lang.Object, IInterpolator { }
     public class AccelerateInterpolator : BaseInterpolator { }
+    public class DecelerateInterpolator : BaseInterpolator { }
     public class AccelerateDecelerateInterpolator : BaseInterpolator { }
+    public class LinearInterpolator : BaseInterpolator { }
 
     /// <summary>An animation ends as soon as it starts: its listener hears start, then end.</summary>
     public class Animation : Java.Lang.Object
     {
         IAnimationListener listener;
         public long Duration { get; set; }
+        public bool FillAfter { get; set; }
         public void SetAnimationListener(IAnimationListener listener) { this.listener = listener; }
         public event EventHandler<AnimationStartEventArgs> AnimationStart;
         public event EventHandler<AnimationEndEventArgs> AnimationEnd;

@@ -76,6 +76,7 @@ namespace Android.Widget
             public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
             public void AddRule(LayoutRules verb) { }
             public void AddRule(LayoutRules verb, int anchor) { }
+            public void RemoveRule(LayoutRules verb) { }
         }
     }
 
@@ -85,6 +86,16 @@ namespace Android.Widget
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public ScrollView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
         public void SmoothScrollTo(int x, int y) { ScrollY = y; }
+        public void ScrollTo(int x, int y) { ScrollY = y; }
+        public bool FullScroll(FocusSearchDirection direction) { return true; }
+    }
+
+    public enum FocusSearchDirection { Up = 33, Down = 130 }
+
+    public class HorizontalScrollView : FrameLayout
+    {
+        public HorizontalScrollView(Context context) : base(context) { }
+        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class ViewAnimator : FrameLayout
@@ -92,6 +103,7 @@ namespace Android.Widget
         public ViewAnimator(Context context) : base(context) { }
         public ViewAnimator(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public Android.Views.Animations.Animation InAnimation { get; private set; } = new Android.Views.Animations.Animation();
+        public Android.Views.Animations.Animation OutAnimation { get; private set; } = new Android.Views.Animations.Animation();
         public void SetInAnimation(Context context, int resourceID) { }
         public void SetOutAnimation(Context context, int resourceID) { }
 
@@ -110,6 +122,7 @@ namespace Android.Widget
         }
 
         public void ShowNext() { if (ChildCount > 0) DisplayedChild = (DisplayedChild + 1) % ChildCount; }
+        public void ShowPrevious() { if (ChildCount > 0) DisplayedChild = (DisplayedChild + ChildCount - 1) % ChildCount; }
     }
 
     public class ViewFlipper : ViewAnimator
@@ -168,6 +181,10 @@ namespace Android.Widget
         public Android.Graphics.Typeface Typeface { get; set; }
         public GravityFlags Gravity { get; set; }
         public Android.Graphics.PaintFlags PaintFlags { get; set; }
+        public int LineCount { get { return Text.Split('\n').Length; } }
+        public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
+        public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
+        public Android.Text.InputTypes InputType { get; set; }
         public IInputFilter[] Filters { get; private set; } = new IInputFilter[0];
 
         public void SetText(string value, BufferType type) { Text = value; }
@@ -177,11 +194,15 @@ namespace Android.Widget
         public void Append(Java.Lang.ICharSequence value) { Text = Text + value; }
         public void SetTextColor(Android.Graphics.Color color) { }
         public void SetTextColor(Android.Content.Res.ColorStateList colors) { }
+        public void SetTextSize(ComplexUnitType unit, float size) { TextSize = size; }
         public void SetTypeface(Android.Graphics.Typeface typeface, Android.Graphics.TypefaceStyle style) { Typeface = typeface; }
         public void SetError(string error, Android.Graphics.Drawables.Drawable icon) { Error = error; }
         public void SetFilters(IInputFilter[] filters) { Filters = filters; }
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
         public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
+        public void SetSingleLine(bool singleLine) { }
+        public void SetLines(int lines) { }
+        public void SetMaxLines(int maxLines) { }
         public void SetTextAppearance(Context context, int resId) { }
         public void SetTextAppearance(int resId) { }
 
@@ -220,7 +241,9 @@ namespace Android.Widget
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
         public EditText(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { Clickable = true; }
         protected EditText(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+        public int SelectionStart { get { return Text.Length; } }
         public void SetSelection(int index) { }
+        public void SelectAll() { }
     }
 
     public class AutoCompleteTextView : EditText
@@ -231,7 +254,10 @@ namespace Android.Widget
         protected AutoCompleteTextView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public IListAdapter Adapter { get; set; }
+        public int Threshold { get; set; }
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
+        public void ShowDropDown() { }
+        public void DismissDropDown() { }
 
         /// <summary>Picks a suggestion: its text goes in the field, then ItemClick.</summary>
         public void PerformItemClick(int position)
@@ -300,6 +326,18 @@ namespace Android.Widget
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
+    public class Switch : CompoundButton
+    {
+        public Switch(Context context) : base(context) { }
+        public Switch(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public class ToggleButton : CompoundButton
+    {
+        public ToggleButton(Context context) : base(context) { }
+        public ToggleButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
     public class RadioButton : CompoundButton
     {
         public RadioButton(Context context) : base(context) { }
@@ -311,6 +349,7 @@ namespace Android.Widget
     {
         public RadioGroup(Context context) : base(context) { }
         public RadioGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public int CheckedRadioButtonId { get { return Descendants().OfType<RadioButton>().FirstOrDefault(r => r.Checked)?.Id ?? -1; } }
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
         internal void Checked(CompoundButton button)
@@ -337,10 +376,13 @@ namespace Android.Widget
         public Android.Graphics.Drawables.Drawable Drawable { get; private set; } = new Android.Graphics.Drawables.AnimationDrawable();
         public void SetImageResource(int resId) { }
         public void SetImageDrawable(Android.Graphics.Drawables.Drawable drawable) { Drawable = drawable; }
+        public void SetImageBitmap(Android.Graphics.Bitmap bitmap) { }
         public void SetAlpha(int alpha) { }
         public void SetColorFilter(Android.Graphics.Color color, Android.Graphics.PorterDuff.Mode mode) { }
         public void SetColorFilter(Android.Graphics.Color color) { }
+        public void SetScaleType(ScaleType scaleType) { }
 
+        public enum ScaleType { FitCenter, FitXy, CenterCrop, Center, CenterInside }
     }
 
     public class ImageButton : ImageView
@@ -394,6 +436,10 @@ namespace Android.Widget
 
         public int Hour { get { return hour; } set { hour = value; Changed(); } }
         public int Minute { get { return minute; } set { minute = value; Changed(); } }
+        public Java.Lang.Integer CurrentHour { get { return new Java.Lang.Integer(hour); } set { Hour = value.IntValue(); } }
+        public Java.Lang.Integer CurrentMinute { get { return new Java.Lang.Integer(minute); } set { Minute = value.IntValue(); } }
+        public bool Is24HourView { get; private set; }
+        public void SetIs24HourView(bool is24HourView) { Is24HourView = is24HourView; }
 
         void Changed() { TimeChanged?.Invoke(this, new TimeChangedEventArgs(this, hour, minute)); }
 
@@ -416,6 +462,8 @@ namespace Android.Widget
         public int Year { get; private set; } = System.DateTime.Now.Year;
         public int Month { get; private set; } = System.DateTime.Now.Month - 1;
         public int DayOfMonth { get; private set; } = System.DateTime.Now.Day;
+        public long MinDate { get; set; }
+        public long MaxDate { get; set; }
         public Java.Util.Date DateTime { get { return Java.Util.Date.FromLocal(new System.DateTime(Year, Month + 1, DayOfMonth)); } }
 
         public void Init(int year, int monthOfYear, int dayOfMonth, IOnDateChangedListener onDateChangedListener)
@@ -433,6 +481,34 @@ namespace Android.Widget
         public interface IOnDateChangedListener : IJavaObject
         {
             void OnDateChanged(DatePicker view, int year, int monthOfYear, int dayOfMonth);
+        }
+    }
+
+    public class NumberPicker : LinearLayout
+    {
+        int value;
+        public NumberPicker(Context context) : base(context) { }
+        public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public int MinValue { get; set; }
+        public int MaxValue { get; set; }
+        public string[] GetDisplayedValues() { return displayed; }
+        public void SetDisplayedValues(string[] values) { displayed = values; }
+        string[] displayed;
+        public bool WrapSelectorWheel { get; set; }
+        public event EventHandler<ValueChangeEventArgs> ValueChanged;
+
+        public int Value
+        {
+            get { return value; }
+            set { var old = this.value; this.value = value; ValueChanged?.Invoke(this, new ValueChangeEventArgs(this, old, value)); }
+        }
+
+        public class ValueChangeEventArgs : EventArgs
+        {
+            public ValueChangeEventArgs(NumberPicker picker, int oldVal, int newVal) { Picker = picker; OldVal = oldVal; NewVal = newVal; }
+            public NumberPicker Picker { get; }
+            public int OldVal { get; }
+            public int NewVal { get; }
         }
     }
 
@@ -679,8 +755,16 @@ namespace Android.Widget
         protected AbsListView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public void SmoothScrollToPosition(int position) { }
         public void SetSelection(int position) { }
+        public int FirstVisiblePosition { get { return 0; } }
+        public int LastVisiblePosition { get { return Count - 1; } }
+        public bool FastScrollEnabled { get; set; }
+        public ChoiceMode ChoiceMode { get; set; }
+        public event EventHandler<ScrollEventArgs> Scroll;
 
+        public class ScrollEventArgs : EventArgs { }
     }
+
+    public enum ChoiceMode { None = 0, Single = 1, Multiple = 2 }
 
     public class ListView : AbsListView
     {
@@ -688,6 +772,16 @@ namespace Android.Widget
         public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public ListView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
         protected ListView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+        public Android.Graphics.Drawables.Drawable Divider { get; set; }
+        public int DividerHeight { get; set; }
+        public void AddHeaderView(View v) { }
+        public void AddFooterView(View v) { }
+    }
+
+    public class GridView : AbsListView
+    {
+        public GridView(Context context) : base(context) { }
+        public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class ExpandableListView : ListView
@@ -702,8 +796,11 @@ namespace Android.Widget
         public event EventHandler<ChildClickEventArgs> ChildClick;
 
         public void SetAdapter(IExpandableListAdapter adapter) { expandable = adapter; }
+        public IExpandableListAdapter ExpandableListAdapter { get { return expandable; } }
         public void SetGroupIndicator(Android.Graphics.Drawables.Drawable groupIndicator) { }
         public bool ExpandGroup(int groupPos) { return expanded.Add(groupPos); }
+        public bool CollapseGroup(int groupPos) { return expanded.Remove(groupPos); }
+        public bool IsGroupExpanded(int groupPosition) { return expanded.Contains(groupPosition); }
 
         public override IEnumerable<View> ItemViews()
         {
@@ -793,5 +890,6 @@ namespace Android.Widget
         public Spinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public Spinner(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
         protected Spinner(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+        public string Prompt { get; set; }
     }
 }

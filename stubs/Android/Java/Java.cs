@@ -107,6 +107,18 @@ namespace Java.Lang
         public static Class FromType(Type type) { return new Class(type); }
     }
 
+    public interface IRunnable
+    {
+        void Run();
+    }
+
+    public class Runnable : Object, IRunnable
+    {
+        readonly Action action;
+        public Runnable(Action action) { this.action = action; }
+        public void Run() { action(); }
+    }
+
     public class Throwable : System.Exception
     {
         public Throwable() { }
