@@ -123,7 +123,7 @@ namespace Device
                     {
                         var text = Screen.Find(words[1]) as TextView ?? throw new InvalidOperationException(words[1] + " takes no text");
                         text.RequestFocus();
-                        text.Text = rest ?? "";
+                        text.TypeText(rest ?? "");
                     });
                     break;
                 case "check":

@@ -161,7 +161,7 @@ namespace Android.Widget
             set
             {
                 var old = text;
-                value = value ?? "";
+                value = Filter(value ?? "", "");
                 BeforeTextChanged?.Invoke(this, new BeforeTextChangedEventArgs(old, 0, old.Length, value.Length));
                 text = value;
                 TextChanged?.Invoke(this, new TextChangedEventArgs(value, 0, old.Length, value.Length));
@@ -198,6 +198,26 @@ namespace Android.Widget
         public void SetTypeface(Android.Graphics.Typeface typeface, Android.Graphics.TypefaceStyle style) { Typeface = typeface; }
         public void SetError(string error, Android.Graphics.Drawables.Drawable icon) { Error = error; }
         public void SetFilters(IInputFilter[] filters) { Filters = filters; }
+
+        /// <summary>Runs the input filters over text going in after dest (null from a filter keeps the text).</summary>
+        string Filter(string source, string dest)
+        {
+            foreach (var filter in Filters)
+            {
+                var kept = filter.FilterFormatted(new Java.Lang.String(source), 0, source.Length, new SpannableString(dest), dest.Length, dest.Length);
+                if (kept != null)
+                    source = kept.ToString();
+            }
+            return source;
+        }
+
+        /// <summary>Types the text a key at a time, as the device's keyboard does: each key goes through the input filters.</summary>
+        public void TypeText(string value)
+        {
+            Text = "";
+            foreach (var key in value)
+                Text = text + Filter(key.ToString(), text);
+        }
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
         public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
         public void SetSingleLine(bool singleLine) { }
