@@ -42,5 +42,23 @@ namespace MelreNex.Tests.CoreNZ
                     e => Assert.Equal(e.Id == refused ? SyncStatus.SyncError : SyncStatus.Synced, e.SyncStatus));
             }
         }
+
+        [Fact]
+        public void TheClockFollowsTheServerTime()
+        {
+            using (var depot = new Depot())
+            using (var app = new App(depot.Url))
+            {
+                app.Get<IAppConfigurationManager>().CurrentUrlLookupCode = "NZ";
+                var serverTime = DateTime.UtcNow.AddHours(1);
+                depot.Answer = request => Tuple.Create(200, "{\"value\":\"" + serverTime.ToString("o") + "\"}");
+
+                var clock = app.Get<ITimeManager>();
+                clock.ForceUpdate();
+
+                Assert.Equal("GET ping", depot.Requests.Single());
+                Assert.InRange(clock.CurrentDateTime, serverTime, serverTime.AddSeconds(5));
+            }
+        }
     }
 }
