@@ -66,6 +66,7 @@ namespace MelreNex.Tests.CoreNZ
             Mvx.LazyConstructAndRegisterSingleton<ILogbookManualEntryManager, LogbookManualEntryManager>();
             Mvx.LazyConstructAndRegisterSingleton<ILogbookSyncManager, LogbookSyncManager>();
             Mvx.LazyConstructAndRegisterSingleton<ITimelineManager, TimelineManager>();
+            Mvx.LazyConstructAndRegisterSingleton<IMessageManager, MessageManager>();
             Mvx.LazyConstructAndRegisterSingleton<ISyncService, SyncService>();
             Mvx.LazyConstructAndRegisterSingleton<ILogbookPurgeService, LogbookPurgeService>();
             Mvx.Resolve<IDriverManager>().CurrentDriver = new DriverModel("L123", "Driver", "Test") { DepotId = DriverId };
