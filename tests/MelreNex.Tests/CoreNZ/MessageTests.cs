@@ -32,5 +32,30 @@ namespace MelreNex.Tests.CoreNZ
                 Assert.Equal(MessageStatus.Received, sent.Status);
             }
         }
+
+        [Fact]
+        public void DepotSettingsReplaceTheQuickMessagesAndNameTheOrganisation()
+        {
+            using (var app = new App())
+            {
+                var database = app.Get<IDatabaseManager>();
+                database.SaveItem(new DeviceActivationModel { IsActive = true, Timestamp = DateTime.UtcNow });
+                database.SaveItem(new QuickMessageModel { OrderNumber = 1, Text = "Old" });
+                var settings = new Driver.Core.SettingsModel
+                {
+                    QuickMessage = Microsoft.FSharp.Collections.ListModule.OfSeq(new[]
+                    {
+                        new Driver.Core.QuickMessageModel(2, "On my way", DateTime.UtcNow),
+                        new Driver.Core.QuickMessageModel(1, "Loaded", DateTime.UtcNow)
+                    }),
+                    OrgDetails = new Driver.Core.OrgDetails("Kauri Freight", null)
+                };
+
+                ((Driver.Core.IPersistSettings)app.Get<ISettingsManager>()).Save(settings);
+
+                Assert.Equal(new[] { "Loaded", "On my way" }, app.Get<ISettingsManager>().GetAllQuickMessages().Select(m => m.Text));
+                Assert.Equal("Kauri Freight", database.GetActiveAuthorisation().OrganisationName);
+            }
+        }
     }
 }
