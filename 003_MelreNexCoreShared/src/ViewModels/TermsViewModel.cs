@@ -2,7 +2,7 @@ using System.Windows.Input;
 using Cirrious.MvvmCross.ViewModels;
 using MelreNex.Core.Shared;
 
-namespace MelreNex.Core.NZ.ViewModels
+namespace MelreNex.Core.Shared.ViewModels
 {
     /// <summary>
     /// The terms page. Agreeing stores the acceptance in the app settings, after which the agree
