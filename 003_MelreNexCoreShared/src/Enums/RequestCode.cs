@@ -51,6 +51,7 @@ namespace MelreNex.Core.Shared.Enums
         ManualFinishPreviousDays = 41,
         Map = 42,
         StopWorkFromLogoutClick = 43,
-        ViewNote = 44
+        ViewNote = 44,
+        RETURNED_BACK_FROM_DELETE_CONFIRMATION_VIEW = 45
     }
 }

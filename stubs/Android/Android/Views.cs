@@ -378,6 +378,7 @@ namespace Android.Views
         public IReadOnlyList<View> Children { get { return children; } }
 
         public int ChildCount { get { return children.Count; } }
+        public void SetClipChildren(bool clipChildren) { }
         public View GetChildAt(int index) { return index >= 0 && index < children.Count ? children[index] : null; }
         public int IndexOfChild(View child) { return children.IndexOf(child); }
 

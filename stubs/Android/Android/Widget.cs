@@ -632,6 +632,7 @@ namespace Android.Widget
         public abstract bool IsChildSelectable(int groupPosition, int childPosition);
         public virtual bool AreAllItemsEnabled() { return true; }
         public virtual void NotifyDataSetChanged() { Changed?.Invoke(this, EventArgs.Empty); }
+        public virtual void NotifyDataSetInvalidated() { Changed?.Invoke(this, EventArgs.Empty); }
     }
 
     /// <summary>An adapter view: its items are the views its adapter makes (the device prints and taps them).</summary>

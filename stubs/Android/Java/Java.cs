@@ -159,6 +159,7 @@ namespace Java.Util
         public long Time { get; set; }
         public bool Before(Date other) { return Time < other.Time; }
         public bool After(Date other) { return Time > other.Time; }
+        public int CompareTo(Date other) { return Time.CompareTo(other.Time); }
         internal DateTime Local { get { return DateTimeOffset.FromUnixTimeMilliseconds(Time).LocalDateTime; } }
         internal static Date FromLocal(DateTime local) { return new Date(new DateTimeOffset(local).ToUnixTimeMilliseconds()); }
         public override string ToString() { return Local.ToString("ddd MMM dd HH:mm:ss yyyy", CultureInfo.InvariantCulture); }

@@ -38,7 +38,7 @@ namespace MelreNex.Droid.NZ.Activities
             SetContentView(Resource.Layout.AddNote);
             SetFinishOnTouchOutside(false);
 
-			var labels = MelreNex.Main.Current.LogbookRulesStrategy.LogbookLabels;
+			var labels = Main.Current.LogbookRulesStrategy.LogbookLabels;
             var addNoteTitle = FindViewById<TextView>(Resource.Id.addNoteTitle);
             addNoteTitle.Text = string.Format("Add {0}", labels.GetNotesText());
 

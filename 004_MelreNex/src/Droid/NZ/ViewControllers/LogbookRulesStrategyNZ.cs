@@ -5,6 +5,7 @@ using Cirrious.CrossCore;
 using Android.Content;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Models;
+using MelreNex.Core.Shared.Utils;
 using MelreNex.Core.Shared.Utils.Interfaces;
 using MelreNex.Droid.NZ.Models;
 using MelreNex.Core.Shared.Enums;
@@ -97,7 +98,7 @@ namespace MelreNex.Droid.NZ.ViewControllers
                 Mvx.Resolve<ILogbookManager>().UpdateLogbookPeriod(driverState.CurrentPeriod, true);
             }
 
-            driverState.LastStartWorkDayEntry = Mvx.Resolve<ILogbookManager>().SaveLogbookEntry(driverState.CurrentPeriod, LogbookEventType.Work, LogbookEntryType.StartWorkDay, LogbookEntryDepotStatus.None, startWorkTime);
+            driverState.LastStartWorkDayEntry = Mvx.Resolve<ILogbookManager>().SaveLogbookEntry(driverState.CurrentPeriod, LogbookEventType.Work, LogbookEntryType.StartWorkDay, LogbookEntryDepotStatus.None, startWorkTime, null, null, null);
             driverState.PeriodEntryList.Add(driverState.LastStartWorkDayEntry);
             Mvx.Resolve<ILogbookNoteManager>().SaveLogbookEntryNote(driverState.LastStartWorkDayEntry.Id, message, LogbookNoteType.User);
 
