@@ -1,29 +1,28 @@
 using System.IO;
 using System.Security.Cryptography;
+using System.Text;
 
 namespace MelreNex.Core.NZ.Util
 {
     /// <summary>
-    /// Encrypts data with a password: AES-256-CBC under a key derived from the password (PBKDF2,
-    /// SHA-256, 10000 rounds). The output is the 16-byte salt, the 16-byte IV, then the cipher text.
+    /// AES encryption under a key derived from a passphrase (its SHA-256); the random IV goes first
+    /// in the result.
     /// </summary>
     public static class EncryptionUtil
     {
-        public static byte[] Encrypt(byte[] data, string password)
+        public static byte[] Encrypt(byte[] data, string key)
         {
-            var salt = RandomNumberGenerator.GetBytes(16);
             using (var aes = Aes.Create())
+            using (var sha = SHA256.Create())
+            using (var output = new MemoryStream())
             {
-                aes.Key = Rfc2898DeriveBytes.Pbkdf2(password, salt, 10000, HashAlgorithmName.SHA256, 32);
-                aes.GenerateIV();
-                using (var output = new MemoryStream())
+                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(key));
+                output.Write(aes.IV, 0, aes.IV.Length);
+                using (var crypto = new CryptoStream(output, aes.CreateEncryptor(), CryptoStreamMode.Write))
                 {
-                    output.Write(salt, 0, salt.Length);
-                    output.Write(aes.IV, 0, aes.IV.Length);
-                    var cipherText = aes.EncryptCbc(data, aes.IV);
-                    output.Write(cipherText, 0, cipherText.Length);
-                    return output.ToArray();
+                    crypto.Write(data, 0, data.Length);
                 }
+                return output.ToArray();
             }
         }
     }
