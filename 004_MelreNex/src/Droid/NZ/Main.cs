@@ -78,6 +78,7 @@ namespace MelreNex.Droid.NZ
             Mvx.LazyConstructAndRegisterSingleton<ILogger, Logger>();
             Mvx.LazyConstructAndRegisterSingleton<IAppCenterUtils, AppCenterUtils>();
             Mvx.LazyConstructAndRegisterSingleton<IAppCenterTrackUtils>(() => Mvx.Resolve<IAppCenterUtils>());
+            Mvx.LazyConstructAndRegisterSingleton<IAppCenterReporter, AppCenterReporter>();
             Mvx.LazyConstructAndRegisterSingleton<IMvxMessenger, TrackedMessenger>();
             Mvx.LazyConstructAndRegisterSingleton<IDeviceModel, DeviceModel>();
             Mvx.LazyConstructAndRegisterSingleton<IDeviceInfo, DeviceInfo>();
@@ -91,7 +92,8 @@ namespace MelreNex.Droid.NZ
         }
 
         /// <summary>
-        /// Registers the managers once and points them at the country kept in the preferences.
+        /// Registers the managers once, points them at the country kept in the preferences and
+        /// loads the modules of the stored association.
         /// </summary>
         public void LoadManagers()
         {
@@ -142,6 +144,7 @@ namespace MelreNex.Droid.NZ
                 appConfigurationManager.SetCountryCode(countryCode);
                 appConfigurationManager.CurrentUrlLookupCode = countryCode;
             }
+            Mvx.Resolve<IAssociationManager>().SetupDeviceAuthorisationModel();
         }
 
         public void StoreCountryCodeInPrefs(string countryCode)

@@ -288,7 +288,7 @@ namespace MelreNex.Droid.NZ.Activities
                             webException: webError =>
                             {
                                 // Offline and timeout share one dialog. 5xx counts as server down
-                                // and 4xx as an invalid code. Anything else falls back to the
+                                // and 4xx (a 401 included) as an invalid code. Anything else falls back to the
                                 // generic web-service error.
                                 if (webError.IsDeviceOffline || webError.IsTimeout)
                                 {
@@ -298,7 +298,7 @@ namespace MelreNex.Droid.NZ.Activities
                                 {
                                     new ServerDownAlertDialog().Show(FragmentManager, "webServiceRequestErrorAlertDialog");
                                 }
-                                else if (webError.IsClientError)
+                                else if (webError.IsClientError || webError.IsInvalidAuthToken)
                                 {
                                     // failedAssociationErrorText is only ever set by state restore
                                     // in this class, so it may be null or empty here.

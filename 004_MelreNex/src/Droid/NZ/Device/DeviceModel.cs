@@ -1,5 +1,4 @@
 using Android.App;
-using Android.Content.PM;
 using Android.OS;
 using Android.Provider;
 using Driver.Core;
@@ -9,7 +8,8 @@ namespace MelreNex.Droid.NZ.Device
 {
     /// <summary>
     /// This handset as the depot knows it. The device id is the Android ID and the build serial
-    /// joined by a hyphen, the key the association is stored under.
+    /// joined by a hyphen, the key the association is stored under; the version is the app's
+    /// VersionNumber.
     /// </summary>
     public class DeviceModel : IDeviceModel
     {
@@ -17,12 +17,9 @@ namespace MelreNex.Droid.NZ.Device
         {
             var context = Application.Context;
             DeviceID = Settings.Secure.GetString(context.ContentResolver, Settings.Secure.AndroidId) + "-" + Build.Serial;
-            DeviceMake = Build.Manufacturer;
             DeviceModelType = Build.Model;
             SdkVersion = ((int)Build.VERSION.SdkInt).ToString();
-            var packageInfo = context.PackageManager.GetPackageInfo(context.PackageName, 0);
-            ApplicationVersion = packageInfo.VersionName;
-            ApplicationVersionCode = packageInfo.VersionCode;
+            ApplicationVersion = context.GetString(Resource.String.VersionNumber);
         }
 
         public string DeviceID { get; set; }

@@ -40,7 +40,6 @@ namespace MelreNex.Droid.NZ.Fragments
             pinText = view.FindViewById<EditText>(Resource.Id.pin);
             errorText = view.FindViewById<TextView>(Resource.Id.ElogLoginErrorMessageText);
 
-            driverText.Threshold = 1;
             driverText.ItemClick += (sender, e) =>
             {
                 selectedDriver = drivers.FirstOrDefault(d => d.Name == driverText.Text);
@@ -79,7 +78,7 @@ namespace MelreNex.Droid.NZ.Fragments
                 activity.RunOnUiThread(() =>
                 {
                     drivers = list.OrderBy(d => d.Name).ToList();
-                    driverText.Adapter = new ArrayAdapter<string>(activity, Android.Resource.Layout.SimpleListItem1, drivers.Select(d => d.Name).ToList());
+                    driverText.Adapter = new ArrayAdapter<string>(activity, Resource.Layout.SpinnerDropDownItem, drivers.Select(d => d.Name).ToList());
                 });
             });
         }

@@ -1,5 +1,6 @@
 using System;
 using Cirrious.CrossCore;
+using MelreNex.Core.Shared;
 using MelreNex.Core.Shared.Insights;
 
 namespace MelreNex.Droid.NZ.Util
@@ -7,7 +8,7 @@ namespace MelreNex.Droid.NZ.Util
     /// <summary>
     /// Reports an event of the app (association removed, device associated) to App Center.
     /// </summary>
-    public class AppCenterReporter
+    public class AppCenterReporter : IAppCenterReporter
     {
         public void Report(string message)
         {
