@@ -9,6 +9,7 @@ using Android.Widget;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Models;
+using MelreNex.Core.Shared.Utils;
 using MelreNex.Core.Shared.Utils.Interfaces;
 using MelreNex.Droid.NZ.Activities;
 using MelreNex.Droid.NZ.Controls.Tooltips;
