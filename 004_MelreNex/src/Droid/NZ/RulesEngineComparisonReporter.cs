@@ -18,6 +18,7 @@ using MelreNex.Droid.NZ.Controls;
 using MelreNex.Core.Shared.Utils;
 using Activity = Driver.Core.FSharp.RulesEngine.Activity;
 using ResultInteropHelper = Driver.Core.Http.ResultInteropHelper;
+using TimeSpan = System.TimeSpan;
 
 namespace MelreNex.Droid.NZ
 {
@@ -312,7 +313,7 @@ namespace MelreNex.Droid.NZ
             // engine. The check runs after the state checks, so it only fires when those found
             // nothing.
             var rawViolationsToday = counters.InputEvents.Where(x => x.EventType == LegacyEventType.Violation).Where(x => x.EntryTimeStamp >= DateTime.UtcNow.AddDays(-1)).Where(x => x.IsCurrent).Count();
-            var reViolationsToday = (counters.Counters.CurrentViolations.Length) + counters.Counters.PastViolations.Where(x => x.StartTime >= DateTime.UtcNow.AddDays(-1)).Count();
+            var reViolationsToday = (counters.Counters.CurrentViolations.Length) + counters.Counters.PastViolations.Where(x => x.startTime >= DateTime.UtcNow.AddDays(-1)).Count();
             var reportingViolation = $"Raw data violation vs violation differs. App:{rawViolationsToday}, RE:{reViolationsToday}, DateUTC:{DateTime.UtcNow.ToString()}";
 
             if (rawViolationsToday != reViolationsToday)
