@@ -115,9 +115,9 @@ namespace MelreNex.Droid.NZ.Fragments
         }
 
         /// <summary>
-        /// Logs the driver in: the depot's copy of the driver is stored on the device, the PIN is
-        /// checked when one was typed, then the depot opens the login session. An auto login (no
-        /// PIN) uses the driver stored on the device.
+        /// Logs the driver in: the PIN typed is checked against the depot's copy of the driver, the
+        /// depot opens the login session, and the driver is stored on the device without the PIN.
+        /// An auto login gives no PIN.
         /// </summary>
         public class LoginTask : AsyncTask
         {
@@ -151,31 +151,27 @@ namespace MelreNex.Droid.NZ.Fragments
                 return new AsyncTaskResponse<LoginResult>(Login());
             }
 
-            public LoginResult Login()
+            LoginResult Login()
             {
                 try
                 {
                     var driverManager = Mvx.Resolve<IDriverManager>();
-                    var driver = driverManager.GetDriverByDepotId(_driverId) as DriverModel;
                     var response = Mvx.Resolve<ILogbookDriverService>().SingleOrganizationDriver(_driverId).Result;
-                    if (response.IsOk)
-                    {
-                        var depotDriver = response.ResultValue;
-                        driver = driver ?? new DriverModel();
-                        driver.DepotId = depotDriver.Id;
-                        driver.LicenseNo = depotDriver.LicenseNumber;
-                        driver.FirstName = depotDriver.Firstname;
-                        driver.LastName = depotDriver.Lastname;
-                        driver.Alias = depotDriver.Alias;
-                        driver.Pin = depotDriver.Pin;
-                        driver.LogbookUser = depotDriver.LogbookUser;
-                        driver.DisAllowManualEntries = depotDriver.ManualEntryDisabled;
-                    }
-                    else if (driver == null)
+                    if (!response.IsOk)
                     {
                         _logger.LogMessage("Driver " + _driverId + " could not be loaded from the depot.", LogLevel.Error, "GARROTODriver.LoginTask");
                         return LoginResult.Error;
                     }
+                    var depotDriver = response.ResultValue;
+                    var driver = driverManager.GetDriverByDepotId(_driverId) as DriverModel ?? new DriverModel();
+                    driver.DepotId = depotDriver.Id;
+                    driver.LicenseNo = depotDriver.LicenseNumber;
+                    driver.FirstName = depotDriver.Firstname;
+                    driver.LastName = depotDriver.Lastname;
+                    driver.Alias = depotDriver.Alias;
+                    driver.Pin = depotDriver.Pin;
+                    driver.LogbookUser = depotDriver.LogbookUser;
+                    driver.DisAllowManualEntries = depotDriver.ManualEntryDisabled;
 
                     if (_pin != null && driver.Pin != _pin)
                         return LoginResult.InvalidPin;
@@ -184,14 +180,11 @@ namespace MelreNex.Droid.NZ.Fragments
                     var login = (_forced ? loginService.LoginForce(_driverId) : loginService.Login(_driverId)).Result;
                     if (login.IsOk && login.ResultValue.IsDriverAlreadyLoggedIn)
                         return LoginResult.LoggedInElsewhere;
-                    if (login.IsOk && login.ResultValue.IsApiError)
-                        return LoginResult.Error;
-                    if (login.IsError && !(login.ErrorValue.IsDeviceOffline || login.ErrorValue.IsTimeout))
+                    if (login.IsError || login.ResultValue.IsApiError)
                         return LoginResult.Error;
 
                     driver.LastLoginTimeStamp = Mvx.Resolve<ITimeManager>().CurrentDateTime;
-                    driverManager.SaveDriver(driver);
-                    driverManager.CurrentDriver = driver;
+                    driverManager.CurrentDriver = driverManager.SaveAndClearDriverPin(driver);
                     Main.Current.ResetState();
                     Main.Current.DriverState.IsLoggedIn = true;
                     return LoginResult.Success;
