@@ -122,8 +122,34 @@ namespace MelreNex.Droid.NZ.Activities
         public void LogoutDriver(bool forced, DateTime logoutTime)
         {
             _logger.LogMessage("Logging out driver at " + logoutTime.ToString(Main.DATETIME_FORMAT), LogLevel.Info, "GARROTODriver.MainActivity");
-            if (!forced)
-                Mvx.Resolve<IDepotLogoutService>().Logout();
+            if (forced)
+            {
+                ClearDriver();
+                return;
+            }
+            // The depot is told on a worker thread while the driver is still the current one.
+            var progressDialogManager = Mvx.Resolve<IProgressDialogManager>();
+            progressDialogManager.ShowProgressDialog();
+            System.Threading.Tasks.Task.Run(async () =>
+            {
+                try
+                {
+                    await Mvx.Resolve<IDepotLogoutService>().LogoutAsync();
+                }
+                catch (Exception e)
+                {
+                    _logger.LogMessage("Depot logout failed: " + e.Message, LogLevel.Error, "GARROTODriver.MainActivity");
+                }
+                RunOnUiThread(() =>
+                {
+                    progressDialogManager.HideProgressDialog();
+                    ClearDriver();
+                });
+            });
+        }
+
+        void ClearDriver()
+        {
             _driverManager.CurrentDriver = null;
             Main.Current.ResetState();
             Main.CancelAllNotifications(this);
