@@ -25,6 +25,7 @@ using MelreNex.Droid.NZ.Device;
 using MelreNex.Droid.NZ.Insights;
 using MelreNex.Droid.NZ.KeyStore;
 using MelreNex.Droid.NZ.Models;
+using MelreNex.Droid.NZ.Sync;
 using MelreNex.Droid.NZ.Util;
 using MelreNex.Droid.NZ.ViewControllers;
 
@@ -86,6 +87,7 @@ namespace MelreNex.Droid.NZ
             Mvx.LazyConstructAndRegisterSingleton<ICommonFunctions, CommonFunctions>();
             Mvx.LazyConstructAndRegisterSingleton<ITimerHolder, TimerHolder>();
             Mvx.LazyConstructAndRegisterSingleton<IProgressDialogManager, ProgressDialogManager>();
+            Mvx.LazyConstructAndRegisterSingleton<ISyncPush, SyncPush>();
 
             LoadManagers();
             Setup.register();
