@@ -398,7 +398,7 @@ namespace Android.Content.Res
         public ColorStateList GetColorStateList(int id) { return new ColorStateList(GetColor(id).ToArgb()); }
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) { return new Android.Graphics.Drawables.Drawable(); }
         public Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) { return GetDrawable(id); }
-        public global::System.IO.Stream OpenRawResource(int id) { return global::System.IO.File.OpenRead(AppResources.FileOf(id, "raw")); }
+        public global::System.IO.Stream OpenRawResource(int id) { return global::System.IO.File.OpenRead(AppResources.FileOf(id, AppResources.GetName(id, "raw") != null ? "raw" : "drawable")); }
         public string GetResourceEntryName(int id) { return AppResources.GetName(id); }
 
         public class Theme : Java.Lang.Object { }

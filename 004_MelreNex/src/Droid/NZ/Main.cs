@@ -17,6 +17,7 @@ using MelreNex.Core.Shared.Logging;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Models.Interfaces;
+using MelreNex.Core.Shared.PdfGeneration;
 using MelreNex.Core.Shared.RuleExecuter;
 using MelreNex.Core.Shared.Utils;
 using MelreNex.Core.Shared.Utils.Interfaces;
@@ -25,6 +26,8 @@ using MelreNex.Droid.NZ.Device;
 using MelreNex.Droid.NZ.Insights;
 using MelreNex.Droid.NZ.KeyStore;
 using MelreNex.Droid.NZ.Models;
+using MelreNex.Droid.NZ.PdfGeneration;
+using MelreNex.Droid.NZ.Sync;
 using MelreNex.Droid.NZ.Util;
 using MelreNex.Droid.NZ.ViewControllers;
 
@@ -85,6 +88,8 @@ namespace MelreNex.Droid.NZ
             Mvx.LazyConstructAndRegisterSingleton<ICommonFunctions, CommonFunctions>();
             Mvx.LazyConstructAndRegisterSingleton<ITimerHolder, TimerHolder>();
             Mvx.LazyConstructAndRegisterSingleton<IProgressDialogManager, ProgressDialogManager>();
+            Mvx.LazyConstructAndRegisterSingleton<IPdfGenerator, PdfGenerator>();
+            Mvx.LazyConstructAndRegisterSingleton<ISyncPush, SyncPush>();
 
             LoadManagers();
             Setup.register();
