@@ -1386,12 +1386,14 @@ namespace MelreNex.Core.NZ.Managers
 					if (webResponse == null)
 						throw;
 
-					_logger.LogMessage(String.Format(CultureInfo.InvariantCulture, "Response Status is {0}.", webResponse.StatusCode.ToString()), LogLevel.Debug, null);
+					var statusCode = webResponse.StatusCode;
+					_logger.LogMessage(String.Format(CultureInfo.InvariantCulture, "Response Status is {0}.", statusCode.ToString()), LogLevel.Debug, null);
 					responseString = GetJsonResponse(webResponse);
 					// A non-success status whose body was read is still rethrown unless it is
 					// listed in allowedStatusCodesBesideSuccess; for a listed code the body read
-					// from the error response is returned as if the call had succeeded.
-					if (!allowedStatusCodesBesideSuccess.Contains(webResponse.StatusCode))
+					// from the error response is returned as if the call had succeeded. The status
+					// is read before the body, as reading the body closes the response.
+					if (!allowedStatusCodesBesideSuccess.Contains(statusCode))
 						throw;
 				}
 			}
