@@ -41,9 +41,9 @@ namespace MelreNex.Droid.NZ.Controls
         public static string WORK_DAY_LIMIT_TAG = "WDL";
         public static String WORK_DAY_LIMIT_TOOLTIP_TAG = "WDL_TOOLTIP";
 
-        public Dictionary<string, KeyValuePair<RelativeLayout, List<LogbookEntryWrapper>>> renderTimelines(Context context, DateTime periodStartDate, DateTime periodEndDate, IList<LogbookEntryWrapper> periodEntries, LogbookDriverState driverState, float xPos, float yPos, float layoutHeight, List<Button> timeLineOverlays, ToolTipRelativeLayout toolTipContainer, bool showWorkDayLimit, TimelineStyle timelineStyle)
+        public Dictionary<string, KeyValuePair<RelativeLayout, List<LogbookEntryWrapper>>> renderTimelines(Context context, DateTime periodStartDate, DateTime periodEndDate, IList<LogbookEntryWrapper> periodEntries, LogbookDriverState driverState, float xPos, float yPos, float layoutHeight, List<Button> timeLineOverlays, ToolTipRelativeLayout toolTipContainer, bool showWorkDayLimit = true, TimelineStyle style = TimelineStyle.BAR)
         {
-            return renderTimelines(context, periodStartDate, periodEndDate, periodEntries, driverState, xPos, yPos, layoutHeight, timeLineOverlays, toolTipContainer, showWorkDayLimit, true, timelineStyle);
+            return renderTimelines(context, periodStartDate, periodEndDate, periodEntries, driverState, xPos, yPos, layoutHeight, timeLineOverlays, toolTipContainer, showWorkDayLimit, true, style);
         }
 
         public Dictionary<string, KeyValuePair<RelativeLayout, List<LogbookEntryWrapper>>> renderTimelines(Context context, DateTime periodStartDate, DateTime periodEndDate, IList<LogbookEntryWrapper> periodEntries, LogbookDriverState driverState, float xPos, float yPos, float layoutHeight, List<Button> timeLineOverlays, ToolTipRelativeLayout toolTipContainer, bool showWorkDayLimit, bool enableAddNote, TimelineStyle timelineStyle)
@@ -182,7 +182,7 @@ namespace MelreNex.Droid.NZ.Controls
                                     if (!userEnteredStatus)
                                     {
                                         // The bar must get its work zone before it is added to the
-                                        // layout below. showTag is false here, so only the zone is
+                                        // layout below. notifyViolations is false here, so only the zone is
                                         // set and no limit tag button is placed.
                                         setTimebarWorkZoneAndAddWorkDayLimitTag(context, periodEndDate, driverState, timeBarTimeline as TimelineBar, layoutSection, toolTipContainer, false, false, timelineWidth, pixelsPerMinute);
                                     }
@@ -539,7 +539,7 @@ namespace MelreNex.Droid.NZ.Controls
         /// right edge and the zone runs to the end of the bar. This returns early without a
         /// start-work entry.
         /// </summary>
-        public void setTimebarWorkZoneAndAddWorkDayLimitTag(Context context, DateTime startDate, LogbookDriverState driverState, TimelineBar timeBarToUpdate, RelativeLayout timeBarContainer, ToolTipRelativeLayout toolTipContainer, Boolean showTag, Boolean showToolTip, float timelineWidth, float pixelsPerMinute)
+        public void setTimebarWorkZoneAndAddWorkDayLimitTag(Context context, DateTime startDate, LogbookDriverState driverState, TimelineBar timeBarToUpdate, RelativeLayout timeBarContainer, ToolTipRelativeLayout toolTipContainer, Boolean notifyViolations, Boolean isStatusWorking, float timelineWidth, float pixelsPerMinute)
         {
             if (driverState.LastStartWorkDayEntry == null || context == null)
                 return;
@@ -630,15 +630,15 @@ namespace MelreNex.Droid.NZ.Controls
                     });
                 };
 
-                // With showTag false, the handler is still attached to the tag, but the tag is
+                // With notifyViolations false, the handler is still attached to the tag, but the tag is
                 // never added to the view.
-                if (showTag)
+                if (notifyViolations)
                 {
                     // Add View for the WDL
                     timeBarContainer.AddView(workDayLimitTag, layoutParams);
 
                     // Autoclick tooltip
-                    if (showToolTip)
+                    if (isStatusWorking)
                     {
                         // PerformClick does nothing while the driver is driving, so the timer then
                         // finds no tooltip and only resets Clickable.
@@ -667,7 +667,7 @@ namespace MelreNex.Droid.NZ.Controls
         /// time, the message and a notes button. The button is also appended to overlays so the
         /// caller can track it.
         /// </summary>
-        public void addViolationMarker(Context context, RelativeLayout layout, List<Button> overlays, float xPos, float yPos, LogbookDriverState driverState, LogbookEntryWrapper violation, ToolTipRelativeLayout toolTipContainer, Boolean showTooltip, Boolean enableAddNote)
+        public void addViolationMarker(Context context, RelativeLayout layout, List<Button> overlays, float xPos, float yPos, LogbookDriverState driverState, LogbookEntryWrapper violation, ToolTipRelativeLayout toolTipContainer, Boolean showTooltip = false, Boolean enableAddNote = true)
         {
             var violationBehavior = Main.Current.LogbookViolationBehavior;
 

@@ -70,7 +70,7 @@ namespace MelreNex.Droid.NZ.Controls
         }
 
         public ProgressWheel(Context context, int colorValue, string headerText, string hintText, string initText,
-            int mainTextSize, int headerSize, int hintSize, int barSize, bool animate) : base(context)
+            int mainTextSize, int headerSize, int hintSize, int barSize, bool animate = false) : base(context)
         {
             barColor = Resources.GetColor(colorValue);
             this.headerText = headerText;
