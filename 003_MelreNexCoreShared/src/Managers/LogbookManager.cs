@@ -12,6 +12,7 @@ namespace MelreNex.Core.Shared.Managers
         /// </summary>
         public class UpdateEntryEventArgs : EventArgs
         {
+            public bool ReloadEntriesFromDb { get; set; }
         }
     }
 }

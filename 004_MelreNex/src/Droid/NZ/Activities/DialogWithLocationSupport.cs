@@ -1,6 +1,9 @@
+using System;
 using Android.Animation;
+using Android.Content;
 using Android.Views;
 using Android.Widget;
+using MelreNex.Droid.NZ.Location;
 
 namespace MelreNex.Droid.NZ.Activities
 {
@@ -8,7 +11,7 @@ namespace MelreNex.Droid.NZ.Activities
     /// Base of the dialog-styled screens that record a location: the alert text and submit button
     /// they share, and the error shown in the alert text.
     /// </summary>
-    public abstract class DialogWithLocationSupport : TrackedActivity
+    public abstract class DialogWithLocationSupport : TrackedActivity, IDeviceLocationRetrievedCallback
     {
         protected TextView alertTextView;
         protected Button submitButton;
@@ -31,6 +34,23 @@ namespace MelreNex.Droid.NZ.Activities
             var shake = ObjectAnimator.OfFloat(alertTextView, "translationX", 0, 10, -10, 0);
             shake.SetDuration(300);
             shake.Start();
+        }
+
+        /// <summary>
+        /// A device time that the GPS check finds wrong opens the invalid device time screen.
+        /// </summary>
+        public void gpsTimeCheckResult(bool isValid, String deviceTime)
+        {
+            if (!isValid)
+            {
+                var intent = new Intent(this, typeof(LogbookInvalidDeviceTimeActivity));
+                intent.PutExtra(LogbookInvalidDeviceTimeActivity.INTENT_PARAM_CORRECT_DATE, deviceTime);
+                StartActivity(intent);
+            }
+        }
+
+        public virtual void UpdateDialogForLocation(Func<bool> isLocationPopulated)
+        {
         }
 
         public override bool OnMenuItemSelected(int featureId, IMenuItem item)

@@ -22,6 +22,7 @@ using Android.Views.Animations;
 using IMenu = Android.Views.IMenu;
 
 using Cirrious.CrossCore;
+using MelreNex.Droid.NZ.Util;
 
 namespace MelreNex.Droid.NZ.Activities
 {

@@ -105,7 +105,7 @@ namespace MelreNex.Droid.NZ.Activities
                 return false;
             }
 			// A null list passes the check; only a list known to be empty is rejected.
-			if (MelreNex.Main.Current.DriverState.PeriodEntryList != null && MelreNex.Main.Current.DriverState.PeriodEntryList.Count == 0)
+			if (Main.Current.DriverState.PeriodEntryList != null && Main.Current.DriverState.PeriodEntryList.Count == 0)
             {
                 ShowMessage(GetString(Resource.String.WarnLogbookEmpty), MessageType.ERROR);
                 return false;

@@ -206,7 +206,7 @@ namespace MelreNex.Droid.NZ.Activities
             // Awaited before the result is set, so Finish waits for the location.
             var location = await _locationInputHelper.GetLocationFromGpsAndInput();
 
-            data.PutExtra("location", location.LocationToJson());
+            data.PutExtra("location", JsonHelper.LocationToJson(location));
 
             if (driveAfterRest && !string.IsNullOrEmpty(odoTextView.Text))
             {

@@ -667,7 +667,7 @@ namespace MelreNex.Droid.NZ.Controls
         /// time, the message and a notes button. The button is also appended to overlays so the
         /// caller can track it.
         /// </summary>
-        public void addViolationMarker(Context context, RelativeLayout layout, List<Button> overlays, float xPos, float yPos, LogbookDriverState driverState, LogbookEntryWrapper violation, ToolTipRelativeLayout toolTipContainer, Boolean showTooltip, Boolean enableAddNote)
+        public void addViolationMarker(Context context, RelativeLayout layout, List<Button> overlays, float xPos, float yPos, LogbookDriverState driverState, LogbookEntryWrapper violation, ToolTipRelativeLayout toolTipContainer, Boolean showTooltip = true, Boolean enableAddNote = true)
         {
             var violationBehavior = Main.Current.LogbookViolationBehavior;
 

@@ -19,6 +19,7 @@ using MelreNex.Core.Shared.Insights;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Managers.Messages;
 using MelreNex.Core.Shared.Models;
+using MelreNex.Core.Shared.Utils;
 using MelreNex.Droid.NZ.ViewControllers;
 using static MelreNex.Droid.NZ.Fragments.LogbookMainScreenFragment;
 using Driver.Core;

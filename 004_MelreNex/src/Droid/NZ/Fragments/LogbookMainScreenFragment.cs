@@ -7,6 +7,7 @@ using Android.Animation;
 using Android.App;
 using Android.Content;
 using Android.Content.Res;
+using Orientation = Android.Content.Res.Orientation;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
@@ -527,7 +528,7 @@ namespace MelreNex.Droid.NZ.Fragments
 		/// </summary>
 		public void LoadCalendarDayEntries(ILogbookManager logbookManager)
 		{
-			var wrapperEntryList = logbookManager.GetLogbookEntriesByPeriodAndDateRange(driverState.CurrentPeriod, dayListDate, dayListDate.AddHours(24), includeGapsInLog: true) as List<LogbookEntryWrapper>;
+			var wrapperEntryList = logbookManager.GetLogbookEntriesByPeriodAndDateRange(driverState.CurrentPeriod, dayListDate, dayListDate.AddHours(24), true, true) as List<LogbookEntryWrapper>;
 			IList<LogbookEntry> entryList = LogbookEntryConverter.ConvertBack(wrapperEntryList, _timeManager);
 			dayListViewAdapter.RefreshData(wrapperEntryList);
 
@@ -715,7 +716,7 @@ namespace MelreNex.Droid.NZ.Fragments
 
 			initMainTimeline();
 			timelineBuilder.setTimebarWorkZoneAndAddWorkDayLimitTag(Activity, startDate, driverState, timeBar,
-				timelineLayout, toolTipContainer, notifyViolations: true, isStatusWorking: true, timelineWidth: timelineWidth, pixelsPerMinute: pixelsPerMinute);
+				timelineLayout, toolTipContainer, true, true, timelineWidth, pixelsPerMinute);
 
 			TextView timelineTitle = rootView.FindViewById<TextView>(Resource.Id.timelineTitle);
 			timelineTitle.Text = startDate.ToString(LocalisedDateFormats.GetDateNoYearFormat());
@@ -1563,7 +1564,7 @@ namespace MelreNex.Droid.NZ.Fragments
                     }
 
                     IList<LogbookEntry> reversedWorkDayEntries = Mvx.Resolve<ILogbookManager>().GetWorkDayLogbookEntries(driverState.CurrentPeriod);
-                    var lastWorkDayEntry = Mvx.Resolve<ILogbookManager>().GetLastValidLogbookEntry(reversedWorkDayEntries);
+                    var lastWorkDayEntry = Mvx.Resolve<ILogbookManager>().GetLastValidLogbookEntry(reversedWorkDayEntries, true);
 
                     // After a finished work day, the driver may first be asked to fill in earlier
                     // days manually, when the rules allow it.
@@ -1798,7 +1799,7 @@ namespace MelreNex.Droid.NZ.Fragments
 				currentTimeMarkerList.Add(currentDummyMarker);
 			}
 			float violationMarkerPosition = 0;
-			IList<LogbookEntryWrapper> allDayEntries = Mvx.Resolve<ILogbookManager>().GetLogbookEntriesByPeriodAndDateRange(driverState.CurrentPeriod, startDate, endDate, includeGapsInLog: true);
+			IList<LogbookEntryWrapper> allDayEntries = Mvx.Resolve<ILogbookManager>().GetLogbookEntriesByPeriodAndDateRange(driverState.CurrentPeriod, startDate, endDate, true, true);
 			foreach (LogbookEntryWrapper entry in allDayEntries)
 			{
 				marker = new LogbookMarkerModel();
@@ -1858,7 +1859,7 @@ namespace MelreNex.Droid.NZ.Fragments
 
 				driverState.WorkDayLimitViolation = Mvx.Resolve<ILogbookViolationManager>().GetWorkDayLimitViolation(reversedWorkDayEntries);
 
-				entry = Mvx.Resolve<ILogbookManager>().GetLastValidLogbookEntry(reversedWorkDayEntries);
+				entry = Mvx.Resolve<ILogbookManager>().GetLastValidLogbookEntry(reversedWorkDayEntries, true);
 				if (entry != null)
 				{
 					driverState.CurrentEntry = entry;
@@ -1959,7 +1960,7 @@ namespace MelreNex.Droid.NZ.Fragments
 
 			var weeklyUnprocessedGapRuleEntries = timelineBuilder.renderTimelines(Activity, earliestTimestampLocal, currentTimeLocalTruncated, periodEntryWrappers, driverState,
 				  Resources.GetDimension(Resource.Dimension.timebar_work_zone_width), 0, Resources.GetDimension(Resource.Dimension.period_layout_min_length), summaryTimeLineOverlays,
-				  toolTipContainer, style: PeriodTimelimeBuilder.TimelineStyle.BAR);
+				  toolTipContainer, true, PeriodTimelimeBuilder.TimelineStyle.BAR);
 
 			RelativeLayout.LayoutParams buttonLayoutParams = new RelativeLayout.LayoutParams((int)Resources.GetDimension(Resource.Dimension.dayDetailButtonWidth),
 															  (int)Resources.GetDimension(Resource.Dimension.dayDetailButtonHeight));
@@ -2168,11 +2169,11 @@ namespace MelreNex.Droid.NZ.Fragments
 			int textSizeSmall = (int)Resources.GetDimension(Resource.Dimension.text_size_small);
 			int textSizeMedium = (int)Resources.GetDimension(Resource.Dimension.text_size_medium);
 			int textSizeMedium_1 = (int)Resources.GetDimension(Resource.Dimension.text_size_medium_1);
-			workWheel = new ProgressWheel(Activity, Resource.Color.pizazz, "WORK DAY\nTOTAL TIME", TITLE, "00:00", textSizeSmaller, textSizeSmall, textSizeMedium, textSizeMedium_1);
+			workWheel = new ProgressWheel(Activity, Resource.Color.pizazz, "WORK DAY\nTOTAL TIME", TITLE, "00:00", textSizeSmaller, textSizeSmall, textSizeMedium, textSizeMedium_1, false);
 			workLayout.AddView(workWheel, progWheelLayoutParams);
-			restDueWheel = new ProgressWheel(Activity, Resource.Color.mandy, "REST TIME\nDUE IN", TITLE, "00:00", textSizeSmaller, textSizeSmall, textSizeMedium, textSizeMedium_1);
+			restDueWheel = new ProgressWheel(Activity, Resource.Color.mandy, "REST TIME\nDUE IN", TITLE, "00:00", textSizeSmaller, textSizeSmall, textSizeMedium, textSizeMedium_1, false);
 			restLayout.AddView(restDueWheel, progWheelLayoutParams);
-			restWheel = new ProgressWheel(Activity, Resource.Color.mandy, "ON BREAK MODE", TITLE, "00:00", textSizeSmaller, textSizeSmall, textSizeMedium, textSizeMedium_1);
+			restWheel = new ProgressWheel(Activity, Resource.Color.mandy, "ON BREAK MODE", TITLE, "00:00", textSizeSmaller, textSizeSmall, textSizeMedium, textSizeMedium_1, false);
 			restWheel.Visibility = ViewStates.Invisible;
 			restLayout.AddView(restWheel, progWheelLayoutParams);
 
@@ -2273,7 +2274,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			catch (Exception ex)
 			{
 				var extraData = new Dictionary<string, string> { { "stacktrace", ex.StackTrace } };
-				_appCenterUtils.Report<Exception>($"Error while upgrading data models: {ex.Message}", extraData);
+				_appCenterUtils.Report<Exception>($"Error while upgrading data models: {ex.Message}", extraData, ReportSeverity.Error);
 				_logger.LogMessage($"Error while upgrading data models: {ex.Message}", LogLevel.Error, "LogbookMainScreenFragmentUS");
 			}
 
@@ -2426,7 +2427,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			{
 				var finalizeExistingTransaction = new InTransaction(() =>
 				{
-					Mvx.Resolve<IRuleExecuterStrategy>().FinalizeExistingPeriod(addCertifyEvent: false);
+					Mvx.Resolve<IRuleExecuterStrategy>().FinalizeExistingPeriod(startOwnTransaction: false);
 				});
 
 				// Give a bit of time for referencing class to go away (the background thread)
@@ -2710,7 +2711,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			{
 				buttonImage = Resource.Drawable.selector_work;
 			}
-			_logbookStartStopWorkImageView.SetImageViewDrawable(GetDrawable(buttonImage));
+			_logbookStartStopWorkImageView.SetImageDrawable(GetDrawable(buttonImage));
 			_logbookStartStopWorkTextView.Text = buttonImage == Resource.Drawable.selector_work ? GetString(Resource.String.logbook_start_work_button) : GetString(Resource.String.logbook_stop_work_button);
 
 			_logbookStartStopWorkLayout.Visibility = ViewStates.Visible;
@@ -2722,7 +2723,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			{
 				buttonImage = Resource.Drawable.selector_work;
 			}
-			_logbookTakeARestImageView.SetImageViewDrawable(GetDrawable(buttonImage));
+			_logbookTakeARestImageView.SetImageDrawable(GetDrawable(buttonImage));
 			_logbookTakeARestTextView.Text = buttonImage == Resource.Drawable.selector_work ? GetString(Resource.String.logbook_take_a_rest_button) : GetString(Resource.String.logbook_stop_rest_button);
 		}
 
@@ -2884,7 +2885,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			warningType = OverworkWarningType.NONE;
 			violationBadgeLayout.Visibility = ViewStates.Gone;
 			violationBadgeAnimLayout.Visibility = ViewStates.Gone;
-			_progressDialogManager.ShowProgressDialog (Core.Shared.Resource.String.please_wait);
+			_progressDialogManager.ShowProgressDialog (Resource.String.please_wait);
 		}
 
 		/// <summary>

@@ -37,7 +37,7 @@ namespace MelreNex.Droid.NZ.ViewControllers
                 var endOfDay = ((DateTime)dateContext).AddHours(24);
                 // If the manager returns something other than a List<LogbookEntryWrapper>, entries
                 // becomes null and AddRange throws.
-                var entries = Mvx.Resolve<ILogbookManager>().GetLogbookEntriesByPeriodAndDateRange(periodInContext, startOfDay, endOfDay) as List<LogbookEntryWrapper>;
+                var entries = Mvx.Resolve<ILogbookManager>().GetLogbookEntriesByPeriodAndDateRange(periodInContext, startOfDay, endOfDay, true, true) as List<LogbookEntryWrapper>;
                 entriesList.AddRange(entries);
             }
 

@@ -151,12 +151,12 @@ namespace MelreNex.Droid.NZ.ViewControllers
 					// supplied entries are used, and the summary screen is suppressed.
 					if (_overrideEntries == null)
 					{
-						logbookEntryList = LogbookEntryConverter.Convert(_logbookEntryManager.GetLogbookEntriesByPeriod(driverState.CurrentPeriod), showSecondsInTime: false);
+						logbookEntryList = LogbookEntryConverter.Convert(_logbookEntryManager.GetLogbookEntriesByPeriod(driverState.CurrentPeriod));
 						logbookEntryList.Add(LogbookEntryConverter.Convert(logbookEntry, Mvx.Resolve<ITimeManager>().CurrentDateTime));
 					}
 					else
 					{
-						logbookEntryList = LogbookEntryConverter.Convert(_overrideEntries, showSecondsInTime: false);
+						logbookEntryList = LogbookEntryConverter.Convert(_overrideEntries);
 						_shouldShowSummary = false;
 					}
 
