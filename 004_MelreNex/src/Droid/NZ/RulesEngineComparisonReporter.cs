@@ -17,7 +17,6 @@ using MelreNex.Core.NZ.Util;
 using MelreNex.Droid.NZ.Controls;
 using MelreNex.Core.Shared.Utils;
 using Activity = Driver.Core.FSharp.RulesEngine.Activity;
-using TimeSpan = System.TimeSpan;
 using ResultInteropHelper = Driver.Core.Http.ResultInteropHelper;
 using TimeSpan = System.TimeSpan;
 
