@@ -130,9 +130,9 @@ namespace Driver.Core
             var validResponse = new SingleDriverModelResponse(driverIdentifier,
                                                               associated,
                                                               licenseNumber,
-                                                              licenseCountry,
-                                                              givenNames,
                                                               familyName,
+                                                              givenNames,
+                                                              licenseCountry,
                                                               pinHash,
                                                               active,
                                                               timezone);

@@ -209,6 +209,16 @@ namespace MelreNex.Tests.DriverCore
         }
 
         [Fact]
+        public async Task ASingleDriverKeepsTheNamesTheDepotGives()
+        {
+            depot.Answer = r => Tuple.Create(200, "{\"driver\":{\"driver_identifier\":11,\"associated\":true,\"active\":true,\"license_number\":\"DL1\",\"issuing_country\":\"NZ\",\"given_names\":\"Ann\",\"family_name\":\"Smith\",\"pin_hash\":\"4821\"},\"settings\":{}}");
+
+            var driver = (await ((ILogbookDriverService)new LogbookDriverService(reporter, device, http, device, device, device, device)).SingleOrganizationDriver(11)).ResultValue;
+
+            Assert.Equal("Ann Smith 4821", driver.Firstname + " " + driver.Lastname + " " + driver.Pin);
+        }
+
+        [Fact]
         public async Task SettingsUpdateSavesTheDepotsSettings()
         {
             depot.Answer = r => r == "GET settings"

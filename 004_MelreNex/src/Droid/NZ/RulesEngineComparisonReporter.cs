@@ -17,6 +17,7 @@ using MelreNex.Core.NZ.Util;
 using MelreNex.Droid.NZ.Controls;
 using MelreNex.Core.Shared.Utils;
 using Activity = Driver.Core.FSharp.RulesEngine.Activity;
+using TimeSpan = System.TimeSpan;
 using ResultInteropHelper = Driver.Core.Http.ResultInteropHelper;
 
 namespace MelreNex.Droid.NZ
