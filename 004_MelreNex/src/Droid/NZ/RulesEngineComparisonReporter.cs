@@ -19,7 +19,6 @@ using MelreNex.Core.Shared.Utils;
 using Activity = Driver.Core.FSharp.RulesEngine.Activity;
 using TimeSpan = System.TimeSpan;
 using ResultInteropHelper = Driver.Core.Http.ResultInteropHelper;
-using TimeSpan = System.TimeSpan;
 
 namespace MelreNex.Droid.NZ
 {
