@@ -96,18 +96,29 @@ namespace StandIn.Host
             }
         }
 
-        /// <summary>Waits until no posted UI work is queued or running and no background work or async handler runs
-        /// (actions that come due from a delayed post, such as timer ticks, do not keep the UI busy).</summary>
+        /// <summary>Waits until no posted UI work is queued or running, no background work or async handler runs and
+        /// the process is quiet (actions that come due from a delayed post, such as timer ticks, do not keep the UI busy).</summary>
         public static bool WaitIdle(int timeoutMillis)
         {
             var until = DateTime.UtcNow.AddMilliseconds(timeoutMillis);
+            var process = System.Diagnostics.Process.GetCurrentProcess();
             int quiet = 0;
+            TimeSpan cpu = TimeSpan.Zero;
             while (DateTime.UtcNow < until)
             {
                 if (Volatile.Read(ref pending) == 0 && Volatile.Read(ref running) == 0 && Volatile.Read(ref background) <= 0)
                 {
+                    process.Refresh();
+                    if (quiet == 0)
+                        cpu = process.TotalProcessorTime;
+                    // Work on threads the app starts itself shows only as processor time: a quiet spell
+                    // counts when the process used under a third of a core in it.
                     if (++quiet >= 12)
-                        return true;
+                    {
+                        if ((process.TotalProcessorTime - cpu).TotalMilliseconds < quiet * 20 / 3)
+                            return true;
+                        quiet = 0;
+                    }
                 }
                 else
                     quiet = 0;
