@@ -145,7 +145,7 @@ namespace Device
             if (int.TryParse(item, out position))
                 return position;
             var texts = list.ItemViews().Select(v => string.Join(" ", v.Descendants().OfType<TextView>().Select(t => t.Text))).ToList();
-            return Match(texts, item, i => list.RawAdapter.GetItem(i)?.ToString());
+            return Match(texts, item, i => list.RawAdapter?.GetItem(i)?.ToString());
         }
 
         public static int ItemPosition(IListAdapter adapter, string item)
