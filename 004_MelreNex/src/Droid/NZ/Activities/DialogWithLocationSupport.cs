@@ -49,8 +49,14 @@ namespace MelreNex.Droid.NZ.Activities
             }
         }
 
+        /// <summary>
+        /// Submitting waits for the location lookup: the submit button is enabled once it has been
+        /// answered, with or without a location.
+        /// </summary>
         public virtual void UpdateDialogForLocation(Func<bool> isLocationPopulated)
         {
+            if (submitButton != null)
+                submitButton.Enabled = true;
         }
 
         public override bool OnMenuItemSelected(int featureId, IMenuItem item)
