@@ -13,7 +13,8 @@ namespace MelreNex.Core.NZ.Managers
     /// </summary>
     public class VehicleManager : IVehicleManager
     {
-        public VehicleModel CurrentVehicle { get; private set; }
+        // Until a vehicle is set, one without a registration, which the screens show as a new vehicle.
+        public VehicleModel CurrentVehicle { get; private set; } = new VehicleModel(string.Empty, null);
 
         public VehicleModel GetVehicle(int id)
         {

@@ -93,7 +93,7 @@ namespace MelreNex.Droid.NZ.Activities
                 
             // With no current registration there is no old vehicle to confirm, so its section is
             // hidden and submit skips validating its odometer.
-            if (string.IsNullOrEmpty(_vehicleManager.CurrentVehicle.Registration)) 
+            if (string.IsNullOrEmpty(_vehicleManager.CurrentVehicle?.Registration)) 
             {
                 FindViewById<RelativeLayout> (Resource.Id.step2_current_vehicle_section).Visibility = ViewStates.Gone;
             }
@@ -120,7 +120,7 @@ namespace MelreNex.Droid.NZ.Activities
             vehicleAutoComplete.TextChanged += delegate {
                 // Choosing or typing a different registration clears the new odometer, so a value
                 // left over from another vehicle is never submitted.
-                if (!vehicleAutoComplete.Text.Equals(_vehicleManager.CurrentVehicle.Registration))
+                if (!vehicleAutoComplete.Text.Equals(_vehicleManager.CurrentVehicle?.Registration))
                 {
                     newOdoEditText.Text = string.Empty;
                 }
@@ -163,7 +163,7 @@ namespace MelreNex.Droid.NZ.Activities
                     // Each ValidateOdometerValue call takes the shared success and
                     // distanceConfirmed flags by ref; the new reading is checked only after the
                     // current one passes, so one message appears at a time.
-                    if (string.IsNullOrEmpty(_vehicleManager.CurrentVehicle.Registration))
+                    if (string.IsNullOrEmpty(_vehicleManager.CurrentVehicle?.Registration))
                     {
                         ViewHelper.ValidateOdometerValue(this, currentOdo, newOdoEditText.Text, ref success, ref distanceConfirmed, ref message);
                     }
