@@ -33,7 +33,9 @@ namespace StandIn.Host
         public bool IsHidden { get { return Hidden; } }
         public bool IsResumed { get { return State == ActivityState.Resumed; } }
         public bool IsVisible { get { return IsAdded && !Hidden && View != null && View.Visibility == ViewStates.Visible && State >= ActivityState.Started; } }
-        public bool HasOptionsMenu { get; set; }
+        bool hasOptionsMenu;
+        /// <summary>Setting it remakes the activity's options menu, as Android does.</summary>
+        public bool HasOptionsMenu { get { return hasOptionsMenu; } set { hasOptionsMenu = value; HostActivity?.InvalidateOptionsMenu(); } }
         public bool RetainInstance { get; set; }
         public bool UserVisibleHint { get; set; } = true;
         public Context Context { get { return HostActivity; } }
