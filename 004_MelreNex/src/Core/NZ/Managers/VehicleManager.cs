@@ -13,7 +13,8 @@ namespace MelreNex.Core.NZ.Managers
     /// </summary>
     public class VehicleManager : IVehicleManager
     {
-        public VehicleModel CurrentVehicle { get; private set; } = new VehicleModel();
+        // Until a vehicle is set, one without a registration, which the screens show as a new vehicle.
+        public VehicleModel CurrentVehicle { get; private set; } = new VehicleModel(string.Empty, null);
 
         public VehicleModel GetVehicle(int id)
         {
@@ -144,7 +145,7 @@ namespace MelreNex.Core.NZ.Managers
 
         public void ResetCurrentVehicle()
         {
-            CurrentVehicle = new VehicleModel();
+            CurrentVehicle = null;
         }
 
         public void UpdateCurrentVehicleFromAssociation(DeviceActivationModel model)
