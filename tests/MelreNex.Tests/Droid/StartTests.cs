@@ -92,14 +92,14 @@ namespace MelreNex.Tests.Droid
             Monitor.Exit(device);
         }
 
-        static void Ui(Action action)
+        internal static void Ui(Action action)
         {
             UiThread.Invoke(action);
             UiThread.WaitIdle(15000);
         }
 
         /// <summary>The association's request runs on a thread of its own: waits for its answer on the screen.</summary>
-        static void Associate(string token)
+        internal static void Associate(string token)
         {
             Ui(() =>
             {
@@ -127,6 +127,14 @@ namespace MelreNex.Tests.Droid
             Assert.Equal("Kauri Freight Ltd", Mvx.Resolve<IAssociationManager>().GetActiveAssociation().OrganisationName);
         }
 
+        internal static void Login(string pin) => Ui(() =>
+        {
+            var driver = Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete);
+            driver.PerformItemClick(Enumerable.Range(0, driver.Adapter.Count).First(i => driver.Adapter.GetItem(i).ToString() == "Aroha Ngata"));
+            Phone.Top.FindViewById<EditText>(Resource.Id.pin).Text = pin;
+            Phone.Top.FindViewById<Button>(Resource.Id.button_login).PerformClick();
+        });
+
         [Fact]
         public void LoginRefusesAWrongPinAndAcceptsTheDriversPin()
         {
@@ -136,21 +144,13 @@ namespace MelreNex.Tests.Droid
             for (int i = 0; i < 150 && Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter == null; i++)
                 Thread.Sleep(100);
 
-            Action<string> login = pin => Ui(() =>
-            {
-                var driver = Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete);
-                driver.PerformItemClick(Enumerable.Range(0, driver.Adapter.Count).First(i => driver.Adapter.GetItem(i).ToString() == "Aroha Ngata"));
-                Phone.Top.FindViewById<EditText>(Resource.Id.pin).Text = pin;
-                Phone.Top.FindViewById<Button>(Resource.Id.button_login).PerformClick();
-            });
-
-            login("1234");
+            Login("1234");
             Assert.IsType<LoginScreenActivity>(Phone.Top);
             var error = Phone.Top.FindViewById<TextView>(Resource.Id.ElogLoginErrorMessageText);
             Assert.Equal(ViewStates.Visible, error.Visibility);
             Assert.Null(Mvx.Resolve<IDriverManager>().CurrentDriver);
 
-            login("4821");
+            Login("4821");
             Assert.IsType<MainActivity>(Phone.Top);
             Assert.Equal(1001L, Mvx.Resolve<IDriverManager>().CurrentDriver.DepotId);
         }

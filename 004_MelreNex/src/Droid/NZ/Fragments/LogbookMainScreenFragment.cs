@@ -2278,6 +2278,9 @@ namespace MelreNex.Droid.NZ.Fragments
 				_logger.LogMessage($"Error while upgrading data models: {ex.Message}", LogLevel.Error, "LogbookMainScreenFragmentUS");
 			}
 
+			// Nothing else stores the country's rule: a first run saves the NZ values of the rules engine's CycleRuleValues.
+			if (Mvx.Resolve<ILogbookRuleManager>().GetLogbookRuleByCountry(_appConfigurationManager.CountryCode) == null)
+				Mvx.Resolve<ILogbookRuleManager>().SaveLogbookEntryRule(_appConfigurationManager.CountryCode.AsString(), 46800, 252000, 19800, 1800, 36000, 86400, 0, 0);
 			driverState.CurrentRule = Mvx.Resolve<ILogbookRuleManager>().GetLogbookRuleByCountry(_appConfigurationManager.CountryCode);
 			rulesStrategy.InitWorkPeriodData();
 			setWorkingDates(_timeManager.CurrentDateTimeLocal);
@@ -2724,7 +2727,7 @@ namespace MelreNex.Droid.NZ.Fragments
 				buttonImage = Resource.Drawable.selector_work;
 			}
 			_logbookTakeARestImageView.SetImageDrawable(GetDrawable(buttonImage));
-			_logbookTakeARestTextView.Text = buttonImage == Resource.Drawable.selector_work ? GetString(Resource.String.logbook_take_a_rest_button) : GetString(Resource.String.logbook_stop_rest_button);
+			_logbookTakeARestTextView.Text = buttonImage == Resource.Drawable.selector_work ? GetString(Resource.String.logbook_stop_rest_button) : GetString(Resource.String.logbook_take_a_rest_button);
 		}
 
 		public virtual void OnStopRestPreExecute()
