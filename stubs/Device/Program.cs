@@ -116,7 +116,7 @@ namespace Device
                     UiThread.Invoke(() => Screen.Print(Console.Out));
                     return;
                 case "tap":
-                    UiThread.Invoke(() => Tap(Screen.Find(words[1]), rest));
+                    UiThread.Invoke(() => { var inItem = rest == null ? null : Screen.FindInItem(words[1], rest); Tap(inItem ?? Screen.Find(words[1]), inItem == null ? rest : null); });
                     break;
                 case "type":
                     UiThread.Invoke(() =>

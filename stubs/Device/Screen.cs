@@ -138,6 +138,21 @@ namespace Device
             throw new InvalidOperationException("no view " + idName + " on the screen");
         }
 
+        /// <summary>The view of an id name inside that item of a shown list (a button on a list row), else null.</summary>
+        public static View FindInItem(string idName, string item)
+        {
+            int id;
+            if (!AppResources.TryGetId("id", idName, out id) || Phone.Top?.ContentRoot == null)
+                return null;
+            foreach (var list in Phone.Top.ContentRoot.Descendants().OfType<AdapterView>().Where(l => l.IsShown))
+            {
+                var views = list.ItemViews().Select(v => v?.FindViewById(id)).ToList();
+                if (views.Any(v => v != null))
+                    return views.ElementAtOrDefault(ItemPosition(list, item));
+            }
+            return null;
+        }
+
         /// <summary>An item given by number or by (part of) its text.</summary>
         public static int ItemPosition(AdapterView list, string item)
         {

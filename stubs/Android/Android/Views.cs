@@ -269,7 +269,11 @@ namespace Android.Views
         public float Y { get; set; }
         public void SetMinimumHeight(int minHeight) { }
         public void SetMinimumWidth(int minWidth) { }
-        public void SetBackgroundResource(int resid) { }
+        public void SetBackgroundResource(int resid)
+        {
+            if (AppResources.GetName(resid, "anim") != null && AppResources.LoadXml(resid, "anim").Name.LocalName == "animation-list")
+                Background = new Android.Graphics.Drawables.AnimationDrawable();
+        }
         public void SetBackgroundColor(Android.Graphics.Color color) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) { Background = drawable; }
         public void SetBackground(Android.Graphics.Drawables.Drawable drawable) { Background = drawable; }

@@ -13,7 +13,7 @@ namespace MelreNex.Core.NZ.Managers
     /// </summary>
     public class VehicleManager : IVehicleManager
     {
-        public VehicleModel CurrentVehicle { get; private set; }
+        public VehicleModel CurrentVehicle { get; private set; } = new VehicleModel();
 
         public VehicleModel GetVehicle(int id)
         {

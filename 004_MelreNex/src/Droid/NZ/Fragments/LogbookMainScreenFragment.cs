@@ -2075,7 +2075,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			TextView vehicleText = rootView.FindViewById<TextView>(Resource.Id.vehicleTextView);
 			if(vehicleText != null && IsAdded)
 			{
-				vehicleText.Text = string.IsNullOrWhiteSpace(_vehicleManager.CurrentVehicle.Registration) ?
+				vehicleText.Text = string.IsNullOrWhiteSpace(_vehicleManager.CurrentVehicle?.Registration) ?
 					GetString(Resource.String.logbook_new_vehicle_button) :
 				_vehicleManager.CurrentVehicle.Registration;
 			}

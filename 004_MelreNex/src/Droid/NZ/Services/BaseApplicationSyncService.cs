@@ -34,7 +34,7 @@ namespace MelreNex.Droid.NZ.Services
         /// </summary>
         protected void HandleWebServiceResponse(WebServiceResultModel result, Intent intent, bool reportFailure, string reportingUrl)
         {
-            if (result == null || result.Success)
+            if (result == null || result.Success || result.WebServiceResultStatus == WebServiceResultStatus.NoError)
                 return;
 
             var logger = Mvx.Resolve<ILogger>();

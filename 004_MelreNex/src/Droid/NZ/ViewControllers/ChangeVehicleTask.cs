@@ -68,9 +68,9 @@ namespace MelreNex.Droid.NZ.ViewControllers
                 // The old vehicle is saved first so its last reading is kept before the new
                 // vehicle becomes current.
                 SaveOldVehicleWithNewReadingToDb();
+                _vehicleManager.SetVehicleByRegistration(_activeVehicle.Registration);
                 _vehicleManager.UpdateVehicleOdo(_activeVehicle.Registration, _activeVehicle.LastOdoReading);
-                // Reads the current vehicle from the vehicle manager, so it relies on that manager
-                // already reflecting the newly chosen vehicle.
+                // Reads the current vehicle from the vehicle manager, now the newly chosen vehicle.
                 SaveVehicleToSettings();
                 
                 // With no open period there is nothing to attach an entry to, so only the vehicle
