@@ -18,7 +18,6 @@ using MelreNex.Droid.NZ.Controls;
 using MelreNex.Core.Shared.Utils;
 using Activity = Driver.Core.FSharp.RulesEngine.Activity;
 using ResultInteropHelper = Driver.Core.Http.ResultInteropHelper;
-using TimeSpan = System.TimeSpan;
 
 namespace MelreNex.Droid.NZ
 {
