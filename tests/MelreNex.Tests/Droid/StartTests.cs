@@ -50,6 +50,8 @@ namespace MelreNex.Tests.Droid
 
         public string Url { get; }
 
+        public string StateFile { get { return state; } }
+
         public void Dispose()
         {
             process.Kill();
@@ -70,6 +72,12 @@ namespace MelreNex.Tests.Droid
 
         public StartTests()
         {
+            StartPhone(depot);
+        }
+
+        /// <summary>The app at its splash screen on a new stand-in device, against this depot (the caller disposes both with Stop).</summary>
+        internal static void StartPhone(DepotServer depot)
+        {
             Monitor.Enter(device);
             Environment.SetEnvironmentVariable("DEPOT_SERVER_URL", depot.Url);
             DeviceState.DataFolder = Path.Combine(Path.GetTempPath(), "droidstart-" + Guid.NewGuid().ToString("N"));
@@ -85,6 +93,11 @@ namespace MelreNex.Tests.Droid
 
         public void Dispose()
         {
+            Stop(depot);
+        }
+
+        internal static void Stop(DepotServer depot)
+        {
             Ui(() => { foreach (var activity in Phone.Activities) activity.Finish(); });
             GARROTODriverDatabase.DatabaseLocation = null;
             Environment.SetEnvironmentVariable("DEPOT_SERVER_URL", null);
@@ -92,14 +105,14 @@ namespace MelreNex.Tests.Droid
             Monitor.Exit(device);
         }
 
-        static void Ui(Action action)
+        internal static void Ui(Action action)
         {
             UiThread.Invoke(action);
             UiThread.WaitIdle(15000);
         }
 
         /// <summary>The association's request runs on a thread of its own: waits for its answer on the screen.</summary>
-        static void Associate(string token)
+        internal static void Associate(string token)
         {
             Ui(() =>
             {
