@@ -202,8 +202,10 @@ namespace Android.Views
         {
             if (touchListener != null && touchListener.OnTouch(this, e))
                 return true;
-            Touch?.Invoke(this, new TouchEventArgs(true, e));
-            return false;
+            if (Touch == null)
+                return false;
+            Touch(this, new TouchEventArgs(true, e));
+            return true;
         }
 
         public bool RequestFocus()
@@ -703,9 +705,17 @@ namespace Android.Views
 
     public class GestureDetector : Java.Lang.Object
     {
-        public GestureDetector(IOnGestureListener listener) { }
-        public GestureDetector(Context context, IOnGestureListener listener) { }
-        public bool OnTouchEvent(MotionEvent e) { return false; }
+        readonly IOnGestureListener listener;
+        public GestureDetector(IOnGestureListener listener) { this.listener = listener; }
+        public GestureDetector(Context context, IOnGestureListener listener) { this.listener = listener; }
+
+        /// <summary>A press and release in place (the device's tap on a view that only takes touches) is a single tap.</summary>
+        public bool OnTouchEvent(MotionEvent e)
+        {
+            if (e.Action == MotionEventActions.Down)
+                return listener.OnDown(e);
+            return e.Action == MotionEventActions.Up && listener.OnSingleTapUp(e);
+        }
 
         public interface IOnGestureListener : IJavaObject
         {

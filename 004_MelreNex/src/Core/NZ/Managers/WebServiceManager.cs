@@ -1340,11 +1340,10 @@ namespace MelreNex.Core.NZ.Managers
 			HttpWebResponse webResponse = null;
 			try
 			{
-				// By default a non-success status rethrows; the returned response is already
-				// closed, so only its status code and headers can be read afterwards.
+				// By default a non-success status rethrows; the returned response is left open, as
+				// callers read its status code (a closed one throws on it here).
 				webResponse = request.GetResponse() as HttpWebResponse;
 				_logger.LogMessage(String.Format(CultureInfo.InvariantCulture,"Response Status is {0}.", webResponse.StatusCode.ToString()), LogLevel.Debug, null);
-				webResponse.Close();
 			}
 			catch (WebException exception)
 			{

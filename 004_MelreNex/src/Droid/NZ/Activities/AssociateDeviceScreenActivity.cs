@@ -300,6 +300,9 @@ namespace MelreNex.Droid.NZ.Activities
                                 }
                                 else if (webError.IsClientError || webError.IsInvalidAuthToken)
                                 {
+                                    // A refused code is kept as an inactive activation; the splash screen's
+                                    // CheckLockApp locks the app after five of them in five minutes.
+                                    Cirrious.CrossCore.Mvx.Resolve<IDatabaseManager>().SaveItem((MelreNex.Core.Shared.Models.Interfaces.IBaseAutoIncrementModel)new DeviceActivationModel { IsActive = false, Timestamp = DateTime.Now });
                                     // failedAssociationErrorText is only ever set by state restore
                                     // in this class, so it may be null or empty here.
                                     new InvalidAssociationAlertDialog(failedAssociationErrorText).Show(FragmentManager, "invalidAssociationAlertDialog");
