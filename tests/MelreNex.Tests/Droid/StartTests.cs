@@ -92,14 +92,14 @@ namespace MelreNex.Tests.Droid
             Monitor.Exit(device);
         }
 
-        static void Ui(Action action)
+        internal static void Ui(Action action)
         {
             UiThread.Invoke(action);
             UiThread.WaitIdle(15000);
         }
 
         /// <summary>The association's request runs on a thread of its own: waits for its answer on the screen.</summary>
-        static void Associate(string token)
+        internal static void Associate(string token)
         {
             Ui(() =>
             {
