@@ -34,7 +34,8 @@ namespace MelreNex.Droid.NZ.Services
         /// </summary>
         protected void HandleWebServiceResponse(WebServiceResultModel result, Intent intent, bool reportFailure, string reportingUrl)
         {
-            if (result == null || result.Success)
+            // The web service marks a success by its status; only some calls also set Success.
+            if (result == null || result.Success || result.WebServiceResultStatus == WebServiceResultStatus.SuccessfullyCompleted)
                 return;
 
             var logger = Mvx.Resolve<ILogger>();
