@@ -37,10 +37,8 @@ namespace MelreNex.Droid.NZ.ViewControllers
             var successSync = false;
             string errorMessage = null;
 
-            Mvx.Resolve<ISyncPush>().Push();
+            successSync = Mvx.Resolve<ISyncPush>().Push();
 
-            // The response uses successSync and errorMessage as set above, not anything returned
-            // by Push.
             return new AsyncTaskResponse<SyncTaskResponse>(new SyncTaskResponse(successSync, errorMessage));
         }
 
