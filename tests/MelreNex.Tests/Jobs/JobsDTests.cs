@@ -1,6 +1,16 @@
 using System;
+using System.Linq;
 using System.Threading;
 using Android.Content;
+using Android.Views;
+using Cirrious.CrossCore;
+using Driver.Core;
+using MelreNex.Core.NZ.Managers;
+using MelreNex.Core.NZ.Repository;
+using MelreNex.Core.Shared.Enums;
+using MelreNex.Core.Shared.Models;
+using MelreNex.Droid.NZ.Controls;
+using MelreNex.Droid.NZ.Models;
 using Android.Widget;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Droid.NZ;
@@ -39,6 +49,30 @@ namespace MelreNex.Tests.Jobs
                     Assert.Equal("feedback@logbook.example", (string)JObject.Parse(depot.Bodies[depot.Requests.IndexOf("POST exportdb")])["emailTo"]);
                 Assert.True(screen.IsFinishing);
                 UiThread.Invoke(Phone.FinishAll);
+            }
+        }
+
+        [Fact]
+        public void TheComparisonReporterStoresTheWorkTimeTheScreenShowsWrong()
+        {
+            if (Main.Current == null)
+                Phone.StartApplication(typeof(Main));
+            using (var app = new App())
+            {
+                Mvx.LazyConstructAndRegisterSingleton<IEventService, EventService>();
+                Mvx.LazyConstructAndRegisterSingleton<IDateTime>(() => Mvx.Resolve<ITimeManager>());
+                Mvx.LazyConstructAndRegisterSingleton<IRulesEngine, RuleEngineService>();
+                app.Get<ILogbookStateManager>().ExecuteStateChangeBackgroundTask(LogbookEventType.FinishWork, LogbookEventType.Work, null, true, true, 1000, null, DateTime.UtcNow.AddHours(-2), false);
+                Func<string, ProgressWheel> wheel = text => { var w = new ProgressWheel(Main.Current); w.setMainText(text); return w; };
+                var rest = wheel("0:00");
+                rest.Visibility = ViewStates.Invisible;
+
+                new RulesEngineComparisonReporter(app, app.Get<IDriverManager>()).ReportOnRuleEngineComparison(wheel("5:00"), rest, wheel("0:10"), new LogbookDriverState(), "Working");
+
+                var hour = DateTime.UtcNow.Hour;
+                Assert.Equal(hour < 3 || hour >= 6, SpinWait.SpinUntil(() => GARROTODriverDatabase.GetTotalComparisonRowCount() > 0, 10000));
+                if (hour < 3 || hour >= 6)
+                    Assert.Equal("Time Worked", GARROTODriverDatabase.GetOldestRuleEngineComparison().TypeOfDifference);
             }
         }
     }
