@@ -116,7 +116,7 @@ namespace Device
                     UiThread.Invoke(() => Screen.Print(Console.Out));
                     return;
                 case "tap":
-                    UiThread.Invoke(() => Tap(Screen.Find(words[1]), rest));
+                    UiThread.Invoke(() => { var inItem = rest == null ? null : Screen.FindInItem(words[1], rest); Tap(inItem ?? Screen.Find(words[1]), inItem == null ? rest : null); });
                     break;
                 case "type":
                     UiThread.Invoke(() =>
@@ -185,7 +185,7 @@ namespace Device
                 throw new InvalidOperationException("the view is disabled");
             if (view is TextView text)
                 text.RequestFocus();
-            if (!view.PerformClick())
+            if (!view.PerformClick() && !(view.DispatchTouch(new MotionEvent { Action = MotionEventActions.Down }) & view.DispatchTouch(new MotionEvent { Action = MotionEventActions.Up })))
                 Console.WriteLine("[tap] nothing answers a tap there");
         }
 
