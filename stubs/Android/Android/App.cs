@@ -836,10 +836,9 @@ namespace Android.App.Job
         internal JobInfo() { }
         public int Id { get; internal set; }
         public ComponentName Service { get; internal set; }
-        public PersistableBundle Extras { get; internal set; }
         public long MinLatencyMillis { get; internal set; }
-        public long IntervalMillis { get; internal set; }
-        public bool IsPeriodic { get { return IntervalMillis > 0; } }
+        // Android waits 30 s before running a job again that asked to be rescheduled.
+        internal const long InitialBackoffMillis = 30000;
 
         public sealed class Builder : Java.Lang.Object
         {
@@ -848,21 +847,8 @@ namespace Android.App.Job
             public Builder SetOverrideDeadline(long maxExecutionDelayMillis) { return this; }
             public Builder SetMinimumLatency(long minLatencyMillis) { info.MinLatencyMillis = minLatencyMillis; return this; }
             public Builder SetRequiredNetworkType(NetworkType networkType) { return this; }
-            public Builder SetPersisted(bool isPersisted) { return this; }
-            public Builder SetPeriodic(long intervalMillis) { info.IntervalMillis = intervalMillis; return this; }
-            public Builder SetExtras(PersistableBundle extras) { info.Extras = extras; return this; }
-            public Builder SetBackoffCriteria(long initialBackoffMillis, BackoffPolicy policy) { return this; }
             public JobInfo Build() { return info; }
         }
-    }
-
-    public enum BackoffPolicy { Linear = 0, Exponential = 1 }
-
-    public class PersistableBundle : Java.Lang.Object
-    {
-        readonly Bundle values = new Bundle();
-        public void PutString(string key, string value) { values.PutString(key, value); }
-        public string GetString(string key) { return values.GetString(key); }
     }
 
     public sealed class JobParameters : Java.Lang.Object
@@ -870,7 +856,6 @@ namespace Android.App.Job
         internal JobParameters(JobInfo info) { Info = info; }
         internal JobInfo Info { get; }
         public int JobId { get { return Info.Id; } }
-        public PersistableBundle Extras { get { return Info.Extras; } }
     }
 
     /// <summary>Runs each scheduled job's service on the device (after its minimum latency).</summary>
@@ -881,19 +866,15 @@ namespace Android.App.Job
         internal static readonly JobScheduler Instance = new JobScheduler();
         readonly Dictionary<int, JobInfo> pending = new Dictionary<int, JobInfo>();
 
-        public int Schedule(JobInfo job)
+        public int Schedule(JobInfo job) { return Schedule(job, job.MinLatencyMillis); }
+
+        int Schedule(JobInfo job, long delayMillis)
         {
             lock (pending)
                 pending[job.Id] = job;
-            UiThread.PostDelayed(() => Run(job), job.MinLatencyMillis, this);
+            UiThread.PostDelayed(() => Run(job), delayMillis, this);
             return ResultSuccess;
         }
-
-        public IList<JobInfo> AllPendingJobs { get { lock (pending) return pending.Values.ToList(); } }
-
-        public void Cancel(int jobId) { lock (pending) pending.Remove(jobId); }
-
-        public void CancelAll() { lock (pending) pending.Clear(); }
 
         void Run(JobInfo job)
         {
@@ -902,22 +883,19 @@ namespace Android.App.Job
                 JobInfo current;
                 if (!pending.TryGetValue(job.Id, out current) || current != job)
                     return;
-                if (!job.IsPeriodic)
-                    pending.Remove(job.Id);
+                pending.Remove(job.Id);
             }
             var service = (JobService)Phone.CreateService(job.Service.Type);
             service.OnCreate();
             if (!service.OnStartJob(new JobParameters(job)))
                 service.OnDestroy();
-            if (job.IsPeriodic)
-                UiThread.PostDelayed(() => Run(job), job.IntervalMillis, this);
         }
 
         internal void Finished(JobService service, JobParameters parameters, bool reschedule)
         {
             UiThread.Post(service.OnDestroy);
-            if (reschedule && !parameters.Info.IsPeriodic)
-                Schedule(parameters.Info);
+            if (reschedule)
+                Schedule(parameters.Info, JobInfo.InitialBackoffMillis);
         }
     }
 
