@@ -12,7 +12,36 @@ namespace MelreNex.Core.NZ.Managers
     /// </summary>
     public class DriverManager : IDriverManager
     {
-        public DriverModel CurrentDriver { get; set; }
+        DriverModel _currentDriver;
+        bool _currentDriverLoaded;
+
+        /// <summary>
+        /// Kept by its depot id in the app settings, so the driver logged in before a restart is
+        /// the current driver again; -1 there means none.
+        /// </summary>
+        public DriverModel CurrentDriver
+        {
+            get
+            {
+                if (!_currentDriverLoaded)
+                {
+                    _currentDriverLoaded = true;
+                    var driverId = GARROTODriverDatabase.GetAppSettings<AppSettingsModel>()?.DriverId ?? -1;
+                    if (driverId > 0)
+                        _currentDriver = GetDriverByDepotId(driverId) as DriverModel;
+                }
+                return _currentDriver;
+            }
+            set
+            {
+                _currentDriverLoaded = true;
+                _currentDriver = value;
+                if (value?.DepotId != null)
+                    new AppSettingsManager().SaveDriverId(value.DepotId.Value);
+                else
+                    new AppSettingsManager().ClearDriverData();
+            }
+        }
 
         /// <summary>
         /// The driver is kept without the PIN entered at login.

@@ -133,6 +133,7 @@ namespace MelreNex.Droid.NZ.ViewControllers
         public void InitWorkPeriodData()
         {
             driverState.CurrentPeriod = Mvx.Resolve<ILogbookManager>().GetActiveLogbookPeriodByDriverId(_driverManager.CurrentDriver.DepotId.Value) as LogbookPeriod;
+            _logbookEntryManager.CurrentDriverPeriods = Mvx.Resolve<ILogbookManager>().GetLogbookPeriodsIdByDriverId(_driverManager.CurrentDriver.DepotId.Value);
             if (driverState.CurrentPeriod == null)
             {
                 return;

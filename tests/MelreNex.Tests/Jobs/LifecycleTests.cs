@@ -1,0 +1,79 @@
+using System;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading;
+using Android.Content;
+using Android.Widget;
+using Cirrious.CrossCore;
+using MelreNex.Core.NZ.Repository;
+using MelreNex.Core.Shared.Managers.Interfaces;
+using MelreNex.Droid.NZ;
+using MelreNex.Droid.NZ.Activities;
+using MelreNex.Tests.Droid;
+using Newtonsoft.Json.Linq;
+using StandIn.Host;
+using Xunit;
+using static MelreNex.Tests.Droid.StartTests;
+
+namespace MelreNex.Tests.Jobs
+{
+    /// <summary>What outlives a restart of the app on the stand-in device, against the depot stand-in.</summary>
+    [Collection("DEPOT_SERVER_URL")]
+    public class LifecycleTests : IDisposable
+    {
+        readonly DepotServer depot = new DepotServer();
+
+        public LifecycleTests() => StartPhone(depot);
+
+        public void Dispose() => Stop(depot);
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 150 && !done(); i++)
+                Thread.Sleep(100);
+            UiThread.WaitIdle(15000);
+        }
+
+        /// <summary>The app started again on the same device (data folder and database kept), at its splash screen.</summary>
+        static void Restart()
+        {
+            Ui(Phone.FinishAll);
+            GARROTODriverDatabase.DatabaseLocation = GARROTODriverDatabase.DatabaseLocation;
+            Mvx.ClearAll();
+            Phone.StartApplication(typeof(Main));
+            Ui(() => Phone.StartActivity(Phone.App, new Intent(Phone.App, typeof(SplashScreenActivity)).SetAction(Intent.ActionMain), -1));
+        }
+
+        /// <summary>Another device, associated with the same token, logs the driver in there ("log in here").</summary>
+        void LoginElsewhere(long driverId)
+        {
+            using (var http = new HttpClient())
+            {
+                var device = http.PostAsync(depot.Url + "mobiledevice", new StringContent("{\"deviceId\":\"other\",\"authCode\":\"KAURI-7731\"}", Encoding.UTF8, "application/json")).Result;
+                var passphrase = (string)JObject.Parse(device.Content.ReadAsStringAsync().Result)["passphrase"];
+                http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("other:" + passphrase)));
+                http.PostAsync(depot.Url + "loginsession?driverId=" + driverId + "&forcedLogin=true", new StringContent("\"\"", Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+            }
+        }
+
+        [Fact]
+        public void TheDriverStaysLoggedInAcrossARestartUntilTheSplashFindsTheDriverLoggedInElsewhere()
+        {
+            Associate("KAURI-7731");
+            Ui(() => ((MainActivity)Phone.Top).LoginDriver());
+            WaitFor(() => Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
+            Login("4821");
+
+            Restart();
+            Assert.IsType<MainActivity>(Phone.Top);
+            Assert.Equal(1001L, Mvx.Resolve<IDriverManager>().CurrentDriver?.DepotId);
+
+            LoginElsewhere(1001);
+            Restart();
+            WaitFor(() => Phone.Top is ForceLogoutScreenActivity);
+            Assert.IsType<ForceLogoutScreenActivity>(Phone.Top);
+            Assert.Null(Mvx.Resolve<IDriverManager>().CurrentDriver);
+        }
+    }
+}
