@@ -263,7 +263,8 @@ class Depot
         return Json(body, status == "UNSUPPORTED" ? 412 : 200);
     }
 
-    // The device id of a Basic deviceId:passphrase header that matches an issued passphrase.
+    // The device id of a Basic deviceId:passphrase header that matches an issued passphrase whose
+    // token is still in depot.json (a token taken out of it removes the device's association).
     public string Authorised(string header)
     {
         if (!header.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
@@ -286,7 +287,7 @@ class Depot
         }
         var deviceId = credentials.Substring(0, colon);
         var issued = Text(Child(state, "devices")[deviceId], "passphrase");
-        return issued != null && issued == credentials.Substring(colon + 1) ? deviceId : null;
+        return issued != null && issued == credentials.Substring(colon + 1) && Token(deviceId) != null ? deviceId : null;
     }
 
     JsonObject Token(string deviceId) =>

@@ -3,15 +3,23 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
 using System.Threading;
+using Android.App;
 using Android.Content;
 using Android.Widget;
 using Cirrious.CrossCore;
+using Driver.Core;
+using Driver.Core.Http;
+using System.Linq;
 using MelreNex.Core.NZ.Repository;
+using MelreNex.Core.Shared.Enums;
+using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Droid.NZ;
 using MelreNex.Droid.NZ.Activities;
+using MelreNex.Droid.NZ.Services;
 using MelreNex.Tests.Droid;
 using Newtonsoft.Json.Linq;
+using StandIn;
 using StandIn.Host;
 using Xunit;
 using static MelreNex.Tests.Droid.StartTests;
@@ -74,6 +82,50 @@ namespace MelreNex.Tests.Jobs
             WaitFor(() => Phone.Top is ForceLogoutScreenActivity);
             Assert.IsType<ForceLogoutScreenActivity>(Phone.Top);
             Assert.Null(Mvx.Resolve<IDriverManager>().CurrentDriver);
+        }
+
+        [Fact]
+        public void StartingANewPeriodPurgesTheOldClosedPeriodsButTheNewest()
+        {
+            Associate("KAURI-7731");
+            Ui(() => ((MainActivity)Phone.Top).LoginDriver());
+            WaitFor(() => Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
+            Login("4821");
+            WaitFor(() => Phone.Top.FindViewById<LinearLayout>(Resource.Id.logbookStartStopWorkLinearLayout) != null);
+            string Closed(int daysAgo)
+            {
+                var period = new LogbookPeriod { Driver = 1001, StartDate = DateTime.UtcNow.AddDays(-daysAgo - 1), EndDate = DateTime.UtcNow.AddDays(-daysAgo), SyncStatus = SyncStatus.Synced };
+                GARROTODriverDatabase.SaveItem(period);
+                GARROTODriverDatabase.SaveItem(new LogbookEntry { Period = period.Id, EventType = LogbookEventType.Work, EntryTimeStamp = period.StartDate, SyncStatus = SyncStatus.Synced });
+                return period.Id;
+            }
+            var old = Closed(50);
+            var newest = Closed(40);
+            DeviceState.SetPosition(-36.85, 174.76);
+
+            Ui(() => Phone.Top.FindViewById<LinearLayout>(Resource.Id.logbookStartStopWorkLinearLayout).PerformClick());
+            WaitFor(() => Phone.Top is LogbookStartWorkScreenActivity && Phone.Top.FindViewById<Button>(Resource.Id.LogbookSubmitButton).Enabled);
+            Ui(() => Phone.Top.FindViewById<Button>(Resource.Id.LogbookSubmitButton).PerformClick());
+            WaitFor(() => GARROTODriverDatabase.GetAllItems<LogbookPeriod>().All(p => p.Id != old));
+
+            var left = GARROTODriverDatabase.GetAllItems<LogbookPeriod>().Select(p => p.Id).ToList();
+            Assert.DoesNotContain(old, left);
+            Assert.Contains(newest, left);
+            Assert.DoesNotContain(GARROTODriverDatabase.GetAllItems<LogbookEntry>(), e => e.Period == old);
+        }
+
+        [Fact]
+        public void AMessageFetchTheDepotRefusesRemovesTheAssociation()
+        {
+            Associate("KAURI-7731");
+            Mvx.Resolve<IKeyStoreManager>().InsertKeyValue(AuthUtil.KEY_PASSPHRASE, "no-longer-known");
+
+            Ui(() => Phone.App.StartService(new Intent(Phone.App, typeof(MessagingSyncService)).SetAction(MessageAction.GetAllRemoteMessagesServiceIntent.ToString())));
+            WaitFor(() => Phone.Top is RemoveAssociationScreenActivity);
+            Ui(() => Phone.VisibleDialogs.Last().Press(DialogButtonType.Positive));
+
+            Assert.IsType<SetupScreenActivity>(Phone.Top);
+            Assert.Null(Mvx.Resolve<IAssociationManager>().GetActiveAssociation());
         }
     }
 }

@@ -7,6 +7,7 @@ using Driver.Core;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Http;
 using MelreNex.Core.Shared.Insights;
+using MelreNex.Droid.NZ.Activities;
 using MelreNex.Droid.NZ.Util;
 
 namespace MelreNex.Droid.NZ.Services
@@ -29,8 +30,9 @@ namespace MelreNex.Droid.NZ.Services
         }
 
         /// <summary>
-        /// A server that refuses this app version opens the update screen; any other failure is
-        /// logged, and reported under reportingUrl when reportFailure is set.
+        /// A server that refuses this app version opens the update screen, one that refuses the
+        /// device removes its association; any other failure is logged, and reported under
+        /// reportingUrl when reportFailure is set.
         /// </summary>
         protected void HandleWebServiceResponse(WebServiceResultModel result, Intent intent, bool reportFailure, string reportingUrl)
         {
@@ -44,6 +46,10 @@ namespace MelreNex.Droid.NZ.Services
             if (result.WebServiceResultStatus == WebServiceResultStatus.MandatoryUpdate)
             {
                 AppUtils.StartUpdateScreen(this, true);
+            }
+            else if (result.WebServiceResultStatus == WebServiceResultStatus.Unauthorized)
+            {
+                RemoveAssociationScreenActivity.RemoveAssocation(this);
             }
             else if (reportFailure && result.WebServiceResultStatus != WebServiceResultStatus.DeviceOffline)
             {
