@@ -185,7 +185,7 @@ namespace Device
                 throw new InvalidOperationException("the view is disabled");
             if (view is TextView text)
                 text.RequestFocus();
-            if (!view.PerformClick() && !(view.DispatchTouch(new MotionEvent { Action = MotionEventActions.Down }) & view.DispatchTouch(new MotionEvent { Action = MotionEventActions.Up })))
+            if (!(view.Clickable && view.PerformClick()) && !(view.DispatchTouch(new MotionEvent { Action = MotionEventActions.Down }) & view.DispatchTouch(new MotionEvent { Action = MotionEventActions.Up })))
                 Console.WriteLine("[tap] nothing answers a tap there");
         }
 

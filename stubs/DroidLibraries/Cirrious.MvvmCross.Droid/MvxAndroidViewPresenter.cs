@@ -1,6 +1,6 @@
 // Stand-in for MvvmCross 3's Android view presenter (Cirrious.MvvmCross.Droid.Views): ShowViewModel opens the
 // app's activity made for the view model (the one whose ViewModel property has that type), handing it
-// the request's parameters for the view model's Init.
+// the request's parameters for the view model's Init; Close finishes the activity showing the view model.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using Android.App;
 using Android.Content;
 using Cirrious.MvvmCross.Binding;
+using Cirrious.MvvmCross.Binding.BindingContext;
 using Cirrious.MvvmCross.ViewModels;
 using StandIn.Host;
 
@@ -19,6 +20,15 @@ namespace Cirrious.MvvmCross.Droid.Views
         internal static void Listen()
         {
             MvxViewModel.ShowViewModelHook = Show;
+            MvxViewModel.CloseHook = Close;
+        }
+
+        public static bool Close(MvxViewModel viewModel)
+        {
+            var view = Phone.Activities.LastOrDefault(a => (a as IMvxBindingContextOwner)?.BindingContext.DataContext == viewModel);
+            if (view != null)
+                UiThread.Run(view.Finish);
+            return view != null;
         }
 
         public static bool Show(MvxViewModelRequest request)

@@ -1,6 +1,6 @@
 // Stand-in for MvvmCross 3 view models (Cirrious.MvvmCross.ViewModels): MvxViewModel with property
-// change, ShowViewModel handed to a hook that the Android side sets (the device opens the view made
-// for the view model), and MvxCommand / MvxCommand<T> / IMvxCommand.
+// change, ShowViewModel and Close handed to hooks that the Android side sets (the device opens the view made
+// for the view model, or finishes the one showing it), and MvxCommand / MvxCommand<T> / IMvxCommand.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -62,8 +62,16 @@ namespace Cirrious.MvvmCross.ViewModels
         /// <summary>Set by the Android side: opens the view made for the requested view model.</summary>
         public static Func<MvxViewModelRequest, bool> ShowViewModelHook { get; set; }
 
+        /// <summary>Set by the Android side: closes the view showing the given view model.</summary>
+        public static Func<MvxViewModel, bool> CloseHook { get; set; }
+
         public virtual void Start()
         {
+        }
+
+        protected bool Close(MvxViewModel viewModel)
+        {
+            return CloseHook != null && CloseHook(viewModel);
         }
 
         protected bool ShowViewModel<TViewModel>(object parameterValuesObject = null) where TViewModel : MvxViewModel

@@ -63,7 +63,7 @@ namespace MelreNex.Core.NZ
 
         public IMvxCommand SaveButton => ManageLogbookRulesScreenViewModel.SaveButton;
 
-        public IMvxCommand CancelButton => ManageLogbookRulesScreenViewModel.CancelButton;
+        public IMvxCommand CancelButton => new MvxCommand(() => Close(this));
 
         public void Destroy()
         {

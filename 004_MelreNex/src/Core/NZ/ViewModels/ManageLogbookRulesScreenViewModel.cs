@@ -43,7 +43,7 @@ namespace MelreNex.Core.NZ.ViewModels
         public IMvxCommand Is70HourButton => new MvxCommand(() => Select(SeventyHourPeriodId));
 
         /// <summary>
-        /// Saves the chosen duty period into the current rule; a failure is shown through
+        /// Saves the chosen duty period into the current rule and closes; a failure is shown through
         /// SaveFailedWithError.
         /// </summary>
         public IMvxCommand SaveButton => new MvxCommand(() =>
@@ -52,6 +52,7 @@ namespace MelreNex.Core.NZ.ViewModels
             {
                 _logbookUsManager.ToggleDutyPeriod(_selectedPeriodId);
                 SaveFailedWithError = null;
+                Close(this);
             }
             catch (Exception ex)
             {
@@ -59,7 +60,7 @@ namespace MelreNex.Core.NZ.ViewModels
             }
         });
 
-        public IMvxCommand CancelButton => new MvxCommand(() => Select(CurrentPeriodId));
+        public IMvxCommand CancelButton => new MvxCommand(() => { Select(CurrentPeriodId); Close(this); });
 
         private void Select(int periodId)
         {

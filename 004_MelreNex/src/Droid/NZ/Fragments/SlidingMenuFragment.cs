@@ -63,6 +63,9 @@ namespace MelreNex.Droid.NZ.Fragments
                 logbook.AddSectionItem(10, "Logbook", Resource.Drawable.event_on_duty, () => MainActivity.ShowFragment(FRAGMENTS + "LogbookMainScreenFragment")).Enabled = driver != null;
                 logbook.AddSectionItem(11, "Inspection", Resource.Drawable.certified_logo_blue, () => MainActivity.ShowFragment(FRAGMENTS + "InspectionScreenFragment")).Enabled = driver != null;
                 logbook.AddSectionItem(12, "Logbook help", Resource.Drawable.icon_arrow_cell_right_grey, () => MainActivity.ShowFragment(FRAGMENTS + "LogbookHelpFragment"));
+                logbook.AddSectionItem(13, "Logbook rules", Resource.Drawable.icon_arrow_cell_right_grey, () => MainActivity.StartActivity(new Intent(MainActivity, typeof(LogbookRulesScreenActivity)))).Enabled = driver != null;
+                logbook.AddSectionItem(14, "Manage Logbook Rules", Resource.Drawable.icon_arrow_cell_right_grey, () => MainActivity.StartActivity(new Intent(MainActivity, typeof(ManageLogbookRulesScreenActivity)))).Enabled = driver != null;
+                logbook.AddSectionItem(15, "Feedback", Resource.Drawable.icon_arrow_cell_right_grey, () => MainActivity.StartActivity(new Intent(MainActivity, typeof(LogbookPilotFeedbackScreenActivity)))).Enabled = driver != null;
                 sections.Add(logbook);
             }
 
