@@ -971,7 +971,7 @@ namespace MelreNex.Core.NZ.Managers
             {
                 if (entry.DepotStatus == LogbookEntryDepotStatus.Ignore)
                 {
-                    entry.DepotStatus = LogbookEntryDepotStatus.Ignore;
+                    entry.DepotStatus = LogbookEntryDepotStatus.Final;
                     entry.SyncStatus = SyncStatus.Pending;
                 }
             }

@@ -1,0 +1,29 @@
+using System;
+using System.Linq;
+using MelreNex.Core.NZ.Repository;
+using MelreNex.Core.Shared.Enums;
+using MelreNex.Core.Shared.Managers.Interfaces;
+using Xunit;
+
+namespace MelreNex.Tests.CoreNZ
+{
+    [Collection("DEPOT_SERVER_URL")]
+    public class SlipTests
+    {
+        [Fact]
+        public void StoppingWorkFinalisesTheWorkDaysEntries()
+        {
+            using (var app = new App())
+            {
+                var start = DateTime.UtcNow.Date.AddDays(-1).AddHours(6);
+                var state = app.Get<ILogbookStateManager>();
+                state.ExecuteStateChangeBackgroundTask(LogbookEventType.FinishWork, LogbookEventType.Work, null, true, true, 1000, null, start, false);
+                state.ExecuteStateChangeBackgroundTask(LogbookEventType.Work, LogbookEventType.FinishWork, null, false, false, 1000, null, start.AddHours(2), false);
+
+                var period = GARROTODriverDatabase.GetLogbookPeriodsByDriverId(App.DriverId).Single();
+                var entries = app.Get<IDatabaseManager>().GetLogbookEntriesByPeriod(period.Id, true);
+                Assert.Equal(new[] { LogbookEntryDepotStatus.Final, LogbookEntryDepotStatus.Final }, entries.Select(e => e.DepotStatus));
+            }
+        }
+    }
+}
