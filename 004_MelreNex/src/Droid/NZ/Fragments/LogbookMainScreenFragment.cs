@@ -2281,7 +2281,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			// Nothing else stores the country's rule: a first run saves the NZ values of the rules engine's CycleRuleValues.
 			if (Mvx.Resolve<ILogbookRuleManager>().GetLogbookRuleByCountry(_appConfigurationManager.CountryCode) == null)
 				Mvx.Resolve<ILogbookRuleManager>().SaveLogbookEntryRule(_appConfigurationManager.CountryCode.AsString(), 46800, 252000, 19800, 1800, 36000, 86400, 0, 0);
-			driverState.CurrentRule = Mvx.Resolve<ILogbookRuleManager>().CurrentRule = Mvx.Resolve<ILogbookRuleManager>().GetLogbookRuleByCountryAndDriver(_appConfigurationManager.CountryCode, _driverManager.CurrentDriver?.LicenseNo);
+			driverState.CurrentRule = Mvx.Resolve<ILogbookRuleManager>().CurrentRule = Mvx.Resolve<ILogbookRuleManager>().GetLogbookRuleByCountry(_appConfigurationManager.CountryCode);
 			rulesStrategy.InitWorkPeriodData();
 			setWorkingDates(_timeManager.CurrentDateTimeLocal);
 			lastEntry = checkForRestartWork();
