@@ -144,6 +144,8 @@ namespace StandIn.Host
         /// <summary>Creates the app's Application class and calls its OnCreate.</summary>
         public static Application StartApplication(Type type)
         {
+            // The app's Personal folder (System.Environment) is its files folder, as on Android.
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", StandIn.DeviceState.EnsureDataFolder());
             UiThread.Invoke(() =>
             {
                 var ctor = type.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(IntPtr), typeof(Android.Runtime.JniHandleOwnership) }, null);

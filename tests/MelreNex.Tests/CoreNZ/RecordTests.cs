@@ -81,7 +81,7 @@ namespace MelreNex.Tests.CoreNZ
 
                 var snapshot = snapshots.GetLogbookSnapshotEntryByIdentifier("snap-1");
                 var activities = snapshots.GetAllLogbookSnapshotActivitiesBySnapshotId(snapshot.ID);
-                Assert.Equal(new[] { entries[0].EventType.ToString(), entries[1].EventType.ToString() }, activities.Select(a => a.EventType));
+                Assert.Equal(new[] { "Work", "Drive" }, activities.Select(a => a.EventType));
                 Assert.Equal(new[] { 1, 2 }, activities.Select(a => a.ID));
                 Assert.Equal("Pre-trip check", snapshots.GetAllLogbookSnapshotNotesByActivityId(activities[0].ID).Single().Note);
                 Assert.Equal(LogbookEventType.Snapshot, database.GetItem<LogbookEntry>(snapshotEntry.Id).EventType);

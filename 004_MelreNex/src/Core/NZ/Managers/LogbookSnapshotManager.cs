@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Cirrious.CrossCore;
 using MelreNex.Core.NZ.Repository;
 using MelreNex.Core.Shared.Enums;
@@ -76,7 +78,8 @@ namespace MelreNex.Core.NZ.Managers
 					snap = new LogbookSnapshotActivityModel ();
 					snap.SnapshotId = snapshot.ID;
 
-					snap.EventType = ep.EventType.ToString ();
+					// Aliases share a member's value, so ToString() may give an alias: the member's own name is declared first.
+					snap.EventType = typeof(LogbookEventType).GetFields(BindingFlags.Public | BindingFlags.Static).First(f => ep.EventType.Equals(f.GetValue(null))).Name;
 					// Only Certify events carry a sub-type, read from the VIOLATION_TYPE
 					// attribute; for every other event it is left unset.
 					if (LogbookEventType.Certify.Equals (ep.EventType)) {
