@@ -105,7 +105,8 @@ namespace MelreNex.Droid.NZ.Controls
                 if (i == markers.Count - 1 && ExtendLineToEndOfDay)
                     endX = width - right;
                 var y = rowHeight * (marker.EventType.IsRestOrFinishWork() ? 2 : 1);
-                canvas.DrawLine(startX, y, endX, y, paint);
+                // A segment is a bar over its row line, so it shows apart from the line.
+                canvas.DrawLine(startX, y, endX, y, new Paint { Color = Color.Black, StrokeWidth = rowHeight / 2 });
             }
             if (EndOfPeriod && markers.Count > 0)
                 canvas.DrawText("|", width - right, rowHeight, paint);
