@@ -134,7 +134,6 @@ namespace MelreNex.Droid.NZ.ViewControllers
         {
             _logbookEntryManager.CurrentDriverPeriods = Mvx.Resolve<ILogbookManager>().GetLogbookPeriodsIdByDriverId(_driverManager.CurrentDriver.DepotId.Value);
             driverState.CurrentPeriod = Mvx.Resolve<ILogbookManager>().GetActiveLogbookPeriodByDriverId(_driverManager.CurrentDriver.DepotId.Value) as LogbookPeriod;
-            _logbookEntryManager.CurrentDriverPeriods = Mvx.Resolve<ILogbookManager>().GetLogbookPeriodsIdByDriverId(_driverManager.CurrentDriver.DepotId.Value);
             if (driverState.CurrentPeriod == null)
             {
                 return;
