@@ -134,7 +134,7 @@ namespace Driver.Core
                                                               givenNames,
                                                               licenseCountry,
                                                               pinHash,
-                                                              active,
+                                                              !active,
                                                               timezone);
             return FSharpResult<SingleDriverModelResponse, LogbookDriverError>.NewOk(validResponse);
         }

@@ -175,6 +175,12 @@ namespace Device
                     list.PerformItemClick(list.ItemViews().ElementAtOrDefault(position), position, list.RawAdapter?.GetItemId(position) ?? position);
                     return;
                 }
+                var shown = (view as ViewGroup)?.Descendants().OfType<TextView>().FirstOrDefault(t => t.IsShown && t.Text == item);
+                if (shown != null)
+                {
+                    Tap(shown, null);
+                    return;
+                }
                 var auto = view as AutoCompleteTextView ?? throw new InvalidOperationException("the view has no items");
                 auto.PerformItemClick(Screen.ItemPosition(auto.Adapter, item));
                 return;
@@ -197,6 +203,8 @@ namespace Device
                 auto.PerformItemClick(Screen.ItemPosition(auto.Adapter, item));
             else if (view is AdapterView list)
                 Tap(list, item);
+            else if (view is SeekBar bar)
+                bar.Progress = int.Parse(item);
             else
                 throw new InvalidOperationException("the view has no items");
         }

@@ -16,7 +16,7 @@ namespace MelreNex.Core.Shared.Enums
         StandardOffDuty = 7,
         Unknown = 8,
         // Names the code also uses for the members above; each shares its member's value.
-        MaxPeriodDuration = WorkPeriodBreak, MaxHoursInWorkPeriod = WorkPeriodBreak, Period = WorkPeriodBreak, Partial = WorkPeriodBreak, MinBreakForPeriod = WorkPeriodBreak,
+        MaxPeriodDuration = WorkPeriodBreak, MaxHoursInWorkPeriod = WorkPeriodBreak, Period = WorkPeriodBreak, Partial = WorkPeriodBreak, MinBreakForPeriod = WorkPeriodBreak, PREDICTED = WorkPeriodBreak,
         MaxDayDuration = WorkDayBreak, MaxHoursInWorkDay = WorkDayBreak, Day = WorkDayBreak, Daily = WorkDayBreak, MinBreakForDay = WorkDayBreak,
         DueByEndOfCurrentDay = WorkDayLimitBreak, MaxHoursInDuration = WorkDayLimitBreak, MinBreakForDayOverrideWorkDayLimit = WorkDayLimitBreak,
         MinBreakAfterMinutesDriven = StandardBreak, MaxHoursBeforeMinBreak = StandardBreak,
@@ -24,7 +24,6 @@ namespace MelreNex.Core.Shared.Enums
         MinBreakForPeriodOverrideWorkDayLimit = 9,
         MinBreakForPeriodOrDayOverrideAfterTenHoursWorked = 10,
         MinBreakSatisfied = 11,
-        RestTimeViolation = 12,
-        PREDICTED = 13
+        RestTimeViolation = 12
     }
 }

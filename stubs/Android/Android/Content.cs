@@ -396,7 +396,13 @@ namespace Android.Content.Res
         public Android.Graphics.Color GetColor(int id) { return new Android.Graphics.Color(AppResources.ParseColor(AppResources.GetValue(id, "color"))); }
         public Android.Graphics.Color GetColor(int id, Theme theme) { return GetColor(id); }
         public ColorStateList GetColorStateList(int id) { return new ColorStateList(GetColor(id).ToArgb()); }
-        public Android.Graphics.Drawables.Drawable GetDrawable(int id) { return new Android.Graphics.Drawables.Drawable(); }
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id)
+        {
+            var name = AppResources.GetName(id, "drawable");
+            var xml = name == null ? null : global::System.IO.Path.Combine(AppResources.Folder, "drawable", name + ".xml");
+            return xml != null && global::System.IO.File.Exists(xml) && global::System.Xml.Linq.XDocument.Load(xml).Root.Name.LocalName == "animation-list"
+                ? new Android.Graphics.Drawables.AnimationDrawable() : new Android.Graphics.Drawables.Drawable();
+        }
         public Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) { return GetDrawable(id); }
         public global::System.IO.Stream OpenRawResource(int id) { return global::System.IO.File.OpenRead(AppResources.FileOf(id, AppResources.GetName(id, "raw") != null ? "raw" : "drawable")); }
         public string GetResourceEntryName(int id) { return AppResources.GetName(id); }

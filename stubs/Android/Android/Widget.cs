@@ -121,8 +121,8 @@ namespace Android.Widget
                 child.Visibility = ViewStates.Gone;
         }
 
-        public void ShowNext() { if (ChildCount > 0) DisplayedChild = (DisplayedChild + 1) % ChildCount; }
-        public void ShowPrevious() { if (ChildCount > 0) DisplayedChild = (DisplayedChild + ChildCount - 1) % ChildCount; }
+        public void ShowNext() { if (ChildCount > 0) { DisplayedChild = (DisplayedChild + 1) % ChildCount; OutAnimation.Run(); InAnimation.Run(); } }
+        public void ShowPrevious() { if (ChildCount > 0) { DisplayedChild = (DisplayedChild + ChildCount - 1) % ChildCount; OutAnimation.Run(); InAnimation.Run(); } }
     }
 
     public class ViewFlipper : ViewAnimator
@@ -431,7 +431,7 @@ namespace Android.Widget
         public override int Progress
         {
             get { return base.Progress; }
-            set { base.Progress = value; ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, value, false)); }
+            set { if (base.Progress == value) return; base.Progress = value; ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, value, false)); }
         }
 
         public class ProgressChangedEventArgs : EventArgs
@@ -898,6 +898,8 @@ namespace Android.Widget
         {
             ResetSelection();
             Select(Count > 0 ? 0 : -1);
+            if (Adapter is BaseAdapter adapter)
+                adapter.Changed += (sender, e) => { if (sender == (object)Adapter && (SelectedItemPosition < 0 || SelectedItemPosition >= Count)) Select(Count > 0 ? 0 : -1); };
         }
 
         public void SetSelection(int position) { Select(position); }

@@ -229,7 +229,7 @@ namespace MelreNex.Core.NZ.Repository
         }
 
         /// <summary>
-        /// Current, not removed entries of the period from startDate (inclusive), oldest first.
+        /// Current, not removed entries of the period from startDate (inclusive), newest first.
         /// </summary>
         public static IList<LogbookEntry> GetLogbookEntriesByPeriodAndStartDate(string periodId, DateTime startDate)
         {
@@ -237,7 +237,7 @@ namespace MelreNex.Core.NZ.Repository
             lock (locker)
             {
                 return Sort(db.Table<LogbookEntry>().Where(i => i.Period == periodId && i.EntryTimeStamp >= startDateParam
-                                                             && i.RevisionSupersededTimeStamp == null && i.DepotStatus != LogbookEntryDepotStatus.Removed), true);
+                                                             && i.RevisionSupersededTimeStamp == null && i.DepotStatus != LogbookEntryDepotStatus.Removed), false);
             }
         }
 

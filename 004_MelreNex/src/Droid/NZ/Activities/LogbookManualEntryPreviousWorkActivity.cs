@@ -980,9 +980,11 @@ namespace MelreNex.Droid.NZ.Activities
                 var workEvent = manualEntryEnumerator.Current;
 
                 // Only the earliest entry is preceded by a zero-length REST_START and opens with
-                // WORK_START. Every later entry is a plain WORK event.
+                // WORK_START. Every later entry is a WORK event after a REST from the previous end.
                 if (lastProcessedWorkEvent != null)
                 {
+                    var breakEntry = createModelWithNotesEntry(LogbookEventType.REST, LogbookEntryType.MANUAL, _commonFunctions.DateFromJavaEpoch(lastProcessedWorkEvent.EndDate.Time), _commonFunctions.DateFromJavaEpoch(workEvent.StartDate.Time), null);
+                    entries.Add(new TaggableJavaObjectWrapper<LogbookEntryWrapper, short>(breakEntry, -1));
                     var workEntry = createModelWithNotesEntry(LogbookEventType.WORK, LogbookEntryType.MANUAL, _commonFunctions.DateFromJavaEpoch(workEvent.StartDate.Time), _commonFunctions.DateFromJavaEpoch(workEvent.EndDate.Time), workEvent.Notes);
                     entries.Add(new TaggableJavaObjectWrapper<LogbookEntryWrapper, short>(workEntry, workRelativeEntryIndex));
                 }

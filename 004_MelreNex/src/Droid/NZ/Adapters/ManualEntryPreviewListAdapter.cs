@@ -72,7 +72,7 @@ namespace MelreNex.Droid.NZ.Adapters
             var entry = _data[groupPosition].Value[childPosition].Data;
             var start = entry.StartTime.HasValue ? entry.StartTime.Value.ToString("HH:mm") : string.Empty;
             var end = entry.EndTime.HasValue ? entry.EndTime.Value.ToString("HH:mm") : string.Empty;
-            return new TextView(_activity) { Text = $"{start} - {end} {entry.EventType}" + (string.IsNullOrEmpty(entry.ManualLocationText) ? "" : " " + entry.ManualLocationText) };
+            return new TextView(_activity) { Text = $"{start} - {end} {Main.Current.LogbookRulesStrategy.LogbookLabels.GetEventTypeLabel(entry.EventType)}" + (string.IsNullOrEmpty(entry.ManualLocationText) ? "" : " " + entry.ManualLocationText) };
         }
 
         public override bool IsChildSelectable(int groupPosition, int childPosition)

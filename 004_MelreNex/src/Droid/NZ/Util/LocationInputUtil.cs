@@ -66,7 +66,7 @@ namespace MelreNex.Droid.NZ.Util
 
         private void RequestLocation()
         {
-            _gpsLocation = _deviceInfo.IsGpsEnabled() ? _locationManager.GetGpsLocation(true, _activity.GetType().Name) : Task.FromResult<DeviceLocation>(null);
+            _gpsLocation = _deviceInfo.IsGpsEnabled() ? _locationManager.GetGpsLocation(false, string.Empty) : Task.FromResult<DeviceLocation>(null);
             _callback.UpdateDialogForLocation(IsLocationPopulated);
             _gpsLocation.ContinueWith(task => _activity.RunOnUiThread(() => _callback.UpdateDialogForLocation(IsLocationPopulated)));
         }

@@ -98,7 +98,7 @@ namespace MelreNex.Droid.NZ.ViewControllers
                 Mvx.Resolve<ILogbookManager>().UpdateLogbookPeriod(driverState.CurrentPeriod, true);
             }
 
-            driverState.LastStartWorkDayEntry = Mvx.Resolve<ILogbookManager>().SaveLogbookEntry(driverState.CurrentPeriod, LogbookEventType.Work, LogbookEntryType.StartWorkDay, LogbookEntryDepotStatus.None, startWorkTime, null, null, null);
+            driverState.LastStartWorkDayEntry = Mvx.Resolve<ILogbookManager>().SaveLogbookEntry(driverState.CurrentPeriod, LogbookEventType.StartWorkDay, LogbookEntryType.StartWorkDay, LogbookEntryDepotStatus.None, startWorkTime, null, null, null);
             driverState.PeriodEntryList.Add(driverState.LastStartWorkDayEntry);
             Mvx.Resolve<ILogbookNoteManager>().SaveLogbookEntryNote(driverState.LastStartWorkDayEntry.Id, message, LogbookNoteType.User);
 
@@ -132,6 +132,7 @@ namespace MelreNex.Droid.NZ.ViewControllers
         /// </summary>
         public void InitWorkPeriodData()
         {
+            _logbookEntryManager.CurrentDriverPeriods = Mvx.Resolve<ILogbookManager>().GetLogbookPeriodsIdByDriverId(_driverManager.CurrentDriver.DepotId.Value);
             driverState.CurrentPeriod = Mvx.Resolve<ILogbookManager>().GetActiveLogbookPeriodByDriverId(_driverManager.CurrentDriver.DepotId.Value) as LogbookPeriod;
             if (driverState.CurrentPeriod == null)
             {
