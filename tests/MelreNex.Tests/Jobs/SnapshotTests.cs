@@ -55,7 +55,7 @@ namespace MelreNex.Tests.Jobs
             var snapshot = Mvx.Resolve<ILogbookSnapshotManager>().GetLogbookSnapshotEntryByIdentifier(summary.FindViewById<TextView>(Resource.Id.new_snapshot_id).Text);
             Assert.Equal("Officer Smith", snapshot.RequestedBy);
             var activities = Mvx.Resolve<ILogbookSnapshotManager>().GetAllLogbookSnapshotActivitiesBySnapshotId(snapshot.ID).Select(a => a.EventType);
-            Assert.Equal(new[] { "Snapshot", "StartWork", "Work" }, activities.OrderBy(t => t));
+            Assert.Equal(new[] { "Snapshot", "StartWork", "StartWorkDay" }, activities.OrderBy(t => t));
             Assert.Equal(snapshot.PdfContent, File.ReadAllBytes(summary.Intent.GetStringExtra(LogbookSnapshotSummaryScreenActivity.INTENT_PARAM_GENERATED_PDF)));
         }
     }
