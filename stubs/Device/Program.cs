@@ -150,12 +150,15 @@ namespace Device
                 case "push":
                     Push(words.Skip(1));
                     break;
+                case "notification":
+                    UiThread.Invoke(() => (Phone.Notifications.TryGetValue(int.Parse(words[1]), out var shown) ? shown.ContentIntent : throw new InvalidOperationException("no notification " + words[1]))?.Send());
+                    break;
                 case "wait":
                     if (words.Length > 1)
                         System.Threading.Thread.Sleep(int.Parse(words[1]));
                     break;
                 default:
-                    Console.WriteLine("[error] unknown command " + words[0] + " (screen, tap, type, check, select, menu, back, button, gps, network, push, wait, quit)");
+                    Console.WriteLine("[error] unknown command " + words[0] + " (screen, tap, type, check, select, menu, back, button, gps, network, push, notification, wait, quit)");
                     return;
             }
             if (!UiThread.WaitIdle(IdleTimeout))

@@ -210,6 +210,7 @@ namespace Android.Support.V4.Widget
         public bool Refreshing { get; set; }
         public event EventHandler Refresh;
         public void SetColorSchemeResources(params int[] colorResIds) { }
+        public override bool Clickable { get { return true; } set { } }
 
         /// <summary>A pull to refresh, as the device's `tap` on the layout gives it.</summary>
         public override bool PerformClick()

@@ -25,10 +25,10 @@ namespace MelreNex.Core.NZ.Managers
             {
                 if (!_currentDriverLoaded)
                 {
-                    _currentDriverLoaded = true;
                     var driverId = GARROTODriverDatabase.GetAppSettings<AppSettingsModel>()?.DriverId ?? -1;
                     if (driverId > 0)
                         _currentDriver = GetDriverByDepotId(driverId) as DriverModel;
+                    _currentDriverLoaded = true;
                 }
                 return _currentDriver;
             }

@@ -231,7 +231,7 @@ namespace MelreNex.Core.NZ.Managers
         public int CountMessagesWithStatus(MessageStatus status)
         {
             var messages = new List<MessageModel>(
-                _databaseManager.GetMessagesByStatus(MessageStatus.Delivered)
+                _databaseManager.GetMessagesByStatus(status)
                     .Where(x => _associationManager.MessagingAvailability == MessagingAvailability.Asset || x.DriverId == _driverManager.CurrentDriver?.DepotId));
 
             return messages.Count;
