@@ -93,6 +93,9 @@ namespace Android.Views
                 Tag = AppResources.Resolve(tag);
             if (set.Android("clickable") == "true")
                 Clickable = true;
+            var background = set.Android("background");
+            if (background != null && background.StartsWith("@drawable/"))
+                Background = context.Resources.GetDrawable(AppResources.GetId("drawable", background.Substring("@drawable/".Length)));
         }
 
         public View(Context context, IAttributeSet attrs, int defStyle) : this(context, attrs) { }
