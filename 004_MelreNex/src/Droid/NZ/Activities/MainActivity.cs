@@ -187,6 +187,8 @@ namespace MelreNex.Droid.NZ.Activities
                 case RequestCode.Logout:
                     if (resultCode == Result.Canceled)
                         LogoutDriver(false, Mvx.Resolve<ITimeManager>().CurrentDateTime);
+                    else if (data != null && data.GetBooleanExtra("finishwork", false))
+                        (SupportFragmentManager.FindFragmentById(Resource.Id.MainContent) as LogbookMainScreenFragment)?.FinishWorkFromLogout();
                     break;
                 case RequestCode.Login:
                     if (resultCode == Result.Ok)
