@@ -132,6 +132,7 @@ namespace MelreNex.Droid.NZ.ViewControllers
         /// </summary>
         public void InitWorkPeriodData()
         {
+            _logbookEntryManager.CurrentDriverPeriods = Mvx.Resolve<ILogbookManager>().GetLogbookPeriodsIdByDriverId(_driverManager.CurrentDriver.DepotId.Value);
             driverState.CurrentPeriod = Mvx.Resolve<ILogbookManager>().GetActiveLogbookPeriodByDriverId(_driverManager.CurrentDriver.DepotId.Value) as LogbookPeriod;
             if (driverState.CurrentPeriod == null)
             {

@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Android.Views;
+using Android.Widget;
+using MelreNex.Core.NZ.Repository;
+using MelreNex.Core.Shared.Enums;
+using MelreNex.Core.Shared.Models;
+using MelreNex.Droid.NZ;
+using MelreNex.Droid.NZ.Activities;
+using MelreNex.Tests.Droid;
+using StandIn;
+using StandIn.Host;
+using Xunit;
+using static MelreNex.Tests.Droid.StartTests;
+
+namespace MelreNex.Tests.Jobs
+{
+    /// <summary>Drive, rest and stop work from the logbook screen on the stand-in device, against the depot stand-in.</summary>
+    [Collection("DEPOT_SERVER_URL")]
+    public class DriveRestStopTests : IDisposable
+    {
+        readonly DepotServer depot = new DepotServer();
+
+        public DriveRestStopTests()
+        {
+            StartPhone(depot);
+            Associate("KAURI-7731");
+            Ui(() => ((MainActivity)Phone.Top).LoginDriver());
+            WaitFor(() => Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
+            Login("4821");
+            WaitFor(() => Phone.Top.FindViewById<LinearLayout>(Resource.Id.logbookStartStopWorkLinearLayout) != null);
+            DeviceState.SetPosition(-36.85, 174.76);
+            Tap(Resource.Id.logbookStartStopWorkLinearLayout);
+            Submit<LogbookStartWorkScreenActivity>();
+            WaitFor(() => Phone.Top is MainActivity && Main.Current.DriverState.CurrentEntry != null);
+        }
+
+        public void Dispose() => Stop(depot);
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 150 && !done(); i++)
+                Thread.Sleep(100);
+            UiThread.WaitIdle(15000);
+        }
+
+        static void Tap(int id) => Ui(() => Phone.Top.FindViewById<View>(id).PerformClick());
+
+        static void Submit<T>()
+        {
+            WaitFor(() => Phone.Top is T && Phone.Top.FindViewById<Button>(Resource.Id.LogbookSubmitButton).Enabled);
+            Tap(Resource.Id.LogbookSubmitButton);
+        }
+
+        static LogbookEventType Current => Main.Current.DriverState.CurrentEntry.EventType;
+
+        [Fact]
+        public void DriveStartsWithTheChosenVehicleAndStopsWithTheOdometerTyped()
+        {
+            Tap(Resource.Id.driveStatusButton);
+            WaitFor(() => Phone.Top is ChangeVehicleScreenActivity);
+            Ui(() =>
+            {
+                var vehicle = Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.vehicle_to_change);
+                vehicle.PerformItemClick(Enumerable.Range(0, vehicle.Adapter.Count).First(i => vehicle.Adapter.GetItem(i).ToString() == "KFT501"));
+            });
+            Submit<ChangeVehicleScreenActivity>();
+            Submit<ChangeVehicleScreenActivity>();
+            WaitFor(() => Phone.Top is MainActivity && Current == LogbookEventType.Drive);
+            Assert.Equal("Driving", Phone.Top.FindViewById<TextView>(Resource.Id.statusTextView).Text);
+
+            Tap(Resource.Id.driveStatusButton);
+            WaitFor(() => Phone.Top is LogbookStopDriveScreenActivity && Phone.Top.FindViewById<EditText>(Resource.Id.current_odo_value).Text == "182346");
+            Ui(() => Phone.Top.FindViewById<EditText>(Resource.Id.current_odo_value).Text = "182420");
+            Submit<LogbookStopDriveScreenActivity>();
+            WaitFor(() => Phone.Top is MainActivity && Current == LogbookEventType.Work);
+
+            Assert.Contains(GARROTODriverDatabase.GetAllItems<LogbookEntry>(), e => e.EventType == LogbookEventType.Drive && e.VehicleRego == "KFT501");
+            Assert.Equal(182420.0, Main.Current.DriverState.CurrentEntry.Odo);
+        }
+
+        [Fact]
+        public void ARestShorterThanTheBreakTurnsIntoWork()
+        {
+            Tap(Resource.Id.logbookTakeARestLinearLayout);
+            Submit<LogbookStartRestScreenActivity>();
+            WaitFor(() => Phone.Top is MainActivity && Main.Current.DriverState.IsResting);
+            var rest = Main.Current.DriverState.CurrentEntry;
+            Assert.Equal(LogbookEventType.Rest, rest.EventType);
+
+            Tap(Resource.Id.logbookTakeARestLinearLayout);
+            Submit<LogbookStopRestScreenActivity>();
+            WaitFor(() => Phone.Top is MainActivity && !Main.Current.DriverState.IsResting);
+
+            var entries = GARROTODriverDatabase.GetAllItems<LogbookEntry>().ToList();
+            Assert.NotNull(entries.Single(e => e.Id == rest.Id).RevisionSupersededTimeStamp);
+            Assert.Contains(entries, e => e.OriginalEntry == rest.Id && e.EventType == LogbookEventType.Work);
+            Assert.Equal("Take a rest", Phone.Top.FindViewById<TextView>(Resource.Id.logbookTakeARestTextView).Text);
+        }
+
+        [Fact]
+        public void StopWorkShowsItsSummaryAndSendsTheFinishToTheDepot()
+        {
+            Tap(Resource.Id.logbookStartStopWorkLinearLayout);
+            Submit<LogbookStopWorkConfirmScreenActivity>();
+            WaitFor(() => Phone.Top is LogbookStopWorkSummaryScreenActivity);
+
+            Assert.IsType<LogbookStopWorkSummaryScreenActivity>(Phone.Top);
+            Assert.Equal("0", Phone.Top.FindViewById<TextView>(Resource.Id.taskWorkdayViolationsTextView).Text);
+            WaitFor(() => File.ReadAllText(depot.StateFile).Contains("\"eventType\":5"));
+            Assert.Contains("\"eventType\":5", File.ReadAllText(depot.StateFile));
+        }
+    }
+}
