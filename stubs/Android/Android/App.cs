@@ -20,15 +20,8 @@ namespace Android.App
         public bool NoHistory { get; set; }
         public string Theme { get; set; }
         public string Icon { get; set; }
-        public string Name { get; set; }
-        public bool Exported { get; set; }
         public Android.Content.PM.LaunchMode LaunchMode { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
-        public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
-        public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
-        public bool ExcludeFromRecents { get; set; }
-        public bool FinishOnTaskLaunch { get; set; }
-        public string ParentActivity { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -36,11 +29,6 @@ namespace Android.App
     {
         public string Label { get; set; }
         public string Icon { get; set; }
-        public string Theme { get; set; }
-        public string Name { get; set; }
-        public bool AllowBackup { get; set; }
-        public bool Debuggable { get; set; }
-        public bool LargeHeap { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -49,8 +37,6 @@ namespace Android.App
         public bool Exported { get; set; }
         public string Name { get; set; }
         public string Permission { get; set; }
-        public string Label { get; set; }
-        public bool Enabled { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = true)]
@@ -58,11 +44,6 @@ namespace Android.App
     {
         public IntentFilterAttribute(string[] actions) { Actions = actions; }
         public string[] Actions { get; }
-        public string[] Categories { get; set; }
-        public string DataScheme { get; set; }
-        public string DataHost { get; set; }
-        public string DataMimeType { get; set; }
-        public int Priority { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = true)]
@@ -71,17 +52,9 @@ namespace Android.App
         public MetaDataAttribute(string name) { Name = name; }
         public string Name { get; }
         public string Value { get; set; }
-        public string Resource { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed class UsesPermissionAttribute : Attribute
-    {
-        public UsesPermissionAttribute(string name) { Name = name; }
-        public string Name { get; }
-    }
-
-    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+    public enum Result { Canceled = 0, Ok = -1 }
 
     public class Application : ContextWrapper
     {
@@ -92,8 +65,6 @@ namespace Android.App
         public static Context Context { get { return Phone.App; } }
 
         public virtual void OnCreate() { }
-        public virtual void OnTerminate() { }
-        public virtual void OnLowMemory() { }
     }
 
     public class Activity : ContextWrapper
@@ -107,8 +78,6 @@ namespace Android.App
             decor = new FrameLayout(this);
             Window = new Window(this, decor);
         }
-
-        protected Activity(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : this() { }
 
         /// <summary>Where the device keeps this activity's lifecycle state.</summary>
         public ActivityState State { get; internal set; }
@@ -128,8 +97,6 @@ namespace Android.App
         public ActionBar ActionBar { get; } = new ActionBar();
         public LayoutInflater LayoutInflater { get { return LayoutInflater.From(this); } }
         public MenuInflater MenuInflater { get { return new MenuInflater(this); } }
-        public View CurrentFocus { get { return decor.FindFocus(); } }
-        public bool HasWindowFocus { get { return Phone.Top == this; } }
         public FragmentManager FragmentManager { get { return fragmentManager ?? (fragmentManager = new FragmentManager(new FragmentManagerCore(this))); } }
 
         /// <summary>The root of the activity's views (its window's content frame).</summary>
@@ -157,14 +124,10 @@ namespace Android.App
         protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
         protected virtual void OnNewIntent(Intent intent) { }
         protected virtual void OnActivityResult(int requestCode, [Android.Runtime.GeneratedEnum] Result resultCode, Intent data) { }
-        protected virtual void OnUserLeaveHint() { }
-        public virtual void OnAttachedToWindow() { }
-        public virtual void OnWindowFocusChanged(bool hasFocus) { }
         public virtual void OnBackPressed() { Finish(); }
         public virtual bool OnCreateOptionsMenu(IMenu menu) { return true; }
         public virtual bool OnPrepareOptionsMenu(IMenu menu) { return true; }
         public virtual bool OnOptionsItemSelected(IMenuItem item) { return false; }
-        public virtual bool OnKeyDown([Android.Runtime.GeneratedEnum] Keycode keyCode, KeyEvent e) { return false; }
 
         public virtual bool OnMenuItemSelected(int featureId, IMenuItem item)
         {
@@ -182,35 +145,22 @@ namespace Android.App
             LayoutInflater.Inflate(layoutResID, decor, true);
         }
 
-        public virtual void SetContentView(View view)
-        {
-            decor.RemoveAllViews();
-            decor.AddView(view);
-        }
-
-        public virtual void SetContentView(View view, ViewGroup.LayoutParams layoutParams) { SetContentView(view); }
-
         public View FindViewById(int id) { return decor.FindViewById(id); }
         public T FindViewById<T>(int id) where T : View { return decor.FindViewById<T>(id); }
 
         public void RunOnUiThread(Action action) { UiThread.Run(action); }
-        public void RunOnUiThread(Java.Lang.IRunnable action) { UiThread.Run(action.Run); }
 
         public void StartActivityForResult(Intent intent, int requestCode) { Phone.StartActivity(this, intent, requestCode); }
-        public void StartActivityForResult(Type type, int requestCode) { StartActivityForResult(new Intent(this, type), requestCode); }
 
         public void SetResult([Android.Runtime.GeneratedEnum] Result resultCode) { ResultCode = resultCode; ResultData = null; }
         public void SetResult([Android.Runtime.GeneratedEnum] Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
 
         public virtual void Finish() { Phone.Finish(this); }
-        public void FinishAffinity() { Phone.FinishAll(); }
-        public bool MoveTaskToBack(bool nonRoot) { return true; }
 
         public void SetFinishOnTouchOutside(bool finish) { }
         public bool RequestWindowFeature(WindowFeatures featureId) { return true; }
         public virtual void SetTheme(int resid) { }
         public void InvalidateOptionsMenu() { if (menu != null) UiThread.Run(MakeMenu); }
-        public void OverridePendingTransition(int enterAnim, int exitAnim) { }
 
         /// <summary>Makes the options menu now if the activity has none yet (the device's `menu` needs it).</summary>
         public IMenu EnsureOptionsMenu()
@@ -304,34 +254,24 @@ namespace Android.App
 
     public class ActionBar : Java.Lang.Object
     {
-        public string Title { get; set; }
         public void SetHomeButtonEnabled(bool enabled) { }
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
-        public void SetDisplayShowTitleEnabled(bool show) { }
-        public void Hide() { }
-        public void Show() { }
     }
 
-    public enum StartCommandResult { StickyCompatibility = 0, Sticky = 1, NotSticky = 2, RedeliverIntent = 3 }
+    public enum StartCommandResult { Sticky = 1, NotSticky = 2, RedeliverIntent = 3 }
 
     [Flags]
-    public enum StartCommandFlags { Redelivery = 1, Retry = 2 }
+    public enum StartCommandFlags { }
 
     public abstract class Service : ContextWrapper
     {
         protected Service() { }
-        protected Service(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
-
-        public Application Application { get { return Phone.App; } }
 
         public virtual void OnCreate() { }
         public virtual StartCommandResult OnStartCommand(Intent intent, [Android.Runtime.GeneratedEnum] StartCommandFlags flags, int startId) { return StartCommandResult.Sticky; }
         public abstract Android.OS.IBinder OnBind(Intent intent);
         public virtual void OnDestroy() { }
         public void StopSelf() { Phone.StopService(GetType()); }
-        public void StopSelf(int startId) { StopSelf(); }
-        public void StartForeground(int id, Notification notification) { Phone.Notify(id, notification); }
-        public void StopForeground(bool removeNotification) { }
     }
 
 
@@ -342,8 +282,6 @@ namespace Android.App
         bool working;
 
         protected IntentService() { }
-        protected IntentService(string name) { }
-        protected IntentService(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
 
         protected abstract void OnHandleIntent(Intent intent);
 
@@ -426,15 +364,8 @@ namespace Android.App
         public virtual void SetTitle(int titleId) { Title = Context.GetString(titleId); }
         public void SetCancelable(bool flag) { Cancelable = flag; }
         public void SetCanceledOnTouchOutside(bool cancel) { }
-        public bool RequestWindowFeature(int featureId) { return true; }
         public void SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { cancelListener = listener; }
         public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { dismissListener = listener; }
-
-        public void SetContentView(int layoutResID)
-        {
-            content.RemoveAllViews();
-            LayoutInflater.From(Context).Inflate(layoutResID, content, true);
-        }
 
         public void SetContentView(View view)
         {
@@ -442,9 +373,6 @@ namespace Android.App
             if (view != null)
                 content.AddView(view);
         }
-
-        public View FindViewById(int id) { return content.FindViewById(id); }
-        public T FindViewById<T>(int id) where T : View { return content.FindViewById<T>(id); }
 
         bool created;
 
@@ -490,8 +418,6 @@ namespace Android.App
             });
         }
 
-        public void Hide() { Dismiss(); }
-
         /// <summary>What the device prints for the dialog besides its views: its message.</summary>
         public virtual string Message { get { return null; } }
 
@@ -511,14 +437,11 @@ namespace Android.App
         string message;
 
         protected internal AlertDialog(Context context) : base(context) { }
-        protected AlertDialog(Context context, int theme) : base(context, theme) { }
 
         public override string Message { get { return message; } }
 
         public void SetMessage(string text) { message = text; }
-        public void SetMessage(Java.Lang.ICharSequence text) { message = text?.ToString(); }
         public void SetView(View view) { SetContentView(view); }
-        public void SetIcon(int iconId) { }
 
         /// <summary>A list of choices (the device taps them in the list select_dialog_listview); a choice closes the dialog.</summary>
         internal void SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
@@ -544,8 +467,6 @@ namespace Android.App
             public override View GetView(int position, View convertView, ViewGroup parent) { return new TextView(context) { Text = items[position] }; }
         }
 
-        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) { SetButton((DialogButtonType)whichButton, text, handler); }
-
         public void SetButton(DialogButtonType whichButton, string text, EventHandler<DialogClickEventArgs> handler)
         {
             buttons[whichButton] = (text, handler);
@@ -554,16 +475,6 @@ namespace Android.App
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogButtonType.Positive, text, handler); }
         public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogButtonType.Negative, text, handler); }
         public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler) { SetButton(DialogButtonType.Neutral, text, handler); }
-
-        public Button GetButton(int whichButton)
-        {
-            (string Text, EventHandler<DialogClickEventArgs> Handler) button;
-            if (!buttons.TryGetValue((DialogButtonType)whichButton, out button))
-                return null;
-            var view = new Button(Context) { Text = button.Text };
-            view.Click += delegate { Press((DialogButtonType)whichButton); };
-            return view;
-        }
 
         public override IEnumerable<(DialogButtonType Which, string Text)> Buttons
         {
@@ -589,19 +500,13 @@ namespace Android.App
             public Builder(Context context) { this.context = context; }
             public Builder(Context context, int themeResId) { this.context = context; }
 
-            public Context Context { get { return context; } }
-
             Builder Step(Action<AlertDialog> step) { steps.Add(step); return this; }
 
             public Builder SetTitle(string title) { return Step(d => d.SetTitle(title)); }
             public Builder SetTitle(int titleId) { return SetTitle(context.GetString(titleId)); }
             public Builder SetMessage(string message) { return Step(d => d.SetMessage(message)); }
             public Builder SetMessage(int messageId) { return SetMessage(context.GetString(messageId)); }
-            public Builder SetMessage(Java.Lang.ICharSequence message) { return SetMessage(message?.ToString()); }
             public Builder SetView(View view) { return Step(d => d.SetView(view)); }
-            public Builder SetView(int layoutResId) { return Step(d => d.SetContentView(layoutResId)); }
-            public Builder SetIcon(int iconId) { return this; }
-            public Builder SetCancelable(bool value) { cancelable = value; return this; }
             public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { return Step(d => d.SetItems(items, handler)); }
 
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { return Step(d => d.SetButton(DialogButtonType.Positive, text, handler)); }
@@ -632,43 +537,25 @@ namespace Android.App
     public class ProgressDialog : AlertDialog
     {
         public ProgressDialog(Context context) : base(context) { }
-        public ProgressDialog(Context context, int theme) : base(context, theme) { }
         public bool Indeterminate { get; set; }
-        public void SetProgressStyle(ProgressDialogStyle style) { }
-
-        public static ProgressDialog Show(Context context, string title, string message, bool indeterminate = false, bool cancelable = false)
-        {
-            var dialog = new ProgressDialog(context) { Indeterminate = indeterminate };
-            dialog.SetTitle(title);
-            dialog.SetMessage(message);
-            dialog.SetCancelable(cancelable);
-            dialog.Show();
-            return dialog;
-        }
     }
-
-    public enum ProgressDialogStyle { Spinner = 0, Horizontal = 1 }
 
     public class Fragment : HostedFragment
     {
         public Fragment() { }
-        protected Fragment(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { }
 
         public Activity Activity { get { return HostActivity; } }
-        public FragmentManager FragmentManager { get { return Core == null ? null : new FragmentManager(Core); } }
-        public FragmentManager ChildFragmentManager { get { return new FragmentManager(ChildCore); } }
 
         public virtual void OnActivityResult(int requestCode, [Android.Runtime.GeneratedEnum] Result resultCode, Intent data) { }
 
         internal override void DeliverResult(int requestCode, Result resultCode, Intent data) { OnActivityResult(requestCode, resultCode, data); }
     }
 
-    public enum DialogFragmentStyle { Normal = 0, NoTitle = 1, NoFrame = 2, NoInput = 3 }
+    public enum DialogFragmentStyle { NoTitle = 1 }
 
     public class DialogFragment : Fragment, IDialogInterfaceOnCancelListener, IDialogInterfaceOnDismissListener
     {
         public DialogFragment() { }
-        protected DialogFragment(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { }
 
         public Dialog Dialog { get; private set; }
         public bool Cancelable { get; set; } = true;
@@ -688,11 +575,7 @@ namespace Android.App
 
         public virtual void Show(FragmentManager manager, string tag) { manager.BeginTransaction().Add(this, tag).Commit(); }
 
-        public virtual int Show(FragmentTransaction transaction, string tag) { transaction.Add(this, tag); return transaction.Commit(); }
-
         public virtual void Dismiss() { UiThread.Run(() => { Dialog?.Dismiss(); if (IsAdded && !IsRemoving) Core.RemoveNow(this); }); }
-
-        public void DismissAllowingStateLoss() { Dismiss(); }
 
         internal override void CreateDialogFor(Bundle state)
         {
@@ -721,7 +604,6 @@ namespace Android.App
 
     public class FragmentManager : Java.Lang.Object
     {
-        public const int PopBackStackInclusive = 1;
 
         internal FragmentManager(FragmentManagerCore core) { Core = core; }
 
@@ -729,11 +611,6 @@ namespace Android.App
 
         public FragmentTransaction BeginTransaction() { return new FragmentTransaction(Core); }
         public Fragment FindFragmentByTag(string tag) { return Core.FindByTag(tag) as Fragment; }
-        public Fragment FindFragmentById(int id) { return Core.FindById(id) as Fragment; }
-        public bool ExecutePendingTransactions() { return Core.ExecutePending(); }
-        public void PopBackStack() { UiThread.Post(() => Core.PopBackStack()); }
-        public bool PopBackStackImmediate() { return Core.PopBackStack(); }
-        public int BackStackEntryCount { get { return Core.BackStackCount; } }
     }
 
     public class FragmentTransaction : Java.Lang.Object
@@ -743,19 +620,10 @@ namespace Android.App
         internal FragmentTransaction(FragmentManagerCore core) { transaction = core.Begin(); }
 
         public FragmentTransaction Add(Fragment fragment, string tag) { transaction.Add(0, fragment, tag); return this; }
-        public FragmentTransaction Add(int containerViewId, Fragment fragment) { transaction.Add(containerViewId, fragment, null); return this; }
-        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) { transaction.Add(containerViewId, fragment, tag); return this; }
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) { transaction.Replace(containerViewId, fragment, null); return this; }
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) { transaction.Replace(containerViewId, fragment, tag); return this; }
         public FragmentTransaction Remove(Fragment fragment) { transaction.Remove(fragment); return this; }
-        public FragmentTransaction Hide(Fragment fragment) { transaction.Hide(fragment, true); return this; }
-        public FragmentTransaction Show(Fragment fragment) { transaction.Hide(fragment, false); return this; }
-        public FragmentTransaction AddToBackStack(string name) { transaction.AddToBackStack(name); return this; }
-        public FragmentTransaction SetTransition(int transit) { return this; }
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) { return this; }
         public int Commit() { return transaction.Commit(); }
         public int CommitAllowingStateLoss() { return transaction.Commit(); }
-        public void CommitNow() { transaction.CommitNow(); }
     }
 
     public class Notification : Java.Lang.Object
@@ -770,11 +638,11 @@ namespace Android.App
     }
 
     [Flags]
-    public enum NotificationDefaults { Sound = 1, Vibrate = 2, Lights = 4, All = -1 }
+    public enum NotificationDefaults { Vibrate = 2 }
 
-    public enum NotificationImportance { None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
+    public enum NotificationImportance { Max = 5 }
 
-    public enum NotificationVisibility { Secret = -1, Private = 0, Public = 1 }
+    public enum NotificationVisibility { Public = 1 }
 
     public class NotificationChannel : Java.Lang.Object
     {
@@ -787,10 +655,7 @@ namespace Android.App
         public void EnableVibration(bool vibration) { }
         public void EnableLights(bool lights) { }
         public void SetVibrationPattern(long[] pattern) { }
-        public void SetSound(Android.Net.Uri sound, AudioAttributes attributes) { }
     }
-
-    public class AudioAttributes : Java.Lang.Object { }
 
     public class NotificationManager : Java.Lang.Object
     {
@@ -798,13 +663,11 @@ namespace Android.App
 
         public void CreateNotificationChannel(NotificationChannel channel) { }
         public void Notify(int id, Notification notification) { Phone.Notify(id, notification); }
-        public void Notify(string tag, int id, Notification notification) { Phone.Notify(id, notification); }
-        public void Cancel(int id) { Phone.CancelNotification(id); }
         public void CancelAll() { Phone.CancelNotification(null); }
     }
 
     [Flags]
-    public enum PendingIntentFlags { OneShot = 0x40000000, NoCreate = 0x20000000, CancelCurrent = 0x10000000, UpdateCurrent = 0x08000000, Immutable = 0x04000000 }
+    public enum PendingIntentFlags { CancelCurrent = 0x10000000 }
 
     public sealed class PendingIntent : Java.Lang.Object
     {
@@ -816,20 +679,12 @@ namespace Android.App
 
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) { return new PendingIntent(context, new[] { intent }, false); }
         public static PendingIntent GetActivities(Context context, int requestCode, Intent[] intents, PendingIntentFlags flags) { return new PendingIntent(context, intents, false); }
-        public static PendingIntent GetService(Context context, int requestCode, Intent intent, PendingIntentFlags flags) { return new PendingIntent(context, new[] { intent }, true); }
-
-        /// <summary>Starts what the pending intent holds, as tapping a notification does.</summary>
-        public void Send()
-        {
-            foreach (var intent in Intents)
-                if (Service) Context.StartService(intent); else Phone.StartActivity(Context, intent, -1);
-        }
     }
 }
 
 namespace Android.App.Job
 {
-    public enum NetworkType { None = 0, Any = 1, Unmetered = 2, NotRoaming = 3 }
+    public enum NetworkType { NotRoaming = 3 }
 
     public sealed class JobInfo : Java.Lang.Object
     {
@@ -845,7 +700,6 @@ namespace Android.App.Job
             readonly JobInfo info = new JobInfo();
             public Builder(int jobId, ComponentName jobService) { info.Id = jobId; info.Service = jobService; }
             public Builder SetOverrideDeadline(long maxExecutionDelayMillis) { return this; }
-            public Builder SetMinimumLatency(long minLatencyMillis) { info.MinLatencyMillis = minLatencyMillis; return this; }
             public Builder SetRequiredNetworkType(NetworkType networkType) { return this; }
             public JobInfo Build() { return info; }
         }
@@ -855,14 +709,12 @@ namespace Android.App.Job
     {
         internal JobParameters(JobInfo info) { Info = info; }
         internal JobInfo Info { get; }
-        public int JobId { get { return Info.Id; } }
     }
 
     /// <summary>Runs each scheduled job's service on the device (after its minimum latency).</summary>
     public class JobScheduler : Java.Lang.Object
     {
         public const int ResultSuccess = 1;
-        public const int ResultFailure = 0;
         internal static readonly JobScheduler Instance = new JobScheduler();
         readonly Dictionary<int, JobInfo> pending = new Dictionary<int, JobInfo>();
 

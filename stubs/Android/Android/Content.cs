@@ -8,7 +8,6 @@ using StandIn.Host;
 
 namespace Android.Content
 {
-    public enum FileCreationMode { Private = 0, Append = 32768 }
 
     public abstract class Context : Java.Lang.Object
     {
@@ -19,7 +18,6 @@ namespace Android.Content
         public const string VibratorService = "vibrator";
         public const string LayoutInflaterService = "layout_inflater";
         public const string ConnectivityService = "connectivity";
-        public const string WindowService = "window";
 
         protected Context() { }
         protected Context(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
@@ -29,47 +27,35 @@ namespace Android.Content
         public virtual string PackageName { get { return Phone.PackageName; } }
         public virtual PM.PackageManager PackageManager { get { return PM.PackageManager.Instance; } }
         public virtual ContentResolver ContentResolver { get { return ContentResolver.Instance; } }
-        public virtual Res.AssetManager Assets { get { return Res.AssetManager.Instance; } }
-        public virtual Java.IO.File FilesDir { get { return new Java.IO.File(StandIn.DeviceState.EnsureDataFolder()); } }
-        public virtual Java.IO.File CacheDir { get { return new Java.IO.File(StandIn.DeviceState.EnsureDataFolder()); } }
 
         public string GetString(int resId) { return Resources.GetString(resId); }
-        public string GetString(int resId, params Java.Lang.Object[] formatArgs) { return Resources.GetString(resId, formatArgs); }
-        public string GetString(int resId, params object[] formatArgs) { return Resources.GetString(resId, formatArgs); }
 
         public virtual void StartActivity(Intent intent) { Phone.StartActivity(this, intent, -1); }
         public virtual void StartActivity(Type type) { StartActivity(new Intent(this, type)); }
         public virtual ComponentName StartService(Intent service) { return Phone.StartService(this, service); }
-        public virtual bool StopService(Intent service) { return Phone.StopService(service); }
         public virtual void SendBroadcast(Intent intent) { Phone.SendBroadcast(intent, Phone.Receivers); }
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { Phone.Receivers.Register(receiver, filter); return null; }
         public virtual void UnregisterReceiver(BroadcastReceiver receiver) { Phone.Receivers.Unregister(receiver); }
         public virtual Java.Lang.Object GetSystemService(string name) { return Phone.GetSystemService(this, name); }
-        public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) { return SharedPreferencesFile.Get(name); }
         public virtual void GrantUriPermission(string toPackage, Android.Net.Uri uri, ActivityFlags modeFlags) { }
     }
 
     public class ContextWrapper : Context
     {
         public ContextWrapper() { }
-        public ContextWrapper(Context context) { BaseContext = context; }
         protected ContextWrapper(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) : base(handle, transfer) { }
-        public Context BaseContext { get; private set; }
     }
 
     [Flags]
     public enum ActivityFlags
     {
         GrantReadUriPermission = 1,
-        GrantWriteUriPermission = 2,
         NoHistory = 0x40000000,
         SingleTop = 0x20000000,
         NewTask = 0x10000000,
         ClearTop = 0x04000000,
         ReorderToFront = 0x00020000,
-        NoAnimation = 0x00010000,
-        ClearTask = 0x00008000,
-        ExcludeFromRecents = 0x00800000
+        ClearTask = 0x00008000
     }
 
     public class Intent : Java.Lang.Object
@@ -81,7 +67,6 @@ namespace Android.Content
         public const string ExtraEmail = "android.intent.extra.EMAIL";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string ExtraText = "android.intent.extra.TEXT";
-        public const string ExtraStream = "android.intent.extra.STREAM";
         public const string ExtraIntent = "android.intent.extra.INTENT";
         public const string ExtraTitle = "android.intent.extra.TITLE";
 
@@ -91,12 +76,6 @@ namespace Android.Content
         public Intent(string action) { Action = action; }
         public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
         public Intent(Context packageContext, Type type) { Component = new ComponentName(packageContext, type); }
-        public Intent(Intent other)
-        {
-            Action = other.Action; Data = other.Data; Type = other.Type; Package = other.Package;
-            Component = other.Component; Flags = other.Flags;
-            if (other.extras != null) extras = new Bundle(other.extras);
-        }
 
         public string Action { get; set; }
         public Android.Net.Uri Data { get; set; }
@@ -113,8 +92,6 @@ namespace Android.Content
         public Intent SetType(string type) { Type = type; return this; }
         public Intent SetDataAndType(Android.Net.Uri uri, string type) { Data = uri; Type = type; return this; }
         public Intent SetPackage(string packageName) { Package = packageName; return this; }
-        public Intent SetComponent(ComponentName component) { Component = component; return this; }
-        public Intent SetClass(Context context, Type type) { Component = new ComponentName(context, type); return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
 
@@ -123,15 +100,10 @@ namespace Android.Content
         public Intent PutExtra(string name, int value) { Values[name] = value; return this; }
         public Intent PutExtra(string name, long value) { Values[name] = value; return this; }
         public Intent PutExtra(string name, double value) { Values[name] = value; return this; }
-        public Intent PutExtra(string name, float value) { Values[name] = value; return this; }
         public Intent PutExtra(string name, string[] value) { Values[name] = value; return this; }
-        public Intent PutExtra(string name, Bundle value) { Values[name] = value; return this; }
-        public Intent PutExtra(string name, IParcelable value) { Values[name] = value; return this; }
-        public Intent PutExtras(Bundle values) { foreach (var key in values.KeySet()) Values[key] = values.Get(key); return this; }
 
         public bool HasExtra(string name) { return extras != null && extras.ContainsKey(name); }
         public string GetStringExtra(string name) { return extras?.Get(name) as string; }
-        public string[] GetStringArrayExtra(string name) { return extras?.Get(name) as string[]; }
         public bool GetBooleanExtra(string name, bool defaultValue) { return extras?.Get(name) is bool v ? v : defaultValue; }
         public int GetIntExtra(string name, int defaultValue) { return extras?.Get(name) is int v ? v : defaultValue; }
         public long GetLongExtra(string name, long defaultValue)
@@ -140,9 +112,6 @@ namespace Android.Content
             return value is long v ? v : value is int i ? i : defaultValue;
         }
         public double GetDoubleExtra(string name, double defaultValue) { return extras?.Get(name) is double v ? v : defaultValue; }
-        public float GetFloatExtra(string name, float defaultValue) { return extras?.Get(name) is float v ? v : defaultValue; }
-        public Bundle GetBundleExtra(string name) { return extras?.Get(name) as Bundle; }
-        public void RemoveExtra(string name) { extras?.Remove(name); }
 
         public static Intent CreateChooser(Intent target, string title)
         {
@@ -167,23 +136,19 @@ namespace Android.Content
         public IntentFilter(string action) { actions.Add(action); }
         public void AddAction(string action) { actions.Add(action); }
         public bool HasAction(string action) { return actions.Contains(action); }
-        public int Priority { get; set; }
     }
 
     public sealed class ComponentName : Java.Lang.Object
     {
         public ComponentName(Context context, Java.Lang.Class cls) : this(context, cls.Type) { }
         public ComponentName(Context context, Type type) { Type = type; }
-        public ComponentName(string packageName, string className) { Type = Phone.FindType(className); }
         public Type Type { get; }
         public string ClassName { get { return Type?.FullName; } }
-        public string PackageName { get { return Phone.PackageName; } }
     }
 
     public abstract class BroadcastReceiver : Java.Lang.Object
     {
         public abstract void OnReceive(Context context, Intent intent);
-        public bool IsOrderedBroadcast { get { return false; } }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -191,15 +156,11 @@ namespace Android.Content
     {
         public bool Enabled { get; set; }
         public bool Exported { get; set; }
-        public string Name { get; set; }
-        public string Label { get; set; }
-        public string Permission { get; set; }
     }
 
     public class ActivityNotFoundException : Java.Lang.RuntimeException
     {
         public ActivityNotFoundException() { }
-        public ActivityNotFoundException(string message) : base(message) { }
     }
 
     public class ContentResolver : Java.Lang.Object
@@ -223,11 +184,6 @@ namespace Android.Content
         void OnDismiss(IDialogInterface dialog);
     }
 
-    public interface IDialogInterfaceOnClickListener : Android.Runtime.IJavaObject
-    {
-        void OnClick(IDialogInterface dialog, int which);
-    }
-
     public class DialogClickEventArgs : EventArgs
     {
         public DialogClickEventArgs(int which) { Which = which; }
@@ -236,17 +192,9 @@ namespace Android.Content
 
     public interface ISharedPreferences : Android.Runtime.IJavaObject
     {
-        IDictionary<string, object> All { get; }
-        bool Contains(string key);
         bool GetBoolean(string key, bool defValue);
-        float GetFloat(string key, float defValue);
-        int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
         string GetString(string key, string defValue);
-        ICollection<string> GetStringSet(string key, ICollection<string> defValues);
         ISharedPreferencesEditor Edit();
-        void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener);
-        void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener);
     }
 
     public interface ISharedPreferencesOnSharedPreferenceChangeListener : Android.Runtime.IJavaObject
@@ -257,13 +205,8 @@ namespace Android.Content
     public interface ISharedPreferencesEditor : Android.Runtime.IJavaObject
     {
         ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutFloat(string key, float value);
-        ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
         ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values);
         ISharedPreferencesEditor Remove(string key);
-        ISharedPreferencesEditor Clear();
         bool Commit();
         void Apply();
     }
@@ -271,28 +214,14 @@ namespace Android.Content
 
 namespace Android.Content.PM
 {
-    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
+    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2 }
 
     [Flags]
-    public enum ConfigChanges { Orientation = 128, ScreenSize = 1024, KeyboardHidden = 32, Keyboard = 16, Locale = 4 }
-
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, Sensor = 4, Nosensor = 5 }
-
-    [Flags]
-    public enum PackageInfoFlags { Activities = 1, MetaData = 128, MatchDefaultOnly = 65536 }
+    public enum PackageInfoFlags { MetaData = 128, MatchDefaultOnly = 65536 }
 
     public class ApplicationInfo : Java.Lang.Object
     {
         public Bundle MetaData { get; } = new Bundle();
-        public string PackageName { get { return Phone.PackageName; } }
-    }
-
-    public class PackageInfo : Java.Lang.Object
-    {
-        public string VersionName { get { return Phone.VersionName; } }
-        public int VersionCode { get { return Phone.VersionCode; } }
-        public long LongVersionCode { get { return Phone.VersionCode; } }
-        public string PackageName { get { return Phone.PackageName; } }
     }
 
     public class ResolveInfo : Java.Lang.Object
@@ -325,19 +254,10 @@ namespace Android.Content.PM
             return info;
         }
 
-        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
-        {
-            if (packageName != Phone.PackageName)
-                throw new NameNotFoundException(packageName);
-            return new PackageInfo();
-        }
-
         public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags)
         {
             return Phone.Resolve(intent) != null ? new List<ResolveInfo> { new ResolveInfo() } : new List<ResolveInfo>();
         }
-
-        public ComponentName ResolveActivity(Intent intent, PackageInfoFlags flags) { return null; }
     }
 }
 
@@ -346,22 +266,10 @@ namespace Android.Content.Res
     public class Configuration : Java.Lang.Object
     {
         public Java.Util.Locale Locale { get { return Java.Util.Locale.Default; } }
-        public float FontScale { get; set; } = 1f;
         public Orientation Orientation { get { return Orientation.Portrait; } }
     }
 
-    public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2 }
-
-    public class AssetManager : Java.Lang.Object
-    {
-        internal static readonly AssetManager Instance = new AssetManager();
-
-        /// <summary>Opens a file of the app's Assets/ folder beside the program.</summary>
-        public System.IO.Stream Open(string fileName)
-        {
-            return System.IO.File.OpenRead(System.IO.Path.Combine(AppContext.BaseDirectory, "Assets", fileName));
-        }
-    }
+    public enum Orientation { Portrait = 1, Landscape = 2 }
 
     public class ColorStateList : Java.Lang.Object
     {
@@ -385,22 +293,11 @@ namespace Android.Content.Res
 
         public string GetString(int id) { return AppResources.GetValue(id, "string"); }
         public string GetString(int id, params object[] formatArgs) { return JavaFormat.Format(GetString(id), formatArgs); }
-        public string GetText(int id) { return GetString(id); }
-        public Java.Lang.ICharSequence GetTextFormatted(int id) { return new Java.Lang.String(GetString(id)); }
-        public string[] GetStringArray(int id) { return AppResources.GetArray(id); }
         public float GetDimension(int id) { return AppResources.ParseDimension(AppResources.GetValue(id, "dimen")); }
-        public int GetDimensionPixelSize(int id) { return (int)Math.Round(GetDimension(id)); }
-        public int GetDimensionPixelOffset(int id) { return (int)GetDimension(id); }
-        public int GetInteger(int id) { return int.Parse(AppResources.GetValue(id, "integer")); }
         public bool GetBoolean(int id) { return bool.Parse(AppResources.GetValue(id, "bool")); }
         public Android.Graphics.Color GetColor(int id) { return new Android.Graphics.Color(AppResources.ParseColor(AppResources.GetValue(id, "color"))); }
-        public Android.Graphics.Color GetColor(int id, Theme theme) { return GetColor(id); }
         public ColorStateList GetColorStateList(int id) { return new ColorStateList(GetColor(id).ToArgb()); }
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) { return new Android.Graphics.Drawables.Drawable(); }
-        public Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) { return GetDrawable(id); }
         public global::System.IO.Stream OpenRawResource(int id) { return global::System.IO.File.OpenRead(AppResources.FileOf(id, AppResources.GetName(id, "raw") != null ? "raw" : "drawable")); }
-        public string GetResourceEntryName(int id) { return AppResources.GetName(id); }
-
-        public class Theme : Java.Lang.Object { }
     }
 }

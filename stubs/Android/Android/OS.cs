@@ -25,11 +25,8 @@ namespace Android.OS
             get { object value; return values.TryGetValue(key, out value) ? value : null; }
             set { values[key] = value; }
         }
-
-        public ICollection<string> KeySet() { return values.Keys; }
         public bool ContainsKey(string key) { return values.ContainsKey(key); }
         public bool IsEmpty { get { return values.Count == 0; } }
-        public void Remove(string key) { values.Remove(key); }
         public object Get(string key) { return this[key]; }
 
         T Get<T>(string key, T fallback)
@@ -40,61 +37,29 @@ namespace Android.OS
 
         public void PutString(string key, string value) { values[key] = value; }
         public void PutBoolean(string key, bool value) { values[key] = value; }
-        public void PutInt(string key, int value) { values[key] = value; }
-        public void PutLong(string key, long value) { values[key] = value; }
-        public void PutDouble(string key, double value) { values[key] = value; }
-        public void PutFloat(string key, float value) { values[key] = value; }
-        public void PutBundle(string key, Bundle value) { values[key] = value; }
-        public void PutStringArray(string key, string[] value) { values[key] = value; }
         public string GetString(string key) { return Get<string>(key, null); }
         public string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public bool GetBoolean(string key, bool defaultValue = false) { return Get(key, defaultValue); }
-        public int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-        public long GetLong(string key, long defaultValue = 0) { return Get(key, defaultValue); }
-        public double GetDouble(string key, double defaultValue = 0) { return Get(key, defaultValue); }
-        public float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
-        public Bundle GetBundle(string key) { return Get<Bundle>(key, null); }
-        public string[] GetStringArray(string key) { return Get<string[]>(key, null); }
-    }
-
-    public sealed class Looper : Java.Lang.Object
-    {
-        public static Looper MainLooper { get; } = new Looper();
-        public static Looper MyLooper() { return UiThread.IsCurrent ? MainLooper : null; }
-        public static void Prepare() { }
     }
 
     public sealed class Message : Java.Lang.Object
     {
         public int What;
-        public int Arg1;
-        public int Arg2;
-        public Java.Lang.Object Obj;
         internal Handler Target;
-        public void SendToTarget() { Target.SendMessage(this); }
     }
 
     /// <summary>Posts to the device's UI thread (the only looper there is).</summary>
     public class Handler : Java.Lang.Object
     {
         public Handler() { }
-        public Handler(Looper looper) { }
-        public Handler(Action<Message> handler) { callback = handler; }
 
         readonly Action<Message> callback;
 
         public virtual void HandleMessage(Message msg) { callback?.Invoke(msg); }
 
         public void DispatchMessage(Message msg) { HandleMessage(msg); }
-
-        public bool Post(Action action) { UiThread.Post(action); return true; }
-        public bool Post(Java.Lang.IRunnable runnable) { UiThread.Post(runnable.Run); return true; }
         public bool PostDelayed(Action action, long delayMillis) { UiThread.PostDelayed(action, delayMillis, this); return true; }
-        public bool PostDelayed(Java.Lang.IRunnable runnable, long delayMillis) { UiThread.PostDelayed(runnable.Run, delayMillis, this); return true; }
-
-        public Message ObtainMessage() { return new Message { Target = this }; }
         public Message ObtainMessage(int what) { return new Message { What = what, Target = this }; }
-        public Message ObtainMessage(int what, Java.Lang.Object obj) { return new Message { What = what, Obj = obj, Target = this }; }
 
         public bool SendMessage(Message msg) { return SendMessageDelayed(msg, 0); }
 
@@ -115,8 +80,6 @@ namespace Android.OS
             UiThread.RemoveDelayed(owner: this);
             UiThread.RemoveDelayed(owner: new MessageOwner(this, null));
         }
-
-        public void RemoveCallbacks(Action action) { UiThread.RemoveDelayed(owner: this); }
 
         /// <summary>Key of a delayed message: equal for the same handler and what (what null: any).</summary>
         sealed class MessageOwner
@@ -141,17 +104,11 @@ namespace Android.OS
         volatile bool cancelled;
 
         public AsyncTaskStatus Status { get; private set; }
-        public bool IsCancelled { get { return cancelled; } }
 
         protected virtual void OnPreExecute() { }
         protected abstract Java.Lang.Object DoInBackground(params Java.Lang.Object[] @params);
         protected virtual void OnPostExecute(Java.Lang.Object result) { }
         protected virtual void OnCancelled() { }
-        protected virtual void OnProgressUpdate(params Java.Lang.Object[] values) { }
-
-        protected void PublishProgress(params Java.Lang.Object[] values) { UiThread.Post(() => OnProgressUpdate(values)); }
-
-        public bool Cancel(bool mayInterruptIfRunning) { cancelled = true; return Status != AsyncTaskStatus.Finished; }
 
         public AsyncTask Execute(params Java.Lang.Object[] @params)
         {
@@ -231,17 +188,14 @@ namespace Android.OS
         }
     }
 
-    public enum BuildVersionCodes { Kitkat = 19, Lollipop = 21, M = 23, N = 24, O = 26, P = 28, Q = 29 }
+    public enum BuildVersionCodes { Q = 29 }
 
     public static class Build
     {
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt { get { return BuildVersionCodes.Q; } }
-            public static string Release { get { return "10"; } }
         }
-
-        public static string Manufacturer { get { return "StandIn"; } }
         public static string Model { get { return "Device"; } }
 
         /// <summary>The device's serial: DEVICE_SERIAL, else an id kept in its data folder.</summary>
@@ -251,14 +205,12 @@ namespace Android.OS
     public static class SystemClock
     {
         public static long UptimeMillis() { return System.Environment.TickCount64; }
-        public static long ElapsedRealtime() { return System.Environment.TickCount64; }
     }
 
     public class Vibrator : Java.Lang.Object
     {
         public bool HasVibrator { get { return false; } }
         public void Vibrate(long milliseconds) { }
-        public void Vibrate(long[] pattern, int repeat) { }
     }
 }
 
@@ -267,6 +219,5 @@ namespace Android.OS
     /// <summary>The device's storage folders (the app names the type only).</summary>
     public static class Environment
     {
-        public static Java.IO.File ExternalStorageDirectory { get { return new Java.IO.File(StandIn.DeviceState.EnsureDataFolder()); } }
     }
 }

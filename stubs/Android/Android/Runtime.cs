@@ -17,7 +17,6 @@ namespace Android.Runtime
         public string Signature { get; set; }
         public string Connector { get; set; }
         public bool DoNotGenerateAcw { get; set; }
-        public int ApiSince { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Assembly)]
@@ -28,29 +27,13 @@ namespace Android.Runtime
         public bool IsApplication { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.All)]
-    public sealed class PreserveAttribute : Attribute
-    {
-        public bool AllMembers { get; set; }
-        public bool Conditional { get; set; }
-    }
-
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
     public sealed class GeneratedEnumAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor)]
-    public sealed class ExportAttribute : Attribute
-    {
-        public ExportAttribute() { }
-        public ExportAttribute(string name) { Name = name; }
-        public string Name { get; }
-    }
 
     public enum JniHandleOwnership
     {
         DoNotTransfer = 0,
-        TransferLocalRef = 1,
-        TransferGlobalRef = 2
+        TransferLocalRef = 1
     }
 
     public interface IJavaObject : IDisposable
@@ -67,10 +50,7 @@ namespace Android.Runtime
 
         public JValue(bool value) : this() { J = value ? 1 : 0; D = J; }
         public JValue(int value) : this() { J = value; D = value; }
-        public JValue(long value) : this() { J = value; D = value; }
         public JValue(float value) : this() { D = value; J = (long)value; }
-        public JValue(double value) : this() { D = value; J = (long)value; }
-        public JValue(IntPtr handle) : this() { L = handle; }
         public JValue(IJavaObject value) : this() { L = JNIEnv.ToLocalJniHandle(value); }
     }
 
@@ -278,12 +258,6 @@ namespace Android.Runtime
             return values;
         }
 
-        public static IntPtr StartCreateInstance(IntPtr klass, IntPtr constructorId, params JValue[] args)
-        {
-            fixed (JValue* p = args)
-                return StartCreateInstance(klass, constructorId, p);
-        }
-
         public static IntPtr StartCreateInstance(IntPtr klass, IntPtr constructorId, JValue* args)
         {
             return Create(ClassName(klass), members[constructorId].Signature, args);
@@ -300,14 +274,8 @@ namespace Android.Runtime
                 return Create(className, signature, p);
         }
 
-        public static IntPtr StartCreateInstance(string className, string signature, JValue* args)
-        {
-            return Create(className, signature, args);
-        }
-
         public static void FinishCreateInstance(IntPtr handle, string signature, params JValue[] args) { fixed (JValue* p = args) Construct(handle, signature, p); }
         public static void FinishCreateInstance(IntPtr handle, string signature, JValue* args) { Construct(handle, signature, args); }
-        public static void FinishCreateInstance(IntPtr handle, IntPtr klass, IntPtr constructorId, params JValue[] args) { fixed (JValue* p = args) Construct(handle, members[constructorId].Signature, p); }
         public static void FinishCreateInstance(IntPtr handle, IntPtr klass, IntPtr constructorId, JValue* args) { Construct(handle, members[constructorId].Signature, args); }
 
         static object Call(IntPtr handle, IntPtr methodId, JValue* args)
@@ -324,24 +292,16 @@ namespace Android.Runtime
         public static void CallVoidMethod(IntPtr handle, IntPtr methodId) { Call(handle, methodId, null); }
         public static void CallVoidMethod(IntPtr handle, IntPtr methodId, JValue* args) { Call(handle, methodId, args); }
         public static int CallIntMethod(IntPtr handle, IntPtr methodId) { return Convert.ToInt32(Call(handle, methodId, null)); }
-        public static int CallIntMethod(IntPtr handle, IntPtr methodId, JValue* args) { return Convert.ToInt32(Call(handle, methodId, args)); }
         public static bool CallBooleanMethod(IntPtr handle, IntPtr methodId) { return (bool)Call(handle, methodId, null); }
-        public static bool CallBooleanMethod(IntPtr handle, IntPtr methodId, JValue* args) { return (bool)Call(handle, methodId, args); }
         public static float CallFloatMethod(IntPtr handle, IntPtr methodId) { return Convert.ToSingle(Call(handle, methodId, null)); }
-        public static float CallFloatMethod(IntPtr handle, IntPtr methodId, JValue* args) { return Convert.ToSingle(Call(handle, methodId, args)); }
         public static IntPtr CallObjectMethod(IntPtr handle, IntPtr methodId) { return Register(Call(handle, methodId, null)); }
-        public static IntPtr CallObjectMethod(IntPtr handle, IntPtr methodId, JValue* args) { return Register(Call(handle, methodId, args)); }
 
         public static void CallNonvirtualVoidMethod(IntPtr handle, IntPtr klass, IntPtr methodId) { Call(handle, methodId, null); }
         public static void CallNonvirtualVoidMethod(IntPtr handle, IntPtr klass, IntPtr methodId, JValue* args) { Call(handle, methodId, args); }
         public static int CallNonvirtualIntMethod(IntPtr handle, IntPtr klass, IntPtr methodId) { return CallIntMethod(handle, methodId); }
-        public static int CallNonvirtualIntMethod(IntPtr handle, IntPtr klass, IntPtr methodId, JValue* args) { return CallIntMethod(handle, methodId, args); }
         public static bool CallNonvirtualBooleanMethod(IntPtr handle, IntPtr klass, IntPtr methodId) { return CallBooleanMethod(handle, methodId); }
-        public static bool CallNonvirtualBooleanMethod(IntPtr handle, IntPtr klass, IntPtr methodId, JValue* args) { return CallBooleanMethod(handle, methodId, args); }
         public static float CallNonvirtualFloatMethod(IntPtr handle, IntPtr klass, IntPtr methodId) { return CallFloatMethod(handle, methodId); }
-        public static float CallNonvirtualFloatMethod(IntPtr handle, IntPtr klass, IntPtr methodId, JValue* args) { return CallFloatMethod(handle, methodId, args); }
         public static IntPtr CallNonvirtualObjectMethod(IntPtr handle, IntPtr klass, IntPtr methodId) { return CallObjectMethod(handle, methodId); }
-        public static IntPtr CallNonvirtualObjectMethod(IntPtr handle, IntPtr klass, IntPtr methodId, JValue* args) { return CallObjectMethod(handle, methodId, args); }
 
         public static IntPtr GetObjectClass(IntPtr handle)
         {

@@ -16,11 +16,9 @@ namespace Android.Support.V4.App
     public class Fragment : HostedFragment
     {
         public Fragment() { }
-        protected Fragment(IntPtr handle, JniHandleOwnership transfer) { }
 
         public FragmentActivity Activity { get { return HostActivity as FragmentActivity; } }
         public FragmentManager FragmentManager { get { return Core == null ? null : new FragmentManager(Core); } }
-        public FragmentManager ChildFragmentManager { get { return new FragmentManager(ChildCore); } }
 
         public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
 
@@ -35,7 +33,6 @@ namespace Android.Support.V4.App
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) { return new Dialog(Activity); }
         public virtual void OnCancel(IDialogInterface dialog) { }
         public virtual void OnDismiss(IDialogInterface dialog) { if (IsAdded && !IsRemoving) Core.RemoveNow(this); }
-        public void Show(FragmentManager manager, string tag) { manager.BeginTransaction().Add(this, tag).Commit(); }
         public void Dismiss() { UiThread.Run(() => { Dialog?.Dismiss(); if (IsAdded && !IsRemoving) Core.RemoveNow(this); }); }
 
         internal override void CreateDialogFor(Bundle state)
@@ -62,7 +59,6 @@ namespace Android.Support.V4.App
         FragmentManager supportManager;
 
         public FragmentActivity() { }
-        protected FragmentActivity(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public FragmentManager SupportFragmentManager { get { return supportManager ?? (supportManager = new FragmentManager(new FragmentManagerCore(this))); } }
 
@@ -91,15 +87,10 @@ namespace Android.Support.V4.App
         internal FragmentManager(FragmentManagerCore core) { Core = core; }
 
         public FragmentManagerCore Core { get; }
-        public IList<Fragment> Fragments { get { return Core.Fragments.OfType<Fragment>().ToList(); } }
         public FragmentTransaction BeginTransaction() { return new FragmentTransaction(Core); }
-        public Fragment FindFragmentByTag(string tag) { return Core.FindByTag(tag) as Fragment; }
         public Fragment FindFragmentById(int id) { return Core.FindById(id) as Fragment; }
-        public bool ExecutePendingTransactions() { return Core.ExecutePending(); }
-        public void PopBackStack() { UiThread.Post(() => Core.PopBackStack()); }
         public void PopBackStack(string name, int flags) { UiThread.Post(() => { while (Core.PopBackStack()) { } }); }
         public bool PopBackStackImmediate() { return Core.PopBackStack(); }
-        public int BackStackEntryCount { get { return Core.BackStackCount; } }
     }
 
     public class FragmentTransaction : Java.Lang.Object
@@ -107,42 +98,17 @@ namespace Android.Support.V4.App
         readonly FragmentManagerCore.Transaction transaction;
 
         internal FragmentTransaction(FragmentManagerCore core) { transaction = core.Begin(); }
-
-        public FragmentTransaction Add(Fragment fragment, string tag) { transaction.Add(0, fragment, tag); return this; }
-        public FragmentTransaction Add(int containerViewId, Fragment fragment) { transaction.Add(containerViewId, fragment, null); return this; }
-        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) { transaction.Add(containerViewId, fragment, tag); return this; }
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) { transaction.Replace(containerViewId, fragment, null); return this; }
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) { transaction.Replace(containerViewId, fragment, tag); return this; }
-        public FragmentTransaction Remove(Fragment fragment) { transaction.Remove(fragment); return this; }
-        public FragmentTransaction Hide(Fragment fragment) { transaction.Hide(fragment, true); return this; }
-        public FragmentTransaction Show(Fragment fragment) { transaction.Hide(fragment, false); return this; }
-        public FragmentTransaction AddToBackStack(string name) { transaction.AddToBackStack(name); return this; }
-        public FragmentTransaction SetTransition(int transit) { return this; }
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) { return this; }
         public int Commit() { return transaction.Commit(); }
         public int CommitAllowingStateLoss() { return transaction.Commit(); }
-        public void CommitNow() { transaction.CommitNow(); }
     }
 
     public class NotificationCompat : Java.Lang.Object
     {
-        public const int PriorityHigh = 1;
-        public const int PriorityMax = 2;
-        public const int PriorityDefault = 0;
-
-        public class Style : Java.Lang.Object { }
-
-        public class BigTextStyle : Style
-        {
-            public BigTextStyle BigText(string text) { return this; }
-            public BigTextStyle SetBigContentTitle(string title) { return this; }
-        }
 
         public class Builder : Java.Lang.Object
         {
             readonly Notification notification = new Notification();
-
-            public Builder(Context context) { }
             public Builder(Context context, string channelId) { notification.ChannelId = channelId; }
 
             public Builder SetContentTitle(string title) { notification.ContentTitle = title; return this; }
@@ -153,11 +119,6 @@ namespace Android.Support.V4.App
             public Builder SetFullScreenIntent(PendingIntent intent, bool highPriority) { notification.FullScreenIntent = intent; return this; }
             public Builder SetDefaults(int defaults) { return this; }
             public Builder SetSound(Android.Net.Uri sound) { return this; }
-            public Builder SetStyle(Style style) { return this; }
-            public Builder SetPriority(int priority) { return this; }
-            public Builder SetVibrate(long[] pattern) { return this; }
-            public Builder SetOngoing(bool ongoing) { return this; }
-            public Builder SetChannelId(string channelId) { notification.ChannelId = channelId; return this; }
             public Notification Build() { return notification; }
         }
     }
@@ -175,7 +136,6 @@ namespace Android.Support.V4.Content
         public void RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { Receivers.Register(receiver, filter); }
         public void UnregisterReceiver(BroadcastReceiver receiver) { Receivers.Unregister(receiver); }
         public bool SendBroadcast(Intent intent) { return Phone.SendBroadcast(intent, Receivers); }
-        public void SendBroadcastSync(Intent intent) { UiThread.Invoke(() => Receivers.DeliverNow(intent)); }
     }
 
     public static class ContextCompat
@@ -205,11 +165,9 @@ namespace Android.Support.V4.Widget
 
     public class SwipeRefreshLayout : Android.Views.ViewGroup
     {
-        public SwipeRefreshLayout(Context context) : base(context) { }
         public SwipeRefreshLayout(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
         public bool Refreshing { get; set; }
         public event EventHandler Refresh;
-        public void SetColorSchemeResources(params int[] colorResIds) { }
 
         /// <summary>A pull to refresh, as the device's `tap` on the layout gives it.</summary>
         public override bool PerformClick()

@@ -18,23 +18,19 @@ namespace Android.Views
     [Flags]
     public enum SoftInput
     {
-        StateUnspecified = 0, StateUnchanged = 1, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, StateAlwaysVisible = 5,
-        AdjustUnspecified = 0, AdjustResize = 16, AdjustPan = 32, AdjustNothing = 48
+        StateHidden = 2, StateAlwaysVisible = 5, AdjustResize = 16, AdjustPan = 32, AdjustNothing = 48
     }
 
-    public enum WindowFeatures { NoTitle = 1, ActionBar = 8 }
+    public enum WindowFeatures { NoTitle = 1 }
 
     [Flags]
-    public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024, ShowWhenLocked = 524288, TurnScreenOn = 2097152, DismissKeyguard = 4194304, Secure = 8192 }
+    public enum GravityFlags { Left = 3, Center = 17 }
 
-    [Flags]
-    public enum GravityFlags { NoGravity = 0, Left = 3, Right = 5, Top = 48, Bottom = 80, CenterVertical = 16, CenterHorizontal = 1, Center = 17, Start = 8388611, End = 8388613 }
+    public enum Keycode { Enter = 66 }
 
-    public enum Keycode { Back = 4, Enter = 66, Del = 67 }
+    public enum KeyEventActions { Down = 0 }
 
-    public enum KeyEventActions { Down = 0, Up = 1 }
-
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
+    public enum MotionEventActions { Down = 0, Up = 1 }
 
     public class KeyEvent : Java.Lang.Object
     {
@@ -46,10 +42,7 @@ namespace Android.Views
     public class MotionEvent : Java.Lang.Object
     {
         public MotionEventActions Action { get; set; }
-        public float GetX() { return 0; }
         public float GetY() { return 0; }
-        public float RawX { get { return 0; } }
-        public float RawY { get { return 0; } }
     }
 
     public class InflateException : Java.Lang.RuntimeException
@@ -108,24 +101,13 @@ namespace Android.Views
         public Android.Content.Res.Resources Resources { get { return Android.Content.Res.Resources.App; } }
         public virtual bool Clickable { get; set; }
         public bool LongClickable { get; set; }
-        public bool Focusable { get; set; } = true;
-        public bool FocusableInTouchMode { get; set; }
         public bool IsFocused { get { return focused; } }
-        public bool HasFocus { get { return focused; } }
         public float Alpha { get; set; } = 1f;
         public float ScaleX { get; set; } = 1f;
         public float ScaleY { get; set; } = 1f;
-        public float TranslationX { get; set; }
-        public float TranslationY { get; set; }
-        public float Rotation { get; set; }
         public int Width { get; internal set; }
         public int Height { get; internal set; }
         public int MeasuredWidth { get { return Width; } }
-        public int MeasuredHeight { get { return Height; } }
-        public int Left { get { return 0; } }
-        public int Top { get { return 0; } }
-        public int Right { get { return Width; } }
-        public int Bottom { get { return Height; } }
         public int PaddingLeft { get; private set; }
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
@@ -162,7 +144,6 @@ namespace Android.Views
         public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
-        public event EventHandler<KeyEventArgs> KeyPress;
 
         public void SetOnClickListener(IOnClickListener listener) { clickListener = listener; Clickable = true; }
         public void SetOnTouchListener(IOnTouchListener listener) { touchListener = listener; }
@@ -177,25 +158,6 @@ namespace Android.Views
             clickListener?.OnClick(this);
             click?.Invoke(this, EventArgs.Empty);
             return handled;
-        }
-
-        public bool PerformLongClick()
-        {
-            var args = new LongClickEventArgs(true);
-            LongClick?.Invoke(this, args);
-            return args.Handled;
-        }
-
-        /// <summary>A key press (the device sends Enter after `type`), as the key listeners see it.</summary>
-        public bool DispatchKey(KeyEvent e)
-        {
-            if (keyListener != null && keyListener.OnKey(this, e.KeyCode, e))
-                return true;
-            var args = new KeyEventArgs(true, e.KeyCode, e);
-            if (KeyPress == null)
-                return false;
-            KeyPress(this, args);
-            return args.Handled;
         }
 
         public bool DispatchTouch(MotionEvent e)
@@ -230,8 +192,6 @@ namespace Android.Views
 
         protected virtual void OnFocusChanged(bool gainFocus) { }
 
-        public View FindFocus() { return Descendants().FirstOrDefault(v => v.focused); }
-
         /// <summary>This view and every view under it, depth first.</summary>
         public IEnumerable<View> Descendants()
         {
@@ -257,10 +217,7 @@ namespace Android.Views
             var text = tag?.ToString();
             return Descendants().FirstOrDefault(v => v.Tag != null && (Equals(v.Tag, tag) || v.Tag.ToString() == text));
         }
-
-        public bool Post(Action action) { UiThread.Post(action); return true; }
         public bool PostDelayed(Action action, long delayMillis) { UiThread.PostDelayed(action, delayMillis, this); return true; }
-        public bool RemoveCallbacks(Action action) { UiThread.RemoveDelayed(owner: this); return true; }
 
         public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
         public void SetX(float x) { X = x; }
@@ -270,7 +227,6 @@ namespace Android.Views
         public float X { get; set; }
         public float Y { get; set; }
         public void SetMinimumHeight(int minHeight) { }
-        public void SetMinimumWidth(int minWidth) { }
         public void SetBackgroundResource(int resid)
         {
             if (AppResources.GetName(resid, "anim") != null && AppResources.LoadXml(resid, "anim").Name.LocalName == "animation-list")
@@ -278,27 +234,15 @@ namespace Android.Views
         }
         public void SetBackgroundColor(Android.Graphics.Color color) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) { Background = drawable; }
-        public void SetBackground(Android.Graphics.Drawables.Drawable drawable) { Background = drawable; }
-        public void SetLayerType(LayerType type, Android.Graphics.Paint paint) { }
         public void Invalidate() { }
-        public void RequestLayout() { }
-        public void BringToFront() { }
         public void StartAnimation(Android.Views.Animations.Animation animation) { animation?.Run(); }
-        public void ClearAnimation() { }
         public ViewPropertyAnimator Animate() { return new ViewPropertyAnimator(); }
         public void GetLocationOnScreen(int[] location) { location[0] = (int)X; location[1] = (int)Y; }
-        public void GetLocationInWindow(int[] location) { GetLocationOnScreen(location); }
         public void GetWindowVisibleDisplayFrame(Android.Graphics.Rect rect) { rect.Set(0, 0, Display.Default.Width, Display.Default.Height); }
-        public void Measure(int widthMeasureSpec, int heightMeasureSpec) { }
         public virtual void Draw(Android.Graphics.Canvas canvas) { OnDraw(canvas); }
         protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
         protected virtual void OnAttachedToWindow() { }
         protected virtual void OnDetachedFromWindow() { }
-        protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
-        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
-        protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
-        public virtual bool OnTouchEvent(MotionEvent e) { return false; }
-        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { Width = measuredWidth; Height = measuredHeight; }
 
         internal void Attached() { OnAttachedToWindow(); }
         internal void Detached() { OnDetachedFromWindow(); }
@@ -306,8 +250,6 @@ namespace Android.Views
         public interface IOnClickListener : IJavaObject { void OnClick(View v); }
         public interface IOnTouchListener : IJavaObject { bool OnTouch(View v, MotionEvent e); }
         public interface IOnKeyListener : IJavaObject { bool OnKey(View v, [GeneratedEnum] Keycode keyCode, KeyEvent e); }
-        public interface IOnLongClickListener : IJavaObject { bool OnLongClick(View v); }
-        public interface IOnFocusChangeListener : IJavaObject { void OnFocusChange(View v, bool hasFocus); }
 
         public class LongClickEventArgs : EventArgs
         {
@@ -329,45 +271,23 @@ namespace Android.Views
             public bool HasFocus { get; }
         }
 
-        public class KeyEventArgs : EventArgs
-        {
-            public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e) { Handled = handled; KeyCode = keyCode; Event = e; }
-            public bool Handled { get; set; }
-            public Keycode KeyCode { get; }
-            public KeyEvent Event { get; }
-        }
-
         public class BaseSavedState : Java.Lang.Object, Android.OS.IParcelable
         {
             protected BaseSavedState(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-            protected virtual IntPtr ThresholdClassOverride { get { return IntPtr.Zero; } }
         }
     }
-
-    public enum LayerType { None = 0, Software = 1, Hardware = 2 }
 
     public class ViewPropertyAnimator : Java.Lang.Object
     {
         public ViewPropertyAnimator Alpha(float value) { return this; }
-        public ViewPropertyAnimator TranslationX(float value) { return this; }
-        public ViewPropertyAnimator TranslationY(float value) { return this; }
-        public ViewPropertyAnimator X(float value) { return this; }
-        public ViewPropertyAnimator Y(float value) { return this; }
-        public ViewPropertyAnimator ScaleX(float value) { return this; }
-        public ViewPropertyAnimator ScaleY(float value) { return this; }
         public ViewPropertyAnimator SetDuration(long duration) { return this; }
-        public ViewPropertyAnimator SetStartDelay(long delay) { return this; }
         public ViewPropertyAnimator SetInterpolator(Android.Views.Animations.IInterpolator interpolator) { return this; }
-        public ViewPropertyAnimator SetListener(Android.Animation.Animator.IAnimatorListener listener) { return this; }
-        public void Start() { }
-        public void Cancel() { }
     }
 
     public class ViewTreeObserver : Java.Lang.Object
     {
         public void AddOnPreDrawListener(IOnPreDrawListener listener) { }
         public void RemoveOnPreDrawListener(IOnPreDrawListener listener) { }
-        public event EventHandler GlobalLayout { add { } remove { } }
         public interface IOnPreDrawListener : IJavaObject { bool OnPreDraw(); }
     }
 
@@ -377,7 +297,6 @@ namespace Android.Views
 
         public ViewGroup(Context context) : base(context) { }
         public ViewGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ViewGroup(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
         protected ViewGroup(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         /// <summary>The child views in order.</summary>
@@ -386,7 +305,6 @@ namespace Android.Views
         public int ChildCount { get { return children.Count; } }
         public void SetClipChildren(bool clipChildren) { }
         public View GetChildAt(int index) { return index >= 0 && index < children.Count ? children[index] : null; }
-        public int IndexOfChild(View child) { return children.IndexOf(child); }
 
         public virtual void AddView(View child) { AddView(child, -1); }
 
@@ -403,8 +321,6 @@ namespace Android.Views
         }
 
         public virtual void AddView(View child, LayoutParams layoutParams) { child.LayoutParameters = layoutParams; AddView(child, -1); }
-        public virtual void AddView(View child, int index, LayoutParams layoutParams) { child.LayoutParameters = layoutParams; AddView(child, index); }
-        public virtual void AddView(View child, int width, int height) { AddView(child, -1); }
 
         public virtual void RemoveView(View view)
         {
@@ -415,8 +331,6 @@ namespace Android.Views
             }
         }
 
-        public void RemoveViewAt(int index) { RemoveView(GetChildAt(index)); }
-
         public virtual void RemoveAllViews()
         {
             foreach (var child in children.ToList())
@@ -426,11 +340,9 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
 
             public LayoutParams(int width, int height) { Width = width; Height = height; }
-            public LayoutParams(LayoutParams source) { Width = source.Width; Height = source.Height; }
             public int Width { get; set; }
             public int Height { get; set; }
         }
@@ -438,12 +350,9 @@ namespace Android.Views
         public class MarginLayoutParams : LayoutParams
         {
             public MarginLayoutParams(int width, int height) : base(width, height) { }
-            public MarginLayoutParams(LayoutParams source) : base(source) { }
             public int LeftMargin { get; set; }
             public int TopMargin { get; set; }
             public int RightMargin { get; set; }
-            public int BottomMargin { get; set; }
-            public void SetMargins(int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
         }
     }
 
@@ -600,19 +509,13 @@ namespace Android.Views
         bool IsEnabled { get; }
         IMenuItem SetEnabled(bool enabled);
         IMenuItem SetVisible(bool visible);
-        IMenuItem SetTitle(string title);
-        IMenuItem SetIcon(int iconRes);
     }
 
     public interface IMenu : IJavaObject
     {
         int Size();
-        IMenuItem GetItem(int index);
         IMenuItem FindItem(int id);
         IMenuItem Add(int groupId, int itemId, int order, string title);
-        IMenuItem Add(string title);
-        void RemoveItem(int id);
-        void Clear();
     }
 
     public sealed class MenuItem : Java.Lang.Object, IMenuItem
@@ -624,13 +527,7 @@ namespace Android.Views
         public bool IsEnabled { get; private set; } = true;
         public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
         public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
-        public IMenuItem SetTitle(string title) { TitleFormatted = title; return this; }
-        public IMenuItem SetIcon(int iconRes) { return this; }
-        public IMenuItem SetShowAsAction(ShowAsAction actionEnum) { return this; }
     }
-
-    [Flags]
-    public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4 }
 
     public sealed class Menu : Java.Lang.Object, IMenu
     {
@@ -638,12 +535,8 @@ namespace Android.Views
         public Menu(Context context) { }
         public IEnumerable<IMenuItem> Items { get { return items; } }
         public int Size() { return items.Count; }
-        public IMenuItem GetItem(int index) { return items[index]; }
         public IMenuItem FindItem(int id) { return items.FirstOrDefault(i => i.ItemId == id); }
         public IMenuItem Add(int groupId, int itemId, int order, string title) { var item = new MenuItem(itemId, title); items.Add(item); return item; }
-        public IMenuItem Add(string title) { return Add(0, 0, 0, title); }
-        public void RemoveItem(int id) { items.RemoveAll(i => i.ItemId == id); }
-        public void Clear() { items.Clear(); }
     }
 
     public class MenuInflater : Java.Lang.Object
@@ -668,23 +561,8 @@ namespace Android.Views
     {
         internal Window(Android.App.Activity activity, View decor) { DecorView = decor; }
         public View DecorView { get; }
-        public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
         public void SetSoftInputMode(SoftInput mode) { }
         public bool RequestFeature(WindowFeatures featureId) { return true; }
-        public void AddFlags(WindowManagerFlags flags) { }
-        public void ClearFlags(WindowManagerFlags flags) { }
-        public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { }
-        public void SetLayout(int width, int height) { }
-        public void SetGravity(GravityFlags gravity) { }
-        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) { }
-        public void SetBackgroundDrawableResource(int resId) { }
-    }
-
-    public class WindowManagerLayoutParams : ViewGroup.LayoutParams
-    {
-        public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
-        public GravityFlags Gravity { get; set; }
-        public float DimAmount { get; set; }
     }
 
     public interface IWindowManager : IJavaObject
@@ -704,14 +582,12 @@ namespace Android.Views
         public int Width { get { return 720; } }
         public int Height { get { return 1280; } }
         public void GetMetrics(DisplayMetrics metrics) { }
-        public void GetSize(Android.Graphics.Point size) { size.X = Width; size.Y = Height; }
     }
 
     public class GestureDetector : Java.Lang.Object
     {
         readonly IOnGestureListener listener;
         public GestureDetector(IOnGestureListener listener) { this.listener = listener; }
-        public GestureDetector(Context context, IOnGestureListener listener) { this.listener = listener; }
 
         /// <summary>A press and release in place (the device's tap on a view that only takes touches) is a single tap.</summary>
         public bool OnTouchEvent(MotionEvent e)
@@ -735,20 +611,15 @@ namespace Android.Views
 
 namespace Android.Views.InputMethods
 {
-    public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6 }
+    public enum ImeAction { Done = 6 }
 
     [Flags]
-    public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
-
-    [Flags]
-    public enum ShowFlags { Implicit = 1, Forced = 2 }
+    public enum HideSoftInputFlags { None = 0 }
 
     public class InputMethodManager : Java.Lang.Object
     {
         internal static readonly InputMethodManager Instance = new InputMethodManager();
         public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) { return true; }
-        public bool ShowSoftInput(View view, ShowFlags flags) { return true; }
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
     }
 }
 
@@ -758,21 +629,15 @@ namespace Android.Views.Animations
 
     public class BaseInterpolator : Java.Lang.Object, IInterpolator { }
     public class AccelerateInterpolator : BaseInterpolator { }
-    public class DecelerateInterpolator : BaseInterpolator { }
     public class AccelerateDecelerateInterpolator : BaseInterpolator { }
-    public class LinearInterpolator : BaseInterpolator { }
 
     /// <summary>An animation ends as soon as it starts: its listener hears start, then end.</summary>
     public class Animation : Java.Lang.Object
     {
         IAnimationListener listener;
-        public long Duration { get; set; }
-        public bool FillAfter { get; set; }
         public void SetAnimationListener(IAnimationListener listener) { this.listener = listener; }
         public event EventHandler<AnimationStartEventArgs> AnimationStart;
         public event EventHandler<AnimationEndEventArgs> AnimationEnd;
-        public void Cancel() { }
-        public void Reset() { }
 
         internal void Run()
         {

@@ -21,45 +21,29 @@ namespace Android.Widget
         Toast(string text) { this.text = text; }
         public static Toast MakeText(Context context, string text, ToastLength duration) { return new Toast(text); }
         public static Toast MakeText(Context context, int resId, ToastLength duration) { return new Toast(context.GetString(resId)); }
-        public static Toast MakeText(Context context, Java.Lang.ICharSequence text, ToastLength duration) { return new Toast(text?.ToString()); }
         public void Show() { Phone.ShowToast(text); }
         public void Cancel() { }
-        public void SetGravity(GravityFlags gravity, int xOffset, int yOffset) { }
     }
 
-    public enum Orientation { Horizontal = 0, Vertical = 1 }
+    public enum Orientation { Vertical = 1 }
 
-    public enum LayoutRules { LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15 }
+    public enum LayoutRules { AlignParentTop = 10 }
 
     public class FrameLayout : ViewGroup
     {
         public FrameLayout(Context context) : base(context) { }
         public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public FrameLayout(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
-        protected FrameLayout(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-
-        public new class LayoutParams : ViewGroup.MarginLayoutParams
-        {
-            public LayoutParams(int width, int height) : base(width, height) { }
-            public GravityFlags Gravity { get; set; }
-        }
     }
 
     public class LinearLayout : ViewGroup
     {
         public LinearLayout(Context context) : base(context) { }
         public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public LinearLayout(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
-        protected LinearLayout(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public Orientation Orientation { get; set; }
-        public void SetGravity(GravityFlags gravity) { }
 
         public new class LayoutParams : ViewGroup.MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
-            public float Weight { get; set; }
-            public GravityFlags Gravity { get; set; }
         }
     }
 
@@ -73,37 +57,20 @@ namespace Android.Widget
         public new class LayoutParams : ViewGroup.MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
             public void AddRule(LayoutRules verb) { }
-            public void AddRule(LayoutRules verb, int anchor) { }
-            public void RemoveRule(LayoutRules verb) { }
         }
     }
 
     public class ScrollView : FrameLayout
     {
-        public ScrollView(Context context) : base(context) { }
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ScrollView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
         public void SmoothScrollTo(int x, int y) { ScrollY = y; }
-        public void ScrollTo(int x, int y) { ScrollY = y; }
-        public bool FullScroll(FocusSearchDirection direction) { return true; }
-    }
-
-    public enum FocusSearchDirection { Up = 33, Down = 130 }
-
-    public class HorizontalScrollView : FrameLayout
-    {
-        public HorizontalScrollView(Context context) : base(context) { }
-        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class ViewAnimator : FrameLayout
     {
-        public ViewAnimator(Context context) : base(context) { }
         public ViewAnimator(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public Android.Views.Animations.Animation InAnimation { get; private set; } = new Android.Views.Animations.Animation();
-        public Android.Views.Animations.Animation OutAnimation { get; private set; } = new Android.Views.Animations.Animation();
         public void SetInAnimation(Context context, int resourceID) { }
         public void SetOutAnimation(Context context, int resourceID) { }
 
@@ -122,12 +89,10 @@ namespace Android.Widget
         }
 
         public void ShowNext() { if (ChildCount > 0) DisplayedChild = (DisplayedChild + 1) % ChildCount; }
-        public void ShowPrevious() { if (ChildCount > 0) DisplayedChild = (DisplayedChild + ChildCount - 1) % ChildCount; }
     }
 
     public class ViewFlipper : ViewAnimator
     {
-        public ViewFlipper(Context context) : base(context) { }
         public ViewFlipper(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
@@ -147,13 +112,9 @@ namespace Android.Widget
             Hint = AppResources.Resolve(set.Android("hint"));
         }
 
-        public TextView(Context context, IAttributeSet attrs, int defStyle) : this(context, attrs) { }
-        protected TextView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-
         public event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
         public event EventHandler<BeforeTextChangedEventArgs> BeforeTextChanged;
-        public event EventHandler<EditorActionEventArgs> EditorAction;
 
         public virtual string Text
         {
@@ -181,20 +142,13 @@ namespace Android.Widget
         public Android.Graphics.Typeface Typeface { get; set; }
         public GravityFlags Gravity { get; set; }
         public Android.Graphics.PaintFlags PaintFlags { get; set; }
-        public int LineCount { get { return Text.Split('\n').Length; } }
-        public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
-        public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
-        public Android.Text.InputTypes InputType { get; set; }
         public IInputFilter[] Filters { get; private set; } = new IInputFilter[0];
-
-        public void SetText(string value, BufferType type) { Text = value; }
         public void SetText(Java.Lang.ICharSequence value, BufferType type) { Text = value?.ToString(); }
         public void SetText(int resId) { Text = Context.GetString(resId); }
         public void Append(string value) { Text = Text + value; }
         public void Append(Java.Lang.ICharSequence value) { Text = Text + value; }
         public void SetTextColor(Android.Graphics.Color color) { }
         public void SetTextColor(Android.Content.Res.ColorStateList colors) { }
-        public void SetTextSize(ComplexUnitType unit, float size) { TextSize = size; }
         public void SetTypeface(Android.Graphics.Typeface typeface, Android.Graphics.TypefaceStyle style) { Typeface = typeface; }
         public void SetError(string error, Android.Graphics.Drawables.Drawable icon) { Error = error; }
         public void SetFilters(IInputFilter[] filters) { Filters = filters; }
@@ -220,39 +174,15 @@ namespace Android.Widget
         }
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
         public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
-        public void SetSingleLine(bool singleLine) { }
-        public void SetLines(int lines) { }
-        public void SetMaxLines(int maxLines) { }
-        public void SetTextAppearance(Context context, int resId) { }
-        public void SetTextAppearance(int resId) { }
 
         public void SetOnEditorActionListener(IOnEditorActionListener listener) { editorListener = new WeakReference(listener); }
-
-        /// <summary>The keyboard's action key (Done...), as the device sends it.</summary>
-        public bool OnEditorAction(Android.Views.InputMethods.ImeAction action)
-        {
-            var listener = editorListener?.Target as IOnEditorActionListener;
-            if (listener != null && listener.OnEditorAction(this, action, new KeyEvent(KeyEventActions.Down, Keycode.Enter)))
-                return true;
-            var args = new EditorActionEventArgs(false, action, null);
-            EditorAction?.Invoke(this, args);
-            return args.Handled;
-        }
 
         public interface IOnEditorActionListener : IJavaObject
         {
             bool OnEditorAction(TextView v, [GeneratedEnum] Android.Views.InputMethods.ImeAction actionId, KeyEvent e);
         }
 
-        public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
-
-        public class EditorActionEventArgs : EventArgs
-        {
-            public EditorActionEventArgs(bool handled, Android.Views.InputMethods.ImeAction actionId, KeyEvent e) { Handled = handled; ActionId = actionId; Event = e; }
-            public bool Handled { get; set; }
-            public Android.Views.InputMethods.ImeAction ActionId { get; }
-            public KeyEvent Event { get; }
-        }
+        public enum BufferType { Spannable = 1 }
     }
 
     public class EditText : TextView
@@ -260,10 +190,6 @@ namespace Android.Widget
         public EditText(Context context) : base(context) { Clickable = true; }
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
         public EditText(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { Clickable = true; }
-        protected EditText(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-        public int SelectionStart { get { return Text.Length; } }
-        public void SetSelection(int index) { }
-        public void SelectAll() { }
     }
 
     public class AutoCompleteTextView : EditText
@@ -271,13 +197,9 @@ namespace Android.Widget
         public AutoCompleteTextView(Context context) : base(context) { }
         public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public AutoCompleteTextView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
-        protected AutoCompleteTextView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public IListAdapter Adapter { get; set; }
-        public int Threshold { get; set; }
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
-        public void ShowDropDown() { }
-        public void DismissDropDown() { }
 
         /// <summary>Picks a suggestion: its text goes in the field, then ItemClick.</summary>
         public void PerformItemClick(int position)
@@ -291,8 +213,6 @@ namespace Android.Widget
     {
         public Button(Context context) : base(context) { Clickable = true; }
         public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { Clickable = true; }
-        protected Button(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
     }
 
     public class CompoundButton : Button
@@ -346,21 +266,8 @@ namespace Android.Widget
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
-    public class Switch : CompoundButton
-    {
-        public Switch(Context context) : base(context) { }
-        public Switch(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
-    public class ToggleButton : CompoundButton
-    {
-        public ToggleButton(Context context) : base(context) { }
-        public ToggleButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
     public class RadioButton : CompoundButton
     {
-        public RadioButton(Context context) : base(context) { }
         public RadioButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public override void Toggle() { if (!Checked) Checked = true; }
     }
@@ -368,8 +275,6 @@ namespace Android.Widget
     public class RadioGroup : LinearLayout
     {
         public RadioGroup(Context context) : base(context) { }
-        public RadioGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public int CheckedRadioButtonId { get { return Descendants().OfType<RadioButton>().FirstOrDefault(r => r.Checked)?.Id ?? -1; } }
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
         internal void Checked(CompoundButton button)
@@ -391,31 +296,21 @@ namespace Android.Widget
     {
         public ImageView(Context context) : base(context) { }
         public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ImageView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
-        protected ImageView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public Android.Graphics.Drawables.Drawable Drawable { get; private set; } = new Android.Graphics.Drawables.AnimationDrawable();
         public void SetImageResource(int resId) { }
         public void SetImageDrawable(Android.Graphics.Drawables.Drawable drawable) { Drawable = drawable; }
-        public void SetImageBitmap(Android.Graphics.Bitmap bitmap) { }
         public void SetAlpha(int alpha) { }
         public void SetColorFilter(Android.Graphics.Color color, Android.Graphics.PorterDuff.Mode mode) { }
-        public void SetColorFilter(Android.Graphics.Color color) { }
-        public void SetScaleType(ScaleType scaleType) { }
-
-        public enum ScaleType { FitCenter, FitXy, CenterCrop, Center, CenterInside }
     }
 
     public class ImageButton : ImageView
     {
-        public ImageButton(Context context) : base(context) { Clickable = true; }
         public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
     }
 
     public class ProgressBar : View
     {
-        public ProgressBar(Context context) : base(context) { }
         public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ProgressBar(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
         public virtual int Progress { get; set; }
         public int Max { get; set; } = 100;
         public bool Indeterminate { get; set; }
@@ -423,7 +318,6 @@ namespace Android.Widget
 
     public class SeekBar : ProgressBar
     {
-        public SeekBar(Context context) : base(context) { }
         public SeekBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public int KeyProgressIncrement { get; set; }
         public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
@@ -450,7 +344,6 @@ namespace Android.Widget
 
         public TimePicker(Context context) : base(context) { }
         public TimePicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected TimePicker(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public event EventHandler<TimeChangedEventArgs> TimeChanged;
 
@@ -482,9 +375,6 @@ namespace Android.Widget
         public int Year { get; private set; } = System.DateTime.Now.Year;
         public int Month { get; private set; } = System.DateTime.Now.Month - 1;
         public int DayOfMonth { get; private set; } = System.DateTime.Now.Day;
-        public long MinDate { get; set; }
-        public long MaxDate { get; set; }
-        public Java.Util.Date DateTime { get { return Java.Util.Date.FromLocal(new System.DateTime(Year, Month + 1, DayOfMonth)); } }
 
         public void Init(int year, int monthOfYear, int dayOfMonth, IOnDateChangedListener onDateChangedListener)
         {
@@ -492,43 +382,9 @@ namespace Android.Widget
             listener = onDateChangedListener;
         }
 
-        public void UpdateDate(int year, int month, int dayOfMonth)
-        {
-            Year = year; Month = month; DayOfMonth = dayOfMonth;
-            listener?.OnDateChanged(this, year, month, dayOfMonth);
-        }
-
         public interface IOnDateChangedListener : IJavaObject
         {
             void OnDateChanged(DatePicker view, int year, int monthOfYear, int dayOfMonth);
-        }
-    }
-
-    public class NumberPicker : LinearLayout
-    {
-        int value;
-        public NumberPicker(Context context) : base(context) { }
-        public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public int MinValue { get; set; }
-        public int MaxValue { get; set; }
-        public string[] GetDisplayedValues() { return displayed; }
-        public void SetDisplayedValues(string[] values) { displayed = values; }
-        string[] displayed;
-        public bool WrapSelectorWheel { get; set; }
-        public event EventHandler<ValueChangeEventArgs> ValueChanged;
-
-        public int Value
-        {
-            get { return value; }
-            set { var old = this.value; this.value = value; ValueChanged?.Invoke(this, new ValueChangeEventArgs(this, old, value)); }
-        }
-
-        public class ValueChangeEventArgs : EventArgs
-        {
-            public ValueChangeEventArgs(NumberPicker picker, int oldVal, int newVal) { Picker = picker; OldVal = oldVal; NewVal = newVal; }
-            public NumberPicker Picker { get; }
-            public int OldVal { get; }
-            public int NewVal { get; }
         }
     }
 
@@ -547,7 +403,6 @@ namespace Android.Widget
 
     public interface ISpinnerAdapter : IAdapter
     {
-        View GetDropDownView(int position, View convertView, ViewGroup parent);
     }
 
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
@@ -561,13 +416,9 @@ namespace Android.Widget
         public abstract Java.Lang.Object GetItem(int position);
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
-        public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) { return GetView(position, convertView, parent); }
         public virtual bool IsEnabled(int position) { return true; }
-        public virtual bool AreAllItemsEnabled() { return true; }
-        public virtual bool HasStableIds { get { return false; } }
         public virtual int ViewTypeCount { get { return 1; } }
         public virtual int GetItemViewType(int position) { return 0; }
-        public virtual bool IsEmpty { get { return Count == 0; } }
         public virtual void NotifyDataSetChanged() { Changed?.Invoke(this, EventArgs.Empty); }
         public virtual void NotifyDataSetInvalidated() { Changed?.Invoke(this, EventArgs.Empty); }
     }
@@ -575,7 +426,6 @@ namespace Android.Widget
     public abstract class BaseAdapter<T> : BaseAdapter
     {
         protected BaseAdapter() { }
-        protected BaseAdapter(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public abstract T this[int position] { get; }
         public override Java.Lang.Object GetItem(int position) { var item = this[position]; return item as Java.Lang.Object ?? new Java.Lang.Object.Boxed(item); }
     }
@@ -593,8 +443,6 @@ namespace Android.Widget
             this.resource = resource;
             items = objects?.Cast<object>().ToList() ?? new List<object>();
         }
-
-        public Context Context { get { return context; } }
         public override int Count { get { return items.Count; } }
         public override Java.Lang.Object GetItem(int position) { var item = items[position]; return item as Java.Lang.Object ?? new Java.Lang.Object.Boxed(item); }
         public override long GetItemId(int position) { return position; }
@@ -602,7 +450,6 @@ namespace Android.Widget
         public void SetNotifyOnChange(bool notifyOnChange) { }
 
         public override View GetView(int position, View convertView, ViewGroup parent) { return Make(resource, position, parent); }
-        public override View GetDropDownView(int position, View convertView, ViewGroup parent) { return Make(dropDownResource == 0 ? resource : dropDownResource, position, parent); }
 
         View Make(int layout, int position, ViewGroup parent)
         {
@@ -618,13 +465,11 @@ namespace Android.Widget
 
     public class ArrayAdapter<T> : ArrayAdapter
     {
-        public ArrayAdapter(Context context, int resource) : base(context, resource, new List<T>()) { }
         public ArrayAdapter(Context context, int resource, IList<T> objects) : base(context, resource, objects?.ToList()) { }
         public ArrayAdapter(Context context, int resource, T[] objects) : base(context, resource, objects?.ToList()) { }
 
         public new T GetItem(int position) { return (T)items[position]; }
         public int GetPosition(T item) { return items.IndexOf(item); }
-        public void Add(T item) { items.Add(item); NotifyDataSetChanged(); }
         public void AddAll(ICollection<T> collection) { items.AddRange(collection.Cast<object>()); NotifyDataSetChanged(); }
         public void Clear() { items.Clear(); NotifyDataSetChanged(); }
     }
@@ -660,21 +505,17 @@ namespace Android.Widget
     {
         protected AdapterView(Context context) : base(context) { }
         protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected AdapterView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public abstract IAdapter RawAdapter { get; }
         public int Count { get { return RawAdapter?.Count ?? 0; } }
         public event EventHandler<ItemClickEventArgs> ItemClick;
-        public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
         public event EventHandler<NothingSelectedEventArgs> NothingSelected;
         IOnItemClickListener itemClickListener;
 
         public int SelectedItemPosition { get; protected set; } = -1;
         public Java.Lang.Object SelectedItem { get { return SelectedItemPosition >= 0 && SelectedItemPosition < Count ? RawAdapter.GetItem(SelectedItemPosition) : null; } }
-        public long SelectedItemId { get { return SelectedItemPosition >= 0 && SelectedItemPosition < Count ? RawAdapter.GetItemId(SelectedItemPosition) : long.MinValue; } }
         public Java.Lang.Object GetItemAtPosition(int position) { return RawAdapter?.GetItem(position); }
-        public void SetOnItemClickListener(IOnItemClickListener listener) { itemClickListener = listener; }
 
         /// <summary>The views of the adapter's items, made afresh.</summary>
         public virtual IEnumerable<View> ItemViews()
@@ -689,13 +530,6 @@ namespace Android.Widget
             itemClickListener?.OnItemClick(this, view, position, id);
             ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id));
             return ItemClick != null || itemClickListener != null;
-        }
-
-        public bool PerformItemLongClick(int position)
-        {
-            var args = new ItemLongClickEventArgs(true, this, null, position, position);
-            ItemLongClick?.Invoke(this, args);
-            return ItemLongClick != null;
         }
 
         int notified = -1;
@@ -732,12 +566,6 @@ namespace Android.Widget
             public long Id { get; }
         }
 
-        public class ItemLongClickEventArgs : ItemClickEventArgs
-        {
-            public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id) : base(parent, view, position, id) { Handled = handled; }
-            public bool Handled { get; set; }
-        }
-
         public class ItemSelectedEventArgs : ItemClickEventArgs
         {
             public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id) { }
@@ -756,7 +584,6 @@ namespace Android.Widget
 
         public AdapterView(Context context) : base(context) { }
         public AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected AdapterView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public virtual T Adapter
         {
@@ -773,55 +600,27 @@ namespace Android.Widget
     {
         public AbsListView(Context context) : base(context) { }
         public AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected AbsListView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public void SmoothScrollToPosition(int position) { }
-        public void SetSelection(int position) { }
-        public int FirstVisiblePosition { get { return 0; } }
-        public int LastVisiblePosition { get { return Count - 1; } }
-        public bool FastScrollEnabled { get; set; }
-        public ChoiceMode ChoiceMode { get; set; }
-        public event EventHandler<ScrollEventArgs> Scroll;
-
-        public class ScrollEventArgs : EventArgs { }
     }
-
-    public enum ChoiceMode { None = 0, Single = 1, Multiple = 2 }
 
     public class ListView : AbsListView
     {
         public ListView(Context context) : base(context) { }
         public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ListView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
-        protected ListView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-        public Android.Graphics.Drawables.Drawable Divider { get; set; }
-        public int DividerHeight { get; set; }
-        public void AddHeaderView(View v) { }
-        public void AddFooterView(View v) { }
-    }
-
-    public class GridView : AbsListView
-    {
-        public GridView(Context context) : base(context) { }
-        public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class ExpandableListView : ListView
     {
         IExpandableListAdapter expandable;
         readonly HashSet<int> expanded = new HashSet<int>();
-
-        public ExpandableListView(Context context) : base(context) { }
         public ExpandableListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public event EventHandler<GroupClickEventArgs> GroupClick;
         public event EventHandler<ChildClickEventArgs> ChildClick;
 
         public void SetAdapter(IExpandableListAdapter adapter) { expandable = adapter; }
-        public IExpandableListAdapter ExpandableListAdapter { get { return expandable; } }
         public void SetGroupIndicator(Android.Graphics.Drawables.Drawable groupIndicator) { }
         public bool ExpandGroup(int groupPos) { return expanded.Add(groupPos); }
-        public bool CollapseGroup(int groupPos) { return expanded.Remove(groupPos); }
-        public bool IsGroupExpanded(int groupPosition) { return expanded.Contains(groupPosition); }
 
         public override IEnumerable<View> ItemViews()
         {
@@ -890,9 +689,7 @@ namespace Android.Widget
 
     public class AbsSpinner : AdapterView<ISpinnerAdapter>
     {
-        public AbsSpinner(Context context) : base(context) { }
         public AbsSpinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected AbsSpinner(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         protected override void AdapterChanged()
         {
@@ -901,16 +698,10 @@ namespace Android.Widget
         }
 
         public void SetSelection(int position) { Select(position); }
-
-        public void SetSelection(int position, bool animate) { SetSelection(position); }
     }
 
     public class Spinner : AbsSpinner
     {
-        public Spinner(Context context) : base(context) { }
         public Spinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public Spinner(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
-        protected Spinner(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-        public string Prompt { get; set; }
     }
 }

@@ -263,11 +263,6 @@ namespace StandIn.Host
             return GetValue(kind, RequireName(id, kind));
         }
 
-        public static string[] GetArray(int id)
-        {
-            return ValueElement("array", RequireName(id, "array")).Elements("item").Select(e => Resolve(Unescape(e.Value))).ToArray();
-        }
-
         /// <summary>Follows an @kind/name reference to its value; other text stays as it is.</summary>
         public static string Resolve(string text)
         {

@@ -22,30 +22,18 @@ namespace StandIn.Host
         internal bool Hidden;
 
         public Activity HostActivity { get { return Core?.Activity; } }
-        public HostedFragment ParentHostedFragment { get { return Core?.Parent; } }
         public string Tag { get; internal set; }
-        public int Id { get { return ContainerId; } }
         public View View { get; private set; }
-        public Bundle Arguments { get; set; }
         public bool IsAdded { get; internal set; }
         public bool IsRemoving { get; internal set; }
         public bool IsDetached { get; internal set; }
-        public bool IsHidden { get { return Hidden; } }
-        public bool IsResumed { get { return State == ActivityState.Resumed; } }
         public bool IsVisible { get { return IsAdded && !Hidden && View != null && View.Visibility == ViewStates.Visible && State >= ActivityState.Started; } }
         bool hasOptionsMenu;
         /// <summary>Setting it remakes the activity's options menu, as Android does.</summary>
         public bool HasOptionsMenu { get { return hasOptionsMenu; } set { hasOptionsMenu = value; HostActivity?.InvalidateOptionsMenu(); } }
-        public bool RetainInstance { get; set; }
-        public bool UserVisibleHint { get; set; } = true;
-        public Context Context { get { return HostActivity; } }
         public Android.Content.Res.Resources Resources { get { return Android.Content.Res.Resources.App; } }
-        internal FragmentManagerCore ChildCore { get { return childCore ?? (childCore = new FragmentManagerCore(Core.Activity, this)); } }
 
         public string GetString(int resId) { return Resources.GetString(resId); }
-        public string GetString(int resId, params Java.Lang.Object[] formatArgs) { return Resources.GetString(resId, formatArgs); }
-        public void SetHasOptionsMenu(bool hasMenu) { HasOptionsMenu = hasMenu; }
-        public void SetMenuVisibility(bool menuVisible) { }
 
         public virtual void OnAttach(Activity activity) { }
         public virtual void OnAttach(Context context) { var activity = context as Activity; if (activity != null) OnAttach(activity); }
@@ -64,7 +52,6 @@ namespace StandIn.Host
         public virtual void OnHiddenChanged(bool hidden) { }
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
         public virtual bool OnOptionsItemSelected(IMenuItem item) { return false; }
-        public virtual void SetUserVisibleHint(bool isVisibleToUser) { UserVisibleHint = isVisibleToUser; }
 
         public void StartActivity(Intent intent) { HostActivity.StartActivity(intent); }
         public void StartActivityForResult(Intent intent, int requestCode) { Phone.StartActivity(HostActivity, intent, requestCode, this); }
@@ -151,8 +138,6 @@ namespace StandIn.Host
                 }
             }
         }
-
-        internal void AttachView(View view) { View = view; }
     }
 
     /// <summary>The fragments of one activity (or one parent fragment) and their transactions.</summary>
@@ -173,7 +158,6 @@ namespace StandIn.Host
 
         public Activity Activity { get; }
         public HostedFragment Parent { get; }
-        public IReadOnlyList<HostedFragment> Fragments { get { return fragments.ToList(); } }
         public int BackStackCount { get { return backStack.Count; } }
 
         public HostedFragment FindByTag(string tag) { return fragments.LastOrDefault(f => f.Tag == tag); }
@@ -287,8 +271,6 @@ namespace StandIn.Host
             public void Add(int container, HostedFragment fragment, string tag) { ops.Add(("add", container, fragment, tag)); }
             public void Replace(int container, HostedFragment fragment, string tag) { ops.Add(("replace", container, fragment, tag)); }
             public void Remove(HostedFragment fragment) { ops.Add(("remove", 0, fragment, null)); }
-            public void Hide(HostedFragment fragment, bool hide) { ops.Add((hide ? "hide" : "show", 0, fragment, null)); }
-            public void AddToBackStack(string name) { addToBackStack = true; }
 
             public int Commit()
             {
@@ -302,12 +284,6 @@ namespace StandIn.Host
                         core.ExecutePending();
                 });
                 return ++core.commits;
-            }
-
-            public void CommitNow()
-            {
-                committed = true;
-                Run(false);
             }
 
             void SetHidden(HostedFragment fragment, bool hidden)

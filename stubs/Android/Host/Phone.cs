@@ -54,10 +54,6 @@ namespace StandIn.Host
             get { return (string)Manifest.Attribute("package") ?? AppResources.AppAssembly?.GetName().Name.ToLowerInvariant() ?? "app"; }
         }
 
-        public static string VersionName { get { return (string)Manifest.Attribute(AppResources.AndroidNs + "versionName") ?? "1.0"; } }
-
-        public static int VersionCode { get { return int.TryParse((string)Manifest.Attribute(AppResources.AndroidNs + "versionCode"), out var v) ? v : 1; } }
-
         /// <summary>The application's meta-data: the manifest's, then [assembly: MetaData] of the app.</summary>
         public static IDictionary<string, string> MetaData
         {
@@ -118,16 +114,6 @@ namespace StandIn.Host
                 try { return assembly.GetTypes(); }
                 catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
             }
-        }
-
-        public static Type FindType(string className)
-        {
-            if (className == null)
-                return null;
-            if (className.StartsWith("."))
-                className = PackageName + className;
-            return AppTypes.FirstOrDefault(t => t.FullName == className || string.Equals(t.FullName, className, StringComparison.OrdinalIgnoreCase)
-                || t.GetCustomAttributes().Any(a => (a as ActivityAttribute)?.Name == className || (a as ServiceAttribute)?.Name == className || (a as BroadcastReceiverAttribute)?.Name == className));
         }
 
         /// <summary>The app class an intent names: its component, else one whose [IntentFilter] has its action.</summary>
@@ -372,12 +358,6 @@ namespace StandIn.Host
             return new ComponentName(from, type);
         }
 
-        public static bool StopService(Intent intent)
-        {
-            var type = Resolve(intent, typeof(Service));
-            return type != null && StopService(type);
-        }
-
         public static bool StopService(Type type)
         {
             Service service;
@@ -390,8 +370,6 @@ namespace StandIn.Host
             UiThread.Run(service.OnDestroy);
             return true;
         }
-
-        public static IReadOnlyCollection<Service> RunningServices { get { lock (services) return services.Values.ToList(); } }
 
         /// <summary>Sends a broadcast to the registered receivers and, for the device's broadcasts, to the app's declared ones.</summary>
         public static bool SendBroadcast(Intent intent, ReceiverRegistry registry)
@@ -475,12 +453,6 @@ namespace StandIn.Host
             foreach (var receiver in receivers)
                 UiThread.Post(() => receiver.OnReceive((Context)Phone.App ?? Phone.Top, intent));
             return receivers.Count > 0;
-        }
-
-        public void DeliverNow(Intent intent)
-        {
-            foreach (var receiver in Matching(intent))
-                receiver.OnReceive((Context)Phone.App ?? Phone.Top, intent);
         }
     }
 }

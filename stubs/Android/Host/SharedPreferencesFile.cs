@@ -49,23 +49,12 @@ namespace StandIn.Host
             }
         }
 
-        public IDictionary<string, object> All { get { lock (values) return new Dictionary<string, object>(values); } }
-
-        public bool Contains(string key) { lock (values) return values.ContainsKey(key); }
-
         object Value(string key) { lock (values) return values.TryGetValue(key, out var value) ? value : null; }
 
         public bool GetBoolean(string key, bool defValue) { return Value(key) is bool v ? v : defValue; }
-        public float GetFloat(string key, float defValue) { var v = Value(key); return v is double || v is long ? Convert.ToSingle(v) : defValue; }
-        public int GetInt(string key, int defValue) { return Value(key) is long v ? (int)v : defValue; }
-        public long GetLong(string key, long defValue) { return Value(key) is long v ? v : defValue; }
         public string GetString(string key, string defValue) { return Value(key) as string ?? defValue; }
-        public ICollection<string> GetStringSet(string key, ICollection<string> defValues) { return Value(key) is List<string> v ? new List<string>(v) : defValues; }
 
         public ISharedPreferencesEditor Edit() { return new Editor(this); }
-
-        public void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener) { listeners.Add(listener); }
-        public void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener) { listeners.Remove(listener); }
 
         void Save(Dictionary<string, object> changes, HashSet<string> removed, bool clear)
         {
@@ -94,13 +83,8 @@ namespace StandIn.Host
             ISharedPreferencesEditor Put(string key, object value) { removed.Remove(key); changes[key] = value; return this; }
 
             public ISharedPreferencesEditor PutBoolean(string key, bool value) { return Put(key, value); }
-            public ISharedPreferencesEditor PutFloat(string key, float value) { return Put(key, (double)value); }
-            public ISharedPreferencesEditor PutInt(string key, int value) { return Put(key, (long)value); }
-            public ISharedPreferencesEditor PutLong(string key, long value) { return Put(key, value); }
             public ISharedPreferencesEditor PutString(string key, string value) { return value == null ? Remove(key) : Put(key, value); }
-            public ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values) { return Put(key, new List<string>(values)); }
             public ISharedPreferencesEditor Remove(string key) { changes.Remove(key); removed.Add(key); return this; }
-            public ISharedPreferencesEditor Clear() { clear = true; return this; }
             public bool Commit() { file.Save(changes, removed, clear); return true; }
             public void Apply() { Commit(); }
         }

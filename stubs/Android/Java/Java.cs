@@ -97,7 +97,6 @@ namespace Java.Lang
 
     public static class Character
     {
-        public static bool IsDigit(char c) { return char.IsDigit(c); }
     }
 
     public class Class : Object
@@ -105,18 +104,6 @@ namespace Java.Lang
         Class(Type type) { Type = type; }
         public Type Type { get; }
         public static Class FromType(Type type) { return new Class(type); }
-    }
-
-    public interface IRunnable
-    {
-        void Run();
-    }
-
-    public class Runnable : Object, IRunnable
-    {
-        readonly Action action;
-        public Runnable(Action action) { this.action = action; }
-        public void Run() { action(); }
     }
 
     public class Throwable : System.Exception
@@ -144,7 +131,6 @@ namespace Java.Lang
 
     public class IllegalStateException : RuntimeException
     {
-        public IllegalStateException() { }
         public IllegalStateException(string message) : base(message) { }
     }
 }
@@ -167,7 +153,7 @@ namespace Java.Util
 
     public enum CalendarField
     {
-        Year = 1, Month = 2, DayOfMonth = 5, Date = 5, DayOfYear = 6, DayOfWeek = 7, HourOfDay = 11, Hour = 10,
+        Year = 1, Month = 2, DayOfMonth = 5, DayOfYear = 6, DayOfWeek = 7, HourOfDay = 11, Hour = 10,
         Minute = 12, Second = 13, Millisecond = 14
     }
 
@@ -225,8 +211,6 @@ namespace Java.Util
 
     public class TimeZone : Java.Lang.Object
     {
-        public static TimeZone Default { get { return new TimeZone(); } }
-        public string ID { get { return TimeZoneInfo.Local.Id; } }
     }
 
     public class Locale : Java.Lang.Object
@@ -291,7 +275,6 @@ namespace Java.IO
     {
         public File(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
         public string AbsolutePath { get; }
-        public string Path { get { return AbsolutePath; } }
         public bool Exists() { return System.IO.File.Exists(AbsolutePath) || System.IO.Directory.Exists(AbsolutePath); }
         public bool SetReadable(bool readable, bool ownerOnly = true) { return Exists(); }
         public override string ToString() { return AbsolutePath; }

@@ -19,11 +19,8 @@ namespace StandIn.SlidingMenuJava
         readonly FrameLayout behind;
         readonly FrameLayout above;
         bool menuShowing;
-        bool slidingEnabled = true;
-        int mode, touchModeAbove, touchModeBehind, behindOffset, shadowWidth;
-        object shadow;
+        int touchModeAbove;
         float fadeDegree;
-        bool fadeEnabled;
         Java.Lang.Object openListener, openedListener, closeListener, closedListener;
 
         public SlidingMenu(Context context)
@@ -32,43 +29,12 @@ namespace StandIn.SlidingMenuJava
             behind = new FrameLayout(context) { Visibility = ViewStates.Gone };
             above = new FrameLayout(context);
         }
-
-        public SlidingMenu(Activity activity, int slideStyle) : this(activity)
-        {
-            AttachToActivity(activity, slideStyle);
-        }
-
-        public View GetMenu() { return behind.GetChildAt(0); }
         public void SetMenu(View view) { Hold(behind, view); }
         public void SetMenu(int res) { SetMenu(LayoutInflater.From(context).Inflate(res, null)); }
-        public View GetContent() { return above.GetChildAt(0); }
         public void SetContent(View view) { Hold(above, view); }
-        public void SetContent(int res) { SetContent(LayoutInflater.From(context).Inflate(res, null)); }
         public bool IsMenuShowing() { return menuShowing; }
-
-        public int GetMode() { return mode; }
-        public void SetMode(int mode) { this.mode = mode; }
-        public int GetTouchModeAbove() { return touchModeAbove; }
         public void SetTouchModeAbove(int mode) { touchModeAbove = mode; }
-        public void SetTouchModeBehind(int mode) { touchModeBehind = mode; }
-        public bool IsSlidingEnabled() { return slidingEnabled; }
-        public void SetSlidingEnabled(bool enabled) { slidingEnabled = enabled; }
-        public int GetBehindOffset() { return behindOffset; }
-        public void SetBehindOffset(int offset) { behindOffset = offset; }
-        public void SetBehindOffsetRes(int resId) { behindOffset = context.Resources.GetDimensionPixelSize(resId); }
-        public void SetBehindWidth(int width) { behindOffset = Display.Default.Width - width; }
-        public void SetBehindWidthRes(int resId) { SetBehindWidth(context.Resources.GetDimensionPixelSize(resId)); }
-        public void SetShadowWidth(int pixels) { shadowWidth = pixels; }
-        public void SetShadowWidthRes(int resId) { shadowWidth = context.Resources.GetDimensionPixelSize(resId); }
-        public void SetShadowDrawable(int resId) { shadow = resId; }
-        public void SetShadowDrawable(Drawable drawable) { shadow = drawable; }
         public void SetFadeDegree(float degree) { fadeDegree = degree; }
-        public void SetFadeEnabled(bool enabled) { fadeEnabled = enabled; }
-
-        public void SetOnOpenListener(Java.Lang.Object listener) { openListener = listener; }
-        public void SetOnOpenedListener(Java.Lang.Object listener) { openedListener = listener; }
-        public void SetOnCloseListener(Java.Lang.Object listener) { closeListener = listener; }
-        public void SetOnClosedListener(Java.Lang.Object listener) { closedListener = listener; }
 
         /// <summary>Both slide styles take the views the activity shows and put this menu in their place.</summary>
         public void AttachToActivity(Activity activity, int slideStyle) { AttachToActivity(activity, slideStyle, false); }
@@ -88,8 +54,6 @@ namespace StandIn.SlidingMenuJava
                 SetContent(root.GetChildAt(0));
             root.AddView(view);
         }
-
-        public void ShowMenu() { ShowMenu(true); }
         public void ShowContent() { ShowContent(true); }
         public void Toggle() { Toggle(true); }
 

@@ -83,8 +83,6 @@ namespace Cirrious.MvvmCross.Binding.Droid.Views
             Adapter = adapter;
         }
 
-        protected MvxListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
         public IEnumerable ItemsSource
         {
             get { return (Adapter as MvxAdapter)?.ItemsSource; }
@@ -100,8 +98,6 @@ namespace Cirrious.MvvmCross.Binding.Droid.Views
         {
             Adapter = adapter;
         }
-
-        protected MvxSpinner(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public IEnumerable ItemsSource
         {

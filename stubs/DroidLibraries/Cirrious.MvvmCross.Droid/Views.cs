@@ -22,8 +22,6 @@ namespace Cirrious.MvvmCross.Droid.Views
     {
         public MvxActivity() { BindingContext = new MvxAndroidBindingContext(this); }
 
-        protected MvxActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { BindingContext = new MvxAndroidBindingContext(this); }
-
         public IMvxAndroidBindingContext BindingContext { get; set; }
 
         IMvxBindingContext IMvxBindingContextOwner.BindingContext { get { return BindingContext; } set { BindingContext = (IMvxAndroidBindingContext)value; } }
@@ -46,11 +44,6 @@ namespace Cirrious.MvvmCross.Droid.Views
             base.OnDestroy();
             BindingContext.ClearAllBindings();
         }
-    }
-
-    public class MvxActivity<TViewModel> : MvxActivity where TViewModel : class
-    {
-        public new TViewModel ViewModel { get { return (TViewModel)base.ViewModel; } set { base.ViewModel = value; } }
     }
 
     /// <summary>Makes the view model of a view: its type is the one of the view's (most derived) ViewModel property.</summary>
@@ -198,10 +191,6 @@ namespace Cirrious.MvvmCross.Droid.Fragging.Fragments
 
         IMvxBindingContext IMvxBindingContextOwner.BindingContext { get { return BindingContext; } set { BindingContext = (IMvxAndroidBindingContext)value; } }
 
-        public object DataContext { get { return BindingContext.DataContext; } set { BindingContext.DataContext = value; } }
-
-        public object ViewModel { get { return DataContext; } set { DataContext = value; } }
-
         public override void OnDestroy()
         {
             base.OnDestroy();
@@ -233,7 +222,5 @@ namespace Cirrious.MvvmCross.Droid.FullFragging.Fragments
         }
 
         IMvxBindingContext IMvxBindingContextOwner.BindingContext { get { return BindingContext; } set { BindingContext = (IMvxAndroidBindingContext)value; } }
-
-        public object ViewModel { get { return BindingContext.DataContext; } set { BindingContext.DataContext = value; } }
     }
 }

@@ -78,13 +78,6 @@ namespace Xamarin.Forms.Platform.Android
 
         protected global::Android.Widget.EditText Control { get; private set; }
 
-        public void SetElement(Entry element)
-        {
-            var old = Element;
-            Element = element;
-            OnElementChanged(new ElementChangedEventArgs<Entry>(old, element));
-        }
-
         protected virtual void OnElementChanged(ElementChangedEventArgs<Entry> e)
         {
             if (e.NewElement == null)

@@ -57,11 +57,6 @@ namespace Xfinium.Pdf.Graphics
     {
         static readonly XGraphics measure = XGraphics.CreateMeasureContext(new XSize(2000, 2000), XGraphicsUnit.Point, XPageDirection.Downwards);
 
-        public static double GetStringWidth(string text, PdfFont font)
-        {
-            return Measure(text, font.XFont);
-        }
-
         /// <summary>The height of the text wrapped to width (no wrapping when width is 0).</summary>
         public static double GetStringHeight(string text, PdfFont font, double width)
         {

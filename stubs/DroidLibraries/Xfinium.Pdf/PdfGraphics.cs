@@ -122,9 +122,6 @@ namespace Xfinium.Pdf.Graphics
 
     public class PdfPen
     {
-        public PdfPen() : this(PdfRgbColor.Black, 1)
-        {
-        }
 
         public PdfPen(PdfRgbColor color, double width)
         {

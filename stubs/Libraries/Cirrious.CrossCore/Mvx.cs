@@ -17,11 +17,6 @@ namespace Cirrious.CrossCore
             Register(typeof(TInterface), () => instance);
         }
 
-        public static void RegisterSingleton<TInterface>(Func<TInterface> constructor) where TInterface : class
-        {
-            Register(typeof(TInterface), Once(() => constructor()));
-        }
-
         public static void LazyConstructAndRegisterSingleton<TInterface>(Func<TInterface> constructor) where TInterface : class
         {
             Register(typeof(TInterface), Once(() => constructor()));
@@ -30,17 +25,6 @@ namespace Cirrious.CrossCore
         public static void LazyConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface
         {
             Register(typeof(TInterface), Once(() => IocConstruct(typeof(TType))));
-        }
-
-        public static void ConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface
-        {
-            var instance = IocConstruct(typeof(TType));
-            Register(typeof(TInterface), () => instance);
-        }
-
-        public static void RegisterType<TInterface, TType>() where TInterface : class where TType : class, TInterface
-        {
-            Register(typeof(TInterface), () => IocConstruct(typeof(TType)));
         }
 
         public static void RegisterType<TInterface>(Func<TInterface> constructor) where TInterface : class

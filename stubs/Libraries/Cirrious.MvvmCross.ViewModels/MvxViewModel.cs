@@ -62,10 +62,6 @@ namespace Cirrious.MvvmCross.ViewModels
         /// <summary>Set by the Android side: opens the view made for the requested view model.</summary>
         public static Func<MvxViewModelRequest, bool> ShowViewModelHook { get; set; }
 
-        public virtual void Start()
-        {
-        }
-
         protected bool ShowViewModel<TViewModel>(object parameterValuesObject = null) where TViewModel : MvxViewModel
         {
             return ShowViewModel(typeof(TViewModel), parameterValuesObject);
@@ -82,9 +78,6 @@ namespace Cirrious.MvvmCross.ViewModels
 
     public interface IMvxCommand : ICommand
     {
-        void RaiseCanExecuteChanged();
-        void Execute();
-        bool CanExecute();
     }
 
     public class MvxCommand : IMvxCommand
@@ -102,17 +95,11 @@ namespace Cirrious.MvvmCross.ViewModels
 
         public bool CanExecute(object parameter) => canExecute == null || canExecute();
 
-        public bool CanExecute() => CanExecute(null);
-
         public void Execute(object parameter)
         {
             if (CanExecute(parameter))
                 execute();
         }
-
-        public void Execute() => Execute(null);
-
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     public class MvxCommand<T> : IMvxCommand
@@ -130,17 +117,11 @@ namespace Cirrious.MvvmCross.ViewModels
 
         public bool CanExecute(object parameter) => canExecute == null || canExecute(Cast(parameter));
 
-        public bool CanExecute() => CanExecute(null);
-
         public void Execute(object parameter)
         {
             if (CanExecute(parameter))
                 execute(Cast(parameter));
         }
-
-        public void Execute() => Execute(null);
-
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
 
         static T Cast(object parameter) => parameter == null ? default(T) : (T)parameter;
     }

@@ -11,7 +11,6 @@ namespace Plugin.Geolocator.Abstractions
 {
     public class Position
     {
-        public Position() { }
 
         public Position(double latitude, double longitude)
         {
@@ -22,18 +21,12 @@ namespace Plugin.Geolocator.Abstractions
         public DateTimeOffset Timestamp { get; set; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-        public double Altitude { get; set; }
         public double Accuracy { get; set; }
-        public double AltitudeAccuracy { get; set; }
-        public double Heading { get; set; }
         public double Speed { get; set; }
-        public bool IsFromMockProvider { get; set; }
     }
 
     public class Address
     {
-        public double Latitude { get; set; }
-        public double Longitude { get; set; }
         public string CountryCode { get; set; }
         public string CountryName { get; set; }
         public string FeatureName { get; set; }
@@ -60,8 +53,7 @@ namespace Plugin.Geolocator.Abstractions
     {
         Other,
         AutomotiveNavigation,
-        Fitness,
-        OtherNavigation
+        Fitness
     }
 
     public class ListenerSettings
@@ -71,7 +63,6 @@ namespace Plugin.Geolocator.Abstractions
         public ActivityType ActivityType { get; set; }
         public bool ListenForSignificantChanges { get; set; }
         public bool DeferLocationUpdates { get; set; }
-        public double? DeferralDistanceMeters { get; set; }
         public TimeSpan? DeferralTime { get; set; }
     }
 

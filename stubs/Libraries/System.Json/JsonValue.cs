@@ -51,8 +51,6 @@ namespace System.Json
                 return Parse(reader.ReadToEnd());
         }
 
-        public static JsonValue Load(TextReader textReader) => Parse(textReader.ReadToEnd());
-
         internal static JsonValue FromNode(JsonNode node)
         {
             if (node == null)
@@ -210,11 +208,6 @@ namespace System.Json
         readonly List<JsonValue> list = new List<JsonValue>();
 
         public JsonArray(params JsonValue[] items)
-        {
-            list.AddRange(items);
-        }
-
-        public JsonArray(IEnumerable<JsonValue> items)
         {
             list.AddRange(items);
         }
