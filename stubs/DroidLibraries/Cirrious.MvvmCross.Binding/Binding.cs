@@ -24,23 +24,6 @@ namespace Cirrious.CrossCore.Converters
         object Convert(object value, Type targetType, object parameter, CultureInfo culture);
         object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
     }
-
-    public abstract class MvxValueConverter<TFrom, TTo> : IMvxValueConverter
-    {
-        protected virtual TTo Convert(TFrom value, Type targetType, object parameter, CultureInfo culture) { throw new NotImplementedException(); }
-
-        protected virtual TFrom ConvertBack(TTo value, Type targetType, object parameter, CultureInfo culture) { throw new NotImplementedException(); }
-
-        object IMvxValueConverter.Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            return Convert(value is TFrom from ? from : default(TFrom), targetType, parameter, culture);
-        }
-
-        object IMvxValueConverter.ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            return ConvertBack(value is TTo to ? to : default(TTo), targetType, parameter, culture);
-        }
-    }
 }
 
 namespace Cirrious.MvvmCross.Plugins.Visibility

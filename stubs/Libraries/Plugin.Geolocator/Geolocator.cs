@@ -52,8 +52,7 @@ namespace Plugin.Geolocator.Abstractions
     public enum ActivityType
     {
         Other,
-        AutomotiveNavigation,
-        Fitness
+        AutomotiveNavigation
     }
 
     public class ListenerSettings
