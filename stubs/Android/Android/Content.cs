@@ -258,6 +258,7 @@ namespace Android.Content.PM
         {
             return Phone.Resolve(intent) != null ? new List<ResolveInfo> { new ResolveInfo() } : new List<ResolveInfo>();
         }
+
     }
 }
 

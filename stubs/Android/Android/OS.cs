@@ -25,6 +25,7 @@ namespace Android.OS
             get { object value; return values.TryGetValue(key, out value) ? value : null; }
             set { values[key] = value; }
         }
+
         public bool ContainsKey(string key) { return values.ContainsKey(key); }
         public bool IsEmpty { get { return values.Count == 0; } }
         public object Get(string key) { return this[key]; }
@@ -58,6 +59,7 @@ namespace Android.OS
         public virtual void HandleMessage(Message msg) { callback?.Invoke(msg); }
 
         public void DispatchMessage(Message msg) { HandleMessage(msg); }
+
         public bool PostDelayed(Action action, long delayMillis) { UiThread.PostDelayed(action, delayMillis, this); return true; }
         public Message ObtainMessage(int what) { return new Message { What = what, Target = this }; }
 
@@ -196,6 +198,7 @@ namespace Android.OS
         {
             public static BuildVersionCodes SdkInt { get { return BuildVersionCodes.Q; } }
         }
+
         public static string Model { get { return "Device"; } }
 
         /// <summary>The device's serial: DEVICE_SERIAL, else an id kept in its data folder.</summary>

@@ -98,6 +98,7 @@ namespace Android.Support.V4.App
         readonly FragmentManagerCore.Transaction transaction;
 
         internal FragmentTransaction(FragmentManagerCore core) { transaction = core.Begin(); }
+
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) { transaction.Replace(containerViewId, fragment, null); return this; }
         public int Commit() { return transaction.Commit(); }
         public int CommitAllowingStateLoss() { return transaction.Commit(); }
@@ -109,6 +110,7 @@ namespace Android.Support.V4.App
         public class Builder : Java.Lang.Object
         {
             readonly Notification notification = new Notification();
+
             public Builder(Context context, string channelId) { notification.ChannelId = channelId; }
 
             public Builder SetContentTitle(string title) { notification.ContentTitle = title; return this; }

@@ -217,6 +217,7 @@ namespace Android.Views
             var text = tag?.ToString();
             return Descendants().FirstOrDefault(v => v.Tag != null && (Equals(v.Tag, tag) || v.Tag.ToString() == text));
         }
+
         public bool PostDelayed(Action action, long delayMillis) { UiThread.PostDelayed(action, delayMillis, this); return true; }
 
         public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }

@@ -143,6 +143,7 @@ namespace Android.Widget
         public GravityFlags Gravity { get; set; }
         public Android.Graphics.PaintFlags PaintFlags { get; set; }
         public IInputFilter[] Filters { get; private set; } = new IInputFilter[0];
+
         public void SetText(Java.Lang.ICharSequence value, BufferType type) { Text = value?.ToString(); }
         public void SetText(int resId) { Text = Context.GetString(resId); }
         public void Append(string value) { Text = Text + value; }
@@ -443,6 +444,7 @@ namespace Android.Widget
             this.resource = resource;
             items = objects?.Cast<object>().ToList() ?? new List<object>();
         }
+
         public override int Count { get { return items.Count; } }
         public override Java.Lang.Object GetItem(int position) { var item = items[position]; return item as Java.Lang.Object ?? new Java.Lang.Object.Boxed(item); }
         public override long GetItemId(int position) { return position; }
@@ -613,6 +615,7 @@ namespace Android.Widget
     {
         IExpandableListAdapter expandable;
         readonly HashSet<int> expanded = new HashSet<int>();
+
         public ExpandableListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public event EventHandler<GroupClickEventArgs> GroupClick;
@@ -698,6 +701,7 @@ namespace Android.Widget
         }
 
         public void SetSelection(int position) { Select(position); }
+
     }
 
     public class Spinner : AbsSpinner

@@ -138,6 +138,7 @@ namespace StandIn.Host
                 }
             }
         }
+
     }
 
     /// <summary>The fragments of one activity (or one parent fragment) and their transactions.</summary>

@@ -454,5 +454,6 @@ namespace StandIn.Host
                 UiThread.Post(() => receiver.OnReceive((Context)Phone.App ?? Phone.Top, intent));
             return receivers.Count > 0;
         }
+
     }
 }

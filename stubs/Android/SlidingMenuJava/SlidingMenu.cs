@@ -2,8 +2,8 @@
 // 005's binding drives through JNIEnv (the library can't be had). Only what the app reaches: attached to
 // an activity it takes the activity's content and puts its own view (the binding's peer) in its place,
 // holding the menu behind and the content above. Showing the menu shows the menu's views and hides the
-// content; showing the content does the reverse; the open/close listeners are told. Mode, offsets,
-// shadow, fade and touch modes are kept as state (nothing is drawn or dragged).
+// content; showing the content does the reverse. Fade and touch mode are kept as state (nothing is
+// drawn or dragged).
 using Android.App;
 using Android.Content;
 using Android.Graphics.Drawables;
@@ -21,7 +21,6 @@ namespace StandIn.SlidingMenuJava
         bool menuShowing;
         int touchModeAbove;
         float fadeDegree;
-        Java.Lang.Object openListener, openedListener, closeListener, closedListener;
 
         public SlidingMenu(Context context)
         {
@@ -29,10 +28,12 @@ namespace StandIn.SlidingMenuJava
             behind = new FrameLayout(context) { Visibility = ViewStates.Gone };
             above = new FrameLayout(context);
         }
+
         public void SetMenu(View view) { Hold(behind, view); }
         public void SetMenu(int res) { SetMenu(LayoutInflater.From(context).Inflate(res, null)); }
         public void SetContent(View view) { Hold(above, view); }
         public bool IsMenuShowing() { return menuShowing; }
+
         public void SetTouchModeAbove(int mode) { touchModeAbove = mode; }
         public void SetFadeDegree(float degree) { fadeDegree = degree; }
 
@@ -54,6 +55,7 @@ namespace StandIn.SlidingMenuJava
                 SetContent(root.GetChildAt(0));
             root.AddView(view);
         }
+
         public void ShowContent() { ShowContent(true); }
         public void Toggle() { Toggle(true); }
 
@@ -69,18 +71,14 @@ namespace StandIn.SlidingMenuJava
         {
             if (menuShowing)
                 return;
-            Tell(openListener, "onOpen");
             Show(true);
-            Tell(openedListener, "onOpened");
         }
 
         public void ShowContent(bool animate)
         {
             if (!menuShowing)
                 return;
-            Tell(closeListener, "onClose");
             Show(false);
-            Tell(closedListener, "onClosed");
         }
 
         void Show(bool menu)
@@ -98,11 +96,5 @@ namespace StandIn.SlidingMenuJava
                 frame.AddView(view);
         }
 
-        /// <summary>Calls a listener's method as Java does, so the call lands in its C# peer.</summary>
-        static void Tell(Java.Lang.Object listener, string method)
-        {
-            if (listener != null)
-                JNIEnv.CallVoidMethod(listener.Handle, JNIEnv.GetMethodID(JNIEnv.GetObjectClass(listener.Handle), method, "()V"));
-        }
     }
 }

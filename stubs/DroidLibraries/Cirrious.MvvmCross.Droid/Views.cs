@@ -222,5 +222,6 @@ namespace Cirrious.MvvmCross.Droid.FullFragging.Fragments
         }
 
         IMvxBindingContext IMvxBindingContextOwner.BindingContext { get { return BindingContext; } set { BindingContext = (IMvxAndroidBindingContext)value; } }
+
     }
 }

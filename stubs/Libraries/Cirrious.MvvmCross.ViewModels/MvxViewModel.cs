@@ -100,6 +100,7 @@ namespace Cirrious.MvvmCross.ViewModels
             if (CanExecute(parameter))
                 execute();
         }
+
     }
 
     public class MvxCommand<T> : IMvxCommand
