@@ -65,10 +65,6 @@ namespace Cirrious.MvvmCross.ViewModels
         /// <summary>Set by the Android side: closes the view showing the given view model.</summary>
         public static Func<MvxViewModel, bool> CloseHook { get; set; }
 
-        public virtual void Start()
-        {
-        }
-
         protected bool Close(MvxViewModel viewModel)
         {
             return CloseHook != null && CloseHook(viewModel);
