@@ -13,8 +13,6 @@ namespace StandIn.Host
     /// <summary>What both fragment classes share: their lifecycle methods and their state on the device.</summary>
     public abstract class HostedFragment : Java.Lang.Object
     {
-        FragmentManagerCore childCore;
-
         internal FragmentManagerCore Core;
         internal ActivityState State;
         internal int ContainerId;
@@ -90,18 +88,15 @@ namespace StandIn.Host
                             }
                             CreateDialogFor(null);
                             OnActivityCreated(null);
-                            childCore?.MoveTo(State);
                             break;
                         case ActivityState.Created:
                             OnStart();
                             State = ActivityState.Started;
                             ShowDialogFor(true);
-                            childCore?.MoveTo(State);
                             break;
                         case ActivityState.Started:
                             OnResume();
                             State = ActivityState.Resumed;
-                            childCore?.MoveTo(State);
                             break;
                         default:
                             return;
@@ -109,7 +104,6 @@ namespace StandIn.Host
                 }
                 else
                 {
-                    childCore?.MoveTo(State - 1);
                     switch (State)
                     {
                         case ActivityState.Resumed:
