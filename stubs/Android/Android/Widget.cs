@@ -90,7 +90,6 @@ namespace Android.Widget
         }
 
         public void ShowNext() { if (ChildCount > 0) { DisplayedChild = (DisplayedChild + 1) % ChildCount; OutAnimation.Run(); InAnimation.Run(); } }
-        public void ShowPrevious() { if (ChildCount > 0) { DisplayedChild = (DisplayedChild + ChildCount - 1) % ChildCount; OutAnimation.Run(); InAnimation.Run(); } }
     }
 
     public class ViewFlipper : ViewAnimator
