@@ -54,10 +54,6 @@ namespace StandIn.Host
             get { return (string)Manifest.Attribute("package") ?? AppResources.AppAssembly?.GetName().Name.ToLowerInvariant() ?? "app"; }
         }
 
-        public static string VersionName { get { return (string)Manifest.Attribute(AppResources.AndroidNs + "versionName") ?? "1.0"; } }
-
-        public static int VersionCode { get { return int.TryParse((string)Manifest.Attribute(AppResources.AndroidNs + "versionCode"), out var v) ? v : 1; } }
-
         /// <summary>The application's meta-data: the manifest's, then [assembly: MetaData] of the app.</summary>
         public static IDictionary<string, string> MetaData
         {
@@ -120,16 +116,6 @@ namespace StandIn.Host
             }
         }
 
-        public static Type FindType(string className)
-        {
-            if (className == null)
-                return null;
-            if (className.StartsWith("."))
-                className = PackageName + className;
-            return AppTypes.FirstOrDefault(t => t.FullName == className || string.Equals(t.FullName, className, StringComparison.OrdinalIgnoreCase)
-                || t.GetCustomAttributes().Any(a => (a as ActivityAttribute)?.Name == className || (a as ServiceAttribute)?.Name == className || (a as BroadcastReceiverAttribute)?.Name == className));
-        }
-
         /// <summary>The app class an intent names: its component, else one whose [IntentFilter] has its action.</summary>
         public static Type Resolve(Intent intent, Type kind = null)
         {
@@ -144,6 +130,8 @@ namespace StandIn.Host
         /// <summary>Creates the app's Application class and calls its OnCreate.</summary>
         public static Application StartApplication(Type type)
         {
+            // The app's Personal folder (System.Environment) is its files folder, as on Android.
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", StandIn.DeviceState.EnsureDataFolder());
             UiThread.Invoke(() =>
             {
                 var ctor = type.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(IntPtr), typeof(Android.Runtime.JniHandleOwnership) }, null);
@@ -372,12 +360,6 @@ namespace StandIn.Host
             return new ComponentName(from, type);
         }
 
-        public static bool StopService(Intent intent)
-        {
-            var type = Resolve(intent, typeof(Service));
-            return type != null && StopService(type);
-        }
-
         public static bool StopService(Type type)
         {
             Service service;
@@ -390,8 +372,6 @@ namespace StandIn.Host
             UiThread.Run(service.OnDestroy);
             return true;
         }
-
-        public static IReadOnlyCollection<Service> RunningServices { get { lock (services) return services.Values.ToList(); } }
 
         /// <summary>Sends a broadcast to the registered receivers and, for the device's broadcasts, to the app's declared ones.</summary>
         public static bool SendBroadcast(Intent intent, ReceiverRegistry registry)
@@ -477,10 +457,5 @@ namespace StandIn.Host
             return receivers.Count > 0;
         }
 
-        public void DeliverNow(Intent intent)
-        {
-            foreach (var receiver in Matching(intent))
-                receiver.OnReceive((Context)Phone.App ?? Phone.Top, intent);
-        }
     }
 }
