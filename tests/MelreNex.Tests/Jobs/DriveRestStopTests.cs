@@ -101,6 +101,28 @@ namespace MelreNex.Tests.Jobs
         }
 
         [Fact]
+        public void ARestAsLongAsTheBreakStaysARest()
+        {
+            Tap(Resource.Id.logbookTakeARestLinearLayout);
+            Submit<LogbookStartRestScreenActivity>();
+            WaitFor(() => Phone.Top is MainActivity && Main.Current.DriverState.IsResting);
+            var rest = Main.Current.DriverState.CurrentEntry;
+            foreach (var entry in Main.Current.DriverState.PeriodEntryList)
+            {
+                entry.EntryTimeStamp = entry.EntryTimeStamp.Value.AddMinutes(-31);
+                GARROTODriverDatabase.SaveItem(entry);
+            }
+
+            Tap(Resource.Id.logbookTakeARestLinearLayout);
+            Submit<LogbookStopRestScreenActivity>();
+            WaitFor(() => Phone.Top is MainActivity && !Main.Current.DriverState.IsResting);
+
+            var entries = GARROTODriverDatabase.GetAllItems<LogbookEntry>().ToList();
+            Assert.Null(entries.Single(e => e.Id == rest.Id).RevisionSupersededTimeStamp);
+            Assert.DoesNotContain(entries, e => e.OriginalEntry == rest.Id);
+        }
+
+        [Fact]
         public void StopWorkShowsItsSummaryAndSendsTheFinishToTheDepot()
         {
             Tap(Resource.Id.logbookStartStopWorkLinearLayout);

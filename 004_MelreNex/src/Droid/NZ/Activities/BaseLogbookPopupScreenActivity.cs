@@ -25,7 +25,7 @@ namespace MelreNex.Droid.NZ.Activities
         public const string INTENT_PARAM_MANUAL = "manual";
         public const string INTENT_PARAM_MESSAGE = "message";
         public const string INTENT_PARAM_MIN_BREAK_DAYPERIOD_MET = "min_break_dayperiod_met";
-        public const string INTENT_PARAM_MIN_REQUIRED_BREAK = "min_required_break";
+        public const string INTENT_PARAM_MIN_REQUIRED_BREAK = "minimumRequiredBreakMet";
         public const string INTENT_PARAM_NEW_DAY = "new_day";
         public const string INTENT_PARAM_NEW_PERIOD = "new_period";
         public const string INTENT_PARAM_NOTES = "notes";
