@@ -679,6 +679,13 @@ namespace Android.App
 
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) { return new PendingIntent(context, new[] { intent }, false); }
         public static PendingIntent GetActivities(Context context, int requestCode, Intent[] intents, PendingIntentFlags flags) { return new PendingIntent(context, intents, false); }
+
+        /// <summary>Starts what the pending intent holds, as tapping a notification does.</summary>
+        public void Send()
+        {
+            foreach (var intent in Intents)
+                if (Service) Context.StartService(intent); else Phone.StartActivity(Context, intent, -1);
+        }
     }
 }
 

@@ -170,6 +170,7 @@ namespace Android.Support.V4.Widget
         public SwipeRefreshLayout(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
         public bool Refreshing { get; set; }
         public event EventHandler Refresh;
+        public override bool Clickable { get { return true; } set { } }
 
         /// <summary>A pull to refresh, as the device's `tap` on the layout gives it.</summary>
         public override bool PerformClick()
