@@ -65,10 +65,6 @@ namespace Cirrious.MvvmCross.ViewModels
         /// <summary>Set by the Android side: closes the view showing the given view model.</summary>
         public static Func<MvxViewModel, bool> CloseHook { get; set; }
 
-        public virtual void Start()
-        {
-        }
-
         protected bool Close(MvxViewModel viewModel)
         {
             return CloseHook != null && CloseHook(viewModel);
@@ -90,9 +86,6 @@ namespace Cirrious.MvvmCross.ViewModels
 
     public interface IMvxCommand : ICommand
     {
-        void RaiseCanExecuteChanged();
-        void Execute();
-        bool CanExecute();
     }
 
     public class MvxCommand : IMvxCommand
@@ -110,17 +103,12 @@ namespace Cirrious.MvvmCross.ViewModels
 
         public bool CanExecute(object parameter) => canExecute == null || canExecute();
 
-        public bool CanExecute() => CanExecute(null);
-
         public void Execute(object parameter)
         {
             if (CanExecute(parameter))
                 execute();
         }
 
-        public void Execute() => Execute(null);
-
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     public class MvxCommand<T> : IMvxCommand
@@ -138,17 +126,11 @@ namespace Cirrious.MvvmCross.ViewModels
 
         public bool CanExecute(object parameter) => canExecute == null || canExecute(Cast(parameter));
 
-        public bool CanExecute() => CanExecute(null);
-
         public void Execute(object parameter)
         {
             if (CanExecute(parameter))
                 execute(Cast(parameter));
         }
-
-        public void Execute() => Execute(null);
-
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
 
         static T Cast(object parameter) => parameter == null ? default(T) : (T)parameter;
     }
