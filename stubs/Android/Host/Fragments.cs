@@ -205,6 +205,8 @@ namespace StandIn.Host
             fragments.Remove(fragment);
             fragment.IsAdded = false;
             fragment.IsRemoving = false;
+            if (fragment.HasOptionsMenu)
+                Activity?.InvalidateOptionsMenu();
         }
 
         /// <summary>Adds a fragment that a layout's &lt;fragment&gt; element names; returns its view.</summary>
