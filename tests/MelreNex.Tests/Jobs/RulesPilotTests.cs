@@ -19,14 +19,14 @@ namespace MelreNex.Tests.Jobs
 
         public void Dispose() => app.Dispose();
 
-        static void WaitFor(Func<bool> done)
+        internal static void WaitFor(Func<bool> done)
         {
             for (int i = 0; i < 150 && !done(); i++)
                 Thread.Sleep(100);
             UiThread.WaitIdle(15000);
         }
 
-        static void TapMenu(string text) => Ui(() =>
+        internal static void TapMenu(string text) => Ui(() =>
         {
             var menu = Phone.Top.FindViewById<ExpandableListView>(Resource.Id.SlidingMenuView);
             var items = menu.ItemViews().ToList();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Cirrious.CrossCore;
 using Driver.Core;
 using MelreNex.Core.NZ.Repository;
 using MelreNex.Core.Shared.Managers.Interfaces;
@@ -35,7 +36,7 @@ namespace MelreNex.Core.NZ.Managers
                     GARROTODriverDatabase.SaveItem(appSettings);
                 }
 
-                var association = GARROTODriverDatabase.GetActiveAssociation<DeviceActivationModel>();
+                var association = Mvx.Resolve<IAssociationManager>().GetActiveAssociation();
                 if (association != null)
                 {
                     association.FriendlyName = settingsModel.FriendlyName ?? association.FriendlyName;

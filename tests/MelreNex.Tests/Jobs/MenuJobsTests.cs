@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.Preferences;
+using Android.Webkit;
+using Android.Widget;
+using Cirrious.CrossCore;
+using Driver.Core;
+using MelreNex.Core.Shared.Managers.Interfaces;
+using MelreNex.Droid.NZ;
+using MelreNex.Droid.NZ.Activities;
+using MelreNex.Droid.NZ.Location;
+using MelreNex.Tests.Droid;
+using StandIn.Host;
+using Xunit;
+using static MelreNex.Tests.Droid.StartTests;
+using static MelreNex.Tests.Jobs.RulesPilotTests;
+
+namespace MelreNex.Tests.Jobs
+{
+    /// <summary>The sliding menu's settings, device information, log out and help pages on the stand-in device, against the depot stand-in.</summary>
+    [Collection("DEPOT_SERVER_URL")]
+    public class MenuJobsTests : IDisposable
+    {
+        readonly DepotServer depot = new DepotServer();
+
+        public MenuJobsTests() => StartPhone(depot);
+
+        public void Dispose() => Stop(depot);
+
+        [Fact]
+        public void TheSettingsCheckBoxesAreStoredWhereTheAppReadsThem()
+        {
+            Associate("KAURI-7731");
+            TapMenu("Settings");
+            Assert.IsType<AppSettingsActivity>(Phone.Top);
+            Ui(() => Phone.Top.FindViewById<CheckBox>(AppResources.GetId("id", "offline_mode")).PerformClick());
+            Ui(() => Phone.Top.FindViewById<CheckBox>(AppResources.GetId("id", "isGmsUpdateRequired")).PerformClick());
+
+            Assert.True(PreferenceManager.GetDefaultSharedPreferences(Phone.App).GetBoolean("offline_mode", false));
+            Assert.True(FusedLocationUtils.IsDoNotShowGmsUpdateRequiredDialog(Phone.App));
+        }
+
+        [Fact]
+        public void DeviceInformationShowsTheDeviceIdAndTheDepotsNameForIt()
+        {
+            Associate("KAURI-7731");
+            WaitFor(() => Mvx.Resolve<ISettingsManager>().GetAllQuickMessages().Any());
+            TapMenu("Device information");
+
+            Assert.IsType<DeviceInfomationScreenActivity>(Phone.Top);
+            Assert.Equal("Device ID: " + Mvx.Resolve<IDeviceModel>().DeviceID, Phone.Top.FindViewById<TextView>(Resource.Id.lblDeviceId).Text);
+            Assert.Equal("Device name: Hamilton tablet 1", Phone.Top.FindViewById<TextView>(Resource.Id.lblDriverName).Text);
+        }
+
+        [Fact]
+        public void LogOutEndsTheDepotSessionAndLeavesNobodyLoggedIn()
+        {
+            Associate("KAURI-7731");
+            TapMenu("Log in");
+            WaitFor(() => Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
+            Login("4821");
+            WaitFor(() => File.ReadAllText(depot.StateFile).Contains("\"sessions\":{\"1001\""));
+
+            TapMenu("Log out");
+            Ui(() => Phone.Top.FindViewById<Button>(Resource.Id.logoutbutton).PerformClick());
+            WaitFor(() => File.ReadAllText(depot.StateFile).Contains("endedSessions"));
+
+            Assert.IsType<MainActivity>(Phone.Top);
+            Assert.Null(Mvx.Resolve<IDriverManager>().CurrentDriver);
+            Assert.Contains("\"sessions\":{}", File.ReadAllText(depot.StateFile));
+        }
+
+        [Fact]
+        public void TheTermsAgreeEnablesSubmitAndTheHelpAndDriveSafePagesOpen()
+        {
+            Ui(() => Phone.Top.FindViewById<Button>(Resource.Id.btn_terms_conditions).PerformClick());
+            Ui(() => Phone.VisibleDialogs.Last().ContentRoot.FindViewById<Button>(Resource.Id.btnAccept).PerformClick());
+            Assert.True(Phone.Top.FindViewById<Button>(Resource.Id.btn_submit).Enabled);
+
+            Associate("KAURI-7731");
+            foreach (var page in new[] { Tuple.Create("Logbook help", Resource.Id.wvPrivacyAndTerms), Tuple.Create("Messaging help", Resource.Id.wvPrivacyAndTerms), Tuple.Create("Drive safe", Resource.Id.webview) })
+            {
+                TapMenu(page.Item1);
+                Assert.Equal("about:blank", Phone.Top.FindViewById<WebView>(page.Item2).Url);
+                Assert.Empty(Phone.VisibleDialogs);
+            }
+        }
+    }
+}
