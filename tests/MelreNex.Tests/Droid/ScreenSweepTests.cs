@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using Android.Widget;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Managers.Interfaces;
@@ -7,7 +6,6 @@ using MelreNex.Core.Shared.Models;
 using MelreNex.Droid.NZ;
 using MelreNex.Droid.NZ.Activities;
 using MelreNex.Tests.CoreNZ;
-using StandIn;
 using StandIn.Host;
 using Xunit;
 using static MelreNex.Tests.Droid.StartTests;
@@ -31,28 +29,12 @@ namespace MelreNex.Tests.Droid
             }
         }
 
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 150 && !done(); i++)
-                Thread.Sleep(100);
-            UiThread.WaitIdle(15000);
-        }
-
         [Fact]
         public void LoggingOutWhileWorkingOffersFinishWorkWhichOpensTheStopWorkConfirmation()
         {
             using (new StartTests())
             {
-                Associate("KAURI-7731");
-                Ui(() => ((MainActivity)Phone.Top).LoginDriver());
-                WaitFor(() => Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
-                Login("4821");
-                WaitFor(() => Phone.Top.FindViewById<LinearLayout>(Resource.Id.logbookStartStopWorkLinearLayout) != null);
-                DeviceState.SetPosition(-36.85, 174.76);
-                Ui(() => Phone.Top.FindViewById<LinearLayout>(Resource.Id.logbookStartStopWorkLinearLayout).PerformClick());
-                WaitFor(() => Phone.Top is LogbookStartWorkScreenActivity && Phone.Top.FindViewById<Button>(Resource.Id.LogbookSubmitButton).Enabled);
-                Ui(() => Phone.Top.FindViewById<Button>(Resource.Id.LogbookSubmitButton).PerformClick());
-                WaitFor(() => Phone.Top is MainActivity && Main.Current.DriverState.CurrentEntry != null);
+                StartWork();
 
                 Ui(() => ((MainActivity)Phone.Top).Logout());
                 WaitFor(() => Phone.Top is LogoutScreenActivity);

@@ -125,6 +125,43 @@ namespace MelreNex.Tests.Droid
             UiThread.WaitIdle(15000);
         }
 
+        internal static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 150 && !done(); i++)
+                Thread.Sleep(100);
+            UiThread.WaitIdle(15000);
+        }
+
+        internal static T View<T>(int id) where T : View => Phone.Top.FindViewById<T>(id);
+
+        internal static void Tap(int id) => Ui(() => View<View>(id).PerformClick());
+
+        internal static void Submit<T>()
+        {
+            WaitFor(() => Phone.Top is T && View<Button>(Resource.Id.LogbookSubmitButton).Enabled);
+            Tap(Resource.Id.LogbookSubmitButton);
+        }
+
+        /// <summary>The associated app logs Aroha in and waits for the logbook.</summary>
+        internal static void LogInToTheLogbook()
+        {
+            Ui(() => ((MainActivity)Phone.Top).LoginDriver());
+            WaitFor(() => View<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
+            Login("4821");
+            WaitFor(() => View<LinearLayout>(Resource.Id.logbookStartStopWorkLinearLayout) != null);
+        }
+
+        /// <summary>Associates the app, logs Aroha in and starts work at a known place.</summary>
+        internal static void StartWork()
+        {
+            Associate("KAURI-7731");
+            LogInToTheLogbook();
+            DeviceState.SetPosition(-36.85, 174.76);
+            Tap(Resource.Id.logbookStartStopWorkLinearLayout);
+            Submit<LogbookStartWorkScreenActivity>();
+            WaitFor(() => Phone.Top is MainActivity && Main.Current.DriverState.CurrentEntry != null);
+        }
+
         [Fact]
         public void AssociationRefusesAWrongTokenAndAcceptsADepotToken()
         {
@@ -154,8 +191,7 @@ namespace MelreNex.Tests.Droid
             Associate("KAURI-7731");
             Ui(() => ((MainActivity)Phone.Top).LoginDriver());
             Assert.IsType<LoginScreenActivity>(Phone.Top);
-            for (int i = 0; i < 150 && Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter == null; i++)
-                Thread.Sleep(100);
+            WaitFor(() => View<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
 
             Login("1234");
             Assert.IsType<LoginScreenActivity>(Phone.Top);

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
-using Android.Views;
 using Android.Widget;
 using MelreNex.Core.NZ.Repository;
 using MelreNex.Core.Shared.Enums;
@@ -10,7 +8,6 @@ using MelreNex.Core.Shared.Models;
 using MelreNex.Droid.NZ;
 using MelreNex.Droid.NZ.Activities;
 using MelreNex.Tests.Droid;
-using StandIn;
 using StandIn.Host;
 using Xunit;
 using static MelreNex.Tests.Droid.StartTests;
@@ -26,33 +23,10 @@ namespace MelreNex.Tests.Jobs
         public DriveRestStopTests()
         {
             StartPhone(depot);
-            Associate("KAURI-7731");
-            Ui(() => ((MainActivity)Phone.Top).LoginDriver());
-            WaitFor(() => Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
-            Login("4821");
-            WaitFor(() => Phone.Top.FindViewById<LinearLayout>(Resource.Id.logbookStartStopWorkLinearLayout) != null);
-            DeviceState.SetPosition(-36.85, 174.76);
-            Tap(Resource.Id.logbookStartStopWorkLinearLayout);
-            Submit<LogbookStartWorkScreenActivity>();
-            WaitFor(() => Phone.Top is MainActivity && Main.Current.DriverState.CurrentEntry != null);
+            StartWork();
         }
 
         public void Dispose() => Stop(depot);
-
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 150 && !done(); i++)
-                Thread.Sleep(100);
-            UiThread.WaitIdle(15000);
-        }
-
-        static void Tap(int id) => Ui(() => Phone.Top.FindViewById<View>(id).PerformClick());
-
-        static void Submit<T>()
-        {
-            WaitFor(() => Phone.Top is T && Phone.Top.FindViewById<Button>(Resource.Id.LogbookSubmitButton).Enabled);
-            Tap(Resource.Id.LogbookSubmitButton);
-        }
 
         static LogbookEventType Current => Main.Current.DriverState.CurrentEntry.EventType;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using Android.Widget;
 using Cirrious.CrossCore;
 using MelreNex.Core.NZ.Repository;
@@ -10,7 +9,6 @@ using MelreNex.Core.Shared.Models;
 using MelreNex.Droid.NZ;
 using MelreNex.Droid.NZ.Activities;
 using MelreNex.Tests.Droid;
-using StandIn;
 using StandIn.Host;
 using Xunit;
 using static MelreNex.Tests.Droid.StartTests;
@@ -24,36 +22,6 @@ namespace MelreNex.Tests.Jobs
         readonly StartTests app = new StartTests();
 
         public void Dispose() => app.Dispose();
-
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 150 && !done(); i++)
-                Thread.Sleep(100);
-            UiThread.WaitIdle(15000);
-        }
-
-        static T View<T>(int id) where T : Android.Views.View => Phone.Top.FindViewById<T>(id);
-
-        static void Tap(int id) => Ui(() => View<Android.Views.View>(id).PerformClick());
-
-        static void LogInToTheLogbook()
-        {
-            Ui(() => ((MainActivity)Phone.Top).LoginDriver());
-            WaitFor(() => View<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
-            Login("4821");
-            WaitFor(() => View<LinearLayout>(Resource.Id.logbookStartStopWorkLinearLayout) != null);
-        }
-
-        static void StartWork()
-        {
-            Associate("KAURI-7731");
-            LogInToTheLogbook();
-            DeviceState.SetPosition(-36.85, 174.76);
-            Tap(Resource.Id.logbookStartStopWorkLinearLayout);
-            WaitFor(() => Phone.Top is LogbookStartWorkScreenActivity && View<Button>(Resource.Id.LogbookSubmitButton).Enabled);
-            Tap(Resource.Id.LogbookSubmitButton);
-            WaitFor(() => Phone.Top is MainActivity && Main.Current.DriverState.CurrentEntry != null);
-        }
 
         [Fact]
         public void ManualEntryOfPreviousWorkSavesTheWorkWithTheBreakBetween()

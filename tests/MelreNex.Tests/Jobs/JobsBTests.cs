@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Android.Content;
 using Android.Widget;
 using Cirrious.CrossCore;
@@ -30,13 +29,6 @@ namespace MelreNex.Tests.Jobs
             StartTests.Stop(depot);
         }
 
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 150 && !done(); i++)
-                Thread.Sleep(100);
-            UiThread.WaitIdle(15000);
-        }
-
         [Fact]
         public void DepotMessagesAreFetchedAndAQuickReplyReachesTheDepot()
         {
@@ -45,7 +37,7 @@ namespace MelreNex.Tests.Jobs
             StartTests.Ui(() => main.ShowFragment("MelreNex.Droid.NZ.Fragments.MessagingMainScreenFragment"));
             StartTests.Ui(() => main.FindViewById<Android.Support.V4.Widget.SwipeRefreshLayout>(Resource.Id.refresher).PerformClick());
             var list = main.FindViewById<ListView>(Resource.Id.mtMessagesList);
-            WaitFor(() => list.Adapter.Count > 0);
+            StartTests.WaitFor(() => list.Adapter.Count > 0);
             var row = list.ItemViews().First(v => v.FindViewById<TextView>(Resource.Id.txt_thread_message).Text.Contains("Truck 502"));
 
             StartTests.Ui(() => row.FindViewById<Button>(Resource.Id.btn_thread_reply).PerformClick());
@@ -54,7 +46,7 @@ namespace MelreNex.Tests.Jobs
             StartTests.Ui(() => reply.FindViewById<ListView>(Resource.Id.quick_messages_list_view).PerformItemClick(null, 1, 1));
             StartTests.Ui(() => reply.OnMenuItemSelected(0, reply.EnsureOptionsMenu().FindItem(Resource.Id.send_message_menu_item)));
 
-            WaitFor(() => File.Exists(depot.StateFile) && File.ReadAllText(depot.StateFile).Contains("\"toAlias\":\"Workshop\""));
+            StartTests.WaitFor(() => File.Exists(depot.StateFile) && File.ReadAllText(depot.StateFile).Contains("\"toAlias\":\"Workshop\""));
             Assert.Contains("\"originalMessageId\":7004", File.ReadAllText(depot.StateFile));
         }
 
@@ -75,7 +67,7 @@ namespace MelreNex.Tests.Jobs
             Assert.False(screen.IsFinishing);
             StartTests.Ui(() => screen.FindViewById<Button>(Resource.Id.LogbookSubmitButton).PerformClick());
 
-            WaitFor(() => screen.IsFinishing);
+            StartTests.WaitFor(() => screen.IsFinishing);
             Assert.Equal("KFT501", Mvx.Resolve<IVehicleManager>().CurrentVehicle.Registration);
         }
     }

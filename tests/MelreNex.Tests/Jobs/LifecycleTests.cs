@@ -2,10 +2,8 @@ using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using System.Threading;
 using Android.App;
 using Android.Content;
-using Android.Widget;
 using Cirrious.CrossCore;
 using Driver.Core;
 using Driver.Core.Http;
@@ -36,13 +34,6 @@ namespace MelreNex.Tests.Jobs
 
         public void Dispose() => Stop(depot);
 
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 150 && !done(); i++)
-                Thread.Sleep(100);
-            UiThread.WaitIdle(15000);
-        }
-
         /// <summary>The app started again on the same device (data folder and database kept), at its splash screen.</summary>
         static void Restart()
         {
@@ -69,9 +60,7 @@ namespace MelreNex.Tests.Jobs
         public void TheDriverStaysLoggedInAcrossARestartUntilTheSplashFindsTheDriverLoggedInElsewhere()
         {
             Associate("KAURI-7731");
-            Ui(() => ((MainActivity)Phone.Top).LoginDriver());
-            WaitFor(() => Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
-            Login("4821");
+            LogInToTheLogbook();
 
             Restart();
             Assert.IsType<MainActivity>(Phone.Top);
@@ -88,10 +77,7 @@ namespace MelreNex.Tests.Jobs
         public void StartingANewPeriodPurgesTheOldClosedPeriodsButTheNewest()
         {
             Associate("KAURI-7731");
-            Ui(() => ((MainActivity)Phone.Top).LoginDriver());
-            WaitFor(() => Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
-            Login("4821");
-            WaitFor(() => Phone.Top.FindViewById<LinearLayout>(Resource.Id.logbookStartStopWorkLinearLayout) != null);
+            LogInToTheLogbook();
             string Closed(int daysAgo)
             {
                 var period = new LogbookPeriod { Driver = 1001, StartDate = DateTime.UtcNow.AddDays(-daysAgo - 1), EndDate = DateTime.UtcNow.AddDays(-daysAgo), SyncStatus = SyncStatus.Synced };
@@ -103,9 +89,8 @@ namespace MelreNex.Tests.Jobs
             var newest = Closed(40);
             DeviceState.SetPosition(-36.85, 174.76);
 
-            Ui(() => Phone.Top.FindViewById<LinearLayout>(Resource.Id.logbookStartStopWorkLinearLayout).PerformClick());
-            WaitFor(() => Phone.Top is LogbookStartWorkScreenActivity && Phone.Top.FindViewById<Button>(Resource.Id.LogbookSubmitButton).Enabled);
-            Ui(() => Phone.Top.FindViewById<Button>(Resource.Id.LogbookSubmitButton).PerformClick());
+            Tap(Resource.Id.logbookStartStopWorkLinearLayout);
+            Submit<LogbookStartWorkScreenActivity>();
             WaitFor(() => GARROTODriverDatabase.GetAllItems<LogbookPeriod>().All(p => p.Id != old));
 
             var left = GARROTODriverDatabase.GetAllItems<LogbookPeriod>().Select(p => p.Id).ToList();

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using Android.Widget;
 using MelreNex.Droid.NZ;
 using MelreNex.Droid.NZ.Activities;
@@ -19,13 +18,6 @@ namespace MelreNex.Tests.Jobs
 
         public void Dispose() => app.Dispose();
 
-        internal static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 150 && !done(); i++)
-                Thread.Sleep(100);
-            UiThread.WaitIdle(15000);
-        }
-
         internal static void TapMenu(string text) => Ui(() =>
         {
             var menu = Phone.Top.FindViewById<ExpandableListView>(Resource.Id.SlidingMenuView);
@@ -38,10 +30,7 @@ namespace MelreNex.Tests.Jobs
         public void TheSixtyHourDutyPeriodSavedOnManageRulesIsShownOnTheRulesScreen()
         {
             Associate("KAURI-7731");
-            Ui(() => ((MainActivity)Phone.Top).LoginDriver());
-            WaitFor(() => Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
-            Login("4821");
-            WaitFor(() => Phone.Top.FindViewById<LinearLayout>(Resource.Id.logbookStartStopWorkLinearLayout) != null);
+            LogInToTheLogbook();
 
             TapMenu("Manage Logbook Rules");
             Ui(() => Phone.Top.FindViewById<RadioButton>(Resource.Id.manage_logbook_rules_60_hour_rule_radio_button).PerformClick());

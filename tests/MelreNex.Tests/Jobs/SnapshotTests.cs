@@ -1,14 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Android.Widget;
 using Cirrious.CrossCore;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Droid.NZ;
 using MelreNex.Droid.NZ.Activities;
 using MelreNex.Tests.Droid;
-using StandIn;
 using StandIn.Host;
 using Xunit;
 using static MelreNex.Tests.Droid.StartTests;
@@ -22,28 +20,10 @@ namespace MelreNex.Tests.Jobs
 
         public void Dispose() => app.Dispose();
 
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 150 && !done(); i++)
-                Thread.Sleep(100);
-            UiThread.WaitIdle(15000);
-        }
-
-        static void Tap(int id) => Ui(() => Phone.Top.FindViewById(id).PerformClick());
-
         [Fact]
         public void ASnapshotOfTheWorkPeriodIsStoredWithItsActivitiesAndOpensItsSummary()
         {
-            Associate("KAURI-7731");
-            Ui(() => ((MainActivity)Phone.Top).LoginDriver());
-            WaitFor(() => Phone.Top.FindViewById<AutoCompleteTextView>(Resource.Id.ElogDriverAutoComplete).Adapter != null);
-            Login("4821");
-            WaitFor(() => Phone.Top.FindViewById(Resource.Id.logbookStartStopWorkLinearLayout) != null);
-            DeviceState.SetPosition(-36.85, 174.76);
-            Tap(Resource.Id.logbookStartStopWorkLinearLayout);
-            WaitFor(() => Phone.Top is LogbookStartWorkScreenActivity && Phone.Top.FindViewById<Button>(Resource.Id.LogbookSubmitButton).Enabled);
-            Tap(Resource.Id.LogbookSubmitButton);
-            WaitFor(() => Phone.Top is MainActivity && Main.Current.DriverState.CurrentEntry != null);
+            StartWork();
 
             Tap(Resource.Id.logbook_snapshot_linear_layout);
             WaitFor(() => Phone.Top is LogbookSnapshotScreenActivity);
