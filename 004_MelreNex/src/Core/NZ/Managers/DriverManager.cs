@@ -25,7 +25,7 @@ namespace MelreNex.Core.NZ.Managers
             {
                 if (!_currentDriverLoaded)
                 {
-                    var driverId = GARROTODriverDatabase.GetAppSettings<AppSettingsModel>()?.DriverId ?? -1;
+                    var driverId = new AppSettingsManager().GetAppSettings()?.DriverId ?? -1;
                     if (driverId > 0)
                         _currentDriver = GetDriverByDepotId(driverId) as DriverModel;
                     _currentDriverLoaded = true;
