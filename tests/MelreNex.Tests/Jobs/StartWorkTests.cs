@@ -13,7 +13,7 @@ namespace MelreNex.Tests.Jobs
 {
     /// <summary>The logbook jobs of a new driver on the stand-in device, against the depot stand-in.</summary>
     [Collection("DEPOT_SERVER_URL")]
-    public class JobsATests : IDisposable
+    public class StartWorkTests : IDisposable
     {
         readonly StartTests app = new StartTests();
 

@@ -13,7 +13,7 @@ using static MelreNex.Tests.Droid.StartTests;
 namespace MelreNex.Tests.Droid
 {
     [Collection("DEPOT_SERVER_URL")]
-    public class ScreenSweepTests
+    public class MessageNotificationAndLogoutTests
     {
         [Fact]
         public void TheNewMessageNotificationCountsTheDriversNewDepotMessages()

@@ -15,11 +15,11 @@ namespace MelreNex.Tests.Jobs
 {
     /// <summary>Messaging and change vehicle on the stand-in device, against the depot stand-in.</summary>
     [Collection("DEPOT_SERVER_URL")]
-    public class JobsBTests : IDisposable
+    public class MessagingAndChangeVehicleTests : IDisposable
     {
         readonly DepotServer depot = new DepotServer();
 
-        public JobsBTests()
+        public MessagingAndChangeVehicleTests()
         {
             StartTests.StartPhone(depot);
         }

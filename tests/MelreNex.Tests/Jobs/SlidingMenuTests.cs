@@ -20,11 +20,11 @@ namespace MelreNex.Tests.Jobs
 {
     /// <summary>The sliding menu's settings, device information, log out and help pages on the stand-in device, against the depot stand-in.</summary>
     [Collection("DEPOT_SERVER_URL")]
-    public class MenuJobsTests : IDisposable
+    public class SlidingMenuTests : IDisposable
     {
         readonly DepotServer depot = new DepotServer();
 
-        public MenuJobsTests() => StartPhone(depot);
+        public SlidingMenuTests() => StartPhone(depot);
 
         public void Dispose() => Stop(depot);
 

@@ -24,7 +24,7 @@ using Xunit;
 namespace MelreNex.Tests.Jobs
 {
     [Collection("DEPOT_SERVER_URL")]
-    public class JobsDTests
+    public class PilotFeedbackAndRuleEngineComparisonTests
     {
         [Fact]
         public void PilotFeedbackWithDiagnosticsSendsTheDatabaseToExportdbAndCloses()

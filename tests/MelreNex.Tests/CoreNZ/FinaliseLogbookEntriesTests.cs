@@ -8,7 +8,7 @@ using Xunit;
 namespace MelreNex.Tests.CoreNZ
 {
     [Collection("DEPOT_SERVER_URL")]
-    public class SlipTests
+    public class FinaliseLogbookEntriesTests
     {
         [Fact]
         public void StoppingWorkFinalisesTheWorkDaysEntries()

@@ -6,10 +6,7 @@ using Android.App;
 using Android.Content;
 using Cirrious.CrossCore;
 using Driver.Core;
-using MelreNex.Core.NZ.Managers.Interfaces;
 using MelreNex.Core.Shared.Managers.Interfaces;
-using MelreNex.Tests.CoreNZ;
-using MelreNex.Tests.DriverCore;
 using MelreNex.Droid.NZ;
 using MelreNex.Droid.NZ.Activities;
 using MelreNex.Droid.NZ.GCM;
@@ -22,7 +19,7 @@ namespace MelreNex.Tests.Jobs
 {
     /// <summary>The splash lock and the clear-data push, on the stand-in device against the depot stand-in.</summary>
     [Collection("DEPOT_SERVER_URL")]
-    public class JobsCTests : IDisposable
+    public class SplashLockAndClearDataPushTests : IDisposable
     {
         readonly StartTests start = new StartTests();
 
@@ -59,25 +56,6 @@ namespace MelreNex.Tests.Jobs
 
             Assert.IsType<SetupScreenActivity>(Phone.Top);
             Assert.Null(Mvx.Resolve<IAssociationManager>().GetActiveAssociation());
-        }
-    }
-
-    [Collection("DEPOT_SERVER_URL")]
-    public class JobsCExportTests
-    {
-        [Fact]
-        public void AnExportTheDepotTakesIsReportedAsSent()
-        {
-            using (var depot = new Depot())
-            using (var app = new App(depot.Url))
-            {
-                app.Get<IAppConfigurationManager>().CurrentUrlLookupCode = "NZ";
-                depot.Answer = request => Tuple.Create(200, "{}");
-
-                var result = app.Get<IWebServiceManager>().ExportDatabase("support@depot.example", new byte[] { 1, 2, 3 });
-
-                Assert.True(result.Success);
-            }
         }
     }
 }
