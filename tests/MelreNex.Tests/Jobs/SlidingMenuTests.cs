@@ -82,7 +82,9 @@ namespace MelreNex.Tests.Jobs
             foreach (var page in new[] { Tuple.Create("Logbook help", Resource.Id.wvPrivacyAndTerms), Tuple.Create("Messaging help", Resource.Id.wvPrivacyAndTerms), Tuple.Create("Drive safe", Resource.Id.webview) })
             {
                 TapMenu(page.Item1);
-                Assert.Equal("about:blank", Phone.Top.FindViewById<WebView>(page.Item2).Url);
+                var url = Phone.Top.FindViewById<WebView>(page.Item2).Url;
+                Assert.StartsWith("file:///android_asset/", url);
+                Assert.Contains("<h1>" + page.Item1 + "</h1>", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", url.Substring(22))));
                 Assert.Empty(Phone.VisibleDialogs);
             }
         }
