@@ -7,13 +7,7 @@ namespace MelreNex.Core.NZ.Services
     /// </summary>
     public interface ISyncService
     {
-        bool IsAlreadySyncing { get; }
-
-        void SyncToDepo(string syncOption);
-
         bool SyncPushLogbookToDepot(DateTime? syncToDate = null);
-
-        bool SyncPullPush();
 
         bool SyncPullLogbookFromDepot();
     }

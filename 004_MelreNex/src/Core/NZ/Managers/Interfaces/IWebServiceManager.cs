@@ -47,11 +47,5 @@ namespace MelreNex.Core.NZ.Managers.Interfaces
         WebServiceResultModel SyncInspectionData(InspectionDetails inspection, List<InspectionItem> inspectionItems);
 
         WebServiceResultModel ExportDatabase(string recipientEmail, byte[] exportedDatabase, string dbIdentifier = null);
-
-        WebServiceResultModel UpdateVehicleRego(string vehicleRego);
-
-        WebServiceResultModel UpdateLicenseNoAndDriverName(string licenseNo, string lastName, string firstName);
-
-        Task<string> GetReadableAddress(double latitude, double longitude);
     }
 }
