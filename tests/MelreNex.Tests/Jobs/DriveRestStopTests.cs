@@ -33,6 +33,7 @@ namespace MelreNex.Tests.Jobs
         [Fact]
         public void DriveStartsWithTheChosenVehicleAndStopsWithTheOdometerTyped()
         {
+            StandIn.DeviceState.SetPosition(-37.747, 175.2335);
             Tap(Resource.Id.driveStatusButton);
             WaitFor(() => Phone.Top is ChangeVehicleScreenActivity);
             Ui(() =>
@@ -51,7 +52,7 @@ namespace MelreNex.Tests.Jobs
             Submit<LogbookStopDriveScreenActivity>();
             WaitFor(() => Phone.Top is MainActivity && Current == LogbookEventType.Work);
 
-            Assert.Contains(GARROTODriverDatabase.GetAllItems<LogbookEntry>(), e => e.EventType == LogbookEventType.Drive && e.VehicleRego == "KFT501");
+            Assert.Contains(GARROTODriverDatabase.GetAllItems<LogbookEntry>(), e => e.EventType == LogbookEventType.Drive && e.VehicleRego == "KFT501" && e.Address == "Te Rapa, Hamilton");
             Assert.Equal(182420.0, Main.Current.DriverState.CurrentEntry.Odo);
         }
 

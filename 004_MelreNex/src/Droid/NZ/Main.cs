@@ -8,6 +8,7 @@ using Cirrious.CrossCore;
 using Cirrious.MvvmCross.Plugins.Messenger;
 using Driver.Core;
 using Driver.Core.Http;
+using Driver.Core.Location;
 using MelreNex.Core.NZ.Managers;
 using MelreNex.Core.NZ.Managers.Interfaces;
 using MelreNex.Core.NZ.Services;
@@ -94,6 +95,7 @@ namespace MelreNex.Droid.NZ
 
             LoadManagers();
             Setup.register();
+            Mvx.Resolve<ILocationManager>().Init();
         }
 
         /// <summary>
