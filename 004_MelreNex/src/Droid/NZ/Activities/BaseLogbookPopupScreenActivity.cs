@@ -20,7 +20,7 @@ namespace MelreNex.Droid.NZ.Activities
         public const string INTENT_PARAM_DRIVE = "drive";
         public const string INTENT_PARAM_END_TIME_TICKS = "end_time_ticks";
         public const string INTENT_PARAM_ENTRY_START_TIME_TICKS = "entry_start_time_ticks";
-        public const string INTENT_PARAM_EVENT_TYPE = "event_type";
+        public const string INTENT_PARAM_EVENT_TYPE = "eventType";
         public const string INTENT_PARAM_IS_ODOMETER_FROM_DEPOT = "is_odometer_from_depot";
         public const string INTENT_PARAM_MANUAL = "manual";
         public const string INTENT_PARAM_MESSAGE = "message";
