@@ -7,6 +7,7 @@ using Cirrious.CrossCore;
 using MelreNex.Core.NZ.Repository;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Managers.Interfaces;
+using MelreNex.Core.Shared.Models;
 using MelreNex.Droid.NZ;
 using MelreNex.Droid.NZ.Activities;
 using MelreNex.Droid.NZ.BroadcastReceivers;
@@ -51,7 +52,7 @@ namespace MelreNex.Tests.Droid
         }
 
         [Fact]
-        public void AskingTheReceiverForAPushSendsTheLogbookToTheDepot()
+        public void AskingTheReceiverForAPushSendsTheLogbookAndInspectionsToTheDepot()
         {
             var main = Start();
             using (var depot = new Depot())
@@ -62,12 +63,14 @@ namespace MelreNex.Tests.Droid
                 depot.Answer = request => Tuple.Create(200, request.StartsWith("POST drivers/42/syncs") ? "{\"failedPeriods\":[],\"failedEntries\":[],\"failedViolations\":[]}" : "{}");
                 var start = DateTime.UtcNow.AddHours(-2);
                 app.Get<ILogbookStateManager>().ExecuteStateChangeBackgroundTask(LogbookEventType.FinishWork, LogbookEventType.Work, null, true, true, 1000, null, start, false);
+                GARROTODriverDatabase.SaveItem(new InspectionDetails { DriverId = App.DriverId });
 
                 LogbookSyncBroadcastReceiver.SyncToDepot(main, "syncOptionParamPush");
 
                 Assert.True(SpinWait.SpinUntil(() => GARROTODriverDatabase.GetLogbookPeriodsByDriverId(App.DriverId).Single().SyncStatus == SyncStatus.Synced, 10000));
                 lock (depot.Requests)
                     Assert.Contains("POST drivers/42/syncs", depot.Requests);
+                Assert.True(SpinWait.SpinUntil(() => GARROTODriverDatabase.GetAllItems<InspectionDetails>().Single().Status == InspectionSendingStatus.Received, 10000));
             }
         }
     }

@@ -48,7 +48,7 @@ namespace MelreNex.Droid.NZ.Services
             results.AddRange(logbookSyncManager.SyncLogbookViolations(null));
 
             var driver = Mvx.Resolve<IDriverManager>().CurrentDriver;
-            logbookSyncManager.SyncInspectionData(driver != null ? driver.ID : -1);
+            logbookSyncManager.SyncInspectionData(driver != null ? driver.DepotId.GetValueOrDefault(-1) : -1);
             return results;
         }
     }
