@@ -24,6 +24,7 @@ namespace MelreNex.Core.Shared.Models
         public bool IsPendingEntry { get; set; }
 
         [JsonProperty("periodGid")]
+        [SQLite.Column("PeriodId")]
         public string Period { get; set; }
 
         [JsonIgnore]

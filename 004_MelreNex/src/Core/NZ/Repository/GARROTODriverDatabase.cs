@@ -255,7 +255,7 @@ namespace MelreNex.Core.NZ.Repository
                 // Counts this period's entries whose sync status is anything other than SYNCHED.
                 // The status is written into the SQL as its integer value and the period is bound
                 // as a parameter.
-                var commandText = string.Format("SELECT COUNT(id) FROM \"{0}\" WHERE Period = ? AND ({1} <> \"{2}\")",
+                var commandText = string.Format("SELECT COUNT(id) FROM \"{0}\" WHERE PeriodId = ? AND ({1} <> \"{2}\")",
                     typeof(LogbookEntry).Name, nameof(SyncStatus), (int)SyncStatus.SYNCHED);
 
                 if (db.CreateCommand(commandText, periodId).ExecuteScalar<int>() == 0)
@@ -277,9 +277,9 @@ namespace MelreNex.Core.NZ.Repository
                 {
                     // Notes go first because they are found through their entries' IDs; once the
                     // entries are deleted, the subquery would no longer match them.
-                    db.Execute(string.Format("DELETE FROM \"{0}\" WHERE LogId IN (SELECT ID FROM \"{1}\" WHERE Period = ?)",
+                    db.Execute(string.Format("DELETE FROM \"{0}\" WHERE LogId IN (SELECT ID FROM \"{1}\" WHERE PeriodId = ?)",
                         typeof(LogbookNote).Name, typeof(LogbookEntry).Name), periodId);
-                    db.Execute(string.Format("DELETE FROM \"{0}\" WHERE Period = ?", typeof(LogbookEntry).Name), periodId);
+                    db.Execute(string.Format("DELETE FROM \"{0}\" WHERE PeriodId = ?", typeof(LogbookEntry).Name), periodId);
                     db.Execute(string.Format("DELETE FROM \"{0}\" WHERE ID = ?", typeof(LogbookPeriod).Name), periodId);
                 });
             }
