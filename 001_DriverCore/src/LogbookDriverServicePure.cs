@@ -124,7 +124,7 @@ namespace Driver.Core
             var familyName = response.driver.family_name;
             var pinHash = response.driver.pin_hash;
             var active = response.driver.active;
-            // An empty or null rule-set time zone falls back to "Pacific/Auckland".
+            // An empty or null settings.timeZoneId falls back to "Pacific/Auckland".
             var timezone = string.IsNullOrEmpty(response.settings.timeZoneId) ? "Pacific/Auckland" : response.settings.timeZoneId;
 
             var validResponse = new SingleDriverModelResponse(driverIdentifier,

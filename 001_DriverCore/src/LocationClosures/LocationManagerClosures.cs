@@ -16,10 +16,10 @@ namespace LocationClosures
     static partial class LocationManagerClosures
     {
         /// <summary>
-        /// Orders two LocationGPSOnly values by zl, then by zm, then by zn using an ordinal string
-        /// compare. The first field that differs decides, and later fields are never read. Each
-        /// double step tries &lt;, &gt; and == in turn, so the generic comparer is reached only
-        /// when one side is NaN.
+        /// Orders two LocationGPSOnly values by latitude, then by longitude, then by manualAddress
+        /// using an ordinal string compare. The first field that differs decides, and later fields
+        /// are never read. Each double step tries &lt;, &gt; and == in turn, so the generic
+        /// comparer is reached only when one side is NaN.
         /// </summary>
         internal static int CompareGpsOnly(Driver.Core.Location.LocationGPSOnly @this, Driver.Core.Location.LocationGPSOnly obj, Microsoft.FSharp.Core.Unit unitVar)
         {
@@ -49,8 +49,8 @@ namespace LocationClosures
                 num = num13;
             }
             int num4 = num;
-            // Any nonzero result ends the comparison here. Only an exact tie on zl, including NaN
-            // against NaN as the generic comparer reports it, moves on to zm.
+            // Any nonzero result ends the comparison here. Only an exact tie on latitude, including
+            // NaN against NaN as the generic comparer reports it, moves on to longitude.
             if (num4 < 0)
             {
                 int num14 = num4;
@@ -63,7 +63,7 @@ namespace LocationClosures
                     return num15;
                 }
             }
-            // Second key. It is consulted only when zl compared equal.
+            // Second key. It is consulted only when latitude compared equal.
             System.Collections.IComparer genericComparer2 = LanguagePrimitives.GenericComparer;
             double num16 = @this.longitude;
             double num17 = obj.longitude;
@@ -81,7 +81,8 @@ namespace LocationClosures
                 num = num20;
             } else
             {
-                // NaN on either side of zm ends up here, for the same reason as the zl step.
+                // NaN on either side of longitude ends up here, for the same reason as the latitude
+                // step.
                 int num21 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<double>(genericComparer2, num16, num17);
                 num = num21;
             }
@@ -98,9 +99,9 @@ namespace LocationClosures
                     return num23;
                 }
             }
-            // Last key. An ordinal compare works on UTF-16 code units, so the order does not
-            // change with the device culture. A null zn sorts before any non-null string, and two
-            // nulls compare equal.
+            // Last key. An ordinal compare works on UTF-16 code units, so the order does not change
+            // with the device culture. A null manualAddress sorts before any non-null string, and
+            // two nulls compare equal.
             return string.CompareOrdinal(@this.manualAddress, obj.manualAddress);
         }
         /// <summary>
@@ -181,9 +182,9 @@ namespace LocationClosures
             return string.CompareOrdinal(@this.manualAddress, objTemp.manualAddress);
         }
         /// <summary>
-        /// Orders LocationGPSGeocoded values by zo first, with an ordinal string compare, then by
-        /// zp, then by zq. Unlike the GPS-only ordering, the text decides before either double is
-        /// looked at.
+        /// Orders LocationGPSGeocoded values by locationText first, with an ordinal string compare,
+        /// then by longitude, then by latitude. Unlike the GPS-only ordering, the text decides
+        /// before either double is looked at.
         /// </summary>
         internal static int CompareGpsGeocoded(Driver.Core.Location.LocationGPSGeocoded @this, Driver.Core.Location.LocationGPSGeocoded obj, Microsoft.FSharp.Core.Unit unitVar)
         {
@@ -221,7 +222,7 @@ namespace LocationClosures
             }
             else
             {
-                // Only NaN in zp reaches this call.
+                // Only NaN in longitude reaches this call.
                 int num10 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<double>(genericComparer2, num5, num6);
                 num4 = num10;
             }
@@ -255,13 +256,13 @@ namespace LocationClosures
                 int num18 = 0;
                 return num18;
             }
-            // Reached only when zq is NaN on at least one side.
+            // Reached only when latitude is NaN on at least one side.
             int num19 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<double>(genericComparer3, num14, num15);
             return num19;
         }
         /// <summary>
-        /// Same ordering as CompareGpsGeocoded: zo, then zp, then zq. NaN cases are settled by the
-        /// supplied comparer instead of the default one.
+        /// Same ordering as CompareGpsGeocoded: locationText, then longitude, then latitude. NaN
+        /// cases are settled by the supplied comparer instead of the default one.
         /// </summary>
         internal static int CompareGpsGeocodedWithComparer(System.Collections.IComparer comp, Driver.Core.Location.LocationGPSGeocoded @this, Driver.Core.Location.LocationGPSGeocoded objTemp, Microsoft.FSharp.Core.Unit unitVar)
         {
@@ -296,7 +297,7 @@ namespace LocationClosures
             }
             else
             {
-                // Only NaN in zp reaches the supplied comparer.
+                // Only NaN in longitude reaches the supplied comparer.
                 int num10 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<double>(comp, num4, num5);
                 num6 = num10;
             }
@@ -328,13 +329,13 @@ namespace LocationClosures
                 int num18 = 0;
                 return num18;
             }
-            // Only NaN in zq reaches the supplied comparer.
+            // Only NaN in latitude reaches the supplied comparer.
             int num19 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<double>(comp, num14, num15);
             return num19;
         }
         /// <summary>
-        /// Orders LocationGPSGeocodedWithManual values by zs, then zt, then an ordinal compare of
-        /// zu. The first nonzero step wins, and later fields are skipped.
+        /// Orders LocationGPSGeocodedWithManual values by longitude, then latitude, then an ordinal
+        /// compare of manualAddress. The first nonzero step wins, and later fields are skipped.
         /// </summary>
         internal static int CompareGpsGeocodedWithManual(Driver.Core.Location.LocationGPSGeocodedWithManual @this, Driver.Core.Location.LocationGPSGeocodedWithManual obj, Microsoft.FSharp.Core.Unit unitVar)
         {
@@ -391,7 +392,7 @@ namespace LocationClosures
                 num = num20;
             } else
             {
-                // NaN in zt is settled by the generic comparer, so the ordering stays total.
+                // NaN in latitude is settled by the generic comparer, so the ordering stays total.
                 int num21 = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<double>(genericComparer2, num16, num17);
                 num = num21;
             }
@@ -408,12 +409,12 @@ namespace LocationClosures
                     return num23;
                 }
             }
-            // Ordinal and culture independent. A null zu sorts before any non-null text.
+            // Ordinal and culture independent. A null manualAddress sorts before any non-null text.
             return string.CompareOrdinal(@this.manualAddress, obj.manualAddress);
         }
         /// <summary>
-        /// Same field order as CompareGpsGeocodedWithManual: zs, zt, zu. NaN comparisons go to the
-        /// comparer passed in.
+        /// Same field order as CompareGpsGeocodedWithManual: longitude, latitude, manualAddress.
+        /// NaN comparisons go to the comparer passed in.
         /// </summary>
         internal static int CompareGpsGeocodedWithManualWithComparer(System.Collections.IComparer comp, Driver.Core.Location.LocationGPSGeocodedWithManual @this, Driver.Core.Location.LocationGPSGeocodedWithManual objTemp, Microsoft.FSharp.Core.Unit unitVar)
         {

@@ -1218,7 +1218,7 @@ namespace MelreNex.Core.NZ.Managers
             TimeSpan duration = TimeSpan.Zero;
 
             // The list is cast to List, so callers must pass a List. checkDatabase chooses whether
-            // end times come from the database or from this list's committed entries. The deduct
+            // end times come from the database or from the next entry in this list. The deduct
             // value is added to the total, not subtracted.
             var drivingEntries = ((List<LogbookEntry>)entries).FindAll(i => i.EventType == LogbookEventType.DrivingInProgress);
             foreach (var entry in drivingEntries)
@@ -1290,8 +1290,8 @@ namespace MelreNex.Core.NZ.Managers
 
         public double CalculateWorkHours(IList<LogbookEntry> entries, bool includeInvalidRest = false)
         {
-            // With includeInvalidRest every entry is counted, not only work. End times come only
-            // from committed entries in this list.
+            // With includeInvalidRest every entry is counted, not only work. End times come from
+            // the next entry in this list.
             return
                 (includeInvalidRest ? entries.ToList() : ((List<LogbookEntry>)entries).FindAll(i => i.EventType.IsWork()).ToList())
                     .Select(

@@ -225,8 +225,7 @@ namespace MelreNex.Core.NZ.Managers
         }
 
         /// <summary>
-        /// The status argument is not used; the count is always of Delivered messages visible to
-        /// the current driver or asset.
+        /// Counts the messages of the given status visible to the current driver or asset.
         /// </summary>
         public int CountMessagesWithStatus(MessageStatus status)
         {
