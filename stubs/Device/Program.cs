@@ -208,6 +208,11 @@ namespace Device
                 Tap(list, item);
             else if (view is SeekBar bar)
                 bar.Progress = int.Parse(item);
+            else if (view is TimePicker time)
+            {
+                time.Hour = int.Parse(item.Split(':')[0]);
+                time.Minute = int.Parse(item.Split(':')[1]);
+            }
             else
                 throw new InvalidOperationException("the view has no items");
         }
