@@ -3108,7 +3108,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			if (newPeriod)
 			{
 				initWorkPeriodUI();
-				currentDummyMarker = null;
+				validateDummyMarkers(driverState.CurrentEntry);
 			}
 			if (newDay || newPeriod || manual)
 			{
