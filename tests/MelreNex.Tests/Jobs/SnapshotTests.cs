@@ -34,8 +34,9 @@ namespace MelreNex.Tests.Jobs
             var summary = Phone.Activities.OfType<LogbookSnapshotSummaryScreenActivity>().Single();
             var snapshot = Mvx.Resolve<ILogbookSnapshotManager>().GetLogbookSnapshotEntryByIdentifier(summary.FindViewById<TextView>(Resource.Id.new_snapshot_id).Text);
             Assert.Equal("Officer Smith", snapshot.RequestedBy);
-            var activities = Mvx.Resolve<ILogbookSnapshotManager>().GetAllLogbookSnapshotActivitiesBySnapshotId(snapshot.ID).Select(a => a.EventType);
-            Assert.Equal(new[] { "Snapshot", "StartWork", "StartWorkDay" }, activities.OrderBy(t => t));
+            var activities = Mvx.Resolve<ILogbookSnapshotManager>().GetAllLogbookSnapshotActivitiesBySnapshotId(snapshot.ID);
+            Assert.Equal(new[] { "Snapshot", "StartWork", "StartWorkDay" }, activities.Select(a => a.EventType).OrderBy(t => t));
+            Assert.All(activities, a => Assert.InRange(a.DurationMinutes, 0, 1));
             Assert.Equal(snapshot.PdfContent, File.ReadAllBytes(summary.Intent.GetStringExtra(LogbookSnapshotSummaryScreenActivity.INTENT_PARAM_GENERATED_PDF)));
         }
     }

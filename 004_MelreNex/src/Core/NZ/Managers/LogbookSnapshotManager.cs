@@ -98,8 +98,8 @@ namespace MelreNex.Core.NZ.Managers
 					snap.Longitude = ep.Longitude;
 					snap.Latitude = ep.Latitude;
 
-					// EndTime is never assigned here, so GetValueOrDefault on it returns
-					// DateTime.MinValue and the duration is measured against that.
+					// The activity ends where the wrapper ends it (the next entry, or now for the last one).
+					snap.EndTime = w.EndTime.HasValue ? Mvx.Resolve<ITimeManager> ().ToUniversalTime (w.EndTime.Value) : (System.DateTime?)null;
 					snap.DurationMinutes = (int)Cf.GetTimeDifferenceInSecondsMinutesPrecision (snap.StartTime.GetValueOrDefault (), snap.EndTime.GetValueOrDefault ());
 					// Non-work events record zero work minutes, so summing WorkDurationMinutes
 					// counts work time only.
