@@ -9,8 +9,11 @@ namespace MelreNex.Core.Shared.Enums
         Final,
         Valid,
         Invalid,
+        // A violation from a finish moved back: sent again for the depot to judge; finalising,
+        // which turns the non-final entries Final, leaves it as it is.
+        Pending,
         // Names the code also uses for the members above; each shares its member's value.
-        None = NonFinal, NONE = NonFinal, Normal = NonFinal, Ignore = NonFinal, Pending = NonFinal, PendingUpload = NonFinal, Unconfirmed = NonFinal, Sent = NonFinal,
+        None = NonFinal, NONE = NonFinal, Normal = NonFinal, Ignore = NonFinal, PendingUpload = NonFinal, Unconfirmed = NonFinal, Sent = NonFinal,
         Success = Valid,
         Deleted = Invalid, Removed = Invalid
     }

@@ -7,7 +7,7 @@ namespace MelreNex.Core.Shared.Enums
     {
         Valid = 2,
         Invalid = 3,
-        // Pending and Success line up with NonFinal and Valid in LogbookEntryDepotStatus.
+        // Success lines up with Valid in LogbookEntryDepotStatus.
         Pending = 0,
         Success = Valid
     }

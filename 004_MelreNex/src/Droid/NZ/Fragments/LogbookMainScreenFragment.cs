@@ -3142,8 +3142,8 @@ namespace MelreNex.Droid.NZ.Fragments
 		/// <summary>
 		/// The current entry is closed at endTime. A manual stop from rest converts the rest to
 		/// FINISH_WORK and notes whether the minimum break was met. A manual stop from work saves a
-		/// manual FINISH_WORK and drops violations after endTime. Any open overwork violation is
-		/// then stopped at endTime.
+		/// manual FINISH_WORK and marks violations from endTime on pending, to be sent again for
+		/// the depot to judge. Any open overwork violation is then stopped at endTime.
 		/// </summary>
 		public virtual void OnStopWorkBackground(DateTime endTime, bool manual, bool minBreakForDayOrPeriodMet, string notes,
 			DeviceLocation location, double? enteredOdo, bool isDepotOdo)
