@@ -5,6 +5,7 @@ using MelreNex.Core.NZ.Repository;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Models;
+using MelreNex.Core.Shared.Utils;
 using MelreNex.Droid.NZ;
 using MelreNex.Droid.NZ.Activities;
 using MelreNex.Tests.Droid;
@@ -50,6 +51,14 @@ namespace MelreNex.Tests.Jobs
             Assert.Equal("1", View<TextView>(Resource.Id.workPeriodViolationTextView).Text);
             Assert.Equal("OVERWORK\nVIOLATION", View<TextView>(Resource.Id.overworkTextView).Text);
             Assert.True(View<RelativeLayout>(Resource.Id.violationBadgeLayout).IsShown);
+        }
+
+        [Fact]
+        public void WorkStartedTheDayBeforeTitlesTheMainTimelineWithToday()
+        {
+            StartWorkAt(Now.Date.AddHours(-1));
+
+            Assert.Equal(Now.ToString(LocalisedDateFormats.GetDateNoYearFormat()), View<TextView>(Resource.Id.timelineTitle).Text);
         }
 
         [Fact]

@@ -3061,7 +3061,6 @@ namespace MelreNex.Droid.NZ.Fragments
 
 					hideAllToolTips();
 				}
-				rootView.FindViewById<TextView>(Resource.Id.timelineTitle).Text = startDate.ToString(LocalisedDateFormats.GetDateNoYearFormat());
 				if (manual)
 				{
 					// set next working date range
@@ -3078,6 +3077,7 @@ namespace MelreNex.Droid.NZ.Fragments
 					IList<LogbookEntry> dayEntries = Mvx.Resolve<ILogbookManager>().GetWorkDayLogbookEntriesFromPeriodEntries(driverState.PeriodEntryList);
 					updateWorkDayPeriodDuration(driverState.PeriodEntryList, dayEntries);
 				}
+				rootView.FindViewById<TextView>(Resource.Id.timelineTitle).Text = startDate.ToString(LocalisedDateFormats.GetDateNoYearFormat());
 				addMarkerInMainTimeline(LogbookEventType.START_WORK, manual, _timeManager.ToLocalDateTime(occurredDateTime), _timeManager.ToLocalDateTime(occurredDateTime), driverState.CurrentEntry.Id);
 			}
 			restDueWheel.setTextColor(GetColor(Resource.Color.white));
