@@ -5,6 +5,7 @@ using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Droid.NZ;
 using MelreNex.Droid.NZ.Activities;
+using MelreNex.Droid.NZ.Fragments;
 using MelreNex.Tests.CoreNZ;
 using StandIn.Host;
 using Xunit;
@@ -30,11 +31,12 @@ namespace MelreNex.Tests.Droid
         }
 
         [Fact]
-        public void LoggingOutWhileWorkingOffersFinishWorkWhichOpensTheStopWorkConfirmation()
+        public void LoggingOutFromTheMessagesPageWhileWorkingOffersFinishWorkWhichOpensTheStopWorkConfirmation()
         {
             using (new StartTests())
             {
                 StartWork();
+                Ui(() => ((MainActivity)Phone.Top).ShowFragment(typeof(MessagingMainScreenFragment).FullName));
 
                 Ui(() => ((MainActivity)Phone.Top).Logout());
                 WaitFor(() => Phone.Top is LogoutScreenActivity);

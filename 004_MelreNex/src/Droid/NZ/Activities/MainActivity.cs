@@ -35,6 +35,12 @@ namespace MelreNex.Droid.NZ.Activities
 
         public SlidingMenuFragment SlidingMenuFragment { get; private set; }
 
+        /// <summary>
+        /// Set when the logout screen's Finish work comes back while another page shows: the
+        /// logbook shown for it finishes work once it has loaded.
+        /// </summary>
+        public bool FinishWorkOnLogbookLoad { get; set; }
+
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
@@ -177,7 +183,8 @@ namespace MelreNex.Droid.NZ.Activities
 
         /// <summary>
         /// The logout screen answers Canceled when the driver chose to log out, and Ok with the
-        /// finishwork extra when work has to be finished first.
+        /// finishwork extra when work has to be finished first: the logbook finishes it, shown first
+        /// when another page shows.
         /// </summary>
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
@@ -188,7 +195,16 @@ namespace MelreNex.Droid.NZ.Activities
                     if (resultCode == Result.Canceled)
                         LogoutDriver(false, Mvx.Resolve<ITimeManager>().CurrentDateTime);
                     else if (data != null && data.GetBooleanExtra("finishwork", false))
-                        (SupportFragmentManager.FindFragmentById(Resource.Id.MainContent) as LogbookMainScreenFragment)?.FinishWorkFromLogout();
+                    {
+                        var logbook = SupportFragmentManager.FindFragmentById(Resource.Id.MainContent) as LogbookMainScreenFragment;
+                        if (logbook != null)
+                            logbook.FinishWorkFromLogout();
+                        else
+                        {
+                            FinishWorkOnLogbookLoad = true;
+                            ShowFragment(StartPage());
+                        }
+                    }
                     break;
                 case RequestCode.Login:
                     if (resultCode == Result.Ok)

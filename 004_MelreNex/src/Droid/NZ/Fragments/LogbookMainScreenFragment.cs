@@ -2309,7 +2309,8 @@ namespace MelreNex.Droid.NZ.Fragments
 		/// <summary>
 		/// Restores the UI from the last entry. A rest resumes rest mode and may offer to stop work
 		/// at once. A work-type entry restarts work as a resumed session. A finished day shows the
-		/// Start Work button.
+		/// Start Work button. Then a Finish work chosen on the logout screen over another page
+		/// goes on here.
 		/// </summary>
 		public virtual void OnInitPostExecute(LogbookEntry lastEntry)
 		{
@@ -2409,6 +2410,12 @@ namespace MelreNex.Droid.NZ.Fragments
 			if (lastRealEntry != null && lastRealEntry.EventType == LogbookEventType.REST)
 			{
 				_logbookStartStopWorkLayout.Visibility = ViewStates.Gone;
+			}
+
+			if (mainActivity.FinishWorkOnLogbookLoad)
+			{
+				mainActivity.FinishWorkOnLogbookLoad = false;
+				FinishWorkFromLogout();
 			}
 		}
 
