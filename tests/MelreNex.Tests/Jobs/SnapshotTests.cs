@@ -37,6 +37,7 @@ namespace MelreNex.Tests.Jobs
             var activities = Mvx.Resolve<ILogbookSnapshotManager>().GetAllLogbookSnapshotActivitiesBySnapshotId(snapshot.ID);
             Assert.Equal(new[] { "Snapshot", "StartWork", "StartWorkDay" }, activities.Select(a => a.EventType).OrderBy(t => t));
             Assert.All(activities, a => Assert.InRange(a.DurationMinutes, 0, 1));
+            Assert.Single(Mvx.Resolve<ILogbookSnapshotManager>().GetAllLogbookSnapshotNotesByActivityId(activities.Single(a => a.EventType == "StartWorkDay").ID));
             Assert.Equal(snapshot.PdfContent, File.ReadAllBytes(summary.Intent.GetStringExtra(LogbookSnapshotSummaryScreenActivity.INTENT_PARAM_GENERATED_PDF)));
         }
     }

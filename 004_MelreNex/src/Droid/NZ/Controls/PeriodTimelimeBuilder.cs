@@ -337,11 +337,11 @@ namespace MelreNex.Droid.NZ.Controls
                     foreach (var entry in entriesDictionary[timelineEntry.Key])
                     {
                         // logTemp refers to the same wrapper object as entry, so the notes are
-                        // appended onto the caller's entries. Calling this again for the same
-                        // entries adds the same notes a second time.
+                        // set on the caller's entries. Calling this again for the same entries
+                        // (the snapshot's PDF and its record both group them) sets the same notes.
                         var logTemp = entry;
                         var associatedNotes = localLogbookNotes.FindAll(n => n.LogId == entry.ID);
-                        logTemp.AssociatedNotes.AddRange(associatedNotes);
+                        logTemp.AssociatedNotes = associatedNotes;
 
                         entries.Add(logTemp);
                     }
