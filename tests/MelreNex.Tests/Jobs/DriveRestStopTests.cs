@@ -71,7 +71,7 @@ namespace MelreNex.Tests.Jobs
 
             var entries = GARROTODriverDatabase.GetAllItems<LogbookEntry>().ToList();
             Assert.NotNull(entries.Single(e => e.Id == rest.Id).RevisionSupersededTimeStamp);
-            Assert.Contains(entries, e => e.OriginalEntry == rest.Id && e.EventType == LogbookEventType.Work);
+            Assert.Contains(entries, e => e.OriginalEntry == rest.Id && e.EventType == LogbookEventType.Work && e.Order != rest.Order);
             Assert.Equal("Take a rest", Phone.Top.FindViewById<TextView>(Resource.Id.logbookTakeARestTextView).Text);
         }
 

@@ -1083,7 +1083,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			{
 				LogbookEntry workEntry = Mvx.Resolve<ICommonFunctions>().CloneLogbookEntry(entry, _timeManager.CurrentDateTime);
 				workEntry.EventType = LogbookEventType.WORK;
-				workEntry.Order = entry.EventType.GetEventOrderHint(Mvx.Resolve<IAppConfigurationManager>().CountryCode);
+				workEntry.Order = workEntry.EventType.GetEventOrderHint(Mvx.Resolve<IAppConfigurationManager>().CountryCode);
 				workEntry.Id = Guid.NewGuid().ToString();
 				LogbookEntry invalidatedLogbookEntry = Mvx.Resolve<ILogbookEntryManager>().InvalidateLogbookEntry(entry);
 				workEntry.OriginalEntry = invalidatedLogbookEntry.Id;
