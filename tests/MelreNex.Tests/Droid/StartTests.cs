@@ -26,7 +26,8 @@ namespace MelreNex.Tests.Droid
         readonly Process process;
         readonly string state = Path.GetTempFileName();
 
-        public DepotServer()
+        /// <summary>dataDir, when given, holds the depot.json and places.json it answers from.</summary>
+        public DepotServer(string dataDir = null)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -40,6 +41,8 @@ namespace MelreNex.Tests.Droid
             File.Delete(state);
             var start = new ProcessStartInfo("dotnet", "\"" + dll + "\" --urls http://127.0.0.1:" + port) { UseShellExecute = false, RedirectStandardOutput = true };
             start.Environment["DEPOT_STATE"] = state;
+            if (dataDir != null)
+                start.Environment["DEPOT_DATA_DIR"] = dataDir;
             process = Process.Start(start);
             for (int i = 0; i < 100; i++)
             {

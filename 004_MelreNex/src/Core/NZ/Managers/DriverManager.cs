@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
+using Cirrious.CrossCore;
+using Cirrious.MvvmCross.Plugins.Messenger;
 using MelreNex.Core.NZ.Repository;
 using MelreNex.Core.Shared.Managers.Interfaces;
+using MelreNex.Core.Shared.Managers.Messages;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Core.Shared.Models.Interfaces;
 
@@ -17,7 +20,8 @@ namespace MelreNex.Core.NZ.Managers
 
         /// <summary>
         /// Kept by its depot id in the app settings, so the driver logged in before a restart is
-        /// the current driver again; -1 there means none.
+        /// the current driver again; -1 there means none. Setting it tells the screens that show
+        /// the driver.
         /// </summary>
         public DriverModel CurrentDriver
         {
@@ -40,6 +44,7 @@ namespace MelreNex.Core.NZ.Managers
                     new AppSettingsManager().SaveDriverId(value.DepotId.Value);
                 else
                     new AppSettingsManager().ClearDriverData();
+                Mvx.Resolve<IMvxMessenger>().Publish(new CurrentDriverUpdatedMessage(this));
             }
         }
 
