@@ -23,7 +23,7 @@ namespace MelreNex.Tests.Jobs
         [Fact]
         public void ASnapshotOfTheWorkPeriodIsStoredWithItsActivitiesAndOpensItsSummary()
         {
-            StartWork();
+            StartWorkScreenTests.StartWorkAt(Mvx.Resolve<ITimeManager>().CurrentDateTimeLocal.AddHours(-2));
 
             Tap(Resource.Id.logbook_snapshot_linear_layout);
             WaitFor(() => Phone.Top is LogbookSnapshotScreenActivity);
@@ -36,7 +36,7 @@ namespace MelreNex.Tests.Jobs
             Assert.Equal("Officer Smith", snapshot.RequestedBy);
             var activities = Mvx.Resolve<ILogbookSnapshotManager>().GetAllLogbookSnapshotActivitiesBySnapshotId(snapshot.ID);
             Assert.Equal(new[] { "Snapshot", "StartWork", "StartWorkDay" }, activities.Select(a => a.EventType).OrderBy(t => t));
-            Assert.All(activities, a => Assert.InRange(a.DurationMinutes, 0, 1));
+            Assert.InRange(activities.Single(a => a.EventType == "StartWork").DurationMinutes, 119, 121);
             Assert.Single(Mvx.Resolve<ILogbookSnapshotManager>().GetAllLogbookSnapshotNotesByActivityId(activities.Single(a => a.EventType == "StartWorkDay").ID));
             Assert.Equal(snapshot.PdfContent, File.ReadAllBytes(summary.Intent.GetStringExtra(LogbookSnapshotSummaryScreenActivity.INTENT_PARAM_GENERATED_PDF)));
         }

@@ -28,7 +28,7 @@ namespace MelreNex.Tests.Jobs
 
         static DateTime Now => Mvx.Resolve<ITimeManager>().CurrentDateTimeLocal;
 
-        static void StartWorkAt(DateTime start)
+        internal static void StartWorkAt(DateTime start)
         {
             Associate("KAURI-7731");
             LogInToTheLogbook();

@@ -100,7 +100,7 @@ namespace MelreNex.Core.NZ.Managers
 
 					// The activity ends where the wrapper ends it (the next entry, or now for the last one).
 					snap.EndTime = w.EndTime.HasValue ? Mvx.Resolve<ITimeManager> ().ToUniversalTime (w.EndTime.Value) : (System.DateTime?)null;
-					snap.DurationMinutes = (int)Cf.GetTimeDifferenceInSecondsMinutesPrecision (snap.StartTime.GetValueOrDefault (), snap.EndTime.GetValueOrDefault ());
+					snap.DurationMinutes = (int)Cf.GetTimeDifferenceInSecondsMinutesPrecision (snap.StartTime.GetValueOrDefault (), snap.EndTime.GetValueOrDefault ()) / 60;
 					// Non-work events record zero work minutes, so summing WorkDurationMinutes
 					// counts work time only.
 					snap.WorkDurationMinutes = ep.EventType.IsWork () == true ? snap.DurationMinutes : 0;
