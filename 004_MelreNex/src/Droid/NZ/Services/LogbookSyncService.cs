@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;
+using Android.Support.V4.Content;
 using Cirrious.CrossCore;
 using Driver.Core;
 using MelreNex.Core.NZ.Services;
+using MelreNex.Core.Shared;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Droid.NZ.Sync;
@@ -13,13 +15,15 @@ namespace MelreNex.Droid.NZ.Services
 {
     /// <summary>
     /// Syncs the logbook with the depot on a worker: the intent action names the LogbookSyncAction
-    /// (pull, push, or pull then push).
+    /// (pull, push, or pull then push). The screens' sync bars animate from SyncToDepot to
+    /// SyncFinished.
     /// </summary>
     [Service(Exported = false)]
     public class LogbookSyncService : IntentService
     {
         protected override void OnHandleIntent(Intent intent)
         {
+            LocalBroadcastManager.GetInstance(this).SendBroadcast(new Intent(CoreConstants.SyncToDepot));
             try
             {
                 var action = (LogbookSyncAction)Enum.Parse(typeof(LogbookSyncAction), intent.Action);
@@ -31,6 +35,10 @@ namespace MelreNex.Droid.NZ.Services
             catch (Exception ex)
             {
                 Mvx.Resolve<ILogger>().LogMessage($"Logbook Sync Service ({intent.Action}) Error: {ex.Message}", LogLevel.Error, "GARROTODriver.LogbookSyncService");
+            }
+            finally
+            {
+                LocalBroadcastManager.GetInstance(this).SendBroadcast(new Intent(CoreConstants.SyncFinished));
             }
         }
 
