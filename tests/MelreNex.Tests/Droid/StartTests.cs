@@ -34,10 +34,7 @@ namespace MelreNex.Tests.Droid
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             Url = "http://127.0.0.1:" + port + "/DriverNz/";
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "MelreNex.sln")))
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            var dll = Directory.GetFiles(Path.Combine(root, "stubs", "DepotServer", "bin"), "DepotServer.dll", SearchOption.AllDirectories).First();
+            var dll = Directory.GetFiles(Path.Combine(Folder, "bin"), "DepotServer.dll", SearchOption.AllDirectories).First();
             File.Delete(state);
             var start = new ProcessStartInfo("dotnet", "\"" + dll + "\" --urls http://127.0.0.1:" + port) { UseShellExecute = false, RedirectStandardOutput = true };
             start.Environment["DEPOT_STATE"] = state;
@@ -48,6 +45,18 @@ namespace MelreNex.Tests.Droid
             {
                 try { using (var client = new TcpClient("127.0.0.1", port)) return; }
                 catch (SocketException) { Thread.Sleep(100); }
+            }
+        }
+
+        /// <summary>stubs/DepotServer of this checkout: the project, its data and its build.</summary>
+        internal static string Folder
+        {
+            get
+            {
+                var root = AppContext.BaseDirectory;
+                while (!File.Exists(Path.Combine(root, "MelreNex.sln")))
+                    root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+                return Path.Combine(root, "stubs", "DepotServer");
             }
         }
 

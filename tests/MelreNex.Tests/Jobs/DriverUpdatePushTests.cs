@@ -19,11 +19,8 @@ namespace MelreNex.Tests.Jobs
 
         public DriverUpdatePushTests()
         {
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "MelreNex.sln")))
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
             foreach (var file in new[] { "depot.json", "places.json" })
-                File.Copy(Path.Combine(root, "stubs", "DepotServer", file), Path.Combine(data, file));
+                File.Copy(Path.Combine(DepotServer.Folder, file), Path.Combine(data, file));
             depot = new DepotServer(data);
             StartPhone(depot);
         }
