@@ -41,7 +41,7 @@ namespace Driver.Core
         internal EditLocationDialogState state = new EditLocationDialogState(false, false, false);
         internal FSharpFunc<Func<bool>, Unit> updateDialogForLocation;
 
-        public EditLocationDialog(ILocationManager locationManager, IMvxMessenger messenger, IDeviceInfo deviceInfo)
+        public EditLocationDialog(ILocationManager locationManager, IMvxMessenger messenger, IDeviceInfo deviceInfo, FSharpFunc<Func<bool>, Unit> updateDialogForLocation)
         {
             @this = new FSharpRef<EditLocationDialog>(this);
             this.locationManager = locationManager;
@@ -51,12 +51,8 @@ namespace Driver.Core
             location = new Entry { Placeholder = "Tap here to enter location.." };
             locationUpdate = new Button { Text = "Update location" };
             Content = new StackLayout { Children = { image, location, locationUpdate } };
-            // The icon shows found while the field holds a location, searching otherwise.
-            updateDialogForLocation = FSharpFunc<Func<bool>, Unit>.FromConverter(isPopulated =>
-            {
-                image.Source = ImageSource.FromFile(isPopulated() ? "ic_location_found" : "ic_location_searching");
-                return null;
-            });
+            // Tells the screen that hosts the dialog whether a location is there.
+            this.updateDialogForLocation = updateDialogForLocation;
             new EditLocationDialogClosures.LocationUpdateClickedAdd(locationUpdate).Invoke(new EditLocationDialogClosures.EventHandlerCreate().Invoke(
                 FSharpFunc<object, FSharpFunc<EventArgs, Unit>>.FromConverter(_ => new EditLocationDialogClosures.LocationUpdateClicked(this))));
             new EditLocationDialogClosures.LocationTextChangedAdd(location).Invoke(new EditLocationDialogClosures.TextChangedHandlerCreate().Invoke(
@@ -65,11 +61,16 @@ namespace Driver.Core
             updateLocation();
         }
 
+        public EditLocationDialogState State => state;
+
+        public string LocationText => location.Text;
+
         internal bool isLocationPopulated() => !string.IsNullOrEmpty(location.Text);
 
+        /// <summary>A change while the GPS probe runs is the fetched address being applied; any other is the driver's.</summary>
         internal void locationChangedHandler(TextChangedEventArgs e)
         {
-            state = new EditLocationDialogState(state.IsLocationDetected, state.GpsProbeStopped, true);
+            state = new EditLocationDialogState(state.IsLocationDetected, state.GpsProbeStopped, state.IsLocationEdited || !state.GpsProbeStopped);
             updateDialogForLocation.Invoke(new Func<bool>(new EditLocationDialogClosures.SecondLocationPopulatedCheck(this).Invoke));
         }
 

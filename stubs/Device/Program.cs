@@ -121,7 +121,8 @@ namespace Device
                 case "type":
                     UiThread.Invoke(() =>
                     {
-                        var text = Screen.Find(words[1]) as TextView ?? throw new InvalidOperationException(words[1] + " takes no text");
+                        var view = Screen.Find(words[1]);
+                        var text = view as TextView ?? (view as ViewGroup)?.Descendants().OfType<EditText>().FirstOrDefault(e => e.IsShown) ?? throw new InvalidOperationException(words[1] + " takes no text");
                         text.RequestFocus();
                         text.TypeText(rest ?? "");
                     });

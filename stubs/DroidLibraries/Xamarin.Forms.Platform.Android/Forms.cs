@@ -1,6 +1,8 @@
 // Stand-in for the Android half of Xamarin.Forms (Xamarin.Forms.Platform.Android): Forms.Init gives the
 // served Xamarin.Forms core its platform services over the stand-in device (its UI thread, timers,
-// assemblies), and EntryRenderer shows an Entry as an EditText.
+// assemblies) and registers the app's exported renderers, EntryRenderer shows an Entry as an EditText,
+// and a ContentPage's fragment shows its layout, images, entries (through the registered renderer) and
+// buttons as Android views.
 using System;
 using System.IO;
 using System.Linq;
@@ -22,6 +24,7 @@ namespace Xamarin.Forms
         public static void Init(global::Android.Content.Context activity, global::Android.OS.Bundle bundle)
         {
             Device.PlatformServices = new DevicePlatformServices();
+            Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
             IsInitialized = true;
         }
 
@@ -61,8 +64,58 @@ namespace Xamarin.Forms
     }
 }
 
+namespace Xamarin.Forms
+{
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class ExportRendererAttribute : HandlerAttribute
+    {
+        public ExportRendererAttribute(Type handler, Type target) : base(handler, target) { }
+    }
+}
+
 namespace Xamarin.Forms.Platform.Android
 {
+    public static class PageExtensions
+    {
+        public static global::Android.App.Fragment CreateFragment(this ContentPage view, global::Android.Content.Context context) { return new EmbeddedFragment(view); }
+
+        sealed class EmbeddedFragment : global::Android.App.Fragment
+        {
+            readonly ContentPage page;
+
+            public EmbeddedFragment(ContentPage page) { this.page = page; }
+
+            public override global::Android.Views.View OnCreateView(global::Android.Views.LayoutInflater inflater, global::Android.Views.ViewGroup container, global::Android.OS.Bundle savedInstanceState)
+            {
+                return NativeView(page.Content, inflater.Context);
+            }
+
+            static global::Android.Views.View NativeView(View element, global::Android.Content.Context context)
+            {
+                switch (element)
+                {
+                    case ContentView content:
+                        return NativeView(content.Content, context);
+                    case Layout<View> layout:
+                        var group = new global::Android.Widget.LinearLayout(context);
+                        foreach (var child in layout.Children)
+                            group.AddView(NativeView(child, context));
+                        return group;
+                    case Entry entry:
+                        var renderer = (EntryRenderer)Activator.CreateInstance(Registrar.Registered.GetHandlerType(typeof(Entry)) ?? typeof(EntryRenderer), context);
+                        renderer.SetElement(entry);
+                        return renderer;
+                    case Button button:
+                        var native = new global::Android.Widget.Button(context) { Text = button.Text };
+                        native.Click += (sender, e) => ((IButtonController)button).SendClicked();
+                        return native;
+                    default:
+                        return new global::Android.Widget.ImageView(context);
+                }
+            }
+        }
+    }
+
     public class ElementChangedEventArgs<TElement> : EventArgs where TElement : Element
     {
         public ElementChangedEventArgs(TElement oldElement, TElement newElement) { OldElement = oldElement; NewElement = newElement; }
@@ -75,6 +128,19 @@ namespace Xamarin.Forms.Platform.Android
         public EntryRenderer(global::Android.Content.Context context) : base(context) { }
 
         public Entry Element { get; private set; }
+
+        /// <summary>Shows the entry, and its text as the app changes it.</summary>
+        public void SetElement(Entry element)
+        {
+            var old = Element;
+            Element = element;
+            OnElementChanged(new ElementChangedEventArgs<Entry>(old, element));
+            element.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == Entry.TextProperty.PropertyName)
+                    UiThread.Run(() => { if (Control.Text != Element.Text) Control.Text = Element.Text; });
+            };
+        }
 
         protected global::Android.Widget.EditText Control { get; private set; }
 

@@ -1,12 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
+using Android.Views;
 using Android.Widget;
 using MelreNex.Core.NZ.Repository;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Models;
 using MelreNex.Droid.NZ;
 using MelreNex.Droid.NZ.Activities;
+using MelreNex.Droid.NZ.CustomRenders;
 using MelreNex.Tests.Droid;
 using StandIn.Host;
 using Xunit;
@@ -95,6 +97,35 @@ namespace MelreNex.Tests.Jobs
             var entries = GARROTODriverDatabase.GetAllItems<LogbookEntry>().ToList();
             Assert.Null(entries.Single(e => e.Id == rest.Id).RevisionSupersededTimeStamp);
             Assert.DoesNotContain(entries, e => e.OriginalEntry == rest.Id);
+        }
+
+        static T InLocationDialog<T>() where T : View => View<ViewGroup>(Resource.Id.location_dialog_holder).Descendants().OfType<T>().First();
+
+        [Fact]
+        public void ALocationTypedOnTheRestScreenIsTheRestsLocation()
+        {
+            StandIn.DeviceState.SetPosition(-37.747, 175.2335);
+            Tap(Resource.Id.logbookTakeARestLinearLayout);
+            WaitFor(() => Phone.Top is LogbookStartRestScreenActivity && InLocationDialog<EditText>().Text == "Te Rapa, Hamilton");
+            Assert.IsType<CustomEntryRenderer_Droid>(InLocationDialog<EditText>().Parent);
+            Ui(() => InLocationDialog<EditText>().TypeText("Depot gate 3"));
+            Submit<LogbookStartRestScreenActivity>();
+            WaitFor(() => Phone.Top is MainActivity && Main.Current.DriverState.IsResting);
+
+            var rest = Main.Current.DriverState.CurrentEntry;
+            Assert.Equal(("Te Rapa, Hamilton", "Depot gate 3"), (rest.Address, rest.ManualAddress));
+        }
+
+        [Fact]
+        public void UpdateLocationShowsTheAddressTheLocationHasMovedTo()
+        {
+            Tap(Resource.Id.logbookTakeARestLinearLayout);
+            WaitFor(() => Phone.Top is LogbookStartRestScreenActivity && InLocationDialog<EditText>().Text != "");
+            StandIn.DeviceState.SetPosition(-36.9105, 174.8160);
+            Ui(() => InLocationDialog<Button>().PerformClick());
+            WaitFor(() => InLocationDialog<EditText>().Text == "Penrose, Auckland");
+
+            Assert.Equal("Penrose, Auckland", InLocationDialog<EditText>().Text);
         }
 
         [Fact]

@@ -341,6 +341,7 @@ namespace MelreNex.Droid.NZ
 			public const int logbook_violation_tool_tip_message = 2131559485; // 0x7f0d043d
 			public const int logbook_violation_tool_tip_time = 2131559486; // 0x7f0d043e
 			public const int logbook_violation_tool_tip_view_notes = 2131559487; // 0x7f0d043f
+			public const int location_dialog_holder = 2131559665; // 0x7f0d04f1
 			public const int loginFragmentContainer = 2131559488; // 0x7f0d0440
 			public const int logoutAlertMessage = 2131559489; // 0x7f0d0441
 			public const int logoutAlertTitle = 2131559490; // 0x7f0d0442

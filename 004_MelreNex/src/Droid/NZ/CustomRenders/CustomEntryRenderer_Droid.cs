@@ -1,5 +1,9 @@
 using Android.Content;
+using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using MelreNex.Droid.NZ.CustomRenders;
+
+[assembly: ExportRenderer(typeof(Entry), typeof(CustomEntryRenderer_Droid))]
 
 namespace MelreNex.Droid.NZ.CustomRenders
 {

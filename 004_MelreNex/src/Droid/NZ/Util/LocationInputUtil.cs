@@ -5,13 +5,17 @@ using Cirrious.MvvmCross.Plugins.Messenger;
 using Driver.Core;
 using Driver.Core.Location;
 using MelreNex.Droid.NZ.Location;
+using Microsoft.FSharp.Core;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 
 namespace MelreNex.Droid.NZ.Util
 {
     /// <summary>
     /// The location of a logbook screen: the GPS position (with its address) is looked up when the
-    /// screen starts, the screen is told whether a location is there yet, and
-    /// GetLocationFromGpsAndInput hands the location to save (a manual, empty one when the GPS
+    /// screen starts, the edit-location dialog shown on the screen lets the driver confirm or type
+    /// it, the screen is told whether a location is there yet, and GetLocationFromGpsAndInput hands
+    /// the location to save (the typed text as the manual address, a manual, empty one when the GPS
     /// gave none).
     /// </summary>
     public class LocationInputUtil
@@ -23,6 +27,7 @@ namespace MelreNex.Droid.NZ.Util
         private readonly IMvxMessenger _messenger;
         private readonly IDeviceLocationRetrievedCallback _callback;
         private Task<DeviceLocation> _gpsLocation;
+        private EditLocationDialog _dialog;
 
         public LocationInputUtil(Activity activity, IDeviceInfo deviceInfo, ILocationManager locationManager, IDeviceModel deviceModel, IMvxMessenger messenger, IDeviceLocationRetrievedCallback callback)
         {
@@ -36,6 +41,9 @@ namespace MelreNex.Droid.NZ.Util
 
         public void Init(FragmentManager fragmentManager)
         {
+            _dialog = new EditLocationDialog(_locationManager, _messenger, _deviceInfo,
+                FuncConvert.FromAction<Func<bool>>(isLocationPopulated => _activity.RunOnUiThread(() => _callback.UpdateDialogForLocation(isLocationPopulated))));
+            fragmentManager.BeginTransaction().Replace(Resource.Id.location_dialog_holder, new ContentPage { Content = _dialog }.CreateFragment(_activity)).Commit();
             RequestLocation();
         }
 
@@ -53,15 +61,18 @@ namespace MelreNex.Droid.NZ.Util
         public async Task<DeviceLocation> GetLocationFromGpsAndInput()
         {
             DeviceLocation location = null;
+            var typedLocation = _dialog != null && _dialog.State.IsLocationEdited ? _dialog.LocationText ?? string.Empty : null;
             try
             {
-                if (_gpsLocation != null)
+                if (typedLocation != null && _deviceInfo.IsGpsEnabled())
+                    location = await _locationManager.GetGpsLocation(true, typedLocation);
+                else if (typedLocation == null && _gpsLocation != null)
                     location = await _gpsLocation;
             }
             catch (Exception)
             {
             }
-            return location ?? DeviceLocation.NewLocationManual(string.Empty);
+            return location ?? DeviceLocation.NewLocationManual(typedLocation ?? string.Empty);
         }
 
         private void RequestLocation()
