@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Android.Preferences;
+using Android.Views;
 using Android.Webkit;
 using Android.Widget;
 using Cirrious.CrossCore;
@@ -87,6 +88,20 @@ namespace MelreNex.Tests.Jobs
                 Assert.Contains("<h1>" + page.Item1 + "</h1>", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", url.Substring(22))));
                 Assert.Empty(Phone.VisibleDialogs);
             }
+        }
+
+        [Fact]
+        public void TheTermsPageAsksToAgreeUntilTheDriverHasAgreed()
+        {
+            Associate("KAURI-7731");
+            TapMenu("Terms and conditions");
+            Assert.Equal("file:///android_asset/terms.html", View<WebView>(Resource.Id.wvPrivacyAndTerms).Url);
+            Assert.Equal(ViewStates.Visible, View<Button>(Resource.Id.agreeButton).Visibility);
+            Tap(Resource.Id.agreeButton);
+            Assert.Equal(ViewStates.Gone, View<Button>(Resource.Id.agreeButton).Visibility);
+
+            TapMenu("Terms and conditions");
+            Assert.Equal(ViewStates.Gone, View<Button>(Resource.Id.agreeButton).Visibility);
         }
     }
 }

@@ -82,6 +82,7 @@ namespace MelreNex.Droid.NZ.Fragments
             device.AddSectionItem(31, "Drive safe", Resource.Drawable.icon_arrow_cell_right_grey, () => MainActivity.ShowFragment(FRAGMENTS + "DriveSafeFragment"));
             device.AddSectionItem(32, "Settings", Resource.Drawable.icon_arrow_cell_right_grey, () => MainActivity.StartActivity(new Intent(MainActivity, typeof(AppSettingsActivity))));
             device.AddSectionItem(33, "Device information", Resource.Drawable.icon_arrow_cell_right_grey, () => MainActivity.StartActivity(new Intent(MainActivity, typeof(DeviceInfomationScreenActivity))));
+            device.AddSectionItem(34, "Terms and conditions", Resource.Drawable.icon_arrow_cell_right_grey, () => MainActivity.ShowFragment(FRAGMENTS + "TermsFragment"));
             sections.Add(device);
 
             adapter.SetMenu(sections);
