@@ -23,8 +23,7 @@ namespace MelreNex.Tests.Jobs
 
         public void Dispose() => app.Dispose();
 
-        [Fact]
-        public void ManualEntryOfPreviousWorkSavesTheWorkWithTheBreakBetween()
+        static void OpenManualEntryWithTwoWorks()
         {
             Associate("KAURI-7731");
             var finish = DateTime.UtcNow.AddDays(-2).AddMinutes(-1);
@@ -51,11 +50,40 @@ namespace MelreNex.Tests.Jobs
                 Ui(() => View<Spinner>(Resource.Id.manual_entry_work_start_date).SetSelection(View<Spinner>(Resource.Id.manual_entry_work_start_date).SelectedItemPosition + hour / 24));
                 Ui(() => View<TimePicker>(Resource.Id.manual_entry_work_start_time).Hour = hour % 24);
             }
+        }
+
+        [Fact]
+        public void ManualEntryOfPreviousWorkSavesTheWorkWithTheBreakBetween()
+        {
+            OpenManualEntryWithTwoWorks();
             Tap(Resource.Id.manual_entry_work_ConfirmChanges);
             WaitFor(() => Phone.Top is LogbookStartWorkScreenActivity);
 
             var manual = GARROTODriverDatabase.GetAllItems<LogbookEntry>().Where(e => e.EntryType == LogbookEntryType.Manual).OrderBy(e => e.EntryTimeStamp).ThenBy(e => e.Order).Select(e => e.EventType);
             Assert.Equal(new[] { LogbookEventType.StartWorkDay, LogbookEventType.StartWork, LogbookEventType.Rest, LogbookEventType.Work, LogbookEventType.Rest }, manual);
+        }
+
+        [Fact]
+        public void ThePreviewsNotesAndDeleteButtonsEditTheEnteredWork()
+        {
+            OpenManualEntryWithTwoWorks();
+            var list = View<ExpandableListView>(Resource.Id.manual_entry_summary_timeline_exapandable_list_view);
+            Button RowButton(string label, int id) => list.ItemViews().First(v => v.FindViewById(id) != null && v.Descendants().OfType<TextView>().First().Text.Substring(14) == label).FindViewById<Button>(id);
+
+            Ui(() => RowButton("Start Work", Resource.Id.button_edit_notes).PerformClick());
+            Assert.IsType<LogbookEditNotesForManualEntryScreenActivity>(Phone.Top);
+            Ui(() => View<EditText>(Resource.Id.etNote).Text = "Gate code 4412");
+            Tap(Resource.Id.btnEditNotesSave);
+            WaitFor(() => View<ListView>(Resource.Id.lvEditNotesList).Adapter.Count == 2);
+            Tap(Resource.Id.btnEditNotesClose);
+            Ui(() => RowButton("Work", Resource.Id.list_item_text_delete_note).PerformClick());
+            WaitFor(() => list.ItemViews().Count(v => v.FindViewById(Resource.Id.list_item_text_delete_note) != null) == 2);
+            Tap(Resource.Id.manual_entry_work_ConfirmChanges);
+            WaitFor(() => Phone.Top is LogbookStartWorkScreenActivity);
+
+            var manual = GARROTODriverDatabase.GetAllItems<LogbookEntry>().Where(e => e.EntryType == LogbookEntryType.Manual).OrderBy(e => e.EntryTimeStamp).ThenBy(e => e.Order).ToList();
+            Assert.Equal(new[] { LogbookEventType.StartWorkDay, LogbookEventType.StartWork, LogbookEventType.Rest }, manual.Select(e => e.EventType));
+            Assert.Equal(new[] { "Loading at Penrose", "Gate code 4412" }, GARROTODriverDatabase.GetAllItems<LogbookNote>().Where(n => n.LogId == manual[1].Id).Select(n => n.Note));
         }
 
         [Fact]
