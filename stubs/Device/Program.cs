@@ -143,7 +143,7 @@ namespace Device
                     UiThread.Invoke(() => Button(words[1]));
                     break;
                 case "gps":
-                    DeviceState.SetPosition(Number(words[1]), Number(words[2]), words.Length > 3 ? Number(words[3]) : 0);
+                    DeviceState.SetPosition(Number(words[1]), Number(words[2]), words.Length > 3 ? Number(words[3]) : 0, words.Length > 4 ? DateTimeOffset.Parse(words[4], System.Globalization.CultureInfo.InvariantCulture) : (DateTimeOffset?)null);
                     break;
                 case "network":
                     UiThread.Invoke(() => Phone.SetNetwork(words[1] == "on"));

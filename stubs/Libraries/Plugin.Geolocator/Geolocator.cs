@@ -99,7 +99,7 @@ namespace Plugin.Geolocator
 
             static Position Current() =>
                 DeviceState.Latitude.HasValue && DeviceState.Longitude.HasValue
-                    ? new Position(DeviceState.Latitude.Value, DeviceState.Longitude.Value) { Speed = DeviceState.Speed, Accuracy = 5, Timestamp = DateTimeOffset.UtcNow }
+                    ? new Position(DeviceState.Latitude.Value, DeviceState.Longitude.Value) { Speed = DeviceState.Speed, Accuracy = 5, Timestamp = DeviceState.FixTime ?? DateTimeOffset.UtcNow }
                     : null;
 
             /// <summary>The device's fix; without one, waits for the next until the timeout (a cancelled task).</summary>

@@ -24,11 +24,14 @@ namespace StandIn
         public static double? Latitude { get; private set; }
         public static double? Longitude { get; private set; }
         public static double Speed { get; private set; }
+        /// <summary>The time the fix carries, when it is not the phone's clock.</summary>
+        public static DateTimeOffset? FixTime { get; private set; }
 
         public static event Action PositionChanged;
 
-        public static void SetPosition(double latitude, double longitude, double speed = 0)
+        public static void SetPosition(double latitude, double longitude, double speed = 0, DateTimeOffset? fixTime = null)
         {
+            FixTime = fixTime;
             Latitude = latitude;
             Longitude = longitude;
             Speed = speed;

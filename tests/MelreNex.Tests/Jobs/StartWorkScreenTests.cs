@@ -62,6 +62,20 @@ namespace MelreNex.Tests.Jobs
         }
 
         [Fact]
+        public void AGpsFixDatedTomorrowOpensTheInvalidDeviceTimeScreenWithTheGpsDate()
+        {
+            Associate("KAURI-7731");
+            LogInToTheLogbook();
+            var fixTime = DateTimeOffset.Now.AddDays(1);
+            DeviceState.SetPosition(-36.85, 174.76, 0, fixTime);
+            Tap(Resource.Id.logbookStartStopWorkLinearLayout);
+            WaitFor(() => Phone.Top is LogbookInvalidDeviceTimeActivity);
+            DeviceState.SetPosition(-36.85, 174.76);
+
+            Assert.Equal("The device date is wrong. The correct date is " + fixTime.ToString(Main.DATE_FORMAT) + ".", View<TextView>(Resource.Id.instruction).Text);
+        }
+
+        [Fact]
         public void TakeARestStoresTheRestInAWorkPeriodStartedTheDayBefore()
         {
             StartWorkAt(Now.Date.AddHours(-1));

@@ -5,6 +5,7 @@ using Cirrious.MvvmCross.Plugins.Messenger;
 using Driver.Core;
 using Driver.Core.Location;
 using MelreNex.Droid.NZ.Location;
+using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -14,7 +15,8 @@ namespace MelreNex.Droid.NZ.Util
     /// <summary>
     /// The location of a logbook screen: the GPS position (with its address) is looked up when the
     /// screen starts, the edit-location dialog shown on the screen lets the driver confirm or type
-    /// it, the screen is told whether a location is there yet, and GetLocationFromGpsAndInput hands
+    /// it, the screen is told whether a location is there yet and whether the device's date is that of
+    /// the newest GPS fix, and GetLocationFromGpsAndInput hands
     /// the location to save (the typed text as the manual address, a manual, empty one when the GPS
     /// gave none).
     /// </summary>
@@ -80,6 +82,12 @@ namespace MelreNex.Droid.NZ.Util
             _gpsLocation = _deviceInfo.IsGpsEnabled() ? _locationManager.GetGpsLocation(false, string.Empty) : Task.FromResult<DeviceLocation>(null);
             _callback.UpdateDialogForLocation(IsLocationPopulated);
             _gpsLocation.ContinueWith(task => _activity.RunOnUiThread(() => _callback.UpdateDialogForLocation(IsLocationPopulated)));
+            _gpsLocation.ContinueWith(async task =>
+            {
+                var positions = await FSharpAsync.StartAsTask(_locationManager.GetAllPositions(), null, null);
+                if (!positions.IsEmpty)
+                    _activity.RunOnUiThread(() => _callback.gpsTimeCheckResult(positions.Head.Timestamp.LocalDateTime.Date == DateTime.Now.Date, positions.Head.Timestamp.LocalDateTime.ToString(Main.DATE_FORMAT)));
+            });
         }
 
         private bool IsLocationPopulated()
