@@ -102,7 +102,7 @@ namespace Xamarin.Forms.Platform.Android
                             group.AddView(NativeView(child, context));
                         return group;
                     case Entry entry:
-                        var renderer = (EntryRenderer)Activator.CreateInstance(Registrar.Registered.GetHandlerType(typeof(Entry)) ?? typeof(EntryRenderer), context);
+                        var renderer = (EntryRenderer)Activator.CreateInstance(Registrar.Registered.GetHandlerType(typeof(Entry)), context);
                         renderer.SetElement(entry);
                         return renderer;
                     case Button button:

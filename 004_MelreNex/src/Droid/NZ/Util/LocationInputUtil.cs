@@ -63,7 +63,7 @@ namespace MelreNex.Droid.NZ.Util
         public async Task<DeviceLocation> GetLocationFromGpsAndInput()
         {
             DeviceLocation location = null;
-            var typedLocation = _dialog != null && _dialog.State.IsLocationEdited ? _dialog.LocationText ?? string.Empty : null;
+            var typedLocation = _dialog.State.IsLocationEdited ? _dialog.LocationText ?? string.Empty : null;
             try
             {
                 if (typedLocation != null && _deviceInfo.IsGpsEnabled())
