@@ -65,6 +65,8 @@ namespace Driver.Core
 
         public string LocationText => location.Text;
 
+        public Button LocationUpdate => locationUpdate;
+
         internal bool isLocationPopulated() => !string.IsNullOrEmpty(location.Text);
 
         /// <summary>A change while the GPS probe runs is the fetched address being applied; any other is the driver's.</summary>

@@ -124,8 +124,12 @@ namespace MelreNex.Tests.Jobs
             StandIn.DeviceState.SetPosition(-36.9105, 174.8160);
             Ui(() => InLocationDialog<Button>().PerformClick());
             WaitFor(() => InLocationDialog<EditText>().Text == "Penrose, Auckland");
-
             Assert.Equal("Penrose, Auckland", InLocationDialog<EditText>().Text);
+            Submit<LogbookStartRestScreenActivity>();
+            WaitFor(() => Phone.Top is MainActivity && Main.Current.DriverState.IsResting);
+
+            var rest = Main.Current.DriverState.CurrentEntry;
+            Assert.Equal(("Penrose, Auckland", (double?)-36.9105), (rest.Address, rest.Latitude));
         }
 
         [Fact]

@@ -14,11 +14,11 @@ namespace MelreNex.Droid.NZ.Util
 {
     /// <summary>
     /// The location of a logbook screen: the GPS position (with its address) is looked up when the
-    /// screen starts, the edit-location dialog shown on the screen lets the driver confirm or type
-    /// it, the screen is told whether a location is there yet and whether the device's date is that of
-    /// the newest GPS fix, and GetLocationFromGpsAndInput hands
-    /// the location to save (the typed text as the manual address, a manual, empty one when the GPS
-    /// gave none).
+    /// screen starts and again when the driver taps Update location, the edit-location dialog shown
+    /// on the screen lets the driver confirm or type it, the screen is told whether a location is
+    /// there yet and whether the device's date is that of the newest GPS fix, and
+    /// GetLocationFromGpsAndInput hands the location to save (the typed text as the manual address,
+    /// a manual, empty one when the GPS gave none).
     /// </summary>
     public class LocationInputUtil
     {
@@ -45,6 +45,7 @@ namespace MelreNex.Droid.NZ.Util
         {
             _dialog = new EditLocationDialog(_locationManager, _messenger, _deviceInfo,
                 FuncConvert.FromAction<Func<bool>>(isLocationPopulated => _activity.RunOnUiThread(() => _callback.UpdateDialogForLocation(isLocationPopulated))));
+            _dialog.LocationUpdate.Clicked += (sender, e) => RequestLocation();
             fragmentManager.BeginTransaction().Replace(Resource.Id.location_dialog_holder, new ContentPage { Content = _dialog }.CreateFragment(_activity)).Commit();
             RequestLocation();
         }
