@@ -46,9 +46,9 @@ namespace MelreNex.Tests.Jobs
                     View<Button>(Resource.Id.manual_entry_add_new_work).PerformClick();
                 });
                 WaitFor(() => View<EditText>(Resource.Id.manual_entry_work_details).Text == "");
-                var hour = View<TimePicker>(Resource.Id.manual_entry_work_start_time).Hour + 2;
+                var (hour, minute) = (View<TimePicker>(Resource.Id.manual_entry_work_start_time).Hour + 2, View<TimePicker>(Resource.Id.manual_entry_work_start_time).Minute);
                 Ui(() => View<Spinner>(Resource.Id.manual_entry_work_start_date).SetSelection(View<Spinner>(Resource.Id.manual_entry_work_start_date).SelectedItemPosition + hour / 24));
-                Ui(() => View<TimePicker>(Resource.Id.manual_entry_work_start_time).Hour = hour % 24);
+                Ui(() => (View<TimePicker>(Resource.Id.manual_entry_work_start_time).Hour, View<TimePicker>(Resource.Id.manual_entry_work_start_time).Minute) = (hour % 24, minute));
             }
         }
 
