@@ -47,7 +47,7 @@ namespace Driver.Core {
     [Description("Logged Out")]
     [TotalProperties(2)]
     DriverLoggedOut,
-    [Description("Logged Out")]
+    [Description("Logged In")]
     [TotalProperties(2)]
     DriverLoggedIn,
     [Description("Edited An Entry")]
