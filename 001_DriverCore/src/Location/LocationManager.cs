@@ -333,10 +333,10 @@ namespace Driver.Core.Location
 				}
 
 				var head = positions.Head;
-				// This reads whether geolocation is available, not whether the position is fresh.
+				// This reads whether geolocation is unavailable, not whether the position is fresh.
 				// When it is true, the newest cached position is used and the geolocator is not
 				// asked.
-				var isPositionUpToDate = geolocator.IsGeolocationAvailable;
+				var isPositionUpToDate = !geolocator.IsGeolocationAvailable;
 
 				if (isPositionUpToDate)
 				{
@@ -359,7 +359,7 @@ LOG: {logs.Length}
 
                        ");
 				// Asks the geolocator for a position, and only when geolocation is reported
-				// unavailable. A null result falls through to an empty location.
+				// available. A null result falls through to an empty location.
 				var staleGeolocatorPosition = await geolocator.GetPositionAsync();
 
 				if (staleGeolocatorPosition != null)
