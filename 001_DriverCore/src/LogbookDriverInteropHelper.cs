@@ -17,9 +17,9 @@ namespace Driver.Core {
             Action<WebError> webException) {
 
             switch (opt) {
-                case LogbookWebError webError: webException(webError.item); break;
-                case LogbookMethodException methodError: methodException(methodError.item); break;
-                case BadDriverEntry badEntry: badDriver(badEntry.item); break;
+                case LogbookWebError webError: webException(webError.Item); break;
+                case LogbookMethodException methodError: methodException(methodError.Item); break;
+                case BadDriverEntry badEntry: badDriver(badEntry.Item); break;
                 // Any case without a payload other than NotAssociated, such as NoDriversFound or
                 // the invalid-field errors, goes to validation.
                 default:
