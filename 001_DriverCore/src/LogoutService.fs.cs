@@ -143,6 +143,11 @@ namespace Driver.Core
         internal FSharpAsync<Unit> handleLogout(AuthUtil.Passphrase passphrase)
         {
             var deviceDetails = new RequestDeviceDetails(deviceModel.OS, deviceModel.AppVersion, deviceModel.DeviceID, passphrase, envManager.Env());
+            if (!driverManager.CurrentDriverId.HasValue)
+            {
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
+                    FuncConvert.FromFunc<Unit, FSharpAsync<Unit>>(_ => ExtraTopLevelOperators.DefaultAsyncBuilder.Return<Unit>(null)));
+            }
             // MakeRequest runs as soon as this method is called; only doHandleLogout waits until
             // the returned async is run.
             var request = httpService.MakeRequest(
