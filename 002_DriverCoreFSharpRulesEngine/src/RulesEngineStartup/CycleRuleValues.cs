@@ -46,12 +46,24 @@ namespace RulesEngineStartup
         internal static readonly FSharpList<HosRule> initialRules;
 
         /// <summary>
-        /// Ordering checks remaining time first, then current violations, past violations, time
-        /// worked and rest value; rule results and event time are not compared.
+        /// Ordering checks event time first, then rule results, remaining time, current violations,
+        /// past violations, time worked and rest value.
         /// </summary>
         internal static int compareResults(EventProcessResult @this, EventProcessResult obj, Unit unitVar)
         {
-            int result = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<System.TimeSpan>(LanguagePrimitives.GenericComparer, @this.remainingTime, obj.remainingTime);
+            int result = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<System.TimeSpan>(LanguagePrimitives.GenericComparer, @this.eventTime, obj.eventTime);
+            if (result != 0)
+            {
+                return result;
+            }
+
+            result = @this.ruleResults.CompareTo((object)obj.ruleResults, LanguagePrimitives.GenericComparer);
+            if (result != 0)
+            {
+                return result;
+            }
+
+            result = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<System.TimeSpan>(LanguagePrimitives.GenericComparer, @this.remainingTime, obj.remainingTime);
             if (result != 0)
             {
                 return result;
@@ -83,7 +95,19 @@ namespace RulesEngineStartup
         /// </summary>
         internal static int compareResultsWith(System.Collections.IComparer comp, EventProcessResult @this, EventProcessResult objTemp, Unit unitVar)
         {
-            int result = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<System.TimeSpan>(comp, @this.remainingTime, objTemp.remainingTime);
+            int result = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<System.TimeSpan>(comp, @this.eventTime, objTemp.eventTime);
+            if (result != 0)
+            {
+                return result;
+            }
+
+            result = @this.ruleResults.CompareTo((object)objTemp.ruleResults, comp);
+            if (result != 0)
+            {
+                return result;
+            }
+
+            result = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<System.TimeSpan>(comp, @this.remainingTime, objTemp.remainingTime);
             if (result != 0)
             {
                 return result;
@@ -112,7 +136,7 @@ namespace RulesEngineStartup
 
         /// <summary>
         /// Hash runs through the fields in reverse order, mixing each into the running value; it
-        /// includes rule results and event time, which the comparisons skip.
+        /// includes rule results and event time, as the comparisons do.
         /// </summary>
         internal static int hashResult(System.Collections.IEqualityComparer comp, EventProcessResult @this, Unit unitVar)
         {
