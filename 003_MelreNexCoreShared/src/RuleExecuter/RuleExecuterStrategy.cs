@@ -135,20 +135,21 @@ namespace MelreNex.Core.Shared.RuleExecuter
 					if (entry.EventType == LogbookEventType.Drive)
 					{
 						var workDaySinceLastRestEntries = _logbookEntryManager.GetWorkDayLogbookEntriesFromPeriodEntries(tempList, nextEntryTimeStamp);
-						drivingDurationSinceLastRest = CalculateDrivingHours(workDaySinceLastRestEntries, nextEntry);
+						var boundaryEntry = nextEntry ?? new LogbookEntry { EntryTimeStamp = now };
+						drivingDurationSinceLastRest = CalculateDrivingHours(workDaySinceLastRestEntries, boundaryEntry);
 
 						DateTime drivingWindowDueTime;
 						var drivingWindowLeft = _logbookManager.GetDrivingWindowLeft(_logbookRuleManager.CurrentRule, nextEntryTimeStamp, 0, dueTime, out drivingWindowDueTime, startTime, ell, syncToDrivingTimeLeft: false);
 
 						// break due on or after this entry
 						var workSinceLastValidRestEntries = _logbookUsManager.GetWorkDayLogbookEntriesAfterLastValidRest(workDaySinceLastRestEntries, includeInvalidRest: true);
-						workDurationSinceLastRest = CalculateWorkHours(workSinceLastValidRestEntries, nextEntry, true);
+						workDurationSinceLastRest = CalculateWorkHours(workSinceLastValidRestEntries, boundaryEntry, true);
 						// time is overwritten by every out parameter below, so time2 keeps the
 						// entry's own start for each check.
 						var time2 = entry.EntryTimeStamp.GetValueOrDefault();
 
 						// week duty hours
-						var weekHours = CalculateWeekWorkDuration(tempList, nextEntry, (int)_logbookRuleManager.CurrentRule.MaxPeriodDays - 1, nextEntryTimeStamp); //8 days but max day is 7
+						var weekHours = CalculateWeekWorkDuration(tempList, boundaryEntry, (int)_logbookRuleManager.CurrentRule.MaxPeriodDays - 1, nextEntryTimeStamp); //8 days but max day is 7
 
 						LogbookViolationType violation;
 
