@@ -86,7 +86,7 @@ namespace MelreNex.Core.Shared.Utils
 				logbookLogbookEntryResult.Previous = sortedEntryList.ElementAtOrDefault(currentIndex - 1);
 			}
 
-			if (currentIndex < sortedEntryList.Count)
+			if (currentIndex >= 0 && currentIndex < sortedEntryList.Count)
 			{
 				logbookLogbookEntryResult.Next = sortedEntryList.ElementAtOrDefault(currentIndex + 1);
 			}
@@ -122,7 +122,7 @@ namespace MelreNex.Core.Shared.Utils
                 logbookLogbookEntryResult.Previous = sortedEntryList.ElementAt(currentIndex - 1);
             }
 
-            if (currentIndex + 1 < sortedEntryList.Count)
+            if (currentIndex >= 0 && currentIndex + 1 < sortedEntryList.Count)
             {
                 logbookLogbookEntryResult.Next = sortedEntryList.ElementAt(currentIndex + 1);
             }
@@ -180,7 +180,7 @@ namespace MelreNex.Core.Shared.Utils
             LogbookEntry nextEntry = null;
 
             int currentIndex = sortedEntryList.FindIndex(t => t.Id == currentLogbookEntry.Id);
-            if (currentIndex < sortedEntryList.Count - 1)
+            if (currentIndex >= 0 && currentIndex < sortedEntryList.Count - 1)
             {
                 nextEntry = sortedEntryList.ElementAt(currentIndex + 1);
             }
@@ -621,6 +621,8 @@ namespace MelreNex.Core.Shared.Utils
                     return LogbookEventType.ChangeDutyPeriod;
 				case "CERTIFIED":
 					return LogbookEventType.Certified;
+                case "VIOLATION":
+                    return LogbookEventType.Violation;
                 default:
                     throw new ArgumentException(LogbookEventTypeCode + " is not a recognized LogbookEventType code.");
             }
