@@ -111,6 +111,7 @@ namespace MelreNex.Tests.Jobs
 
             Assert.IsType<SetupScreenActivity>(Phone.Top);
             Assert.Null(Mvx.Resolve<IAssociationManager>().GetActiveAssociation());
+            Assert.Empty(Mvx.Resolve<IAssociationManager>().AvailableModules);
         }
     }
 }

@@ -321,7 +321,7 @@ namespace MelreNex.Core.NZ.Managers
             _databaseManager.ClearAllTables();
             // The cached model is cleared together with the tables, so GetActiveAssociation reads
             // the database again and finds nothing.
-            DeviceActivationModel = null;
+            SetupDeviceActivationModel(null);
             _appSettings.ClearDriverData();
             _appSettings.ClearVehicleData();
         }
@@ -334,7 +334,7 @@ namespace MelreNex.Core.NZ.Managers
         {
             _logger.LogMessage("Removing association", LogLevel.Warning);
             _databaseManager.DeleteAllRows<DeviceActivationModel>();
-            DeviceActivationModel = null;
+            SetupDeviceActivationModel(null);
             _appSettings.ClearVehicleData();
         }
 
