@@ -33,6 +33,7 @@ namespace MelreNex.Core.NZ.Managers
         private MvxSubscriptionToken _entriesHaveBeenUpdatedMessageToken;
         private MvxSubscriptionToken _stateHasBeenUpdatedMessageToken;
         private readonly MvxSubscriptionToken _timerUpdatedMessageToken;
+        private readonly object _countersLock = new object();
 
         public double DrivingWindowLeft { get; set; }
         public double DrivingTimeLeft { get; set; }
@@ -50,8 +51,8 @@ namespace MelreNex.Core.NZ.Managers
             _commonFunctions = commonFunctions;
             _logger = logger;
 
-            // Handlers run on thread-pool threads, so several recalculations can overlap and write
-            // the public counters concurrently.
+            // Handlers run on thread-pool threads, so several recalculations can be requested at
+            // once; each recalculation holds a lock while it writes the public counters.
             _entriesHaveBeenUpdatedMessageToken =
                 _mvxMessenger.SubscribeOnThreadPoolThread<EntriesHaveBeenUpdatedMessage>(OnEntriesHaveBeenUpdatedMessage);
             _stateHasBeenUpdatedMessageToken =
@@ -103,6 +104,8 @@ namespace MelreNex.Core.NZ.Managers
             // The whole recalculation and publish is timed and logged under the given label.
             TimerHolder.TrackTime(() =>
             {
+                lock (_countersLock)
+                {
                 var currentRule = _logbookRuleManager.CurrentRule;
 
                 var dayEntries = _logbookEntryManager.DayEntries;
@@ -189,6 +192,7 @@ namespace MelreNex.Core.NZ.Managers
                 usMessage.IsResting = _logbookEntryManager.CurrentEntry == null ||
                                       _logbookEntryManager.CurrentEntry.EventType.IsRestOrFinishWork();
                 _mvxMessenger.Publish(usMessage);
+                }
             }, _logger, $"UpdateCountersAndNotify complete = ");
         }
     }
