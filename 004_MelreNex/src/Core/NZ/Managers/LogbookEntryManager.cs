@@ -36,6 +36,7 @@ namespace MelreNex.Core.NZ.Managers
         private readonly MvxSubscriptionToken _reloadLogbookEntriesMessageToken;
 
         private List<LogbookEntryWrapper> _oldPeriodEntriesList;
+        private readonly object _entriesLock = new object();
 
         public LogbookEntryManager(IMvxMessenger mvxMessenger, ICommonFunctions commonFunctions, ITimeManager timerManager, IDatabaseManager databaseManager, IAppConfigurationManager appConfigurationManager,
             ILogbookRuleManager logbookRuleManager, IDriverManager driverManager, IDeviceModel deviceModel)
@@ -77,12 +78,15 @@ namespace MelreNex.Core.NZ.Managers
         /// </summary>
         private void OnReloadLogbookEntriesMessage(ReloadLogbookEntriesMessage obj)
         {
-            if (CurrentPeriod == null || obj == null)
+            lock (_entriesLock)
             {
-                return;
-            }
+                if (CurrentPeriod == null || obj == null)
+                {
+                    return;
+                }
 
-            Update(true);
+                Update(true);
+            }
         }
 
         /// <summary>
@@ -170,7 +174,7 @@ namespace MelreNex.Core.NZ.Managers
             var logbookEntryWrapperList = LogbookEntryConverter.Convert(entries, false, _commonFunctions, _timeManager).Where(t => t.EndTime >= startDateTime).ToList();
             if (lastlocalTimeStateEntry != null)
             {
-                var lastLocalStateEntry = logbookEntryWrapperList.LastOrDefault(t => t.EventType.IsState() && !_commonFunctions.GetAttributeValueAsBool("TAG", "TRUE"));
+                var lastLocalStateEntry = logbookEntryWrapperList.LastOrDefault(t => t.EventType.IsState() && !_commonFunctions.GetAttributeValueAsBool(t.Attributes, "TAG"));
                 // The last state entry of the older periods is closed at the start of the current
                 // period's first state entry, rather than at the end the converter worked out.
                 if (lastLocalStateEntry != null)
@@ -688,15 +692,18 @@ namespace MelreNex.Core.NZ.Managers
         /// </summary>
         public void Reset()
         {
-            PeriodEntryList.Clear();
-            DayEntries.Clear();
-            CurrentEntry = null;
-            LastStartWorkDayEntry = null;
-            LastValidEntry = null;
-            CurrentDriverPeriods = null;
-            CurrentPeriod = null;
-            RollingPeriodEntryList = new List<LogbookEntryWrapper>();
-            _oldPeriodEntriesList = new List<LogbookEntryWrapper>();
+            lock (_entriesLock)
+            {
+                PeriodEntryList.Clear();
+                DayEntries.Clear();
+                CurrentEntry = null;
+                LastStartWorkDayEntry = null;
+                LastValidEntry = null;
+                CurrentDriverPeriods = null;
+                CurrentPeriod = null;
+                RollingPeriodEntryList = new List<LogbookEntryWrapper>();
+                _oldPeriodEntriesList = new List<LogbookEntryWrapper>();
+            }
         }
 
         /// <summary>
@@ -705,10 +712,13 @@ namespace MelreNex.Core.NZ.Managers
         /// </summary>
         public void ResetPeriodData()
         {
-            PeriodEntryList.Clear();
-            DayEntries.Clear();
-            RollingPeriodEntryList = new List<LogbookEntryWrapper>();
-            _oldPeriodEntriesList = new List<LogbookEntryWrapper>();
+            lock (_entriesLock)
+            {
+                PeriodEntryList.Clear();
+                DayEntries.Clear();
+                RollingPeriodEntryList = new List<LogbookEntryWrapper>();
+                _oldPeriodEntriesList = new List<LogbookEntryWrapper>();
+            }
         }
 
         #endregion
