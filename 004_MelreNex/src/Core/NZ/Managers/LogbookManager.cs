@@ -630,13 +630,13 @@ namespace MelreNex.Core.NZ.Managers
 
         public LogbookEntry GetLastRestEntryBeforeFinishWork(LogbookPeriod period, IList<LogbookEntry> entries, LogbookEntry finishWorkEntry)
         {
-            // The list is cast to List, so callers must pass a List. The earliest qualifying rest
-            // at or before the finish entry is returned, not the latest, despite the method name.
+            // The list is cast to List, so callers must pass a List. The latest qualifying rest
+            // at or before the finish entry is returned.
             var restEntries = ((List<LogbookEntry>)entries).FindAll(i => i.Period == period.Id
                                                                     && i.EntryTimeStamp <= finishWorkEntry.EntryTimeStamp
                                                                     && ((i.EventType == LogbookEventType.Rest) || (i.EventType == LogbookEventType.PersonalConveyance)))
-                .OrderBy(i => i.EntryTimeStamp)
-                .ThenBy(i => i.Order)
+                .OrderByDescending(i => i.EntryTimeStamp)
+                .ThenByDescending(i => i.Order)
                 .ToList();
 
             LogbookEntry lastValidRestEntry = null;
@@ -1495,10 +1495,9 @@ namespace MelreNex.Core.NZ.Managers
             DateTime? isNextEntry = nextEntry == null ? (DateTime?)null : _timeManager.ToLocalDateTime(nextEntry.EntryTimeStamp);
             DateTime curTime = _timeManager.CurrentDateTimeLocal;
 
-            // Day numbers are compared, not whole dates, so a month change can give the wrong
-            // branch. A next entry on a later day caps the limit at 23:59:59.
-            if ((nextEntry == null && curTime.Day > summaryTimeLocal.Day)
-               || (nextEntry != null && isNextEntry != null && isNextEntry.Value.Day > summaryTimeLocal.Day))
+            // Whole dates are compared. A next entry on a later day caps the limit at 23:59:59.
+            if ((nextEntry == null && curTime.Date > summaryTimeLocal.Date)
+               || (nextEntry != null && isNextEntry != null && isNextEntry.Value.Date > summaryTimeLocal.Date))
             {
                 upperBound = new TimeSpan(23, 59, 59);
             }
