@@ -289,6 +289,7 @@ namespace MelreNex.Core.NZ.Managers
             UpdatePeriodEntriesWithAdditionalChanges(violationUpdates, pendingWorkingEntries, pendingEntries);
 
             // Validate entries with the same event type next to each other
+            result.ValidationResults = errorsList;
             ValidateEntriesWithSameEventType(pendingEntries, pendingWorkingEntries, result);
 
             //Move notes from editted auto entries onto new entries
@@ -1416,7 +1417,7 @@ namespace MelreNex.Core.NZ.Managers
                     {
                         // Existing updates are matched by the root of the chain. All pending
                         // revisions of one stored entry are changed together.
-                        if (existingUpdate.NewEntry.OriginalEntry == pendingEntryUpdate.OriginalEntry.OriginalEntry)
+                        if (string.IsNullOrEmpty(pendingEntryUpdate.OriginalEntry.OriginalEntry) ? existingUpdate.NewEntry.Id == pendingEntryUpdate.OriginalEntry.Id : existingUpdate.NewEntry.OriginalEntry == pendingEntryUpdate.OriginalEntry.OriginalEntry)
                         {
                             existingUpdate.NewEntry = CreateLogbookEntryFromPendingUpdate(pendingEntryUpdate);
                             existingUpdate.NewEntry.RevisionType = existingUpdate.RevisionType;
@@ -1449,11 +1450,11 @@ namespace MelreNex.Core.NZ.Managers
                     // previous entry.
                     if (PendingLogbookEntries == null || PendingLogbookEntries.Count == 0)
                     {
-                        periodEntries = _logbookEntryManager.GetLogbookEntriesByPeriod(originalEntry.Period, true);
+                        periodEntries = _logbookEntryManager.GetLogbookEntriesByPeriod(originalEntry != null ? originalEntry.Period : _logbookEntryManager.CurrentPeriod.Id, true);
                     }
 
                     // keep the new entry ordered after a previous entry at the same time
-                    var previousEntry = _commonFunctions.FindPreviousEntry(periodEntries, originalEntry);
+                    var previousEntry = _commonFunctions.FindPreviousEntry(periodEntries, originalEntry ?? pendingEntryUpdate.NewEntry);
                     if (previousEntry != null)
                     {
                         // When the previous entry falls in the same second and its Order is not
