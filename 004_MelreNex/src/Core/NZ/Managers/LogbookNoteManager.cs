@@ -375,6 +375,10 @@ namespace MelreNex.Core.NZ.Managers
                         consecutiveEntries.Add(previous);
                         current = previous;
                     }
+                    else
+                    {
+                        countConsecutiveRestEntries = true;
+                    }
                 }
             }
 
