@@ -119,10 +119,10 @@ namespace MelreNex.Core.NZ.Managers
             var insufficientBreak = false;
             if (fromEventType.IsRest() || fromEventType == LogbookEventType.Personal)
             {
-                // The value stored as "insufficientBreak" is the result of
+                // The value stored as "insufficientBreak" is the negation of
                 // HasMinimumRequiredBreakDurationMet, so it is true when the minimum break was
-                // met. StopRestTask receives it as both validRest and minimumRequiredBreakMet.
-                insufficientBreak = ValidateRestDuration(restDuration);
+                // not met. StopRestTask receives its negation as both validRest and minimumRequiredBreakMet.
+                insufficientBreak = !ValidateRestDuration(restDuration);
             }
             // This check comes before any look at toEventType. When there is no last entry, or the
             // last one finished work, every transition opens a work day through StartWorkTask,
@@ -135,7 +135,7 @@ namespace MelreNex.Core.NZ.Managers
             {
                 if (fromEventType == LogbookEventType.Rest)
                 {
-                    StopRestTask(fromEventType, toEventType, insufficientBreak, insufficientBreak, currentLocation, odometerValue, true, logbookEntryAdditionalDetails, entryDateTime, isDepotOdometerValue, logbookEntryType);
+                    StopRestTask(fromEventType, toEventType, !insufficientBreak, !insufficientBreak, currentLocation, odometerValue, true, logbookEntryAdditionalDetails, entryDateTime, isDepotOdometerValue, logbookEntryType);
                 }
                 else
                 {
@@ -150,7 +150,7 @@ namespace MelreNex.Core.NZ.Managers
                 }
                 else if (fromEventType == LogbookEventType.Rest)
                 {
-                    StopRestTask(fromEventType, toEventType, insufficientBreak, insufficientBreak, currentLocation, odometerValue, false, logbookEntryAdditionalDetails, entryDateTime, isDepotOdometerValue, logbookEntryType);
+                    StopRestTask(fromEventType, toEventType, !insufficientBreak, !insufficientBreak, currentLocation, odometerValue, false, logbookEntryAdditionalDetails, entryDateTime, isDepotOdometerValue, logbookEntryType);
                 }
                 else if (fromEventType == LogbookEventType.Personal)
                 {
