@@ -399,12 +399,12 @@ namespace MelreNex.Core.NZ.Managers {
         }
 
         /// <summary>
-        /// oldVehicle must not be null: its Registration is read before any check. The vehicle id
+        /// A null oldVehicle is treated like one with no registration. The vehicle id
         /// saved is that of _vehicleManager.CurrentVehicle after the odometer updates, not the
         /// newVehicle argument.
         /// </summary>
         public void ChangeVehicle(VehicleModel oldVehicle, VehicleModel newVehicle, DeviceLocation location, DateTime currentDateTime) {
-            if (!string.IsNullOrEmpty(oldVehicle.Registration)) {
+            if (oldVehicle != null && !string.IsNullOrEmpty(oldVehicle.Registration)) {
                 _vehicleManager.UpdateVehicleOdo(oldVehicle.Registration, oldVehicle.LastOdoReading);
             }
 
@@ -428,7 +428,7 @@ namespace MelreNex.Core.NZ.Managers {
 
                 // An old vehicle with no registration produces the single-vehicle note, so no
                 // empty registration appears in the text.
-                if (string.IsNullOrEmpty(oldVehicle.Registration)) {
+                if (oldVehicle == null || string.IsNullOrEmpty(oldVehicle.Registration)) {
                     newMessage = string.Format("Vehicle changed to {0} ({1})", newVehicle.Registration, (_commonFunctions.FormatOdometer(LocalisedDistance.ConvertKmForDisplayToUserLocale(_appConfigurationManager.CountryCode, newVehicle.LastOdoReading, 2)) + " " + distanceUnit));
                 } else {
                     newMessage = string.Format("Vehicle changed from {0} ({1}) to {2} ({3})", oldVehicle.Registration, (_commonFunctions.FormatOdometer(LocalisedDistance.ConvertKmForDisplayToUserLocale(_appConfigurationManager.CountryCode, oldVehicle.LastOdoReading, 2)) + " " + distanceUnit), newVehicle.Registration, (_commonFunctions.FormatOdometer(LocalisedDistance.ConvertKmForDisplayToUserLocale(_appConfigurationManager.CountryCode, newVehicle.LastOdoReading, 2)) + " " + distanceUnit));
@@ -1362,7 +1362,7 @@ namespace MelreNex.Core.NZ.Managers {
 
                             return true;
                         }
-                    } else if (olderRestResults.IsRequiredSleeperBerth || latestRestResults.ContainsRequiredSleeperBerth) {
+                    } else if (olderRestResults.IsRequiredSleeperBerth || olderRestResults.ContainsRequiredSleeperBerth) {
                         if (latestRestResults.IsCombinationRestMet) {
                             endTime = olderRestResults.RequiredSleeperEndTime;
                             entry = olderRestResults.SleeperEndtimeEntryModel;
