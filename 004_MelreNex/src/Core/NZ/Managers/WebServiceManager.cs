@@ -1029,11 +1029,11 @@ namespace MelreNex.Core.NZ.Managers
 
 				var response = GetResponse(httpWebRequest);
 
-				// Any other 2xx status leaves Success true and sets the status to Ok; the status
-				// stays at its default after a 200 or 204.
+				// A 200 or 204, like any other 2xx status, sets the status to Ok.
 				if (response.StatusCode == HttpStatusCode.OK || response.StatusCode == HttpStatusCode.NoContent)
 				{
 				   webServiceResult.Success = true;
+				   webServiceResult.WebServiceResultStatus = WebServiceResultStatus.Ok;
 				}
 				else
 				{
@@ -1696,8 +1696,7 @@ namespace MelreNex.Core.NZ.Managers
 		{
 			var json = new JsonObject();
 
-			// A failure part-way leaves the fields set so far in the object and still returns it,
-			// so the server may get an inspection missing later fields or items.
+			// A failure part-way is logged and rethrown, so no partial inspection is sent.
 			try
 			{
 				json["gid"] = inspection.Id;
@@ -1741,6 +1740,7 @@ namespace MelreNex.Core.NZ.Managers
 			{
 				_logger.LogMessage("Error forming JSON string for inspection data with ID: " + inspection.Id, LogLevel.Error, null);
 				_logger.LogMessage("Exception: " + ex.Message, LogLevel.Error, null);
+				throw;
 			}
 			_logger.LogMessage("JSON=" + json, LogLevel.Verbose, null);
 			return json.ToString();
