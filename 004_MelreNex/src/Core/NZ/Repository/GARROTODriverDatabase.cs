@@ -191,9 +191,9 @@ namespace MelreNex.Core.NZ.Repository
                 if (modifiedTimeStamp.HasValue)
                 {
                     modifiedTimeSql = ", ModifiedTimeStamp = ?";
-                    // The timestamp is stored as the text from DateTime.ToString, so its format
-                    // follows the current culture.
-                    args.Add(modifiedTimeStamp.ToString());
+                    // The timestamp is bound as a DateTime, so it is stored in the same format as
+                    // the column's other values.
+                    args.Add(modifiedTimeStamp.Value);
                 }
 
                 args.AddRange(ids);
@@ -237,7 +237,7 @@ namespace MelreNex.Core.NZ.Repository
 
         /// <summary>
         /// Only current revisions count; entries with a superseded timestamp are ignored. Matches
-        /// are ordered by EntryTimeStamp ascending.
+        /// are ordered by EntryTimeStamp descending.
         /// </summary>
         public static LogbookEntry GetLastFinishWorkInLogbookPeriod(string period)
         {
@@ -245,7 +245,7 @@ namespace MelreNex.Core.NZ.Repository
                 .Where(entry => entry.EventType == EventType.FINISHED_WORK &&
                                 entry.RevisionSupersededTimeStamp == null &&
                                 entry.Period == period)
-                .OrderBy(entry => entry.EntryTimeStamp).FirstOrDefault();
+                .OrderByDescending(entry => entry.EntryTimeStamp).FirstOrDefault();
         }
 
         public static bool HasPendingPeriodData(string periodId)
