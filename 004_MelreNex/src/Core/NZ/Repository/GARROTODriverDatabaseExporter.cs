@@ -21,6 +21,8 @@ namespace MelreNex.Core.NZ.Repository
             }
             catch (Exception e)
             {
+                Console.WriteLine("Database export failed: " + e.Message);
+                throw;
             }
             finally
             {
