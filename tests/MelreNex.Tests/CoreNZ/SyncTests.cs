@@ -33,7 +33,9 @@ namespace MelreNex.Tests.CoreNZ
 
                 Assert.True(app.Get<ISyncService>().SyncPushLogbookToDepot());
 
-                var sent = depot.Bodies.Select(JObject.Parse).ToList();
+                // The refused entry's period is read back from the depot before the push is tried again.
+                Assert.Contains(depot.Requests, r => r.StartsWith("GET logbookperiod?driverId=42"));
+                var sent = depot.Bodies.Where((b, i) => depot.Requests[i].StartsWith("POST")).Select(JObject.Parse).ToList();
                 Assert.Equal(period.Id, (string)sent.SelectMany(b => b["periods"]).Single()["gid"]);
                 Assert.Equal(database.GetLogbookEntriesByPeriod(period.Id, true).Select(e => e.Id).OrderBy(i => i),
                     sent.SelectMany(b => b["entries"]).Select(e => (string)e["gid"]).Distinct().OrderBy(i => i));

@@ -208,7 +208,7 @@ namespace MelreNex.Core.NZ.Services
             var syncPushResult = _logbookSyncManager.SyncLogbookPeriods(filterOutBadRecord);
             syncPushResultList.AddRange(syncPushResult);
             _logbookSyncManager.SyncLogbookSnapshot();
-            _logbookSyncManager.SyncLogbookEntries(filterDeleteEntries);
+            syncPushResult = _logbookSyncManager.SyncLogbookEntries(filterDeleteEntries);
             syncPushResultList.AddRange(syncPushResult);
             syncPushResult = _logbookSyncManager.SyncLogbookViolations(filterDeleteEntries);
             syncPushResultList.AddRange(syncPushResult);
