@@ -85,7 +85,7 @@ namespace MelreNex.Droid.NZ.Activities
             {
                 // Whitespace-only text is not added, but the field is cleared and the keyboard
                 // hidden either way.
-                if (!string.IsNullOrWhiteSpace(etNote.Text.Trim()))
+                if (!string.IsNullOrWhiteSpace(etNote.Text.Trim()) && GetAssociatedModel() != null)
                 {
                     var systemNotesOnly = Intent.GetBooleanExtra(INTENT_PARAM_SYSTEM_NOTES_ONLY, false);
                     // Zero coordinates are passed. The note type is System only when the intent
