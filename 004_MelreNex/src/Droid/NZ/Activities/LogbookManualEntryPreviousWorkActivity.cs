@@ -537,9 +537,9 @@ namespace MelreNex.Droid.NZ.Activities
             foreach (var wrappedData in validationContext.Entries)
             {
                 var data = wrappedData.Data;
-                // data and wrappedData.Data are the same object, so this line appends the entry's
-                // notes to itself.
-                data.AssociatedNotes.AddRange(wrappedData.Data.AssociatedNotes);
+                // data and wrappedData.Data are the same object, so this line gives the entry its
+                // own copy of its notes.
+                data.AssociatedNotes = new List<LogbookNote>(wrappedData.Data.AssociatedNotes);
 
                 context.EnteredData.Add(data);
             }
