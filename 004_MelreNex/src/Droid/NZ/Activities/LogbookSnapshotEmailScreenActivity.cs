@@ -166,7 +166,7 @@ namespace MelreNex.Droid.NZ.Activities
             }
             else
             {
-                var emailRegex = "^([0-9a-zA-Z]([-\\.\\w]*[0-9a-zA-Z])*@([0-9a-zA-Z][-\\w]*[0-9a-zA-Z]\\.)+[a-zA-Z]{2,9})$";
+                var emailRegex = "^([0-9a-zA-Z]([-\\.\\w]*[0-9a-zA-Z])?@([0-9a-zA-Z][-\\w]*[0-9a-zA-Z]\\.)+[a-zA-Z]{2,9})$";
 
                 if (!Regex.Match(emailTextView.Text, emailRegex).Success)
                 {
