@@ -408,7 +408,7 @@ namespace MelreNex.Droid.NZ.Activities
                 Tuple.Create<string, Func<TimeSpan, bool>>("30 Minutes", te(30))
             };
 
-            if (te(30).Invoke(timeDiff))
+            if (timeDiff > TimeSpan.Zero && te(30).Invoke(timeDiff))
             {
                 // limits is in ascending order, so First returns the smallest bucket that holds
                 // the gap. The te(30) test above guarantees at least the last entry matches, so
