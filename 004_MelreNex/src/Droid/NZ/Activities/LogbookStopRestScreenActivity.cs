@@ -130,12 +130,15 @@ namespace MelreNex.Droid.NZ.Activities
 
             var isWorkAssigned = _associationManager.AvailableModules.Contains(ApplicationModule.WorkManager);
 
-            // Reads CurrentVehicle.DepotId without the null check used for currentOdo above, so a
-            // vehicle is needed here.
-            var autoPopulateDistanceReading = new AutoPopulateDistanceReading(this, _vehicleManager.CurrentVehicle.DepotId, odoTextView, autopopulateImageView,
-                depotDistanceOverride, isWorkAssigned, false, depotValueChanged);
+            // Reads CurrentVehicle.DepotId, so the depot reading is only filled in when a
+            // vehicle is associated.
+            if (_vehicleManager.CurrentVehicle != null)
+            {
+                var autoPopulateDistanceReading = new AutoPopulateDistanceReading(this, _vehicleManager.CurrentVehicle.DepotId, odoTextView, autopopulateImageView,
+                    depotDistanceOverride, isWorkAssigned, false, depotValueChanged);
 
-            autoPopulateDistanceReading.Execute();
+                autoPopulateDistanceReading.Execute();
+            }
             FindViewById<Button>(Resource.Id.cancelButton).Click += (sender, e) =>
             {
                 SetResult(Result.Canceled);
