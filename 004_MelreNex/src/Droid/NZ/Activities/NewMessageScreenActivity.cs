@@ -69,15 +69,18 @@ namespace MelreNex.Droid.NZ.Activities
                     {
                         // The send sound plays and its player is released on completion, so the
                         // field becomes null after the first send.
-                        mediaPlayer.Start();
-                        mediaPlayer.Completion += (m_sender, m_e) =>
+                        if (mediaPlayer != null)
                         {
-                            if (mediaPlayer != null)
+                            mediaPlayer.Start();
+                            mediaPlayer.Completion += (m_sender, m_e) =>
                             {
-                                mediaPlayer.Release();
-                                mediaPlayer = null;
-                            }
-                        };
+                                if (mediaPlayer != null)
+                                {
+                                    mediaPlayer.Release();
+                                    mediaPlayer = null;
+                                }
+                            };
+                        }
 
                         // Saving the message and starting the sync service run off the UI thread
                         // so Finish is not delayed. The text is read from the edit box inside the
