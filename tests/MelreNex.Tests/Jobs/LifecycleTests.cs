@@ -74,6 +74,21 @@ namespace MelreNex.Tests.Jobs
         }
 
         [Fact]
+        public void ADevicePairedBeforeGoesOnToTheMainScreenOnceTheDepotRenewsThePairing()
+        {
+            Associate("KAURI-7731");
+            var pairing = Mvx.Resolve<IAssociationManager>().GetActiveAssociation();
+            foreach (var daysAgo in new[] { 2, 1 })
+                GARROTODriverDatabase.SaveItem(new AssociationModel { IsActive = true, DeviceID = pairing.DeviceID, AuthenticationToken = pairing.AuthenticationToken, Timestamp = DateTime.Now.AddDays(-daysAgo) });
+            Mvx.Resolve<IAssociationManager>().RemoveAssociation();
+
+            Restart();
+            WaitFor(() => Phone.Top is MainActivity || Phone.Top is SetupScreenActivity);
+            Assert.IsType<MainActivity>(Phone.Top);
+            Assert.NotNull(Mvx.Resolve<IAssociationManager>().GetActiveAssociation());
+        }
+
+        [Fact]
         public void StartingANewPeriodPurgesTheOldClosedPeriodsButTheNewest()
         {
             Associate("KAURI-7731");

@@ -70,10 +70,13 @@ namespace MelreNex.Droid.NZ.Activities
                     if (activeAssociation)
                         activeAssociation = await _associationManager.AttemptAssociationRefresh();
 
-                    // ResetState runs only after a successful refresh. Even then hasAssociation is
-                    // still false, so the flow falls through to setup.
+                    // ResetState runs only after a successful refresh, which then marks the
+                    // device as paired so the flow continues to the main screen.
                     if (activeAssociation)
+                    {
                         Main.Current.ResetState();
+                        hasAssociation = true;
+                    }
                     else {
                         var fragment = new NotOnlineExitAlertDialog();
                         fragment.Show(FragmentManager, "notOnlineExitAlertDialog");
