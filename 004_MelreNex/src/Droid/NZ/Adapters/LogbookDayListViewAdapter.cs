@@ -217,10 +217,11 @@ namespace MelreNex.Droid.NZ.Adapters
             }
             else
             {
-                // OdometerText is not cleared here, so a recycled row that last showed a Driving
-                // entry keeps that odometer text.
+                // OdometerText is cleared here, so a recycled row that last showed a Driving
+                // entry does not keep that odometer text.
                 viewHolder.LocationText.Text = item.ManualLocationText;
                 viewHolder.RegoText.Text = item.VehicleRego;
+                viewHolder.OdometerText.Text = odoText;
             }
 
 
