@@ -117,7 +117,7 @@ namespace MelreNex.Droid.NZ.Adapters
 		/// </summary>
 		public string GetDateForItem(int position)
 		{
-			var viewid = ((RelativeLayout)GetItem(position)).Tag.ToString();
+			var viewid = ((PeriodTimelinesListItem)GetRawItem(position)).TimelineDateTime.ToString(Main.DATE_FORMAT);
 			if (!string.IsNullOrEmpty(viewid) && viewid.Contains(";"))
 			{
 				viewid = viewid.Substring(0, viewid.IndexOf(";", StringComparison.Ordinal));
