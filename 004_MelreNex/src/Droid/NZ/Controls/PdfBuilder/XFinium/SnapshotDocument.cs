@@ -273,10 +273,13 @@ namespace MelreNex.Droid.NZ.Controls.PdfBuilder.XFinium
             entry = entryWithNotes;
             if (entry.EventType.IsWork())
             {
-                // A missing start or end time falls back to DateTime.MinValue. If only the end is
-                // missing, the difference is negative and lowers the day total.
-                var duration = _commonFunctions.CleanTime(entry.EndTime ?? DateTime.MinValue) - _commonFunctions.CleanTime(entry.StartTime ?? DateTime.MinValue);
-                daySummaryInfo.TotalHoursWorkedInSeconds += duration.TotalSeconds;
+                // A missing start time falls back to DateTime.MinValue. An entry with no end time
+                // is still open and adds nothing to the day total.
+                if (entry.EndTime.HasValue)
+                {
+                    var duration = _commonFunctions.CleanTime(entry.EndTime ?? DateTime.MinValue) - _commonFunctions.CleanTime(entry.StartTime ?? DateTime.MinValue);
+                    daySummaryInfo.TotalHoursWorkedInSeconds += duration.TotalSeconds;
+                }
             }
             else if (entry.EventType == LogbookEventType.Violation)
             {
