@@ -279,7 +279,7 @@ namespace MelreNex.Droid.NZ.Controls
             statusLabels = new string[] { rulerLabels.GetRulerWorkLabel(), rulerLabels.GetRulerRestLabel() };
 
             // creating timeline layouts
-            while (commonFunctions.CompareDateTime(periodStartDate, currentLogTime) <= 0)
+            while (commonFunctions.CompareDateTime(periodStartDate.Date, currentLogTime.Date) <= 0)
             {
                 dateKey = currentLogTime.ToString(Main.DATE_FORMAT_SORT);
                 ruler = new TimelineRuler(context);
