@@ -183,7 +183,7 @@ namespace MelreNex.Droid.NZ.Controls
 		}
 		/// <summary>
 		/// Variant taking vehicle flags. Unlike the method above, a zero km reading falls through
-		/// to later checks, and an over-range reading sets distanceConfirmed to true.
+		/// to later checks.
 		/// </summary>
 		public static void ValidateOdometerValueUs(Context context, Double lastOdoReading, string odoText, ref bool proceed, ref bool distanceConfirmed, ref string message, bool isNonDepoVehicle = false, bool isToDrive =false, bool isNewVehicle = false)
 		{
@@ -217,7 +217,7 @@ namespace MelreNex.Droid.NZ.Controls
 			{
 				message = context.GetString(Resource.String.Trip_Alert_BIGGER);
 				proceed = false;
-				distanceConfirmed = true;
+				distanceConfirmed = false;
 				return;
 			}
 
