@@ -38,9 +38,11 @@ namespace Android.OS
 
         public void PutString(string key, string value) { values[key] = value; }
         public void PutBoolean(string key, bool value) { values[key] = value; }
+        public void PutLong(string key, long value) { values[key] = value; }
         public string GetString(string key) { return Get<string>(key, null); }
         public string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public bool GetBoolean(string key, bool defaultValue = false) { return Get(key, defaultValue); }
+        public long GetLong(string key) { return Get(key, 0L); }
     }
 
     public sealed class Message : Java.Lang.Object

@@ -21,6 +21,7 @@ namespace StandIn.Host
 
         public Activity HostActivity { get { return Core?.Activity; } }
         public string Tag { get; internal set; }
+        public Bundle Arguments { get; set; }
         public View View { get; private set; }
         public bool IsAdded { get; internal set; }
         public bool IsRemoving { get; internal set; }

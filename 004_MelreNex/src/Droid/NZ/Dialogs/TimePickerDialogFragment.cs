@@ -22,6 +22,11 @@ namespace MelreNex.Droid.NZ.Dialogs
 
         EmiTimePicker _timePicker;
 
+        public TimePickerDialogFragment()
+            : base()
+        {
+        }
+
         public TimePickerDialogFragment(TimeSpan timeToShow, TimeSpan lowerLimit, TimeSpan upperLimit, Action<TimeSpan> dialogResultAction)
             : base()
         {
@@ -29,12 +34,26 @@ namespace MelreNex.Droid.NZ.Dialogs
             _lowerLimit = lowerLimit;
             _upperLimit = upperLimit;
 
+            var args = Arguments ?? new Bundle();
+            args.PutLong("timeToShow", timeToShow.Ticks);
+            args.PutLong("lowerLimit", lowerLimit.Ticks);
+            args.PutLong("upperLimit", upperLimit.Ticks);
+            Arguments = args;
+
             _dialogResultAction = dialogResultAction;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
+
+            var args = Arguments;
+            if (args != null && args.ContainsKey("timeToShow"))
+            {
+                _timeToShow = new TimeSpan(args.GetLong("timeToShow"));
+                _lowerLimit = new TimeSpan(args.GetLong("lowerLimit"));
+                _upperLimit = new TimeSpan(args.GetLong("upperLimit"));
+            }
 
             var view = inflater.Inflate(Resource.Layout.layout_time_picker, container, false);
 
