@@ -22,9 +22,20 @@ namespace MelreNex.Droid.NZ.Dialogs
         private DateTime? _deadline;
         private ILogger _logger;
 
+        public UpdateAvailableDialogFragment()
+        {
+            Cancelable = true;
+        }
+
         public UpdateAvailableDialogFragment(DateTime? deadline)
         {
             _deadline = deadline;
+            var args = new Bundle();
+            if (deadline.HasValue)
+            {
+                args.PutLong("deadline", deadline.Value.ToBinary());
+            }
+            Arguments = args;
             // Cancelable, unlike the mandatory prompt; a cancel reaches OnCancel, which finishes
             // the activity.
             Cancelable = true;
@@ -33,6 +44,11 @@ namespace MelreNex.Droid.NZ.Dialogs
         public override Dialog OnCreateDialog(Bundle savedInstanceState)
         {
             _logger = Mvx.Resolve<ILogger>();
+
+            if (Arguments != null && Arguments.ContainsKey("deadline"))
+            {
+                _deadline = DateTime.FromBinary(Arguments.GetLong("deadline"));
+            }
 
             Activity.SetTheme(Resource.Style.de_dialog_theme_nodim);
 
