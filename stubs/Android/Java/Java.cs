@@ -90,7 +90,7 @@ namespace Java.Lang
     {
         readonly System.Text.StringBuilder text;
         public StringBuilder(ICharSequence seq) { text = new System.Text.StringBuilder(seq?.ToString()); }
-        public StringBuilder Append(ICharSequence seq) { text.Append(seq?.ToString()); return this; }
+        public StringBuilder Replace(int start, int end, string str) { text.Remove(start, end - start).Insert(start, str); return this; }
         public int Length() { return text.Length; }
         public override string ToString() { return text.ToString(); }
     }

@@ -24,10 +24,10 @@ namespace MelreNex.Droid.NZ.Filters
             {
                 if (!string.IsNullOrEmpty(source.ToString()))
                 {
-                    // The edit is tested by appending to the existing text, e.g. "9" then "5"
+                    // The edit is tested by applying it to the existing text, e.g. "9" then "5"
                     // gives "95", which a max of 90 rejects.
                     StringBuilder existing = new StringBuilder(dest);
-                    existing.Append(source);
+                    existing.Replace(dstart, dend, source.ToString().Substring(start, end - start));
                     double inputVal;
                     if (double.TryParse(existing.ToString(), out inputVal))
                     {
