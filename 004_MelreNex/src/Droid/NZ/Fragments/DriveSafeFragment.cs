@@ -60,6 +60,7 @@ namespace MelreNex.Droid.NZ.Fragments
 		{
 			WebView view;
 			Android.App.Activity activity;
+			WaitProgressDialog waitProgressDialog;
 
 			public ThisWebViewClient (WebView view, Android.App.Activity activity)
 			{
@@ -70,9 +71,11 @@ namespace MelreNex.Droid.NZ.Fragments
 			public override void OnPageStarted(WebView view, string url, Android.Graphics.Bitmap favicon)
 			{
 				base.OnPageStarted (view, url, favicon);
-                // Every page start shows another dialog under the same tag. The tag must match the
-                // lookup in OnPageFinished.
-                WaitProgressDialog waitProgressDialog = new WaitProgressDialog(activity.Resources.GetString(Resource.String.information_loading));
+                // A page start shows a dialog under this tag unless one is already showing. The tag
+                // must match the lookup in OnPageFinished.
+				if (waitProgressDialog != null)
+					return;
+                waitProgressDialog = new WaitProgressDialog(activity.Resources.GetString(Resource.String.information_loading));
                 waitProgressDialog.Show(activity.FragmentManager, "waitProgressDialog");
 			}
 
@@ -87,6 +90,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			public override void OnPageFinished(WebView view, string url)
 			{
 				base.OnPageFinished (view, url);
+				waitProgressDialog = null;
 				var progressDialog = activity.FragmentManager.FindFragmentByTag("waitProgressDialog");
 				if(progressDialog != null)
 				{
