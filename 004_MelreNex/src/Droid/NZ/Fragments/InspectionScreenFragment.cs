@@ -170,11 +170,21 @@ namespace MelreNex.Droid.NZ.Fragments
 			var searchProgress = _rootView.FindViewById(Resource.DutyStatusScreen.vehiclesSearchingLayout);
 			_progressBarAnimator = new SyncProgressReceiver(searchProgress);
 			// One receiver is registered for two actions. The single UnregisterReceiver call in
-			// OnDestroy removes it from both filters.
+			// OnDestroyView removes it from both filters.
 			LocalBroadcastManager.GetInstance(Activity).RegisterReceiver(_progressBarAnimator, new IntentFilter("syncToDepot"));
 			LocalBroadcastManager.GetInstance(Activity).RegisterReceiver(_progressBarAnimator, new IntentFilter("syncFinished"));
 
             return _rootView;
+		}
+
+		public override void OnDestroyView()
+		{
+			if (_progressBarAnimator != null && Activity != null)
+			{
+				LocalBroadcastManager.GetInstance(Activity).UnregisterReceiver(_progressBarAnimator);
+				_progressBarAnimator = null;
+			}
+			base.OnDestroyView();
 		}
 
 		public override void OnDestroy()
@@ -186,7 +196,7 @@ namespace MelreNex.Droid.NZ.Fragments
 
 			// LocalBroadcastManager needs the activity as its context, so unregistering is skipped
 			// once the fragment is detached.
-			if (Activity != null && IsAdded) 
+			if (Activity != null && _progressBarAnimator != null) 
 			{
 				var syncBroadcastManager = LocalBroadcastManager.GetInstance(Activity);
 				if (syncBroadcastManager != null)
