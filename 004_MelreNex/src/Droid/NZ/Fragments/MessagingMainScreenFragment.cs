@@ -214,6 +214,7 @@ namespace MelreNex.Droid.NZ.Fragments
 				// Nulled after closing so OnResume creates a fresh instance.
 				ttv.Close ();	
 				ttv = null;
+				speechEngineReady = false;
 			}
 		}
 
