@@ -30,7 +30,7 @@ namespace MelreNex.Droid.NZ.JobScheduler
                 }
             });
 
-            JobFinished(@params, result);
+            JobFinished(@params, !result);
         }
 
         public override bool OnStartJob(JobParameters @params)
