@@ -191,7 +191,7 @@ namespace MelreNex.Droid.NZ
             };
 
 
-            if (GARROTODriverDatabase.GetTotalComparisonRowCount() >= 1000) return;
+            var tableFull = GARROTODriverDatabase.GetTotalComparisonRowCount() >= 1000;
             var entry = new RuleEngineComparison(entryIds)
             {
                 UtcNow = DateTime.UtcNow,
@@ -205,7 +205,7 @@ namespace MelreNex.Droid.NZ
             };
 
             Console.WriteLine($"Reporting difference: {entry.UtcNow} {entry.CurrentViolationId} {entry.TimeRemaining} {entry.RestingTime} {entry.WorkingTime} {entry.TypeOfDifference} {entry.EntryIds}");
-            GARROTODriverDatabase.SaveItem(entry);
+            if (!tableFull) GARROTODriverDatabase.SaveItem(entry);
 
             // The table is exported and cleared only after its oldest row is more than a day old.
             // Clearing comes after the send, so rows are not lost before the export.
