@@ -81,7 +81,9 @@ namespace MelreNex.Droid.NZ.ViewControllers
             {
                 // The toast uses the fragment's Activity, which is null if the fragment has
                 // detached.
-                Toast.MakeText(_context.Activity, "Error encountered on start rest.", ToastLength.Long).Show();
+                var activity = _context.Activity;
+                if (activity != null)
+                    Toast.MakeText(activity, "Error encountered on start rest.", ToastLength.Long).Show();
             }
         }
 
