@@ -32,6 +32,7 @@ namespace MelreNex.Droid.NZ.Fragments
 		{
             WebView view;
 			Android.App.Activity activity;
+			Dialogs.WaitProgressDialog waitProgressDialog;
 
             public ThisWebViewClient (WebView view, Android.App.Activity activity)
 			{
@@ -42,7 +43,9 @@ namespace MelreNex.Droid.NZ.Fragments
             public override void OnPageStarted(WebView view, string url, Android.Graphics.Bitmap favicon)
 			{
 				base.OnPageStarted (view, url, favicon);
-                Dialogs.WaitProgressDialog waitProgressDialog = new Dialogs.WaitProgressDialog(activity.Resources.GetString(Resource.String.information_loading));
+				if (waitProgressDialog != null)
+					return;
+                waitProgressDialog = new Dialogs.WaitProgressDialog(activity.Resources.GetString(Resource.String.information_loading));
 				// The tag must match the one looked up in OnPageFinished, or the dialog is never
 				// removed.
 				waitProgressDialog.Show (activity.FragmentManager, "waitProgressDialog");
@@ -58,6 +61,7 @@ namespace MelreNex.Droid.NZ.Fragments
             public override void OnPageFinished(WebView view, string url)
 			{
 				base.OnPageFinished (view, url);
+				waitProgressDialog = null;
 				var progressDialog = activity.FragmentManager.FindFragmentByTag("waitProgressDialog");
 				if (progressDialog != null)
 				{
