@@ -23,6 +23,11 @@ namespace MelreNex.Droid.NZ.Dialogs
         //Picker may be a View
         EmiDatePicker _datePicker;
 
+        public DatePickerDialogFragment()
+            : base()
+        {
+        }
+
         public DatePickerDialogFragment(DateTime dateToShow, DateTime lowerLimit, DateTime upperLimit, Action<DateTime> dialogResultAction)
             : base()
         {
@@ -30,12 +35,26 @@ namespace MelreNex.Droid.NZ.Dialogs
             _lowerLimit = lowerLimit;
             _upperLimit = upperLimit;
 
+            var args = Arguments ?? new Bundle();
+            args.PutLong("dateToShow", dateToShow.ToBinary());
+            args.PutLong("lowerLimit", lowerLimit.ToBinary());
+            args.PutLong("upperLimit", upperLimit.ToBinary());
+            Arguments = args;
+
             _dialogResultAction = dialogResultAction;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
+
+            var args = Arguments;
+            if (args != null && args.ContainsKey("dateToShow"))
+            {
+                _dateToShow = DateTime.FromBinary(args.GetLong("dateToShow"));
+                _lowerLimit = DateTime.FromBinary(args.GetLong("lowerLimit"));
+                _upperLimit = DateTime.FromBinary(args.GetLong("upperLimit"));
+            }
 
             var view = inflater.Inflate(Resource.Layout.layout_date_picker, container, false);
 
