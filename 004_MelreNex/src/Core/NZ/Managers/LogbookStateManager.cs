@@ -434,8 +434,6 @@ namespace MelreNex.Core.NZ.Managers
         /// </summary>
         public void StartWorkTask(LogbookEventType fromEventType, LogbookEventType toEventType, bool newPeriod, bool newDay, string message, bool restart, bool insufficientBreak, double restDuration, DeviceLocation location, double? enteredOdo, LogbookEntryAdditionalDetails logbookEntryAdditionalDetails, DateTime entryDateTime, bool isDepotOdometerValue, LogbookEntryType logbookEntryType = LogbookEntryType.Driver)
         {
-            var eLiteDate = entryDateTime;
-
             var metEquivelance = false;
             DateTime? restStart = null;
 
@@ -443,7 +441,7 @@ namespace MelreNex.Core.NZ.Managers
             {
                 // A new period always replaces any message passed in. newDay sets its own text
                 // only when newPeriod is false.
-                _ruleExecuterStrategy.CreateWorkPeriod(eLiteDate);
+                _ruleExecuterStrategy.CreateWorkPeriod(entryDateTime);
                 _logbookUsManager.InitWorkPeriodData();
                 message = "34 Hour Restart Satisfied";
             }
@@ -455,7 +453,7 @@ namespace MelreNex.Core.NZ.Managers
             LogbookEntry driveEntry;
 
             //Split-Sleeper
-            if (!newDay && _logbookUsManager.IsRestEquivelanceMet(_logbookEntryManager.PeriodEntryList, out restStart, out driveEntry, true, false,eLiteDate))
+            if (!newDay && _logbookUsManager.IsRestEquivelanceMet(_logbookEntryManager.PeriodEntryList, out restStart, out driveEntry, true, false,entryDateTime))
             {
                 newDay = true;
                 metEquivelance = true;
@@ -494,7 +492,7 @@ namespace MelreNex.Core.NZ.Managers
                 {
                     if (toEventType == LogbookEventType.Rest)
                     {
-                        _logbookEntryManager.CurrentEntry = _logbookUsManager.CreateNewEntry(toEventType, eLiteDate, logbookEntryType, location, null, attributes, RevisionType.Created, false);
+                        _logbookEntryManager.CurrentEntry = _logbookUsManager.CreateNewEntry(toEventType, entryDateTime, logbookEntryType, location, null, attributes, RevisionType.Created, false);
                         _logbookNoteManager.UpdateAdditionalDetailsForEvent(_logbookEntryManager.CurrentEntry, logbookEntryAdditionalDetails);
                     }
                     else if (toEventType == LogbookEventType.Drive)
@@ -508,7 +506,7 @@ namespace MelreNex.Core.NZ.Managers
                             }
                         }
 
-                        _logbookEntryManager.CurrentEntry = _logbookUsManager.CreateNewEntry(toEventType, eLiteDate, logbookEntryType, location, enteredOdo, attributes, RevisionType.Created, isDepotOdometerValue);
+                        _logbookEntryManager.CurrentEntry = _logbookUsManager.CreateNewEntry(toEventType, entryDateTime, logbookEntryType, location, enteredOdo, attributes, RevisionType.Created, isDepotOdometerValue);
                         _logbookNoteManager.UpdateAdditionalDetailsForEvent(_logbookEntryManager.CurrentEntry, logbookEntryAdditionalDetails);
                         // A rule note is saved only on Drive entries, and never for messages that
                         // mention "rest duration".
@@ -522,21 +520,21 @@ namespace MelreNex.Core.NZ.Managers
                 {
                     // Any target other than Drive or Rest is recorded as WorkPeriodOff, with no
                     // odometer and with the depot flag false.
-                    _logbookEntryManager.CurrentEntry = _logbookUsManager.CreateNewEntry(LogbookEventType.WorkPeriodOff, eLiteDate, logbookEntryType, location, null, attributes, RevisionType.Created, false);
+                    _logbookEntryManager.CurrentEntry = _logbookUsManager.CreateNewEntry(LogbookEventType.WorkPeriodOff, entryDateTime, logbookEntryType, location, null, attributes, RevisionType.Created, false);
                     _logbookNoteManager.UpdateAdditionalDetailsForEvent(_logbookEntryManager.CurrentEntry, logbookEntryAdditionalDetails);
                 }
 
                 //Create Daily Work & ELS
                 if (newDay)
                 {
-                    _logbookUsManager.LastConsecutiveRestDurationResults = _logbookUsManager.GetLastConsecutiveRestDurationEntries(_logbookEntryManager.PeriodEntryList, false, eLiteDate);
+                    _logbookUsManager.LastConsecutiveRestDurationResults = _logbookUsManager.GetLastConsecutiveRestDurationEntries(_logbookEntryManager.PeriodEntryList, false, entryDateTime);
                     var cumDriveDuration = _logbookUsManager.GetDriveOrWorkDurationBetweenNowAndGivenDate(_logbookEntryManager.PeriodEntryList, restStart,
                         _timeManager.CurrentDateTime, true, false, false);
                     var cumOtherDuration = _logbookUsManager.GetDriveOrWorkDurationBetweenNowAndGivenDate(_logbookEntryManager.PeriodEntryList, restStart,
                         _timeManager.CurrentDateTime, false, false, false);
                     var totalRestEquivalenceTime = _logbookManager.GetTenHourEquivalenceRestDuration(_logbookUsManager.LastConsecutiveRestDurationResults, restStart, metEquivelance);
 
-                    _logbookUsManager.CreateWorkDay(eLiteDate, message, _logbookEntryManager.CurrentEntry, metEquivelance);
+                    _logbookUsManager.CreateWorkDay(entryDateTime, message, _logbookEntryManager.CurrentEntry, metEquivelance);
                     _logbookUsManager.TenHourEquivalenceDrivingDuration = cumDriveDuration;
                     _logbookUsManager.TenHourEquivalenceWorkDuration = cumDriveDuration + cumOtherDuration + totalRestEquivalenceTime;
                 }
@@ -571,8 +569,6 @@ namespace MelreNex.Core.NZ.Managers
             // When restart is true, no entry is written. Only the resting state is restored.
             if (!restart)
             {
-                var eLiteDate = entryDateTime;
-
                 string attributes = null;
 
                 if (enteredOdo != null)
@@ -585,7 +581,7 @@ namespace MelreNex.Core.NZ.Managers
                     }
                 }
 
-                _logbookEntryManager.CurrentEntry = _logbookUsManager.CreateNewEntry(LogbookEventType.Rest, eLiteDate, logbookEntryType, location, enteredOdo, attributes, RevisionType.Created, isDepotOdometerValue);
+                _logbookEntryManager.CurrentEntry = _logbookUsManager.CreateNewEntry(LogbookEventType.Rest, entryDateTime, logbookEntryType, location, enteredOdo, attributes, RevisionType.Created, isDepotOdometerValue);
                 _logbookNoteManager.UpdateAdditionalDetailsForEvent(_logbookEntryManager.CurrentEntry, logbookEntryAdditionalDetails);
             }
 
