@@ -75,7 +75,7 @@ namespace MelreNex.Core.Shared.RuleExecuter
 			var isWorkDayLimitStarted = false;
 
 			double drivingDurationSinceLastRest = 0;
-			double ell = 0;
+			double sleeperBerthDuration = 0;
 			double workDurationSinceLastRest = 0; //In NZ scenario "work day" is "work since last rest"
 			var dueTime = new DateTime();
 
@@ -115,7 +115,7 @@ namespace MelreNex.Core.Shared.RuleExecuter
 						isWorkDayLimitStarted = false;
 					}
 
-					ell = _logbookUsManager.GetRequiredSleeperBerthDurationForDrivingWindow(tempList, nextEntryTimeStamp, simulate: true);
+					sleeperBerthDuration = _logbookUsManager.GetRequiredSleeperBerthDurationForDrivingWindow(tempList, nextEntryTimeStamp, simulate: true);
 
 					// minumum rest breaks
 					// Ten Hour Equivalence Rule is only applicable for US.
@@ -139,7 +139,7 @@ namespace MelreNex.Core.Shared.RuleExecuter
 						drivingDurationSinceLastRest = CalculateDrivingHours(workDaySinceLastRestEntries, boundaryEntry);
 
 						DateTime drivingWindowDueTime;
-						var drivingWindowLeft = _logbookManager.GetDrivingWindowLeft(_logbookRuleManager.CurrentRule, nextEntryTimeStamp, 0, dueTime, out drivingWindowDueTime, startTime, ell, syncToDrivingTimeLeft: false);
+						var drivingWindowLeft = _logbookManager.GetDrivingWindowLeft(_logbookRuleManager.CurrentRule, nextEntryTimeStamp, 0, dueTime, out drivingWindowDueTime, startTime, sleeperBerthDuration, syncToDrivingTimeLeft: false);
 
 						// break due on or after this entry
 						var workSinceLastValidRestEntries = _logbookUsManager.GetWorkDayLogbookEntriesAfterLastValidRest(workDaySinceLastRestEntries, includeInvalidRest: true);

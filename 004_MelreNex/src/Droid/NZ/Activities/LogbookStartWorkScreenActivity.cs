@@ -396,23 +396,23 @@ namespace MelreNex.Droid.NZ.Activities
             // otherwise. For example, a rest of 23h45m gives a 15-minute gap under the "24 hour"
             // limit.
             var timeDiff = haveInsufficientRestDay ? TimeSpan.FromHours(10).Subtract(TimeSpan.FromSeconds(duration)) : TimeSpan.FromHours(24).Subtract(TimeSpan.FromSeconds(duration));
-            // te builds an inclusive "at most this many minutes" test, so a gap of exactly 5
-            // minutes falls in the "5 Minutes" bucket.
-            Func<float, Func<TimeSpan, bool>> te = (float limit) => { return ((input) => input <= TimeSpan.FromMinutes(limit)); };
+            // atMostMinutes builds an inclusive "at most this many minutes" test, so a gap of
+            // exactly 5 minutes falls in the "5 Minutes" bucket.
+            Func<float, Func<TimeSpan, bool>> atMostMinutes = (float limit) => { return ((input) => input <= TimeSpan.FromMinutes(limit)); };
 
             var limits = new List<Tuple<string, Func<TimeSpan, bool>>>()
             {
-                Tuple.Create<string, Func<TimeSpan, bool>>("1 Minute", te(1)),
-                Tuple.Create<string, Func<TimeSpan, bool>>("5 Minutes", te(5)),
-                Tuple.Create<string, Func<TimeSpan, bool>>("15 Minutes", te(15)),
-                Tuple.Create<string, Func<TimeSpan, bool>>("30 Minutes", te(30))
+                Tuple.Create<string, Func<TimeSpan, bool>>("1 Minute", atMostMinutes(1)),
+                Tuple.Create<string, Func<TimeSpan, bool>>("5 Minutes", atMostMinutes(5)),
+                Tuple.Create<string, Func<TimeSpan, bool>>("15 Minutes", atMostMinutes(15)),
+                Tuple.Create<string, Func<TimeSpan, bool>>("30 Minutes", atMostMinutes(30))
             };
 
-            if (timeDiff > TimeSpan.Zero && te(30).Invoke(timeDiff))
+            if (timeDiff > TimeSpan.Zero && atMostMinutes(30).Invoke(timeDiff))
             {
                 // limits is in ascending order, so First returns the smallest bucket that holds
-                // the gap. The te(30) test above guarantees at least the last entry matches, so
-                // First cannot throw. For example, a rest of 9h50m leaves a 10-minute gap, which
+                // the gap. The atMostMinutes(30) test above guarantees at least the last entry
+                // matches, so First cannot throw. For example, a rest of 9h50m leaves a 10-minute gap, which
                 // is reported as "15 Minutes".
                 var interval = limits.Select(x => Tuple.Create<string, bool>(x.Item1, x.Item2.Invoke(timeDiff))).First(x => x.Item2).Item1;
 
