@@ -57,7 +57,7 @@ namespace RulesEngineStartup
                 return result;
             }
 
-            result = @this.ruleResults.CompareTo((object)obj.ruleResults, LanguagePrimitives.GenericComparer);
+            result = @this.ruleResults.CompareTo(obj.ruleResults, LanguagePrimitives.GenericComparer);
             if (result != 0)
             {
                 return result;
@@ -101,7 +101,7 @@ namespace RulesEngineStartup
                 return result;
             }
 
-            result = @this.ruleResults.CompareTo((object)objTemp.ruleResults, comp);
+            result = @this.ruleResults.CompareTo(objTemp.ruleResults, comp);
             if (result != 0)
             {
                 return result;
