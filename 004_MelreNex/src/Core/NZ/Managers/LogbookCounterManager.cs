@@ -175,23 +175,23 @@ namespace MelreNex.Core.NZ.Managers
                         DrivingWindowLeft, DrivingTimeLeft);
                 }
 
-                var usMessage = new CountersHaveBeenUpdatedMessage(this);
-                usMessage.DrivingDuration = _logbookUsManager.DrivingDuration;
-                usMessage.DrivingTimeLeft = DrivingTimeLeft;
-                usMessage.DrivingWindowLeft = DrivingWindowLeft;
-                usMessage.DutyPeriodDurationLeft = DutyPeriodDurationLeft;
-                usMessage.TenHourEquivalenceWorkDuration = _logbookUsManager.TenHourEquivalenceWorkDuration;
-                usMessage.WorkDayLimitDuetime = _logbookRuleManager.WorkDayLimitDueTime;
-                usMessage.RequiredSleeperBerthDurationForCurrentDrivingWindow =
+                var countersMessage = new CountersHaveBeenUpdatedMessage(this);
+                countersMessage.DrivingDuration = _logbookUsManager.DrivingDuration;
+                countersMessage.DrivingTimeLeft = DrivingTimeLeft;
+                countersMessage.DrivingWindowLeft = DrivingWindowLeft;
+                countersMessage.DutyPeriodDurationLeft = DutyPeriodDurationLeft;
+                countersMessage.TenHourEquivalenceWorkDuration = _logbookUsManager.TenHourEquivalenceWorkDuration;
+                countersMessage.WorkDayLimitDuetime = _logbookRuleManager.WorkDayLimitDueTime;
+                countersMessage.RequiredSleeperBerthDurationForCurrentDrivingWindow =
                     _logbookUsManager.RequiredSleeperBerthDurationForCurrentDrivingWindow;
-                usMessage.DutyPeriodDuration = _logbookUsManager.DutyPeriodDuration;
-                usMessage.RestDuration = lastRestDuration;
-                usMessage.IsRestOffOnly = isRestOffOnly;
-                usMessage.CurrentEntry = _logbookEntryManager.CurrentEntry;
+                countersMessage.DutyPeriodDuration = _logbookUsManager.DutyPeriodDuration;
+                countersMessage.RestDuration = lastRestDuration;
+                countersMessage.IsRestOffOnly = isRestOffOnly;
+                countersMessage.CurrentEntry = _logbookEntryManager.CurrentEntry;
                 // A missing current entry counts as resting.
-                usMessage.IsResting = _logbookEntryManager.CurrentEntry == null ||
+                countersMessage.IsResting = _logbookEntryManager.CurrentEntry == null ||
                                       _logbookEntryManager.CurrentEntry.EventType.IsRestOrFinishWork();
-                _mvxMessenger.Publish(usMessage);
+                _mvxMessenger.Publish(countersMessage);
                 }
             }, _logger, $"UpdateCountersAndNotify complete = ");
         }

@@ -125,15 +125,15 @@ namespace MelreNex.Core.NZ.Services
                     // merged only once.
                     var periodsToPull = new Dictionary<string, LogbookPeriod>();
                     bool hasSyncFailures = false;
-                    foreach (PeriodSyncResult result1 in syncPushResultList)
+                    foreach (PeriodSyncResult periodResult in syncPushResultList)
                     {
-                        if (!result1.SyncSuccess)
+                        if (!periodResult.SyncSuccess)
                         {
                             hasSyncFailures = true;
 
-                            if (!periodsToPull.ContainsKey(result1.Period.Id))
+                            if (!periodsToPull.ContainsKey(periodResult.Period.Id))
                             {
-                                periodsToPull.Add(result1.Period.Id, result1.Period);
+                                periodsToPull.Add(periodResult.Period.Id, periodResult.Period);
                             }
                         }
                     }
