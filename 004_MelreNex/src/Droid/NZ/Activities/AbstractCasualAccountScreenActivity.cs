@@ -71,7 +71,7 @@ namespace MelreNex.Droid.NZ.Activities
             var webView = view.FindViewById<WebView>(Resource.Id.TermsAndConditionsWebView);
             webView.LoadUrl("file:///android_asset/terms.html");
             builder.SetView(view);
-            var dialog = (AlertDialog)builder.Create();
+            var dialog = builder.Create();
             dialog.SetCanceledOnTouchOutside(true);
 
             var button = view.FindViewById<Button>(Resource.Id.TermsAndConditionsAcceptButton);

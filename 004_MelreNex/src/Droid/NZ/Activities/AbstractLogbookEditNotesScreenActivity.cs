@@ -186,7 +186,7 @@ namespace MelreNex.Droid.NZ.Activities
 
         protected override Java.Lang.Object DoInBackground(params Java.Lang.Object[] param)
         {
-            return (Java.Lang.Object)activity.OnDeleteNoteTaskBackground(noteToDelete);
+            return activity.OnDeleteNoteTaskBackground(noteToDelete);
         }
 
         protected override void OnPostExecute(Java.Lang.Object param)
@@ -203,7 +203,7 @@ namespace MelreNex.Droid.NZ.Activities
 
                 TextView txtNoteNameView = (TextView)rowToDelete.FindViewById(Resource.Id.tvNoteText);
                 txtNoteNameView.PaintFlags |= Android.Graphics.PaintFlags.StrikeThruText;
-                TextView txtNoteTimeView = (TextView)(TextView)rowToDelete.FindViewById(Resource.Id.tvNoteTime);
+                TextView txtNoteTimeView = (TextView)rowToDelete.FindViewById(Resource.Id.tvNoteTime);
                 txtNoteTimeView.PaintFlags = txtNoteNameView.PaintFlags | Android.Graphics.PaintFlags.StrikeThruText;
 
                 Animation deleteAnimation = AnimationUtils.LoadAnimation(activity, Resource.Animation.slide_out_right_delete);
@@ -242,7 +242,7 @@ namespace MelreNex.Droid.NZ.Activities
 
         protected override Java.Lang.Object DoInBackground(params Java.Lang.Object[] param)
         {
-            return (Java.Lang.Object)activity.OnAddNoteTaskBackground(noteToAdd);
+            return activity.OnAddNoteTaskBackground(noteToAdd);
         }
 
         protected override void OnPostExecute(Java.Lang.Object param)

@@ -619,16 +619,16 @@ namespace MelreNex.Droid.NZ.Activities
 
                 var groupRuleParams = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
                 groupRuleParams.AddRule(LayoutRules.AlignParentTop);
-                groupRuleParams.LeftMargin = Convert.ToInt32(10);
-                groupRuleParams.RightMargin = Convert.ToInt32(10);
+                groupRuleParams.LeftMargin = 10;
+                groupRuleParams.RightMargin = 10;
                 var topDiv = new View(this);
                 topDiv.SetMinimumHeight(1);
                 topDiv.SetBackgroundColor(this.Resources.GetColor(Resource.Color.form_divider));
                 timelineTemplateView.AddView(topDiv, groupRuleParams);
 
                 var dateLabelRuleParams = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
-                dateLabelRuleParams.LeftMargin = Convert.ToInt32(10);
-                dateLabelRuleParams.TopMargin = Convert.ToInt32(8);
+                dateLabelRuleParams.LeftMargin = 10;
+                dateLabelRuleParams.TopMargin = 8;
 
                
                 // The builder keys each day with a string in Main.DATE_FORMAT_SORT. It is parsed

@@ -245,7 +245,7 @@ namespace MelreNex.Droid.NZ.Activities
             breakTimeText += " " + GetString(Resource.String.LogbookConfirmContinueMessage);
 
 #pragma warning disable 612, 618
-            helpMessage.TextFormatted = (ICharSequence)HtmlUtil.FromHtml(breakTimeText);
+            helpMessage.TextFormatted = HtmlUtil.FromHtml(breakTimeText);
 #pragma warning restore 612, 618
         }
 

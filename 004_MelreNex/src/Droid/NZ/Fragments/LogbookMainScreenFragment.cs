@@ -638,7 +638,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			int? childrenCount = toolTipContainer?.ChildCount;
 			for (int i = 0; i < childrenCount; i++)
 			{
-				View childView = (View)toolTipContainer.GetChildAt(i);
+				View childView = toolTipContainer.GetChildAt(i);
 				if (childView is ToolTipView)
 				{
 					((ToolTipView)childView).remove();
@@ -1322,7 +1322,7 @@ namespace MelreNex.Droid.NZ.Fragments
 
 		void UpdateUiOnWorkMode()
 		{
-			if(Activity == null || ((Activity)Activity).IsFinishing || ((Activity)Activity).IsDestroyed || IsDetached || IsRemoving)
+			if(Activity == null || Activity.IsFinishing || Activity.IsDestroyed || IsDetached || IsRemoving)
 			{
 				return;
 			}
@@ -2130,7 +2130,7 @@ namespace MelreNex.Droid.NZ.Fragments
 			SetupClickEvents();
 			InitialiseMenuButtons();
 
-			Android.Views.Display display = ((Activity)Activity).WindowManager.DefaultDisplay;
+			Android.Views.Display display = Activity.WindowManager.DefaultDisplay;
 			int height = display.Height;
 			int width = display.Width;
 			int bottomLayoutHeight = (int)Resources.GetDimension(Resource.Dimension.change_vehicle_minimum_position);

@@ -241,13 +241,13 @@ namespace MelreNex.Droid.NZ.ViewControllers
         }
 
         /// <summary>
-        /// The cast routes the call through the interface, so the limit comes from
-        /// GetMinimumRestRequired for the given break type instead of always using MinBreak.
+        /// The limit comes from GetMinimumRestRequired for the given break type instead of always
+        /// using MinBreak.
         /// Unknown types map to 0, so any duration meets them.
         /// </summary>
         public bool HasMinimumRequiredBreakDurationMet(LogbookRuleModel currentRule, TimeSpan duration, LogbookBreakType breakType)
         {
-            return duration.TotalSeconds >= ((ILogbookRulesStrategy)this).GetMinimumRestRequired(currentRule, breakType);
+            return duration.TotalSeconds >= GetMinimumRestRequired(currentRule, breakType);
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace MelreNex.Droid.NZ.ViewControllers
         /// </summary>
         public bool HasMaxWorkAllowedReached(LogbookRuleModel currentRule, TimeSpan duration, LogbookBreakType breakType)
         {
-            return duration.TotalSeconds >= ((ILogbookRulesStrategy)this).GetMaximumWorkAllowed(currentRule, breakType);
+            return duration.TotalSeconds >= GetMaximumWorkAllowed(currentRule, breakType);
         }
 
         public double GetMaximumWorkAllowed(LogbookRuleModel currentRule, LogbookBreakType breakType)

@@ -34,7 +34,7 @@ namespace MelreNex.Droid.NZ.ViewControllers.ManualEntryPreviousWork
         {
             // The activity's background result is expected to be a ValidationAndProcessingContext;
             // any other type throws an InvalidCastException here.
-            var validationContext = (ValidationAndProcessingContext)(object)param;
+            var validationContext = (ValidationAndProcessingContext)param;
             this.context.OnAddOrDeleteManualWorkPostExecute(validationContext);
         }
     }

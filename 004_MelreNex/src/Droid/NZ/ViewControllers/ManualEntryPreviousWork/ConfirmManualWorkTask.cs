@@ -29,7 +29,7 @@ namespace MelreNex.Droid.NZ.ViewControllers.ManualEntryPreviousWork
 
         protected override void OnPostExecute(Java.Lang.Object param)
         {
-            var validationContext = (ValidationAndProcessingContext)(object)param;
+            var validationContext = (ValidationAndProcessingContext)param;
             this.context.OnConfirmationPostExecute(validationContext);
         }
     }
