@@ -402,9 +402,7 @@ namespace MelreNex.Core.NZ.Managers
         {
             var entriesToReturn = new List<LogbookEntryWrapper>();
 
-            var dayEntries = entriesToFilter;
-
-            foreach (var originalEntry in dayEntries)
+            foreach (var originalEntry in entriesToFilter)
             {
                 var endTime = originalEntry.EndTime.GetValueOrDefault();
                 var startTime = originalEntry.StartTime.GetValueOrDefault();

@@ -1655,10 +1655,9 @@ namespace MelreNex.Core.NZ.Managers
 			for (int i = 0; i < unsentEntries.Count; i++)
 			{
 				var activity = unsentEntries[i];
-				var unSentActivity = activity;
 				try
 				{
-					var activityJson = snapshotActivityJsonConverter.toJson(unSentActivity);
+					var activityJson = snapshotActivityJsonConverter.toJson(activity);
 					var notesJson = new JsonArray();
 					// A null Notes collection throws here, which drops that activity from the
 					// array after logging instead of failing the whole snapshot.
@@ -1679,7 +1678,7 @@ namespace MelreNex.Core.NZ.Managers
 				catch (Exception ex)
 				{
 					_logger.LogMessage(String.Concat("Error forming JSON string for Unsent Snapshot Activity: ",
-						unSentActivity.ID), LogLevel.Error, null);
+						activity.ID), LogLevel.Error, null);
 					_logger.LogMessage("Exception: " + ex.Message, LogLevel.Error, null);
 				}
 			}

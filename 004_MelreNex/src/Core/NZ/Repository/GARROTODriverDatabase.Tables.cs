@@ -127,16 +127,13 @@ namespace MelreNex.Core.NZ.Repository
         {
             lock (locker)
             {
-                var driverIdParam = driverId;
-
                 // A null driverId is passed through unchanged to the query.
-                return db.Table<LogbookPeriod>().Where(i => i.Driver == driverIdParam).OrderBy(i => i.StartDate).ToList();
+                return db.Table<LogbookPeriod>().Where(i => i.Driver == driverId).OrderBy(i => i.StartDate).ToList();
             }
         }
         public static IList<string> GetLogbookPeriodsIdByDriverId(long? driverId){
             lock (locker){
-                var driverIdParam = driverId;
-                return db.Table<LogbookPeriod>().Where(i => i.Driver == driverIdParam).Select(i => i.Id).ToList();
+                return db.Table<LogbookPeriod>().Where(i => i.Driver == driverId).Select(i => i.Id).ToList();
             }
         }
         public static IList<LogbookPeriod> GetLogbookPeriodsByStatus(params SyncStatus[] statuses)

@@ -372,8 +372,7 @@ namespace MelreNex.Droid.NZ.Activities
         {
             var builder = new AlertDialog.Builder(this, Resource.Style.ImageDialogTheme);
 
-            var layoutInfraterToUse = LayoutInflater;
-            var termsAndConditionsDialog = layoutInfraterToUse.Inflate(Resource.Layout.terms_and_conditions_dialog, null, false);
+            var termsAndConditionsDialog = LayoutInflater.Inflate(Resource.Layout.terms_and_conditions_dialog, null, false);
             var tandcView = termsAndConditionsDialog.FindViewById<Android.Webkit.WebView>(Resource.Id.wvTerms);
             tandcView.LoadUrl("file:///android_asset/terms.html");
             builder.SetView(termsAndConditionsDialog);

@@ -653,10 +653,9 @@ namespace MelreNex.Droid.NZ.Activities
                     }
                     else
                     {
-                        var realEntry = y;
                         // A tag of -1 marks rows that do not belong to a manual entry, so there is
                         // no index to delete them by.
-                        x.Add(new TaggableJavaObjectWrapper<LogbookEntryWrapper, short>(realEntry, -1));
+                        x.Add(new TaggableJavaObjectWrapper<LogbookEntryWrapper, short>(y, -1));
                     }
                 }
 

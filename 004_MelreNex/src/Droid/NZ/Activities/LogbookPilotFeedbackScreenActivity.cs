@@ -50,7 +50,6 @@ namespace MelreNex.Droid.NZ.Activities
 				var backupResult = "";
 
 				const string developerEmail = "feedback@logbook.example";
-				var attachmentList = developerEmail;
 
 				var attachStats = diagnosticInfoCheckbox.Checked;
 				var statsCheckbox = FindViewById<CheckBox>(Resource.Id.pilot_fragment_stats_checkbox);
@@ -71,7 +70,7 @@ namespace MelreNex.Droid.NZ.Activities
 					try
 					{
 						//Create backup sql database
-						new ExportDBTask(developerEmail, attachmentList, false).Execute();
+						new ExportDBTask(developerEmail, developerEmail, false).Execute();
 						// "OK" means the export task started without throwing here, not that it
 						// finished; Execute returns before the work completes.
 						backupResult = "OK";

@@ -140,10 +140,9 @@ namespace MelreNex.Droid.NZ.Activities
         {
             authenticateButton.Clickable = false;
 
-            var countryName = selectedRegion;
             // The lookup uses the displayed label text, so the label must hold exactly a supported
             // country name; if nothing matches, selCountry is null.
-            var selCountry = _configurationManager.SupportedCountries.Find(x => x.Name == countryName);
+            var selCountry = _configurationManager.SupportedCountries.Find(x => x.Name == selectedRegion);
 
             var intent = new Android.Content.Intent (
                 this,

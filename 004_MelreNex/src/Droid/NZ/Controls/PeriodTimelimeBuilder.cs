@@ -336,14 +336,13 @@ namespace MelreNex.Droid.NZ.Controls
                 {
                     foreach (var entry in entriesDictionary[timelineEntry.Key])
                     {
-                        // logTemp refers to the same wrapper object as entry, so the notes are
-                        // set on the caller's entries. Calling this again for the same entries
+                        // entry is the caller's own wrapper object, so the notes are set on the
+                        // caller's entries. Calling this again for the same entries
                         // (the snapshot's PDF and its record both group them) sets the same notes.
-                        var logTemp = entry;
                         var associatedNotes = localLogbookNotes.FindAll(n => n.LogId == entry.ID);
-                        logTemp.AssociatedNotes = associatedNotes;
+                        entry.AssociatedNotes = associatedNotes;
 
-                        entries.Add(logTemp);
+                        entries.Add(entry);
                     }
                 }
 

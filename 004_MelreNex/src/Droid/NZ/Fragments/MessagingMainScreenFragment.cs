@@ -78,8 +78,7 @@ namespace MelreNex.Droid.NZ.Fragments
 		public override bool OnOptionsItemSelected (IMenuItem item) 
 		{
 			if (item.ItemId == Resource.Id.newMessageIcon) {
-				Context ctx = Activity;
-				ctx.StartActivity (typeof(NewMessageScreenActivity));
+				Activity.StartActivity (typeof(NewMessageScreenActivity));
 				return true;
 			}
 

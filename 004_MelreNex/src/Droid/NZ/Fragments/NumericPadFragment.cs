@@ -30,10 +30,9 @@ namespace MelreNex.Droid.NZ.Fragments
             // Reads the key through this.View, so it only works after OnCreateView has run and
             // while the view exists.
             var button = this.View.FindViewById<Button>(Resource.Id.number_dot);
-            var v = (TextView) button;
             // Blanking the text hides the forgot-PIN label without removing the key from the
             // layout.
-            v.Text = "";
+            button.Text = "";
         }
     }
 }
