@@ -93,7 +93,7 @@ namespace MelreNex.Core.NZ.Managers
 
             // Read back after saving so the caller gets the stored period, with the Id the
             // database assigned.
-            period = (LogbookPeriod)_logbookEntryManager.GetLogbookPeriod(period.Id);
+            period = _logbookEntryManager.GetLogbookPeriod(period.Id);
             return period;
         }
 
@@ -110,7 +110,7 @@ namespace MelreNex.Core.NZ.Managers
 
             _databaseManager.SaveItem(period);
 
-            period = (LogbookPeriod)_logbookEntryManager.GetLogbookPeriod(period.Id);
+            period = _logbookEntryManager.GetLogbookPeriod(period.Id);
             return period;
         }
 
@@ -901,7 +901,7 @@ namespace MelreNex.Core.NZ.Managers
         {
             entry.SyncStatus = SyncStatus.Pending;
             GARROTODriverDatabase.SaveItem(entry);
-            entry = (LogbookEntry)_logbookEntryManager.GetLogbookEntry(entry.Id);
+            entry = _logbookEntryManager.GetLogbookEntry(entry.Id);
             return entry;
         }
 
@@ -959,7 +959,7 @@ namespace MelreNex.Core.NZ.Managers
             GARROTODriverDatabase.SaveItem(newEntry);
 
             // Read back so the caller gets the stored entry.
-            newEntry = (LogbookEntry)_logbookEntryManager.GetLogbookEntry(newEntry.Id);
+            newEntry = _logbookEntryManager.GetLogbookEntry(newEntry.Id);
             return newEntry;
         }
 
@@ -1093,7 +1093,7 @@ namespace MelreNex.Core.NZ.Managers
 
         public LogbookEntry UpdateLogbookEntryAttributes(string entryId, string attributes)
         {
-            var entry = _logbookEntryManager.GetLogbookEntry(entryId) as LogbookEntry;
+            var entry = _logbookEntryManager.GetLogbookEntry(entryId);
 
             // A missing entry is reported as a NullReferenceException rather than a null return.
             if (entry == null)
@@ -1110,7 +1110,7 @@ namespace MelreNex.Core.NZ.Managers
         [Obsolete]
         public LogbookEntry UpdateLogbookEntryEndTimeAndEndOdo(string entryId, DateTime endTime, double? endOdo = null, EventHandler<UpdateEntryEventArgs> onUpdateEntryEvent = null)
         {
-            var entry = _logbookEntryManager.GetLogbookEntry(entryId) as LogbookEntry;
+            var entry = _logbookEntryManager.GetLogbookEntry(entryId);
 
             if (entry == null)
             {
@@ -1125,7 +1125,7 @@ namespace MelreNex.Core.NZ.Managers
         [Obsolete]
         public LogbookEntry UpdateLogbookEntryEndTime(string entryId, DateTime endTime, EventHandler<UpdateEntryEventArgs> onUpdateEntryEvent = null)
         {
-            var entry = _logbookEntryManager.GetLogbookEntry(entryId) as LogbookEntry;
+            var entry = _logbookEntryManager.GetLogbookEntry(entryId);
 
             if (entry == null)
             {
@@ -1139,7 +1139,7 @@ namespace MelreNex.Core.NZ.Managers
 
         public LogbookEntry UpdateLogbookEntryManualEndTime(string entryId, DateTime endTime)
         {
-            var entry = _logbookEntryManager.GetLogbookEntry(entryId) as LogbookEntry;
+            var entry = _logbookEntryManager.GetLogbookEntry(entryId);
 
             if (entry == null)
             {
@@ -1156,7 +1156,7 @@ namespace MelreNex.Core.NZ.Managers
         public LogbookEntry UpdateLogbookEntryStatusUpdated(string entryId,
                                                             EventHandler<UpdateEntryEventArgs> onUpdateEntryEvent = null)
         {
-            var entry = _logbookEntryManager.GetLogbookEntry(entryId) as LogbookEntry;
+            var entry = _logbookEntryManager.GetLogbookEntry(entryId);
 
             if (entry == null)
             {
@@ -1171,7 +1171,7 @@ namespace MelreNex.Core.NZ.Managers
         public LogbookEntry UpdateLogbookEntryLocation(string entryId, DeviceLocation deviceLocation, string manualLocationPrefix = "",
                                                        EventHandler<UpdateEntryEventArgs> onUpdateEntryEvent = null)
         {
-            var entry = _logbookEntryManager.GetLogbookEntry(entryId) as LogbookEntry;
+            var entry = _logbookEntryManager.GetLogbookEntry(entryId);
 
             if (entry == null)
             {

@@ -207,7 +207,7 @@ namespace MelreNex.Core.NZ.Managers
             {
                 // Type is violation and all following entries after it are all invalidated and versioned
                 entryListItem.RevisionType = RevisionType.Deleted;
-                _logbookEntryManager.VersionLogbookEntry((string) entryListItem.Id, now, RevisionType.Deleted,
+                _logbookEntryManager.VersionLogbookEntry(entryListItem.Id, now, RevisionType.Deleted,
                     true);
 
                 ++numberOfViolationsInvalidated;
