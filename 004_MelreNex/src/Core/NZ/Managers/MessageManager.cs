@@ -3,6 +3,7 @@ using System.Linq;
 using Cirrious.MvvmCross.Plugins.Messenger;
 using Driver.Core;
 using MelreNex.Core.NZ.Managers.Interfaces;
+using MelreNex.Core.Shared;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Http;
 using MelreNex.Core.Shared.Managers;
@@ -133,7 +134,7 @@ namespace MelreNex.Core.NZ.Managers
             var remoteMessages = new WebServiceResultDataSetModel<MessageModel>();
             // Seven days of history, matching the purge in RemoveOldMessagesOverDaysOfHistory. The
             // start is sent as a sortable UTC timestamp.
-            var startDate = _timeManager.CurrentDateTimeLocal.Subtract(new System.TimeSpan(7, 0, 0, 0));
+            var startDate = _timeManager.CurrentDateTimeLocal.Subtract(System.TimeSpan.FromDays(CoreConstants.DaysOfMessageHistory));
             remoteMessages = _webServiceManager.GetMessagesByQueryString($"startDate={startDate.ToUniversalTime().ToString("s")}");
             if (remoteMessages.WebServiceResult.WebServiceResultStatus == WebServiceResultStatus.NoError)
               SaveListOfMessages(remoteMessages.DataSet);
@@ -243,7 +244,7 @@ namespace MelreNex.Core.NZ.Managers
             foreach (var message in previousMessages)
             {
                 // Deletes messages created more than seven days before the current local time.
-                if (message.CreatedTimeStamp < _timeManager.CurrentDateTimeLocal.Subtract(new System.TimeSpan(7, 0, 0, 0)))
+                if (message.CreatedTimeStamp < _timeManager.CurrentDateTimeLocal.Subtract(System.TimeSpan.FromDays(CoreConstants.DaysOfMessageHistory)))
                 {
                     _logger.LogMessage("Deleting message with ID: " + message.ID, LogLevel.Info);
                     _databaseManager.Delete<MessageModel>(message.ID);

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 
 using MelreNex.Core.NZ.Repository.SQLite;
+using MelreNex.Core.Shared;
 using MelreNex.Core.Shared.Enums;
 using MelreNex.Core.Shared.Managers.Interfaces;
 using MelreNex.Core.Shared.Models;
@@ -43,7 +44,7 @@ namespace MelreNex.Core.NZ.Repository
             {
                 // Messages with more than 20 server update attempts are left out, so a message
                 // past that limit is no longer returned for its status.
-                return db.Table<MessageModel>().Where(i => (int)i.Status == (int)status && i.AttemptsAtUpdatingServer <= 20).ToList();
+                return db.Table<MessageModel>().Where(i => (int)i.Status == (int)status && i.AttemptsAtUpdatingServer <= CoreConstants.MaxUpdateRetries).ToList();
             }
         }
 
@@ -53,7 +54,7 @@ namespace MelreNex.Core.NZ.Repository
             {
                 // Uses the same 20-attempt cap as GetMessagesByStatus, so both lists stop
                 // returning a message at the same point.
-                return db.Table<MessageModel>().Where(i => i.UpdateServerStatus && i.AttemptsAtUpdatingServer <= 20).ToList();
+                return db.Table<MessageModel>().Where(i => i.UpdateServerStatus && i.AttemptsAtUpdatingServer <= CoreConstants.MaxUpdateRetries).ToList();
             }
         }
 

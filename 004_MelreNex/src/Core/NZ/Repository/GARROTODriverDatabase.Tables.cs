@@ -1,6 +1,7 @@
 using System;
 using MelreNex.Core.NZ.Repository.SQLite;
 using MelreNex.Core.NZ.Repository;
+using MelreNex.Core.Shared;
 using MelreNex.Core.Shared.Enums;
 using System.Collections.Generic;
 using MelreNex.Core.Shared.Models;
@@ -253,7 +254,7 @@ namespace MelreNex.Core.NZ.Repository
             {
                 // Snapshots that have been attempted more than 20 times are left out, so they are
                 // never retried by callers of this query.
-                return db.Table<LogbookSnapshotModel>().Where(i => i.Status == status && i.AttemptsAtUpdatingServer <= 20).ToList();
+                return db.Table<LogbookSnapshotModel>().Where(i => i.Status == status && i.AttemptsAtUpdatingServer <= CoreConstants.MaxUpdateRetries).ToList();
             }
         }
 
@@ -326,7 +327,7 @@ namespace MelreNex.Core.NZ.Repository
             {
                 // Same retry ceiling as snapshots: only records with 20 or fewer upload attempts
                 // are returned.
-                return db.Table<InspectionDetails>().Where(i => (int)i.Status == (int)status && i.AttemptsAtUpdatingServer <= 20).ToList();
+                return db.Table<InspectionDetails>().Where(i => (int)i.Status == (int)status && i.AttemptsAtUpdatingServer <= CoreConstants.MaxUpdateRetries).ToList();
             }
         }
 

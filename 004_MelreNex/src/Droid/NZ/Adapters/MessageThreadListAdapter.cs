@@ -48,9 +48,10 @@ namespace MelreNex.Droid.NZ.Adapters
 
         public List<MessageModel> GetPendingMessages()
         {
-            // Pending messages are only retried while they have fewer than 20 failed attempts.
+            // This screen retries pending messages only while they have fewer than the retry
+            // limit of failed attempts.
             // GetPendingMessages assumes the manager returns a List<MessageModel>.
-            return (messages as List<MessageModel>).FindAll((i) => { return i.Status == MessageStatus.Pending && i.AttemptsAtUpdatingServer < 20; });
+            return (messages as List<MessageModel>).FindAll((i) => { return i.Status == MessageStatus.Pending && i.AttemptsAtUpdatingServer < CoreConstants.MaxUpdateRetries; });
         }
 
         public override int Count
@@ -246,10 +247,9 @@ namespace MelreNex.Droid.NZ.Adapters
                     view.FindViewById<TextView>(Resource.Id.txt_thread_status).SetTextColor(context.Resources.GetColor(Resource.Color.ero_orange));
                     messageText.SetBackgroundResource(Resource.Drawable.message_outgoing_pending_background);
 
-                    // This uses more than 20 attempts, while GetPendingMessages stops retrying at
-                    // 20. With exactly 20 attempts the message is no longer retried but shows no
-                    // warning.
-                    if (message.AttemptsAtUpdatingServer > 20)
+                    // More than the retry limit: the sync still sends a message with exactly that many
+                    // attempts, and MessageManager marks one past the limit with one more.
+                    if (message.AttemptsAtUpdatingServer > CoreConstants.MaxUpdateRetries)
                     {
                         view.FindViewById<ImageView>(Resource.Id.img_thread_warning).Visibility = ViewStates.Visible;
                     }
@@ -278,7 +278,7 @@ namespace MelreNex.Droid.NZ.Adapters
                 case default(MessageStatus):
                 case MessageStatus.Pending:
 
-                    if (model.AttemptsAtUpdatingServer > 20)
+                    if (model.AttemptsAtUpdatingServer > CoreConstants.MaxUpdateRetries)
                     {
                         message = string.Format("{0} at {1}", context.GetString(Resource.String.message_unable_to_send), model.CreatedTimeStamp);
                     }
