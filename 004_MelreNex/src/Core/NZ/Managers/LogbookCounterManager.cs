@@ -141,9 +141,9 @@ namespace MelreNex.Core.NZ.Managers
                 // -1.
                 DrivingTimeLeft = Math.Max(currentRule.MaxDrivingDuration - _logbookUsManager.DrivingDuration, 0);
 
-                DateTime wOUdt;
+                DateTime newWorkDayLimitDueTime;
                 DrivingWindowLeft = _logbookManager.GetDrivingWindowLeft(currentRule, currentDateTime,
-                    DrivingTimeLeft, _logbookRuleManager.WorkDayLimitDueTime, out wOUdt,
+                    DrivingTimeLeft, _logbookRuleManager.WorkDayLimitDueTime, out newWorkDayLimitDueTime,
                     _logbookUsManager.TenHourEquivalenceWorkDuration,
                     _logbookUsManager.RequiredSleeperBerthDurationForCurrentDrivingWindow, true);
 

@@ -167,19 +167,19 @@ namespace MelreNex.Core.NZ.Managers
             var startDateTime = new DateTime(maxRollingPeriodTime.Year, maxRollingPeriodTime.Month, maxRollingPeriodTime.Day, 0, 0, 0);
             var entries = new List<LogbookEntry>(_databaseManager.GetLogbookEntriesByStartDateRollingPeriod(startDateTime, ascending, currentPeriod, logbookPeriodIds));
             // PeriodEntryList is loaded in ascending order by Update, so FirstOrDefault here picks
-            // the earliest state entry of the current period, whatever the variable name suggests.
-            var lastlocalTimeStateEntry = PeriodEntryList.FirstOrDefault(t => t.EventType.IsState());
+            // the earliest state entry of the current period.
+            var firstPeriodStateEntry = PeriodEntryList.FirstOrDefault(t => t.EventType.IsState());
             // Entries that ended before the window start are dropped. An entry that started before
             // the window but runs into it is kept.
             var logbookEntryWrapperList = LogbookEntryConverter.Convert(entries, false, _commonFunctions, _timeManager).Where(t => t.EndTime >= startDateTime).ToList();
-            if (lastlocalTimeStateEntry != null)
+            if (firstPeriodStateEntry != null)
             {
                 var lastLocalStateEntry = logbookEntryWrapperList.LastOrDefault(t => t.EventType.IsState() && !_commonFunctions.GetAttributeValueAsBool(t.Attributes, "TAG"));
                 // The last state entry of the older periods is closed at the start of the current
                 // period's first state entry, rather than at the end the converter worked out.
                 if (lastLocalStateEntry != null)
                 {
-                    lastLocalStateEntry.EndTime = _timeManager.ToLocalDateTime(lastlocalTimeStateEntry.EntryTimeStamp);
+                    lastLocalStateEntry.EndTime = _timeManager.ToLocalDateTime(firstPeriodStateEntry.EntryTimeStamp);
                 }
             }
             _oldPeriodEntriesList = logbookEntryWrapperList;

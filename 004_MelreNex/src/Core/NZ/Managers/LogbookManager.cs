@@ -1490,19 +1490,19 @@ namespace MelreNex.Core.NZ.Managers
         {
             TimeSpan upperBound;
 
-            DateTime? isNextEntry = nextEntry == null ? (DateTime?)null : _timeManager.ToLocalDateTime(nextEntry.EntryTimeStamp);
+            DateTime? nextEntryLocalTime = nextEntry == null ? (DateTime?)null : _timeManager.ToLocalDateTime(nextEntry.EntryTimeStamp);
             DateTime curTime = _timeManager.CurrentDateTimeLocal;
 
             // Whole dates are compared. A next entry on a later day caps the limit at 23:59:59.
             if ((nextEntry == null && curTime.Date > summaryTimeLocal.Date)
-               || (nextEntry != null && isNextEntry != null && isNextEntry.Value.Date > summaryTimeLocal.Date))
+               || (nextEntry != null && nextEntryLocalTime != null && nextEntryLocalTime.Value.Date > summaryTimeLocal.Date))
             {
                 upperBound = new TimeSpan(23, 59, 59);
             }
 
-            else if (nextEntry != null && isNextEntry != null)
+            else if (nextEntry != null && nextEntryLocalTime != null)
             {
-                upperBound = isNextEntry.Value.TimeOfDay;
+                upperBound = nextEntryLocalTime.Value.TimeOfDay;
             }
 
             else

@@ -1483,16 +1483,16 @@ namespace MelreNex.Core.NZ.Managers
         /// <summary>
         /// Method that iterates thru entries and compares violations between groups of entries.
         /// </summary>
-        /// <param name="d1"></param>
-        /// <param name="d2"></param>
+        /// <param name="entries"></param>
+        /// <param name="otherEntries"></param>
         /// <param name="allNewViolations"></param>
-        private void GetValidViolations(IEnumerable<LogbookEntry> d1, List<LogbookEntry> d2, List<LogbookEntry> allNewViolations, RevisionType revisionType)
+        private void GetValidViolations(IEnumerable<LogbookEntry> entries, List<LogbookEntry> otherEntries, List<LogbookEntry> allNewViolations, RevisionType revisionType)
         {
-            foreach (var logbookEntry in d1)
+            foreach (var logbookEntry in entries)
             {
                 if (logbookEntry.EventType == LogbookEventType.Violation)
                 {
-                    var matchingEntries = d2.FindAll(x => x.EventType == LogbookEventType.Violation);
+                    var matchingEntries = otherEntries.FindAll(x => x.EventType == LogbookEventType.Violation);
 
                     // With no violation at all on the other side, every violation here is kept and
                     // tagged with revisionType.
@@ -1752,10 +1752,10 @@ namespace MelreNex.Core.NZ.Managers
 
                     // Each state's rest check is measured up to the start of the next entry, or up
                     // to now for the last one.
-                    var now1 = now;
+                    var restCheckEndTime = now;
                     if (nextEntry != null)
                     {
-                        now1 = nextEntry.EntryTimeStamp.GetValueOrDefault();
+                        restCheckEndTime = nextEntry.EntryTimeStamp.GetValueOrDefault();
                     }
 
                     //We must find existing split sleeper updates and invalidate them
@@ -1783,7 +1783,7 @@ namespace MelreNex.Core.NZ.Managers
                     DateTime? equivalenceTime;
                     // The check covers all entries up to and including the current one. entryToTag
                     // is the rest that satisfied the equivalence.
-                    var calcCheck = _logbookUsManager.IsRestEquivelanceMet(working, out equivalenceTime, out entryToTag, false, true, now1);
+                    var calcCheck = _logbookUsManager.IsRestEquivelanceMet(working, out equivalenceTime, out entryToTag, false, true, restCheckEndTime);
 
                     //handles known split sleeper entries that have a work event after we already have put our attribute in place - then remove it here for those work events
                     if (calcCheck && currentEntry.EventType.IsWork())

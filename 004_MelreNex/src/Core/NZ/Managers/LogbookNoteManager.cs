@@ -91,8 +91,8 @@ namespace MelreNex.Core.NZ.Managers
                 var now = _timeManager.CurrentDateTime;
                 var consecutiveDuration = CalculateConsecutiveRestDurationForRestEntry(entry, periodEntries, now);
 
-                var newDayEvent = _logbookRuleManager.IsNewPeriod(entry.EventType, consecutiveDuration);
-                var newWorkDayEvent = _logbookRuleManager.IsNewDay(entry.EventType, consecutiveDuration);
+                var isNewPeriod = _logbookRuleManager.IsNewPeriod(entry.EventType, consecutiveDuration);
+                var isNewDay = _logbookRuleManager.IsNewDay(entry.EventType, consecutiveDuration);
 
                 // Determine if any of the previous entries were also rest entries that would supress this entry
                 var previous = _commonFunctions.FindPreviousEntry(periodEntries, entry);
@@ -106,7 +106,7 @@ namespace MelreNex.Core.NZ.Managers
                 // Reads the "MET_EQUIV_STARTWORKDAY" attribute of the next entry; when it is true
                 // the note becomes the split-sleeper text.
                 var followedByEquivDay = next != null && _commonFunctions.GetAttributeValueAsBool(next.Attributes, "MET_EQUIV_STARTWORKDAY");
-                var durationNoteToSet = GetRestDurationNote(consecutiveDuration, previousEntryIsSuppressedByRest, followedByWorkEvent, newDayEvent, newWorkDayEvent, followedByEquivDay);
+                var durationNoteToSet = GetRestDurationNote(consecutiveDuration, previousEntryIsSuppressedByRest, followedByWorkEvent, isNewPeriod, isNewDay, followedByEquivDay);
 
                 if (!string.IsNullOrEmpty(durationNoteToSet))
                 {

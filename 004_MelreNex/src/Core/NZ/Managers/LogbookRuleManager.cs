@@ -249,7 +249,7 @@ namespace MelreNex.Core.NZ.Managers
         /// <param name="currentLogbookRuleModel"></param>
         public bool UpdateDutyPeriod(bool isFirstRun, double maxWorkPeriodDuration, int maxPeriodDays, LogbookRuleModel currentLogbookRuleModel)
         {
-            var logbookManager = Mvx.Resolve<ILogbookEntryManager>();
+            var logbookEntryManager = Mvx.Resolve<ILogbookEntryManager>();
             var commonFunctions = Mvx.Resolve<ICommonFunctions>();
             var logger = Mvx.Resolve<ILogger>();
             var timeManager = Mvx.Resolve<ITimeManager>();
@@ -259,7 +259,7 @@ namespace MelreNex.Core.NZ.Managers
             var logbookRuleManager = Mvx.Resolve<ILogbookRuleManager>();
             var localLogbookRuleManager = Mvx.Resolve<ILogbookRuleManager>();
             var appConfigurationManager = Mvx.Resolve<IAppConfigurationManager>();
-            var logbookManagerLocal = Mvx.Resolve<ILogbookManager>();
+            var logbookManager = Mvx.Resolve<ILogbookManager>();
 
             try
             {
@@ -312,7 +312,7 @@ namespace MelreNex.Core.NZ.Managers
                 currentLogbookRuleModel = logbookRuleManager.GetLogbookRuleByCountryAndDriver(appConfigurationManager.CountryCode, driverManager.CurrentDriver.LicenseNo);
                 // DepotId.Value throws when DepotId is null; the catch block turns that into a
                 // false return.
-                logbookManager.CurrentPeriod = logbookManagerLocal.GetActiveLogbookPeriodByDriverId(driverManager.CurrentDriver.DepotId.Value) as LogbookPeriod;
+                logbookEntryManager.CurrentPeriod = logbookManager.GetActiveLogbookPeriodByDriverId(driverManager.CurrentDriver.DepotId.Value) as LogbookPeriod;
 
                 // The rule and the period are stored before publishing, so handlers of
                 // StartSyncMessage read the values saved here.

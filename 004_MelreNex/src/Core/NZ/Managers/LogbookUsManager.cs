@@ -551,10 +551,10 @@ namespace MelreNex.Core.NZ.Managers {
             }
             catch (Exception e) {
 
-                var params1 = new Dictionary<string, string>();
-                params1.Add("stacktrace", e.StackTrace);
+                var reportData = new Dictionary<string, string>();
+                reportData.Add("stacktrace", e.StackTrace);
 
-                _appCenterUtils.Report(new Exception("Error while executing CertifyLogbookEntries: " + e.Message), params1);
+                _appCenterUtils.Report(new Exception("Error while executing CertifyLogbookEntries: " + e.Message), reportData);
 
                 _logger.LogMessage("Error while executing CertifyLogbookEntries: " + e.Message, LogLevel.Error, "CertifyLogbookEntries");
             }

@@ -346,12 +346,12 @@ namespace MelreNex.Core.NZ.Repository
             // Times the lookup and logs how long it took through the resolved ILogger.
             Stopwatch sw = new Stopwatch();
             sw.Start();
-            IList<LogbookEntry> pdSDList = GetLogbookEntriesByPeriodAndDateRange(periodId, startDateParam, endDateParam, includeStartWorkDay, ascend);
+            IList<LogbookEntry> entries = GetLogbookEntriesByPeriodAndDateRange(periodId, startDateParam, endDateParam, includeStartWorkDay, ascend);
 
             sw.Stop();
             Mvx.Resolve<ILogger>().LogMessage($"TIME TAKEN in GetLogbookEntriesByPeriodAndDateRange -- {sw.Elapsed}", LogLevel.Debug);
 
-            return pdSDList;
+            return entries;
         }
         #endregion
     }
