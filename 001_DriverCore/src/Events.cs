@@ -58,9 +58,9 @@ namespace Driver.Core
                 // A rest-category head starts at its own time; any other head starts one minute
                 // earlier, so the first non-rest entry falls strictly after the start.
                 var logoutTime =
-                    eventCategory(headEvent.zy).IsChoice2Of3
-                        ? headEvent.zz
-                        : headEvent.zz.AddMinutes(-1);
+                    eventCategory(headEvent.eventType).IsChoice2Of3
+                        ? headEvent.time
+                        : headEvent.time.AddMinutes(-1);
 
                 return FSharpOption<Driver.Core.FSharp.RulesEngine.Events>.Some(
                     new Driver.Core.FSharp.RulesEngine.Events(

@@ -36,7 +36,7 @@ namespace Driver.Core
 
     public static partial class HereMapsGeocoding
     {
-        internal static readonly JsonSerializerSettings aev = new JsonSerializerSettings();
+        internal static readonly JsonSerializerSettings serializerSettings = new JsonSerializerSettings();
 
         static HereMapsGeocoding()
         {
@@ -51,8 +51,8 @@ namespace Driver.Core
     [CompilationMapping(SourceConstructFlags.Module)]
     public static class GoogleGeocoding
     {
-        internal static readonly JsonSerializerSettings aew = new JsonSerializerSettings();
-        internal static readonly DefaultContractResolver aex = new DefaultContractResolver();
+        internal static readonly JsonSerializerSettings serializerSettings = new JsonSerializerSettings();
+        internal static readonly DefaultContractResolver contractResolver = new DefaultContractResolver();
 
         static GoogleGeocoding()
         {
@@ -92,7 +92,7 @@ namespace Driver.Core
         public static FSharpResult<Address, FSharpOption<Exception>> processResponse(HttpResponse response)
         {
             var parsed = HttpServiceResponseUtil.processResponseInternal(
-                FSharpFunc<string, FSharpResult<Response, WebError>>.FromConverter(body => HttpServiceResponseUtil.parseResponse<Response>(aew, body)), response);
+                FSharpFunc<string, FSharpResult<Response, WebError>>.FromConverter(body => HttpServiceResponseUtil.parseResponse<Response>(serializerSettings, body)), response);
             if (parsed.IsError)
                 return FSharpResult<Address, FSharpOption<Exception>>.NewError(FSharpOption<Exception>.Some(new Exception("Google geocoding failed: " + parsed.ErrorValue)));
             if (parsed.ResultValue.Results.IsEmpty)

@@ -10,8 +10,8 @@ namespace Driver.Core {
         }
 
         async Task StoreCredentials(HereMapsCredentialsResponse input) {
-            await secureStorage.SetAsync(appIdKey, input.vi);
-            await secureStorage.SetAsync(appCodeKey, input.vh);
+            await secureStorage.SetAsync(appIdKey, input.appId);
+            await secureStorage.SetAsync(appCodeKey, input.appCode);
         }
 
         public FSharpAsync<FSharpOption<HereMapsCredentials>> GetCredentials() {

@@ -10,17 +10,17 @@ namespace Driver.Core
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class HereMapsCredentialsResponse
     {
-        internal readonly string vh;
-        internal readonly string vi;
+        internal readonly string appCode;
+        internal readonly string appId;
 
         public HereMapsCredentialsResponse(string appCode, string appId)
         {
-            vh = appCode;
-            vi = appId;
+            this.appCode = appCode;
+            this.appId = appId;
         }
 
-        public string AppCode => vh;
-        public string AppId => vi;
+        public string AppCode => appCode;
+        public string AppId => appId;
     }
 
     public partial class HereMapsService

@@ -34,17 +34,17 @@ namespace Driver.Core
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class TypedEvent
     {
-        internal readonly LegacyEventType zy;
-        internal readonly DateTime zz;
+        internal readonly LegacyEventType eventType;
+        internal readonly DateTime time;
 
         public TypedEvent(LegacyEventType eventType, DateTime time)
         {
-            zy = eventType;
-            zz = time;
+            this.eventType = eventType;
+            this.time = time;
         }
 
-        public LegacyEventType EventType => zy;
-        public DateTime Time => zz;
+        public LegacyEventType EventType => eventType;
+        public DateTime Time => time;
     }
 
     /// <summary>The counters the rules give for a driver now.</summary>
@@ -137,11 +137,11 @@ namespace Driver.Core
         /// <summary>Work events start work, rest events start rest; the others change no duty.</summary>
         public static FSharpOption<Tuple<DutyStatus, DateTime>> toDutyStatus(TypedEvent typedEvent)
         {
-            var category = eventCategory(typedEvent.zy);
+            var category = eventCategory(typedEvent.eventType);
             if (category.IsChoice1Of3)
-                return FSharpOption<Tuple<DutyStatus, DateTime>>.Some(Tuple.Create(DutyStatus.Work, typedEvent.zz));
+                return FSharpOption<Tuple<DutyStatus, DateTime>>.Some(Tuple.Create(DutyStatus.Work, typedEvent.time));
             if (category.IsChoice2Of3)
-                return FSharpOption<Tuple<DutyStatus, DateTime>>.Some(Tuple.Create(DutyStatus.Rest, typedEvent.zz));
+                return FSharpOption<Tuple<DutyStatus, DateTime>>.Some(Tuple.Create(DutyStatus.Rest, typedEvent.time));
             return null;
         }
     }

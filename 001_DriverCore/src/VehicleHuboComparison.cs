@@ -9,18 +9,18 @@ namespace Driver.Core
     /// The rest of VehicleHubo's structural comparison, equality and hash, field by field in
     /// declaration order after the fields VehicleHubo compares itself.
     /// </summary>
-    internal static class f
+    internal static class VehicleHuboComparison
     {
-        internal static readonly VehicleHuboFields lv = new VehicleHuboFields();
+        internal static readonly VehicleHuboFields Instance = new VehicleHuboFields();
 
         internal sealed class VehicleHuboFields
         {
             static object[] rest(VehicleHubo h) =>
                 new object[] { h.huboType, h.id, h.lastModified, h.machine, h.ownerName, h.reading, h.ruchoRequired, h.serialNumber };
 
-            internal int ads(VehicleHubo x, VehicleHubo y, Unit _) => adu(LanguagePrimitives.GenericComparer, x, y, null);
+            internal int Compare(VehicleHubo x, VehicleHubo y, Unit _) => CompareWith(LanguagePrimitives.GenericComparer, x, y, null);
 
-            internal int adu(IComparer comp, VehicleHubo x, VehicleHubo y, Unit _)
+            internal int CompareWith(IComparer comp, VehicleHubo x, VehicleHubo y, Unit _)
             {
                 object[] a = rest(x), b = rest(y);
                 for (int i = 0; i < a.Length; i++)
@@ -32,7 +32,7 @@ namespace Driver.Core
                 return 0;
             }
 
-            internal int adv(IEqualityComparer comp, VehicleHubo x, Unit _)
+            internal int HashWith(IEqualityComparer comp, VehicleHubo x, Unit _)
             {
                 int hash = 0;
                 foreach (var value in new object[] { x.active, x.created }.Concat(rest(x)))
@@ -40,10 +40,10 @@ namespace Driver.Core
                 return hash;
             }
 
-            internal bool adw(VehicleHubo x, VehicleHubo y, IEqualityComparer comp, Unit _) =>
-                comp.Equals(x.created, y.created) && adx(x, y, null);
+            internal bool EqualsWith(VehicleHubo x, VehicleHubo y, IEqualityComparer comp, Unit _) =>
+                comp.Equals(x.created, y.created) && EqualsRest(x, y, null);
 
-            internal bool adx(VehicleHubo x, VehicleHubo y, Unit _)
+            internal bool EqualsRest(VehicleHubo x, VehicleHubo y, Unit _)
             {
                 object[] a = rest(x), b = rest(y);
                 for (int i = 0; i < a.Length; i++)

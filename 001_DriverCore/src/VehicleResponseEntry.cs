@@ -128,7 +128,7 @@ namespace Driver.Core {
 
     /// <summary>
     /// Ordering goes by active first (bool.CompareTo puts false before true), then by created. Only
-    /// when both tie does the result of f.lv.ads decide.
+    /// when both tie does the result of VehicleHuboComparison.Instance.Compare decide.
     /// </summary>
     public int CompareTo(VehicleHubo obj) {
       if (this != null) {
@@ -142,7 +142,7 @@ namespace Driver.Core {
             return num;
           }
 
-          return f.lv.ads(this, obj, null);
+          return VehicleHuboComparison.Instance.Compare(this, obj, null);
         }
         // Null sorts before any record: non-null against null gives 1, null against non-null gives
         // -1, and two nulls give 0.
@@ -177,7 +177,7 @@ namespace Driver.Core {
             return num;
           }
 
-          return f.lv.adu(comp, this, other, null);
+          return VehicleHuboComparison.Instance.CompareWith(comp, this, other, null);
         }
         return 1;
       }
@@ -189,7 +189,7 @@ namespace Driver.Core {
 
     public int GetHashCode(IEqualityComparer comp) {
       if (this != null) {
-        return f.lv.adv(comp, this, null);
+        return VehicleHuboComparison.Instance.HashWith(comp, this, null);
       }
       return 0;
     }
@@ -207,9 +207,9 @@ namespace Driver.Core {
         var vehicleHubo = obj as VehicleHubo;
         if (vehicleHubo != null) {
           // active is compared first, so records that differ there return false without reaching
-          // f.lv.adw.
+          // VehicleHuboComparison.Instance.EqualsWith.
           if (active == vehicleHubo.active) {
-            return f.lv.adw(this, vehicleHubo, comp, null);
+            return VehicleHuboComparison.Instance.EqualsWith(this, vehicleHubo, comp, null);
           }
           return false;
         }
@@ -222,9 +222,9 @@ namespace Driver.Core {
       if (this != null) {
         if (obj != null) {
           if (active == obj.active) {
-            // created must also match before f.lv.adx is consulted.
+            // created must also match before VehicleHuboComparison.Instance.EqualsRest is consulted.
             if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<DateTime>(created, obj.created)) {
-              return f.lv.adx(this, obj, null);
+              return VehicleHuboComparison.Instance.EqualsRest(this, obj, null);
             }
             return false;
           }

@@ -44,15 +44,15 @@ namespace Driver.Core.Http
         static HttpServiceModule()
         {
             settings = new JsonSerializerSettings();
-            HttpServiceResponseUtil.aez.ContractResolver = new CamelCasePropertyNamesContractResolver();
-            HttpServiceResponseUtil.aez.DateFormatHandling = DateFormatHandling.IsoDateFormat;
-            HttpServiceResponseUtil.aez.DateTimeZoneHandling = DateTimeZoneHandling.Utc;
-            camelCaseSettings = HttpServiceResponseUtil.aez;
+            HttpServiceResponseUtil.camelCaseSettings.ContractResolver = new CamelCasePropertyNamesContractResolver();
+            HttpServiceResponseUtil.camelCaseSettings.DateFormatHandling = DateFormatHandling.IsoDateFormat;
+            HttpServiceResponseUtil.camelCaseSettings.DateTimeZoneHandling = DateTimeZoneHandling.Utc;
+            camelCaseSettings = HttpServiceResponseUtil.camelCaseSettings;
             dateConverter = new JsonDateConverter();
-            converters = HttpServiceResponseUtil.aey.Converters;
-            settingsDateConverter = HttpServiceResponseUtil.afa;
-            ((ICollection<JsonConverter>)HttpServiceResponseUtil.afb).Add(HttpServiceResponseUtil.afc);
-            settingsWithDateConverter = HttpServiceResponseUtil.aey;
+            converters = HttpServiceResponseUtil.settingsWithDateConverter.Converters;
+            settingsDateConverter = HttpServiceResponseUtil.settingsDateConverter;
+            ((ICollection<JsonConverter>)HttpServiceResponseUtil.settingsConverters).Add(HttpServiceResponseUtil.dateConverter);
+            settingsWithDateConverter = HttpServiceResponseUtil.settingsWithDateConverter;
         }
 
         /// <summary>
@@ -1352,9 +1352,9 @@ namespace Driver.Core.Http
                 // Wrapped in Some so that ifOnline's None stays reserved for the offline case.
                 return FSharpOption<FSharpAsync<HttpResponse>>.Some(
                   @this.catchTimeout(
-                    x.uy,
-                    x.va,
-                    getRequest(@this, x.uy, x.uz)
+                    x.url,
+                    x.timeout,
+                    getRequest(@this, x.url, x.headers)
                   )
                 );
             }
@@ -1372,9 +1372,9 @@ namespace Driver.Core.Http
                 // Same pattern as GET, with the body passed through to the PUT request.
                 return FSharpOption<FSharpAsync<HttpResponse>>.Some(
                   @this.catchTimeout(
-                    x.uu,
-                    x.ux,
-                    putRequest(@this, x.uu, x.uv, x.uw)
+                    x.url,
+                    x.timeout,
+                    putRequest(@this, x.url, x.headers, x.body)
                   )
                 );
             }
@@ -1392,9 +1392,9 @@ namespace Driver.Core.Http
                 // Same pattern as GET, with the body passed through to the POST request.
                 return FSharpOption<FSharpAsync<HttpResponse>>.Some(
                   @this.catchTimeout(
-                    x.uu,
-                    x.ux,
-                    postRequest(@this, x.uu, x.uv, x.uw)
+                    x.url,
+                    x.timeout,
+                    postRequest(@this, x.url, x.headers, x.body)
                   )
                 );
             }
@@ -1412,9 +1412,9 @@ namespace Driver.Core.Http
                 // Same pattern as GET, without a body.
                 return FSharpOption<FSharpAsync<HttpResponse>>.Some(
                   @this.catchTimeout(
-                    x.uy,
-                    x.va,
-                    deleteRequest(@this, x.uy, x.uz)
+                    x.url,
+                    x.timeout,
+                    deleteRequest(@this, x.url, x.headers)
                   )
                 );
             }

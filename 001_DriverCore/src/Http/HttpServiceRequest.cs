@@ -12,20 +12,20 @@ namespace Driver.Core.Http
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class RawRequest
     {
-        internal string uy;
-        internal IEnumerable<Tuple<string, string>> uz;
-        internal int va;
+        internal string url;
+        internal IEnumerable<Tuple<string, string>> headers;
+        internal int timeout;
 
         public RawRequest(string url, IEnumerable<Tuple<string, string>> headers, int timeout)
         {
-            uy = url;
-            uz = headers;
-            va = timeout;
+            this.url = url;
+            this.headers = headers;
+            this.timeout = timeout;
         }
 
-        public string Url => uy;
-        public IEnumerable<Tuple<string, string>> Headers => uz;
-        public int Timeout => va;
+        public string Url => url;
+        public IEnumerable<Tuple<string, string>> Headers => headers;
+        public int Timeout => timeout;
     }
 
     /// <summary>A request with a body: URL, headers, body and timeout in seconds.</summary>
@@ -33,23 +33,23 @@ namespace Driver.Core.Http
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class RawBodyRequest
     {
-        internal string uu;
-        internal IEnumerable<Tuple<string, string>> uv;
-        internal HttpRequestBody uw;
-        internal int ux;
+        internal string url;
+        internal IEnumerable<Tuple<string, string>> headers;
+        internal HttpRequestBody body;
+        internal int timeout;
 
         public RawBodyRequest(string url, IEnumerable<Tuple<string, string>> headers, HttpRequestBody body, int timeout)
         {
-            uu = url;
-            uv = headers;
-            uw = body;
-            ux = timeout;
+            this.url = url;
+            this.headers = headers;
+            this.body = body;
+            this.timeout = timeout;
         }
 
-        public string Url => uu;
-        public IEnumerable<Tuple<string, string>> Headers => uv;
-        public HttpRequestBody Body => uw;
-        public int Timeout => ux;
+        public string Url => url;
+        public IEnumerable<Tuple<string, string>> Headers => headers;
+        public HttpRequestBody Body => body;
+        public int Timeout => timeout;
     }
 
     [Serializable]
@@ -131,7 +131,7 @@ namespace Driver.Core.Http
             new RawRequest(request.Env.Url + request.Path, headers(request.OS, request.AppVersion, FSharpOption<AuthUtil.Base64Auth>.Some(request.AuthDetails)), timeoutSeconds);
 
         internal static HttpRequestBody jsonBody<T>(T body) =>
-            HttpRequestBody.NewTextRequest(JsonConvert.SerializeObject(body, HttpServiceResponseUtil.aez));
+            HttpRequestBody.NewTextRequest(JsonConvert.SerializeObject(body, HttpServiceResponseUtil.camelCaseSettings));
 
         public static HttpServiceRequest makeGetRequest(DepotRequest request) => HttpServiceRequest.NewGet(rawRequest(request));
 
@@ -140,7 +140,7 @@ namespace Driver.Core.Http
         public static RawBodyRequest makeBodyRequest<T>(DepotRequest request, T body)
         {
             var raw = rawRequest(request);
-            return new RawBodyRequest(raw.uy, raw.uz, jsonBody(body), raw.va);
+            return new RawBodyRequest(raw.url, raw.headers, jsonBody(body), raw.timeout);
         }
 
         public static RawBodyRequest makeUnAuthBodyRequest<T>(DepotRequestUnAuth request, T body) =>

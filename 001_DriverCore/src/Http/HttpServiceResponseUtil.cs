@@ -15,20 +15,20 @@ namespace Driver.Core.Http
     [CompilationMapping(SourceConstructFlags.Module)]
     public static class HttpServiceResponseUtil
     {
-        // Settings with the depot date converter (aey, its converters afb and the converter afc) and
-        // the camel-case settings (aez); HttpServiceModule completes them when it starts.
-        internal static readonly JsonSerializerSettings aey = new JsonSerializerSettings();
-        internal static readonly JsonSerializerSettings aez = new JsonSerializerSettings();
-        internal static readonly JsonDateConverter afa = new JsonDateConverter();
-        internal static readonly IList<JsonConverter> afb = aey.Converters;
-        internal static readonly JsonConverter afc = afa;
+        // The settings with the depot date converter and the camel-case settings;
+        // HttpServiceModule completes them when it starts.
+        internal static readonly JsonSerializerSettings settingsWithDateConverter = new JsonSerializerSettings();
+        internal static readonly JsonSerializerSettings camelCaseSettings = new JsonSerializerSettings();
+        internal static readonly JsonDateConverter settingsDateConverter = new JsonDateConverter();
+        internal static readonly IList<JsonConverter> settingsConverters = settingsWithDateConverter.Converters;
+        internal static readonly JsonConverter dateConverter = settingsDateConverter;
 
         static HttpServiceResponseUtil()
         {
             RuntimeHelpers.RunClassConstructor(typeof(HttpServiceModule).TypeHandle);
         }
 
-        public static JsonSerializerSettings jsonSettings => aey;
+        public static JsonSerializerSettings jsonSettings => settingsWithDateConverter;
 
         /// <summary>New settings that read and write dates the depot's way.</summary>
         public static JsonSerializerSettings createHttpJsonSerializerSettings()
@@ -87,10 +87,10 @@ namespace Driver.Core.Http
     [CompilationMapping(SourceConstructFlags.Module)]
     public static class HttpUtil
     {
-        public static FSharpResult<T, WebError> DeserializeTo<T>(string body) => HttpServiceResponseUtil.parseResponse<T>(HttpServiceResponseUtil.aey, body);
+        public static FSharpResult<T, WebError> DeserializeTo<T>(string body) => HttpServiceResponseUtil.parseResponse<T>(HttpServiceResponseUtil.settingsWithDateConverter, body);
 
         public static FSharpResult<IDictionary<string, long>, WebError> DeserializeToDictionary(string body) =>
-            HttpServiceResponseUtil.parseResponse<Dictionary<string, long>>(HttpServiceResponseUtil.aey, body) is var parsed && parsed.IsOk
+            HttpServiceResponseUtil.parseResponse<Dictionary<string, long>>(HttpServiceResponseUtil.settingsWithDateConverter, body) is var parsed && parsed.IsOk
                 ? FSharpResult<IDictionary<string, long>, WebError>.NewOk(parsed.ResultValue)
                 : FSharpResult<IDictionary<string, long>, WebError>.NewError(parsed.ErrorValue);
     }

@@ -67,17 +67,17 @@ namespace Driver.Core.Location
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class LocationManagerState
     {
-        internal readonly DateTime zv;
-        internal readonly PrimingSpeed zw;
+        internal readonly DateTime primedAt;
+        internal readonly PrimingSpeed activityType;
 
         public LocationManagerState(DateTime primedAt, PrimingSpeed activityType)
         {
-            zv = primedAt;
-            zw = activityType;
+            this.primedAt = primedAt;
+            this.activityType = activityType;
         }
 
-        public DateTime PrimedAt => zv;
-        public PrimingSpeed ActivityType => zw;
+        public DateTime PrimedAt => primedAt;
+        public PrimingSpeed ActivityType => activityType;
     }
 
     /// <summary>Why positions were asked for, reported with the GPS metrics.</summary>

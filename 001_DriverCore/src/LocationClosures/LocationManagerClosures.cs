@@ -581,14 +581,14 @@ namespace LocationClosures
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new SubscribeBody(speed, duration, distance, instance));
         }
         /// <summary>
-        /// Strictly greater. With a primeLocationDuration of 30 s, exactly 30.0 s since state.zv is
+        /// Strictly greater. With a primeLocationDuration of 30 s, exactly 30.0 s since state.primedAt is
         /// not yet expired, while 30.001 s is. Both times come from the injected dateTime service,
         /// so tests can control the result.
         /// </summary>
         internal static bool IsPrimingExpired(Driver.Core.Location.LocationManager @this, Unit unitVar0)
         {
             Driver.Core.Location.LocationManager instance = @this;
-            return (instance.dateTime.UtcNow - instance.state.zv).TotalSeconds > instance.primeLocationDuration.TotalSeconds;
+            return (instance.dateTime.UtcNow - instance.state.primedAt).TotalSeconds > instance.primeLocationDuration.TotalSeconds;
         }
         /// <summary>
         /// Age filter used by the position agent. It keeps a fix only when its timestamp is

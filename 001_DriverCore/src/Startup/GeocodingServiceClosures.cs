@@ -33,23 +33,23 @@ namespace Driver.Core.Startup
         {
             googleSettingsInit = new JsonSerializerSettings();
             JsonSerializerSettings googleSettings;
-            googleSettings = Driver.Core.GoogleGeocoding.aew;
+            googleSettings = Driver.Core.GoogleGeocoding.serializerSettings;
             googleResolverInit = new DefaultContractResolver();
             // Google's JSON uses snake_case keys, so the resolver maps them onto PascalCase
             // members. Without the naming strategy, fields such as formatted_address would not
             // bind.
-            Driver.Core.GoogleGeocoding.aex.NamingStrategy = new SnakeCaseNamingStrategy();
-            googleSettings.ContractResolver = Driver.Core.GoogleGeocoding.aex;
-            GoogleSerializerSettings = Driver.Core.GoogleGeocoding.aew;
+            Driver.Core.GoogleGeocoding.contractResolver.NamingStrategy = new SnakeCaseNamingStrategy();
+            googleSettings.ContractResolver = Driver.Core.GoogleGeocoding.contractResolver;
+            GoogleSerializerSettings = Driver.Core.GoogleGeocoding.serializerSettings;
             hereMapsSettingsInit = new JsonSerializerSettings();
             JsonSerializerSettings hereMapsSettings;
-            hereMapsSettings = Driver.Core.HereMapsGeocoding.aev;
+            hereMapsSettings = Driver.Core.HereMapsGeocoding.serializerSettings;
             // HERE Maps keeps default member names but reads dates as ISO 8601 and normalises them
             // to UTC, so parsed timestamps do not depend on the device's time zone.
             hereMapsSettings.ContractResolver = new DefaultContractResolver();
             hereMapsSettings.DateFormatHandling = DateFormatHandling.IsoDateFormat;
             hereMapsSettings.DateTimeZoneHandling = DateTimeZoneHandling.Utc;
-            HereMapsSerializerSettings = Driver.Core.HereMapsGeocoding.aev;
+            HereMapsSerializerSettings = Driver.Core.HereMapsGeocoding.serializerSettings;
         }
 
         [Serializable]
