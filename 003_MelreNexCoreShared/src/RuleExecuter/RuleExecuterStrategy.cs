@@ -520,7 +520,7 @@ namespace MelreNex.Core.Shared.RuleExecuter
 		///			drivingTimeSeconds = 1st time driving after FinishWork
 		/// 		workDaySeconds < drivingTimeSeconds < workPeriod duration	
 		/// 
-		/// NZ sample (3rd state of last however post MDT-1520 off-duty-other is splitted to standard off-duty):
+		/// NZ sample (3rd state of last, now that off-duty-other is split into standard off-duty):
 		/// Sorted nearest due to farthest ->
 		///			workPeriodSeconds = The next work period that can be started if rest is taken
 		///			workDaySeconds = 1st time driving after FinishWork or the next work period that can be started because of the one where the driver is currently working in now exceeded > 24
