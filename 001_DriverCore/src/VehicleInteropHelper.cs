@@ -14,21 +14,21 @@ namespace Driver.Core
         {
             switch (opt.Tag)
             {
-                case 0:
+                case VehicleError.Tags.VehicleWebError:
                     webException(((VehicleError.VehicleWebError)opt).Item);
                     break;
-                case 1:
+                case VehicleError.Tags.VehicleMethodException:
                     methodException(((VehicleError.VehicleMethodException)opt).Item);
                     break;
-                case 2:
+                case VehicleError.Tags.VehicleNotAssociated:
                     notAssociated();
                     break;
-                case 3:
+                case VehicleError.Tags.VehicleIdValidation:
                 // Tags 3 to 6 all go to genericValidation, so the caller cannot tell these
                 // failures apart.
-                case 4:
-                case 5:
-                case 6:
+                case VehicleError.Tags.VehicleRegistrationValidation:
+                case VehicleError.Tags.VehicleDisplayNameValidation:
+                case VehicleError.Tags.VehicleResponseValidation:
                     genericValidation();
                     break;
                 // Every tag above 6 reaches huboValidation, including any case added to

@@ -149,7 +149,7 @@ namespace MelreNex.Core.Shared.RuleExecuter
 						var time2 = entry.EntryTimeStamp.GetValueOrDefault();
 
 						// week duty hours
-						var weekHours = CalculateWeekWorkDuration(tempList, boundaryEntry, (int)_logbookRuleManager.CurrentRule.MaxPeriodDays - 1, nextEntryTimeStamp); //8 days but max day is 7
+						var weekHours = CalculateWeekWorkDuration(tempList, boundaryEntry, _logbookRuleManager.CurrentRule.MaxPeriodDays - 1, nextEntryTimeStamp); //8 days but max day is 7
 
 						LogbookViolationType violation;
 
