@@ -37,16 +37,16 @@ namespace Driver.Core
 
         Task<FSharpResult<LoginStatus, WebError>> IDepotLoginService.Login(long driverId)
         {
-            var x = this.login(driverId, forceLogin: false);
+            var loginAsync = this.login(driverId, forceLogin: false);
 
-            return FSharpAsync.StartAsTask(x, null, null);
+            return FSharpAsync.StartAsTask(loginAsync, null, null);
         }
 
         Task<FSharpResult<LoginStatus, WebError>> IDepotLoginService.LoginForce(long driverId)
         {
-            var x = this.login(driverId, forceLogin: true);
+            var loginAsync = this.login(driverId, forceLogin: true);
 
-            return FSharpAsync.StartAsTask(x, null, null);
+            return FSharpAsync.StartAsTask(loginAsync, null, null);
         }
 
         internal FSharpAsync<FSharpResult<LoginStatus, WebError>> handleLogin(long driverId, bool forceLogin, AuthUtil.Passphrase passphrase)

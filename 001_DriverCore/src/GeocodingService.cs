@@ -39,12 +39,12 @@ namespace Driver.Core
     }
 
     FSharpAsync<FSharpOption<Address>> IGeocodingService.ReverseGeocodeWithHereMaps(
-      HereMapsCredentials c,
+      HereMapsCredentials credentials,
       Position position)
     {
       // A new lookup is built for every call, so each request uses the credentials given at that
       // moment.
-      return hereMapsReverseGeocode(c).Invoke(position);
+      return hereMapsReverseGeocode(credentials).Invoke(position);
     }
 
     /// <summary>

@@ -71,16 +71,16 @@ namespace Driver.Core
         /// </summary>
         internal FSharpResult<RequestDeviceDetails, Exception> createRequestDetails()
         {
-            var rdevice = AuthUtil.GetPassphrase(getValue);
-            if (rdevice.IsError)
+            var passphraseResult = AuthUtil.GetPassphrase(getValue);
+            if (passphraseResult.IsError)
             {
-                var e = rdevice.ErrorValue;
+                var e = passphraseResult.ErrorValue;
                 logger.LogMessage($"Error getting passphrase: {e.Message}\n{e.StackTrace}", LogLevel.Error, null);
                 webErrorReporter.Report(e, reportingData);
                 return FSharpResult<RequestDeviceDetails, Exception>.NewError(e);
             }
 
-            var passphrase = rdevice.ResultValue;
+            var passphrase = passphraseResult.ResultValue;
             var requestObj = new RequestDeviceDetails(
                 deviceModel.OS,
                 deviceModel.AppVersion,
@@ -130,24 +130,24 @@ namespace Driver.Core
             }
 
             var requestDevice = requestDetails.ResultValue;
-            var rp = httpService.MakeRequest(isOnline, LogbookDriverServicePure.createSingleDriverRequest(requestDevice, driverId));
+            var pendingRequest = httpService.MakeRequest(isOnline, LogbookDriverServicePure.createSingleDriverRequest(requestDevice, driverId));
             // A null option from MakeRequest means isOnline reported no connection. In that case
             // an offline event is tracked and a DeviceOffline result is returned.
-            if (rp == null)
+            if (pendingRequest == null)
             {
                 webErrorReporter.TrackWthArgs("Device Offline - Failed http call", Map.toIDictionary<string, string>(reqQuery));
                 return deferSingleDriver(() => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(
                     FSharpResult<SingleDriverModelResponse, LogbookDriverError>.NewError(LogbookDriverError.DeviceOffline)));
             }
 
-            var pending = rp.Value;
+            var pending = pendingRequest.Value;
             return deferSingleDriver(() => FSharpAsync.AwaitTask(handleSingleDriverResponse(pending, driverId)));
         }
 
         private async Task<FSharpResult<SingleDriverModelResponse, LogbookDriverError>> handleSingleDriverResponse(FSharpAsync<HttpResponse> pending, long driverId)
         {
-            var r = await FSharpAsync.StartAsTask(pending, null, null);
-            var parsedRes = LogbookDriverServicePure.parseSingleDriverResponse(r, driverId);
+            var response = await FSharpAsync.StartAsTask(pending, null, null);
+            var parsedRes = LogbookDriverServicePure.parseSingleDriverResponse(response, driverId);
             // When the server rejects the driver's company, the association is dropped before the
             // error goes back to the caller. The next check therefore reports NotAssociated.
             if (parsedRes.IsError && parsedRes.ErrorValue.IsLogbookDriverCompanyFail)

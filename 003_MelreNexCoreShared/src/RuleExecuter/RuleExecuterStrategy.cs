@@ -144,9 +144,9 @@ namespace MelreNex.Core.Shared.RuleExecuter
 						// break due on or after this entry
 						var workSinceLastValidRestEntries = _logbookUsManager.GetWorkDayLogbookEntriesAfterLastValidRest(workDaySinceLastRestEntries, includeInvalidRest: true);
 						workDurationSinceLastRest = CalculateWorkHours(workSinceLastValidRestEntries, boundaryEntry, true);
-						// time is overwritten by every out parameter below, so time2 keeps the
+						// time is overwritten by every out parameter below, so entryStartTime keeps the
 						// entry's own start for each check.
-						var time2 = entry.EntryTimeStamp.GetValueOrDefault();
+						var entryStartTime = entry.EntryTimeStamp.GetValueOrDefault();
 
 						// week duty hours
 						var weekHours = CalculateWeekWorkDuration(tempList, boundaryEntry, _logbookRuleManager.CurrentRule.MaxPeriodDays - 1, nextEntryTimeStamp); //8 days but max day is 7
@@ -154,28 +154,28 @@ namespace MelreNex.Core.Shared.RuleExecuter
 						LogbookViolationType violation;
 
 						// unsatisfied rest break
-						if (_logbookViolationManager.CheckForUnsatisfiedRestViolation(_logbookRuleManager.CurrentRule, workDurationSinceLastRest, time2, nextEntryTimeStamp, violationsHistory, out time, out violation))
+						if (_logbookViolationManager.CheckForUnsatisfiedRestViolation(_logbookRuleManager.CurrentRule, workDurationSinceLastRest, entryStartTime, nextEntryTimeStamp, violationsHistory, out time, out violation))
 						{
 							violationsHistory.Add(violation);
 							tempList.Add(_logbookViolationManager.CreateViolationLogbookEntry(violation, time, nextEntryTimeStamp));
 						}
 
 						// driving limit
-						if (_logbookViolationManager.CheckForDrivingLimitViolation(_logbookRuleManager.CurrentRule, workDaySinceLastRestEntries, drivingWindowLeft, drivingDurationSinceLastRest, time2, dueTime, violationsHistory, out time, out violation))
+						if (_logbookViolationManager.CheckForDrivingLimitViolation(_logbookRuleManager.CurrentRule, workDaySinceLastRestEntries, drivingWindowLeft, drivingDurationSinceLastRest, entryStartTime, dueTime, violationsHistory, out time, out violation))
 						{
 							violationsHistory.Add(violation);
 							tempList.Add(_logbookViolationManager.CreateViolationLogbookEntry(violation, time, nextEntryTimeStamp));
 						}
 
 						// go off duty before x in advance of driving window left
-						if (_logbookViolationManager.CheckForDrivingWindowLimitViolation(_logbookRuleManager.CurrentRule, drivingWindowLeft, time2, drivingWindowDueTime, violationsHistory, nextEntryTimeStamp, out time, out violation))
+						if (_logbookViolationManager.CheckForDrivingWindowLimitViolation(_logbookRuleManager.CurrentRule, drivingWindowLeft, entryStartTime, drivingWindowDueTime, violationsHistory, nextEntryTimeStamp, out time, out violation))
 						{
 							violationsHistory.Add(violation);
 							tempList.Add(_logbookViolationManager.CreateViolationLogbookEntry(violation, time, nextEntryTimeStamp));
 						}
 
 						// duty hours (US)
-						if (_logbookViolationManager.CheckForDutyPeriodViolation(_logbookRuleManager.CurrentRule, weekHours, time2, nextEntryTimeStamp, violationsHistory, out time, out violation))
+						if (_logbookViolationManager.CheckForDutyPeriodViolation(_logbookRuleManager.CurrentRule, weekHours, entryStartTime, nextEntryTimeStamp, violationsHistory, out time, out violation))
 						{
 							violationsHistory.Add(violation);
 							tempList.Add(_logbookViolationManager.CreateViolationLogbookEntry(violation, time, nextEntryTimeStamp));

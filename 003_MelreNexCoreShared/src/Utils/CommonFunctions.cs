@@ -392,10 +392,10 @@ namespace MelreNex.Core.Shared.Utils
                 return "0m";
             }
 
-            var x = new TimeSpan(durationInTicks);
+            var duration = new TimeSpan(durationInTicks);
             var sb = new StringBuilder();
 
-            var split = x.ToString(@"dd\:hh\:mm").Split(':');
+            var split = duration.ToString(@"dd\:hh\:mm").Split(':');
             var day = split[0];
             var hour = split[1];
 
