@@ -186,7 +186,7 @@ namespace MelreNex.Droid.NZ.Activities
 
                     // Location is awaited only after validation passes, so a failed submit never
                     // waits on GPS.
-                    DeviceLocation l = await _locationInputHelper.GetLocationFromGpsAndInput(); 
+                    DeviceLocation location = await _locationInputHelper.GetLocationFromGpsAndInput(); 
 
                     var vehicle = vehicleMgr.GetVehicleByRegistration(vehicleAutoComplete.Text) as VehicleModel;
 
@@ -198,7 +198,7 @@ namespace MelreNex.Droid.NZ.Activities
                         // An empty new odometer is stored as 0 km.
                         vehicle.LastOdoReading = string.IsNullOrWhiteSpace(newOdoEditText.Text) ? 0 : LocalisedDistance.ConvertToKmFromUserInput(countryCode, Convert.ToDouble(newOdoEditText.Text));
 
-                        new ChangeVehicleTask (this, submitButton, oldVehicle, vehicle, l).Execute ();
+                        new ChangeVehicleTask (this, submitButton, oldVehicle, vehicle, location).Execute ();
 
                     } 
                     else if (!proceedUnknown && !_associationManager.AvailableModules.Contains(ApplicationModule.Fuel)) 
@@ -216,7 +216,7 @@ namespace MelreNex.Droid.NZ.Activities
                         vehicle.Registration = vehicleAutoComplete.Text;
                         vehicle.LastOdoReading = string.IsNullOrWhiteSpace(newOdoEditText.Text) ? 0 : LocalisedDistance.ConvertToKmFromUserInput(countryCode, Convert.ToDouble(newOdoEditText.Text));
 
-                        new ChangeVehicleTask (this, submitButton, oldVehicle, vehicle, l).Execute ();
+                        new ChangeVehicleTask (this, submitButton, oldVehicle, vehicle, location).Execute ();
                     }
                 } 
                 else 

@@ -111,8 +111,8 @@ namespace MelreNex.Droid.NZ.Activities
 
         protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
         {
-            var eRR = (MelreNex.Core.Shared.Enums.RequestCode)requestCode;
-            switch (eRR)
+            var requestCodeValue = (MelreNex.Core.Shared.Enums.RequestCode)requestCode;
+            switch (requestCodeValue)
             {
                 case Core.Shared.Enums.RequestCode.RETURNED_BACK_FROM_DELETE_CONFIRMATION_VIEW:
                     if (resultCode == Result.Ok)
@@ -323,13 +323,13 @@ namespace MelreNex.Droid.NZ.Activities
                 {
                     // The start date comes from the label at midnight, and the picker's hours and
                     // minutes are added to it. For example, 14:30 adds 870 minutes.
-                    var aa = DF_FOR_DISPLAY.Parse(startDateSpinner.SelectedItem.ToString());
+                    var selectedStartDate = DF_FOR_DISPLAY.Parse(startDateSpinner.SelectedItem.ToString());
 
                     var startTimeMinsToAdd = TimePickerUtil.GetHour(startTimePicker) * 60;
                     startTimeMinsToAdd += TimePickerUtil.GetMinute(startTimePicker);
 
                     var modifiedEndDate = Calendar.Instance;
-                    modifiedEndDate.Time = aa;
+                    modifiedEndDate.Time = selectedStartDate;
                     modifiedEndDate.Add(CalendarField.Minute, startTimeMinsToAdd);
                     newWorkSession.StartDate = modifiedEndDate.Time;
                 }
@@ -642,24 +642,24 @@ namespace MelreNex.Droid.NZ.Activities
                 timelineTemplateView.AddView(dateLabel, dateLabelRuleParams);
                
 
-                var x = new List<TaggableJavaObjectWrapper<LogbookEntryWrapper, short>>();
+                var rowsForThisDate = new List<TaggableJavaObjectWrapper<LogbookEntryWrapper, short>>();
 
                 //The entriesForThisDate here are pre-sorted as previous implemntation were done that way. 
-                foreach (var y in entriesForThisDate)
+                foreach (var dateEntry in entriesForThisDate)
                 {
-                    if (dataLookup.ContainsKey(y))
+                    if (dataLookup.ContainsKey(dateEntry))
                     {
-                        x.Add(dataLookup[y]);
+                        rowsForThisDate.Add(dataLookup[dateEntry]);
                     }
                     else
                     {
                         // A tag of -1 marks rows that do not belong to a manual entry, so there is
                         // no index to delete them by.
-                        x.Add(new TaggableJavaObjectWrapper<LogbookEntryWrapper, short>(y, -1));
+                        rowsForThisDate.Add(new TaggableJavaObjectWrapper<LogbookEntryWrapper, short>(dateEntry, -1));
                     }
                 }
 
-                var orderedListOfDataForThisDate = new KeyValuePair<Android.Widget.RelativeLayout, List<TaggableJavaObjectWrapper<LogbookEntryWrapper, short>>>(timelineTemplateView, x);
+                var orderedListOfDataForThisDate = new KeyValuePair<Android.Widget.RelativeLayout, List<TaggableJavaObjectWrapper<LogbookEntryWrapper, short>>>(timelineTemplateView, rowsForThisDate);
                 orderedListOfData.Add(orderedListOfDataForThisDate);
             }
 

@@ -79,13 +79,13 @@ namespace MelreNex.Droid.NZ.Activities
 
             // Tick extras default to 0, which gives DateTime.MinValue, so a missing extra shows as
             // the earliest date rather than failing.
-            var workPeriodStart2 = new DateTime(this.Intent.GetLongExtra(INTENT_PARAM_WORK_PERIOD_START_TICKS, 0));
+            var workPeriodStartTime = new DateTime(this.Intent.GetLongExtra(INTENT_PARAM_WORK_PERIOD_START_TICKS, 0));
             var workDurationLong = this.Intent.GetIntExtra(INTENT_PARAM_WORK_DURATION, 0);
             var timestampTicks = this.Intent.GetLongExtra(INTENT_PARAM_TIMESTAMP_TICKS, 0);
             var snapshotDateTime = new DateTime(timestampTicks);
 
             eventDateTime.Text = _timeManager.ToLocalDateTime(snapshotDateTime).ToString(Main.DATETIME_FORMAT);
-            workPeriodStart.Text = _timeManager.ToLocalDateTime(workPeriodStart2).ToString(Main.DATETIME_FORMAT);
+            workPeriodStart.Text = _timeManager.ToLocalDateTime(workPeriodStartTime).ToString(Main.DATETIME_FORMAT);
             violations.Text = this.Intent.GetIntExtra(INTENT_PARAM_VIOLATIONS, 0).ToString();
             duration.Text = _commonFunctions.FormatDuration(workDurationLong, true);
 
@@ -243,8 +243,8 @@ namespace MelreNex.Droid.NZ.Activities
                         intent.SetFlags(ActivityFlags.ClearTop);
                         // Opens an app-store search for PDF viewers; with no store app installed
                         // this has no handler.
-                        var data2 = Android.Net.Uri.Parse("market://search?q=pdf+viewer");
-                        intent.SetData(data2);
+                        var searchUri = Android.Net.Uri.Parse("market://search?q=pdf+viewer");
+                        intent.SetData(searchUri);
                         this.StartActivity(intent);
                         break;
                     default:

@@ -292,9 +292,9 @@ namespace MelreNex.Droid.NZ.Activities
             {
 				if (!isIgnoreSpinnerIndexChangeCalled)
                 {
-                    var date1 = DateTime.ParseExact(dateSpinner.SelectedItem.ToString(), Main.DATE_FORMAT, null);
+                    var selectedDate = DateTime.ParseExact(dateSpinner.SelectedItem.ToString(), Main.DATE_FORMAT, null);
 
-                    var userSelectedDateTime = new DateTime(date1.Year, date1.Month, date1.Day,
+                    var userSelectedDateTime = new DateTime(selectedDate.Year, selectedDate.Month, selectedDate.Day,
 						TimePickerUtil.GetHour(timePicker), TimePickerUtil.GetMinute(timePicker), _currentTimeUtc.Second);
 					timeText.Text = userSelectedDateTime.ToString(Main.TIME_FORMAT);
                     BuildMessage(true);

@@ -116,14 +116,14 @@ namespace MelreNex.Droid.NZ.Activities
 				{
                     // Location is awaited before the result is built, so the returned intent
                     // always carries a location.
-                    DeviceLocation l = await _locationInputHelper.GetLocationFromGpsAndInput(); 
+                    DeviceLocation location = await _locationInputHelper.GetLocationFromGpsAndInput(); 
 
                     // Save the new odometer value, but in KMs
                     var odometerPlace = LocalisedDistance.ConvertToKmFromUserInput(AppConfigurationManager.CountryCode, Convert.ToDouble (odometerTextView.Text));
 
                     var intent = new Intent();
 
-                    intent.PutExtra("location", JsonHelper.LocationToJson (l));
+                    intent.PutExtra("location", JsonHelper.LocationToJson (location));
                     // The odometer is returned formatted in km, not in the unit the user typed.
                     intent.PutExtra(INTENT_PARAM_ODOMETER, _commonFunctions.FormatOdometer(odometerPlace));
                     // True only when the formatted km value exactly matches the depot-filled text,

@@ -355,9 +355,9 @@ namespace MelreNex.Droid.NZ.Activities
 
                     // The result is only set after the location lookup completes. Until then the
                     // screen stays open.
-                    DeviceLocation ogs = await _locationInputHelper.GetLocationFromGpsAndInput();
+                    DeviceLocation location = await _locationInputHelper.GetLocationFromGpsAndInput();
 
-                    data.PutExtra("location", JsonHelper.LocationToJson(ogs));
+                    data.PutExtra("location", JsonHelper.LocationToJson(location));
 
                     SetResult(Result.Ok, data);
                     this.Finish();

@@ -70,9 +70,9 @@ namespace MelreNex.Droid.NZ.Adapters
 				{
 					if (this._context != null)
 					{
-						var position1 = (convertView.Tag as Integer);
-						var _note = (LogbookNote)ItemsSource.ElementAt(position1.IntValue());
-						((EditLogbookEntryActivity)(this._context)).RemoveNote(_note);
+						var taggedPosition = (convertView.Tag as Integer);
+						var noteToRemove = (LogbookNote)ItemsSource.ElementAt(taggedPosition.IntValue());
+						((EditLogbookEntryActivity)(this._context)).RemoveNote(noteToRemove);
 
 					}
 				};

@@ -166,7 +166,7 @@ namespace MelreNex.Droid.NZ.Fragments
 		SyncProgressReceiver progressBarAnimator;
 		PeriodTimelimeBuilder timelineBuilder;
 		View rootView;
-		View v1, v2;
+		View mainScreenView, daySummaryView;
 		protected TextToVoice ttv;
 		protected bool speechEngineReady = false;
 		ToolTipRelativeLayout toolTipContainer;
@@ -476,20 +476,19 @@ namespace MelreNex.Droid.NZ.Fragments
 			rootView = inflater.Inflate(Resource.Layout.main_view_flipper_layout, container, false);
 
 			var viewFlipper = (ViewGroup)rootView.FindViewById<ViewFlipper>(Resource.Id.viewFlipper);
-			v1 = inflater.Inflate(Resource.Layout.after_work_main_screen_layout, null, false);
-			v2 = inflater.Inflate(Resource.Layout.logbook_summary_layout, null, false);
+			mainScreenView = inflater.Inflate(Resource.Layout.after_work_main_screen_layout, null, false);
+			daySummaryView = inflater.Inflate(Resource.Layout.logbook_summary_layout, null, false);
 
-			// v1 is the main screen and v2 the day summary. ShowNext flips between these two
-			// pages.
-			v1.DrawingCacheEnabled = true;
-			v2.DrawingCacheEnabled = true;
+			// ShowNext flips between these two pages, the main screen and the day summary.
+			mainScreenView.DrawingCacheEnabled = true;
+			daySummaryView.DrawingCacheEnabled = true;
 
-			viewFlipper.AddView(v1);
-			viewFlipper.AddView(v2);
+			viewFlipper.AddView(mainScreenView);
+			viewFlipper.AddView(daySummaryView);
 
-			toolTipContainer = (ToolTipRelativeLayout)v1.FindViewById(Resource.Id.toolTipContainer);
+			toolTipContainer = (ToolTipRelativeLayout)mainScreenView.FindViewById(Resource.Id.toolTipContainer);
 
-			var syncProgressBar = v1.FindViewById(Resource.Id.syncProgressBar);
+			var syncProgressBar = mainScreenView.FindViewById(Resource.Id.syncProgressBar);
 			progressBarAnimator = new SyncProgressReceiver(syncProgressBar);
 			// The same receiver listens to both actions. "syncToDepot" starts the bar animation,
 			// and any other action stops it.
