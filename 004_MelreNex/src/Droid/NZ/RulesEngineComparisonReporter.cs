@@ -125,8 +125,8 @@ namespace MelreNex.Droid.NZ
         bool IsInRange(DateTime legacyValue, DateTime rulesEngineValue)
         {
             //90 seconds tolerance for some slight misalignment between datetimes backend/frontend
-            var lowerBound = legacyValue.AddSeconds(-90);
-            var upperBound = legacyValue.AddSeconds(90);
+            var lowerBound = legacyValue.AddSeconds(-timeToleranceSeconds);
+            var upperBound = legacyValue.AddSeconds(timeToleranceSeconds);
 
             return lowerBound <= rulesEngineValue && rulesEngineValue <= upperBound;
         }

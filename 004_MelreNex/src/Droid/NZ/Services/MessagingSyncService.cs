@@ -243,9 +243,9 @@ namespace MelreNex.Droid.NZ.Services
                     notificationBuilder.SetFullScreenIntent(PendingIntent.GetActivity(this, 0, mainIntent, PendingIntentFlags.CancelCurrent), true);
                 }
 
-                // The id is fixed at 1, so each new alert replaces the previous one instead of
+                // The id is fixed, so each new alert replaces the previous one instead of
                 // stacking.
-                notificationManager.Notify(1, notificationBuilder.Build());
+                notificationManager.Notify(AndroidConstants.NotificationID, notificationBuilder.Build());
             }
         }
 
