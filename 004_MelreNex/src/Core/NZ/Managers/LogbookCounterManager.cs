@@ -106,92 +106,92 @@ namespace MelreNex.Core.NZ.Managers
             {
                 lock (_countersLock)
                 {
-                var currentRule = _logbookRuleManager.CurrentRule;
+                    var currentRule = _logbookRuleManager.CurrentRule;
 
-                var dayEntries = _logbookEntryManager.DayEntries;
-                bool isRestOffOnly;
-                // Rest is always measured over the entry manager's period list, even when a
-                // different periodEntries list is passed in.
-                var lastRestDuration =
-                    _logbookUsManager.CalculateLastConsecutiveRestDuration(_logbookEntryManager.PeriodEntryList,
-                        out isRestOffOnly);
-                // A last rest of at least MinBreakAfterDay ends the day, so the day's driving
-                // counts from zero instead of from the old day entries.
-                if (lastRestDuration >= currentRule.MinBreakAfterDay)
-                {
-                    dayEntries = new List<LogbookEntry>();
-                }
+                    var dayEntries = _logbookEntryManager.DayEntries;
+                    bool isRestOffOnly;
+                    // Rest is always measured over the entry manager's period list, even when a
+                    // different periodEntries list is passed in.
+                    var lastRestDuration =
+                        _logbookUsManager.CalculateLastConsecutiveRestDuration(_logbookEntryManager.PeriodEntryList,
+                            out isRestOffOnly);
+                    // A last rest of at least MinBreakAfterDay ends the day, so the day's driving
+                    // counts from zero instead of from the old day entries.
+                    if (lastRestDuration >= currentRule.MinBreakAfterDay)
+                    {
+                        dayEntries = new List<LogbookEntry>();
+                    }
 
-                _logbookUsManager.DrivingDuration = _logbookUsManager.GetDrivingDuration(dayEntries);
+                    _logbookUsManager.DrivingDuration = _logbookUsManager.GetDrivingDuration(dayEntries);
 
-                // Duty period and sleeper-berth values use the manager's clock, not
-                // currentDateTime, so a timer override moves only the driving window.
-                _logbookUsManager.DutyPeriodDuration = _logbookUsManager.GetDutyPeriodDuration(periodEntries,
-                    _timeManager.CurrentDateTime);
-                // Clamped at zero so an exceeded limit reads as no time left rather than a
-                // negative count.
-                DutyPeriodDurationLeft = Math.Max(
-                    currentRule.MaxWorkPeriodDuration - _logbookUsManager.DutyPeriodDuration, 0);
-
-                _logbookUsManager.RequiredSleeperBerthDurationForCurrentDrivingWindow =
-                    _logbookUsManager.GetRequiredSleeperBerthDurationForDrivingWindow(periodEntries,
+                    // Duty period and sleeper-berth values use the manager's clock, not
+                    // currentDateTime, so a timer override moves only the driving window.
+                    _logbookUsManager.DutyPeriodDuration = _logbookUsManager.GetDutyPeriodDuration(periodEntries,
                         _timeManager.CurrentDateTime);
+                    // Clamped at zero so an exceeded limit reads as no time left rather than a
+                    // negative count.
+                    DutyPeriodDurationLeft = Math.Max(
+                        currentRule.MaxWorkPeriodDuration - _logbookUsManager.DutyPeriodDuration, 0);
 
-                // Clamped at zero; e.g. MaxDrivingDuration 10 and DrivingDuration 11 give 0, not
-                // -1.
-                DrivingTimeLeft = Math.Max(currentRule.MaxDrivingDuration - _logbookUsManager.DrivingDuration, 0);
+                    _logbookUsManager.RequiredSleeperBerthDurationForCurrentDrivingWindow =
+                        _logbookUsManager.GetRequiredSleeperBerthDurationForDrivingWindow(periodEntries,
+                            _timeManager.CurrentDateTime);
 
-                DateTime newWorkDayLimitDueTime;
-                DrivingWindowLeft = _logbookManager.GetDrivingWindowLeft(currentRule, currentDateTime,
-                    DrivingTimeLeft, _logbookRuleManager.WorkDayLimitDueTime, out newWorkDayLimitDueTime,
-                    _logbookUsManager.TenHourEquivalenceWorkDuration,
-                    _logbookUsManager.RequiredSleeperBerthDurationForCurrentDrivingWindow, true);
+                    // Clamped at zero; e.g. MaxDrivingDuration 10 and DrivingDuration 11 give 0, not
+                    // -1.
+                    DrivingTimeLeft = Math.Max(currentRule.MaxDrivingDuration - _logbookUsManager.DrivingDuration, 0);
 
-                // With no current entry, or after a full day break, a fresh window opens and the
-                // computed window is replaced by the whole MaxWorkDayDuration.
-                if (_logbookEntryManager.CurrentEntry == null || lastRestDuration >= currentRule.MinBreakAfterDay)
-                {
-                    DrivingWindowLeft = currentRule.MaxWorkDayDuration;
-                }
-                // The steps run from wider to narrower limits: the window may not outlast the work
-                // period, and driving may not outlast the window. Reordering them would let a
-                // looser limit overwrite a tighter one.
-                if (DutyPeriodDurationLeft < DrivingWindowLeft)
-                {
-                    DrivingWindowLeft = DutyPeriodDurationLeft;
-                }
+                    DateTime newWorkDayLimitDueTime;
+                    DrivingWindowLeft = _logbookManager.GetDrivingWindowLeft(currentRule, currentDateTime,
+                        DrivingTimeLeft, _logbookRuleManager.WorkDayLimitDueTime, out newWorkDayLimitDueTime,
+                        _logbookUsManager.TenHourEquivalenceWorkDuration,
+                        _logbookUsManager.RequiredSleeperBerthDurationForCurrentDrivingWindow, true);
 
-                // E.g. DrivingTimeLeft 5 with DrivingWindowLeft 3 leaves 3 hours of driving.
-                if (DrivingWindowLeft < DrivingTimeLeft)
-                {
-                    DrivingTimeLeft = DrivingWindowLeft;
-                }
+                    // With no current entry, or after a full day break, a fresh window opens and the
+                    // computed window is replaced by the whole MaxWorkDayDuration.
+                    if (_logbookEntryManager.CurrentEntry == null || lastRestDuration >= currentRule.MinBreakAfterDay)
+                    {
+                        DrivingWindowLeft = currentRule.MaxWorkDayDuration;
+                    }
+                    // The steps run from wider to narrower limits: the window may not outlast the work
+                    // period, and driving may not outlast the window. Reordering them would let a
+                    // looser limit overwrite a tighter one.
+                    if (DutyPeriodDurationLeft < DrivingWindowLeft)
+                    {
+                        DrivingWindowLeft = DutyPeriodDurationLeft;
+                    }
 
-                // Limits are stored on the current entry only on a state refresh; timer ticks and
-                // entry updates just broadcast.
-                if (isStateRefresh)
-                {
-                    _logbookUsManager.SetLimitsOnLogbookEntry(_logbookEntryManager.CurrentEntry, DutyPeriodDurationLeft,
-                        DrivingWindowLeft, DrivingTimeLeft);
-                }
+                    // E.g. DrivingTimeLeft 5 with DrivingWindowLeft 3 leaves 3 hours of driving.
+                    if (DrivingWindowLeft < DrivingTimeLeft)
+                    {
+                        DrivingTimeLeft = DrivingWindowLeft;
+                    }
 
-                var countersMessage = new CountersHaveBeenUpdatedMessage(this);
-                countersMessage.DrivingDuration = _logbookUsManager.DrivingDuration;
-                countersMessage.DrivingTimeLeft = DrivingTimeLeft;
-                countersMessage.DrivingWindowLeft = DrivingWindowLeft;
-                countersMessage.DutyPeriodDurationLeft = DutyPeriodDurationLeft;
-                countersMessage.TenHourEquivalenceWorkDuration = _logbookUsManager.TenHourEquivalenceWorkDuration;
-                countersMessage.WorkDayLimitDuetime = _logbookRuleManager.WorkDayLimitDueTime;
-                countersMessage.RequiredSleeperBerthDurationForCurrentDrivingWindow =
-                    _logbookUsManager.RequiredSleeperBerthDurationForCurrentDrivingWindow;
-                countersMessage.DutyPeriodDuration = _logbookUsManager.DutyPeriodDuration;
-                countersMessage.RestDuration = lastRestDuration;
-                countersMessage.IsRestOffOnly = isRestOffOnly;
-                countersMessage.CurrentEntry = _logbookEntryManager.CurrentEntry;
-                // A missing current entry counts as resting.
-                countersMessage.IsResting = _logbookEntryManager.CurrentEntry == null ||
-                                      _logbookEntryManager.CurrentEntry.EventType.IsRestOrFinishWork();
-                _mvxMessenger.Publish(countersMessage);
+                    // Limits are stored on the current entry only on a state refresh; timer ticks and
+                    // entry updates just broadcast.
+                    if (isStateRefresh)
+                    {
+                        _logbookUsManager.SetLimitsOnLogbookEntry(_logbookEntryManager.CurrentEntry, DutyPeriodDurationLeft,
+                            DrivingWindowLeft, DrivingTimeLeft);
+                    }
+
+                    var countersMessage = new CountersHaveBeenUpdatedMessage(this);
+                    countersMessage.DrivingDuration = _logbookUsManager.DrivingDuration;
+                    countersMessage.DrivingTimeLeft = DrivingTimeLeft;
+                    countersMessage.DrivingWindowLeft = DrivingWindowLeft;
+                    countersMessage.DutyPeriodDurationLeft = DutyPeriodDurationLeft;
+                    countersMessage.TenHourEquivalenceWorkDuration = _logbookUsManager.TenHourEquivalenceWorkDuration;
+                    countersMessage.WorkDayLimitDuetime = _logbookRuleManager.WorkDayLimitDueTime;
+                    countersMessage.RequiredSleeperBerthDurationForCurrentDrivingWindow =
+                        _logbookUsManager.RequiredSleeperBerthDurationForCurrentDrivingWindow;
+                    countersMessage.DutyPeriodDuration = _logbookUsManager.DutyPeriodDuration;
+                    countersMessage.RestDuration = lastRestDuration;
+                    countersMessage.IsRestOffOnly = isRestOffOnly;
+                    countersMessage.CurrentEntry = _logbookEntryManager.CurrentEntry;
+                    // A missing current entry counts as resting.
+                    countersMessage.IsResting = _logbookEntryManager.CurrentEntry == null ||
+                                                _logbookEntryManager.CurrentEntry.EventType.IsRestOrFinishWork();
+                    _mvxMessenger.Publish(countersMessage);
                 }
             }, _logger, $"UpdateCountersAndNotify complete = ");
         }
