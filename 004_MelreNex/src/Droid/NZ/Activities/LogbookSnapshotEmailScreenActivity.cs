@@ -112,8 +112,8 @@ namespace MelreNex.Droid.NZ.Activities
                         long vehicleId = appSettings.VehicleId;
                         if (vehicleId > -1)
                         {
-                            // The result is not assigned to CurrentVehicle, so the CurrentVehicle
-                            // reads below rely on it being set already.
+                            // GetVehicleByDepotId makes the vehicle it loads the current one, which
+                            // the CurrentVehicle reads below use.
                             vehicleManager.GetVehicleByDepotId(vehicleId);
                         }
                     }
