@@ -21,11 +21,10 @@ namespace Driver.Core.Location {
       distanceList.Any() ? distanceList.Max() : (double?)null;
 
     /// <summary>
-    /// Returns the first value above zero in list order, not the smallest, and 0 when none is
-    /// positive.
+    /// Returns the smallest value above zero, and 0 when none is positive.
     /// </summary>
     internal static double CalculateMin(FSharpList<double> distanceList) =>
-      distanceList.FirstOrDefault(x => x > 0);
+      distanceList.Where(x => x > 0).DefaultIfEmpty().Min();
 
     /// <summary>
     /// Returns null for an empty list, because Average throws on an empty sequence.

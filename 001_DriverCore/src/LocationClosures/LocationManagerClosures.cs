@@ -334,12 +334,17 @@ namespace LocationClosures
             return num19;
         }
         /// <summary>
-        /// Orders LocationGPSGeocodedWithManual values by longitude, then latitude, then an ordinal
-        /// compare of manualAddress. The first nonzero step wins, and later fields are skipped.
+        /// Orders LocationGPSGeocodedWithManual values by an ordinal compare of locationText, then
+        /// longitude, then latitude, then an ordinal compare of manualAddress. The first nonzero
+        /// step wins, and later fields are skipped.
         /// </summary>
         internal static int CompareGpsGeocodedWithManual(Driver.Core.Location.LocationGPSGeocodedWithManual @this, Driver.Core.Location.LocationGPSGeocodedWithManual obj, Microsoft.FSharp.Core.Unit unitVar)
         {
-            int num;
+            int num = string.CompareOrdinal(@this.locationText, obj.locationText);
+            if (num != 0)
+            {
+                return num;
+            }
             System.Collections.IComparer genericComparer = LanguagePrimitives.GenericComparer;
             double num8 = @this.longitude;
             double num9 = obj.longitude;
@@ -413,12 +418,16 @@ namespace LocationClosures
             return string.CompareOrdinal(@this.manualAddress, obj.manualAddress);
         }
         /// <summary>
-        /// Same field order as CompareGpsGeocodedWithManual: longitude, latitude, manualAddress.
-        /// NaN comparisons go to the comparer passed in.
+        /// Same field order as CompareGpsGeocodedWithManual: locationText, longitude, latitude,
+        /// manualAddress. NaN comparisons go to the comparer passed in.
         /// </summary>
         internal static int CompareGpsGeocodedWithManualWithComparer(System.Collections.IComparer comp, Driver.Core.Location.LocationGPSGeocodedWithManual @this, Driver.Core.Location.LocationGPSGeocodedWithManual objTemp, Microsoft.FSharp.Core.Unit unitVar)
         {
-            int num;
+            int num = string.CompareOrdinal(@this.locationText, objTemp.locationText);
+            if (num != 0)
+            {
+                return num;
+            }
             double num2 = @this.longitude;
             double num3 = objTemp.longitude;
             if (num2 < num3)

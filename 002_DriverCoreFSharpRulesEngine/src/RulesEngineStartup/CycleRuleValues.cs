@@ -190,12 +190,13 @@ namespace RulesEngineStartup
             workWeekMaxRest = MaxRest.NewMaxRest(86400L);
             workWeekTimeWorked = new WorkWeek.TimeWorkedFunc();
             workWeekRestValue = new WorkWeek.RestValueFunc();
-            // The starting rules are continuous driving, cumulative day and work week, each at
-            // full; there is no work day rule here.
+            // The starting rules are continuous driving, cumulative day, work day and work week,
+            // each at full.
             initialRules = FSharpList<HosRule>.Cons(HosRule.NewContinuousDriving(SimpleCounter.NewFull(ContinuousDriving.maxCounter.item)),
                 FSharpList<HosRule>.Cons(HosRule.NewCumulativeDay(SimpleCounter.NewFull(CumulativeDay.maxCounter.item)),
-                    FSharpList<HosRule>.Cons(HosRule.NewWorkWeek(SimpleCounter.NewFull(WorkWeek.maxCounter.item)),
-                        FSharpList<HosRule>.Empty)));
+                    FSharpList<HosRule>.Cons(HosRule.NewWorkDay(SimpleCounter.NewFull(WorkDay.maxCounter.item)),
+                        FSharpList<HosRule>.Cons(HosRule.NewWorkWeek(SimpleCounter.NewFull(WorkWeek.maxCounter.item)),
+                            FSharpList<HosRule>.Empty))));
         }
     }
 }

@@ -76,5 +76,17 @@ namespace MelreNex.Tests.DriverCore
             var metrics = await published.Task.WaitAsync(TimeSpan.FromSeconds(10));
             Assert.Equal("FailedReverseGeocode", metrics.Props["gps-status"]);
         }
+
+        [Fact]
+        public void TheGpsMetricsReportTheSmallestDistanceBetweenAccuracies()
+        {
+            var accuracies = new[] { 10.0, 30, 35, 60, 70, 100, 110, 150, 160, 200 };
+            var positions = Microsoft.FSharp.Collections.ListModule.OfSeq(accuracies.Select((accuracy, i) =>
+                new Plugin.Geolocator.Abstractions.Position(-36.848, 174.763) { Accuracy = accuracy, Timestamp = DateTimeOffset.UtcNow.AddSeconds(i) }));
+
+            var metrics = LocationMetricsHelper.reportGpsMetrics(this, this, ReverseGeocodeStatus.ReverseGeocodeNotApplicable, positions, GpsRequestType.NotApplicable, AddressChange.NotApplicable);
+
+            Assert.Equal(5.0, metrics.Props["distance-min"]);
+        }
     }
 }

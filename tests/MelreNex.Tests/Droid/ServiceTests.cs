@@ -73,5 +73,24 @@ namespace MelreNex.Tests.Droid
                 Assert.True(SpinWait.SpinUntil(() => GARROTODriverDatabase.GetAllItems<InspectionDetails>().Single().Status == InspectionSendingStatus.Received, 10000));
             }
         }
-    }
+    
+        [Fact]
+        public void APushThatTheDepotStillRefusesAfterTheMergePullIsReportedAsFailed()
+        {
+            Start();
+            using (var depot = new Depot())
+            using (var app = new App(depot.Url))
+            {
+                app.Get<IAppConfigurationManager>().CurrentUrlLookupCode = "NZ";
+                Mvx.LazyConstructAndRegisterSingleton<ISyncPush, SyncPush>();
+                app.Get<ILogbookStateManager>().ExecuteStateChangeBackgroundTask(LogbookEventType.FinishWork, LogbookEventType.Work, null, true, true, 1000, null, DateTime.UtcNow.AddHours(-2), false);
+                var refused = GARROTODriverDatabase.GetAllItems<LogbookEntry>().First().Id;
+                depot.Answer = request => Tuple.Create(200, request.StartsWith("POST drivers/42/syncs")
+                    ? "{\"failedPeriods\":[],\"failedEntries\":[{\"gid\":\"" + refused + "\",\"message\":\"refused\"}],\"failedViolations\":[]}"
+                    : "{}");
+
+                Assert.False(Mvx.Resolve<ISyncPush>().Push());
+            }
+        }
+}
 }

@@ -64,6 +64,9 @@ namespace MelreNex.Tests.Jobs
             WaitFor(() => File.ReadAllText(depot.StateFile).Contains("\"sessions\":{\"1001\""));
 
             TapMenu("Log out");
+            Ui(() => Phone.Back());
+            Assert.NotNull(Mvx.Resolve<IDriverManager>().CurrentDriver);
+            TapMenu("Log out");
             Ui(() => Phone.Top.FindViewById<Button>(Resource.Id.logoutbutton).PerformClick());
             WaitFor(() => File.ReadAllText(depot.StateFile).Contains("endedSessions"));
 

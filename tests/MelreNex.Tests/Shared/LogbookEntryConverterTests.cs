@@ -40,10 +40,11 @@ namespace MelreNex.Tests.Shared
             var changeVehicle = Entry(LogbookEventType.ChangeVehicle, 4.5);
             var tagged = Entry(LogbookEventType.Work, 4, attributes: "TAG=TRUE;");
             var rest = Entry(LogbookEventType.Rest, 3, odo: 1180.5);
+            var laterChangeVehicle = Entry(LogbookEventType.ChangeVehicle, 2);
 
-            var wrappers = LogbookEntryConverter.Convert(new List<LogbookEntry> { rest, tagged, changeVehicle, drive, startWork }, false, _commonFunctions, _clock);
+            var wrappers = LogbookEntryConverter.Convert(new List<LogbookEntry> { laterChangeVehicle, rest, tagged, changeVehicle, drive, startWork }, false, _commonFunctions, _clock);
 
-            Assert.Equal(new[] { startWork.Id, drive.Id, changeVehicle.Id, rest.Id }, wrappers.Select(w => w.ID));
+            Assert.Equal(new[] { startWork.Id, drive.Id, changeVehicle.Id, rest.Id, laterChangeVehicle.Id }, wrappers.Select(w => w.ID));
             Assert.Equal(Now.AddHours(7), wrappers[0].StartTime);
             Assert.Equal(Now.AddHours(8), wrappers[0].EndTime);
             Assert.Equal(Now.AddHours(10), wrappers[1].EndTime);
@@ -54,7 +55,7 @@ namespace MelreNex.Tests.Shared
         }
 
         [Fact]
-        public void AStateEndedByARemovedEntryIsLeftOutWhenRemovedEntriesAreIgnored()
+        public void ARemovedStateIsLeftOutWhenRemovedEntriesAreIgnoredAndTheStateBeforeItEndsWhereItBegan()
         {
             var work = Entry(LogbookEventType.Work, 6);
             var removedDrive = Entry(LogbookEventType.Drive, 5, revisionType: RevisionType.Remove);
@@ -62,7 +63,9 @@ namespace MelreNex.Tests.Shared
             var entries = new List<LogbookEntry> { work, removedDrive, rest };
 
             Assert.Equal(3, LogbookEntryConverter.Convert(entries, false, _commonFunctions, _clock).Count);
-            Assert.Equal(new[] { removedDrive.Id, rest.Id }, LogbookEntryConverter.Convert(entries, true, _commonFunctions, _clock).Select(w => w.ID));
+            var wrappers = LogbookEntryConverter.Convert(entries, true, _commonFunctions, _clock);
+            Assert.Equal(new[] { work.Id, rest.Id }, wrappers.Select(w => w.ID));
+            Assert.Equal(Now.AddHours(8), wrappers[0].EndTime);
         }
 
         [Fact]

@@ -48,11 +48,11 @@ namespace MelreNex.Core.Shared.Utils.Converters
                 //if it doesnt have a current state then nothing happened no bother
                 if (currentState != null && entry.EventType.IsState())
                 {
-                    // With ignoreRemovedEntries set, a held state closed by a Remove revision gets
-                    // no wrapper at all, and the next state still replaces it below.
+                    // With ignoreRemovedEntries set, a held state that is a Remove revision gets no
+                    // wrapper, and the next state still replaces it below.
                     if (ignoreRemovedEntries)
                     {
-                        if (entry.RevisionType != RevisionType.Remove)
+                        if (currentState.RevisionType != RevisionType.Remove)
                         {
                             wrappers.Insert(statePos, new LogbookEntryWrapper(currentState, entry, timerManager.CurrentDateTime, timerManager));
                         }
@@ -77,10 +77,10 @@ namespace MelreNex.Core.Shared.Utils.Converters
                 }
 
                 // This runs on the last record, after currentState may have just been set to it,
-                // so a trailing state record is emitted here with a null follow-up.
+                // so a trailing state record is emitted here, at its place, with a null follow-up.
                 if (currentState != null && i == sortedEntriesToConvert.Count - 1)
                 {
-                    wrappers.Add(new LogbookEntryWrapper(currentState, null, timerManager.CurrentDateTime, timerManager));
+                    wrappers.Insert(statePos, new LogbookEntryWrapper(currentState, null, timerManager.CurrentDateTime, timerManager));
                 }
             }
 

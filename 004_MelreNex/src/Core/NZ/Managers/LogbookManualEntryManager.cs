@@ -659,7 +659,7 @@ namespace MelreNex.Core.NZ.Managers
             ManualEntryValidationResult = null;
 
             modelsForTimeline.AddRange(PendingLogbookEntries);
-            // Removed states are kept on the timeline models so the preview can still draw them.
+            // Removed states are kept on the timeline models, where each ends the state before it.
             // Non-state removals are left off.
             var statesRemoved = pendingEntries.Where(pendingEntryUpdate => pendingEntryUpdate.RevisionType == RevisionType.Remove && pendingEntryUpdate.LogbookEventType.IsState()).Select(pendingEntryUpdate => pendingEntryUpdate.NewEntry);
 

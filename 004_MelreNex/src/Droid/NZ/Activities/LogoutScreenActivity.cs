@@ -46,15 +46,15 @@ namespace MelreNex.Droid.NZ.Activities
 
             logoutButton.Click += (sender, e) =>
             {
-                //result code 0 represents canceling the logout dialog
-                SetResult(Result.Canceled);
+                SetResult(Result.Ok);
                 Finish();
             };
 
             cancelButton.Click += (sender, e) =>
             {
+                //result code 0 represents canceling the logout dialog
                 var backIntent = new Intent();
-                SetResult(Result.Ok, backIntent);
+                SetResult(Result.Canceled, backIntent);
                 Finish();
             };
 

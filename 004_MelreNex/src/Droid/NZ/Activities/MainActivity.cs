@@ -182,9 +182,9 @@ namespace MelreNex.Droid.NZ.Activities
         }
 
         /// <summary>
-        /// The logout screen answers Canceled when the driver chose to log out, and Ok with the
-        /// finishwork extra when work has to be finished first: the logbook finishes it, shown first
-        /// when another page shows.
+        /// The logout screen answers Ok when the driver chose to log out, Ok with the finishwork
+        /// extra when work has to be finished first (the logbook finishes it, shown first when
+        /// another page shows), and Canceled when it was dismissed.
         /// </summary>
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
@@ -192,9 +192,11 @@ namespace MelreNex.Droid.NZ.Activities
             switch ((RequestCode)requestCode)
             {
                 case RequestCode.Logout:
-                    if (resultCode == Result.Canceled)
+                    if (resultCode != Result.Ok)
+                        break;
+                    if (data == null || !data.GetBooleanExtra("finishwork", false))
                         LogoutDriver(false, Mvx.Resolve<ITimeManager>().CurrentDateTime);
-                    else if (data != null && data.GetBooleanExtra("finishwork", false))
+                    else
                     {
                         var logbook = SupportFragmentManager.FindFragmentById(Resource.Id.MainContent) as LogbookMainScreenFragment;
                         if (logbook != null)

@@ -217,8 +217,8 @@ namespace MelreNex.Droid.NZ.Adapters
 			{
 				viewHolder.LocationText.Text = entry.ManualLocationText;
 
-				// Only duty start keeps the registration; other events clear it so a recycled row
-				// shows none.
+				// Only duty start keeps the registration and odometer; other events clear them so a
+				// recycled row shows none.
 				if (entry.EventType == LogbookEventType.DutyStart)
 				{
 					viewHolder.RegoText.Text = entry.VehicleRego;
@@ -227,10 +227,8 @@ namespace MelreNex.Droid.NZ.Adapters
 				else
 				{
 					viewHolder.RegoText.Text = "";
+					viewHolder.OdometerText.Text = "";
 				}
-				// Runs after both branches, so the odometer text set for duty start is always
-				// cleared here.
-				viewHolder.OdometerText.Text = "";
 			}
 
 			// These event types never show a location, whatever ManualLocationText holds.

@@ -1,3 +1,4 @@
+using System.Linq;
 using Cirrious.CrossCore;
 using MelreNex.Core.Shared.Utils;
 using MelreNex.Droid.NZ.Services;
@@ -7,7 +8,7 @@ namespace MelreNex.Droid.NZ.Sync
 {
     /// <summary>
     /// Pushes logbook periods to the depot. A failed period is merge-pulled once, and then the push
-    /// runs a second time.
+    /// runs a second time, whose outcome is the result.
     /// </summary>
     public class SyncPush : ISyncPush
     {
@@ -28,8 +29,7 @@ namespace MelreNex.Droid.NZ.Sync
             var driverId = driverManager.CurrentDriver != null ? driverManager.CurrentDriver.DepotId.Value.ToString() : "";
             _logger.LogMessage("Driver ID: " + driverId, LogLevel.Information, "GARROTODriver.LogbookSyncService");
 
-            // Returns false only when nothing was attempted. It returns true even if the retried
-            // push still fails.
+            // Returns false when nothing was attempted or the retried push still fails.
             if (Mvx.Resolve<Core.Shared.Managers.Interfaces.IAppSettingsManager>().IsDemoModeActive || !_deviceModel.IsOnline)
             {
                 return false;
@@ -55,7 +55,7 @@ namespace MelreNex.Droid.NZ.Sync
             if (retry)
             {
                 Mvx.Resolve<Core.Shared.Managers.Interfaces.ILogbookSyncManager>().SyncMergePull(periodsToFix.Values);
-                LogbookSyncService.DoSyncPush();
+                return LogbookSyncService.DoSyncPush().All(period => period.SyncSuccess);
             }
 
             return true;

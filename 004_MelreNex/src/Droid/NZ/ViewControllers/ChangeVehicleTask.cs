@@ -72,6 +72,8 @@ namespace MelreNex.Droid.NZ.ViewControllers
                 _vehicleManager.UpdateVehicleOdo(_activeVehicle.Registration, _activeVehicle.LastOdoReading);
                 // Reads the current vehicle from the vehicle manager, now the newly chosen vehicle.
                 SaveVehicleToSettings();
+                // Kept for OnPostExecute, which returns it as the odometer extra.
+                _odoReading = _activeVehicle.LastOdoReading;
                 
                 // With no open period there is nothing to attach an entry to, so only the vehicle
                 // data is saved and no push is scheduled.
@@ -123,9 +125,6 @@ namespace MelreNex.Droid.NZ.ViewControllers
                 notes = string.Format(_context.GetString(Resource.String.logbookmainscreen_notes_changed_vehicle), _settingsVehicle.Registration, commonFunctions.FormatOdometer(LocalisedDistance.ConvertKmForDisplayToUserLocale(countryCode, _settingsVehicle.LastOdoReading)) + " " + distanceUnit, _activeVehicle.Registration, commonFunctions.FormatOdometer(LocalisedDistance.ConvertKmForDisplayToUserLocale(countryCode, _activeVehicle.LastOdoReading)) + " " + distanceUnit);
             }
 
-            // Kept for OnPostExecute, which returns it as the odometer extra; it is only set when
-            // a period is open, otherwise it stays 0.
-            _odoReading = _activeVehicle.LastOdoReading;
             // Add note for vehicle change
             Mvx.Resolve<ILogbookNoteManager>().SaveLogbookEntryNote(entry.Id, notes,
                 LogbookNoteType.System);
