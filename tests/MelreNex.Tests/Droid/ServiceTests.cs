@@ -73,7 +73,7 @@ namespace MelreNex.Tests.Droid
                 Assert.True(SpinWait.SpinUntil(() => GARROTODriverDatabase.GetAllItems<InspectionDetails>().Single().Status == InspectionSendingStatus.Received, 10000));
             }
         }
-    
+
         [Fact]
         public void APushThatTheDepotStillRefusesAfterTheMergePullIsReportedAsFailed()
         {
@@ -92,5 +92,5 @@ namespace MelreNex.Tests.Droid
                 Assert.False(Mvx.Resolve<ISyncPush>().Push());
             }
         }
-}
+    }
 }
